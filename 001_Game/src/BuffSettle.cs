@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class BuffSettle : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Engine
+{
+    /*
+    * QTE相关
+    */
+    class SkillEventQTE : BaseSkillEvent
+    {
+    }
+}

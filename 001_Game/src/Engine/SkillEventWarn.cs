@@ -1,0 +1,11 @@
+using Engine;
+using UnityEngine;
+
+namespace Engine
+{
+    public class SkillEventWarn : SkillEventEffect
+    {
+       
+    }
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using CrazyDialog;
+using AI;
+using Helper;
+using Module;
+using ScriptTableWrap;
+using Utils;
+using Engine;
+using Engine.Utility;
+
+public class EntityCampsite
+{
+	public EntityCampsite()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace FSM
+{
+    public class MonsterState : State
+    {
+        public MonsterState(int evtId)
+            : base(evtId)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace FSM
+{
+    class MonsterStateDie : State
+    {
+        public MonsterStateDie(int evtId)
+            : base(evtId)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace FSM
+{
+    class MonsterStateIdle : State
+    {
+        public MonsterStateIdle(int evtId)
+            : base(evtId)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace FSM
+{
+    public class RoleState : State
+    {
+
+        public RoleState(int evtId)
+            : base(evtId)
+        {
+        }
+    }
+}

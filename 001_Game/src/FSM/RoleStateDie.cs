@@ -1,0 +1,10 @@
+namespace FSM
+{
+    class RoleStateDie : State
+    {
+        public RoleStateDie(int evtId)
+            : base(evtId)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace FSM
+{
+    class RoleStateIdle : State
+    {
+        public RoleStateIdle(int eventId)
+            : base(eventId)
+        {
+
+        }
+    }
+}

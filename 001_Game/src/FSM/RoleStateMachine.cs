@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace FSM
+{
+    public class RoleStateMachine : StateMachine
+    {
+
+    }
+}

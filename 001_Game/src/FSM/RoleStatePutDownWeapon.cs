@@ -1,0 +1,12 @@
+namespace FSM
+{
+    class RoleStatePutDownWeapon : State
+    {
+        public RoleStatePutDownWeapon(int evtId)
+            : base(evtId)
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace FSM
+{
+    class RoleStatePutUpWeapon : State
+    {
+        public RoleStatePutUpWeapon(int evtId)
+            : base(evtId)
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace FSM
+{
+    public class StateMachine
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using LitJson;
+using Game.UI.UIComponent;
+using UnityEngine;
+
+namespace Game.UI.Builder
+{
+	public class BottomRightContainerBuilder : AnchoredContainerBuilder 
+	{
+		public override string Type { get { return "bottomRight"; } }
+
+		protected override void AdjustPosition(RectTransform transform)
+		{
+			var position = transform.localPosition;
+
+			float canvasScale = CalculateCanvasScaleFactor();
+
+			transform.localPosition = new Vector3(position.x + (Screen.width - PANEL_WIDTH * canvasScale) / canvasScale,
+			                                      position.y - (Screen.height - PANEL_HEIGHT * canvasScale) / canvasScale,
+			                                      0);       
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Game.UI.UIComponent
+{
+    public interface IRaycastable : ICanvasRaycastFilter
+    {
+        bool Raycast { get; set; }
+    }
+}

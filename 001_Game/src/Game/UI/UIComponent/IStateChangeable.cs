@@ -1,0 +1,6 @@
+namespace Game.UI.UIComponent{
+    public interface IStateChangeable
+    {
+        string State { get; set; }
+    }
+}

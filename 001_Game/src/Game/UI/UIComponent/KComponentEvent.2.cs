@@ -1,0 +1,8 @@
+using UnityEngine.Events;
+
+namespace Game.UI.UIComponent
+{
+	public class KComponentEvent<T> : UnityEvent<T>
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine.Events;
+
+namespace Game.UI.UIComponent
+{
+	public class KComponentEvent : UnityEvent
+	{
+		
+	}
+}

@@ -1,0 +1,6 @@
+namespace Game.UI.UIComponent{
+	public enum ScrollViewArrowDirection{
+        TopToDown,
+        LeftToRight
+    }
+}

@@ -1,0 +1,11 @@
+using LuaInterface;
+
+namespace LuaEventParams
+{
+    internal class EquiCultEventParam
+    {
+        public int TabIndex;
+        public int pos;
+        public object isOpenId;
+    }
+}

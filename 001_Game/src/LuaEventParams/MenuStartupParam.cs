@@ -1,0 +1,11 @@
+using LuaInterface;
+
+namespace LuaEventParams
+{
+    class MenuStartupParam
+    {
+        public int roleId;
+        public string name;
+    }
+
+}

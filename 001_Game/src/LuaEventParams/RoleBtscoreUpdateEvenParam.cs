@@ -1,0 +1,10 @@
+using LuaInterface;
+
+namespace LuaEventParams
+{
+    class RoleBtscoreUpdateEvenParam
+    {
+        public int oldValue;
+        public int newValue;
+    }
+}

@@ -1,0 +1,10 @@
+using LuaInterface;
+
+namespace LuaEventParams
+{
+    class RoleLvUpdateEventParam
+    {
+        public int oldLv;
+        public int newLv;
+    }
+}

@@ -1,0 +1,11 @@
+using LuaInterface;
+
+namespace LuaEventParams
+{
+    class ScriptTriggerParam
+    {
+        public string eventName;
+        public string eventValue;
+    }
+
+}

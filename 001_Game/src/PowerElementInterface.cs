@@ -1,0 +1,6 @@
+using UnityEngine;
+
+interface PowerElementInterface {
+	GameObject GetTarget();
+	RectTransform GetTargetTrans();
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PreLoadVo
+{
+	public int id;
+}

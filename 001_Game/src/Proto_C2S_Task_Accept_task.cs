@@ -1,0 +1,20 @@
+using UnityEngine;
+using Engine;
+using Engine.Utility;
+
+public class Proto_C2S_Task_Accept_task:ProtoBase
+{
+	 public short taskId; 
+	public Proto_C2S_Task_Accept_task()
+	{
+		m_ModId = 3;
+		m_MsgId = 8;
+		m_ProtoId = 776;
+	}
+	
+	public override void write(ByteArray kByte)
+	{
+		base.write(kByte);
+		kByte.WriteShort(taskId);
+	}
+}

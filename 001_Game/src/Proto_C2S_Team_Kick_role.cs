@@ -1,0 +1,20 @@
+using UnityEngine;
+using Engine;
+using Engine.Utility;
+
+public class Proto_C2S_Team_Kick_role:ProtoBase
+{
+	 public int role_id; 
+	public Proto_C2S_Team_Kick_role()
+	{
+		m_ModId = 14;
+		m_MsgId = 10;
+		m_ProtoId = 3594;
+	}
+	
+	public override void write(ByteArray kByte)
+	{
+		base.write(kByte);
+		kByte.WriteInt(role_id);
+	}
+}

@@ -1,0 +1,36 @@
+using System.Reflection;
+using System.Collections.Generic;
+using Engine;
+public class Proto_S2C_Robbase_Leave_award : ProtoBase
+{
+	public List<Proto_p_award_info> awards = new List<Proto_p_award_info> ();
+
+	public Proto_S2C_Robbase_Leave_award ()
+	{
+		m_ModId = (short)18;
+		m_MsgId = 6;
+		m_ProtoId = 4614;
+	}
+
+	public override void read (ByteArray kByte)
+	{
+		base.read (kByte);
+
+		short count = 0;
+		int i = 0;
+
+		count = kByte.ReadShort ();
+		i = 0;
+		while (i < count) {
+			Proto_p_award_info award = new Proto_p_award_info ();
+
+			award.read (kByte);
+
+			awards.Add (award);
+
+			i += 1;
+		}
+	}
+
+	public static string FULL_NAME = MethodBase.GetCurrentMethod ().DeclaringType.FullName;
+}

@@ -1,0 +1,6 @@
+public class TaskNavigateToNpc
+{
+    public int TaskId;
+    public int TargetNpc;
+    public bool IsStartNpc;
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+
+namespace Trigger
+{
+	/// <summary>触发机关后被触发</summary>
+	public class Condition_MechanismTouched : TriggerNode
+	{
+		public int m_mid;
+		public int m_numberLimit;
+		public float m_life;
+		private float m_lifeTime = 0;
+
+		public override void Init(params object[] list)
+		{
+			m_mid = (int)list[0];
+			m_numberLimit = (int)list[1];
+
+			m_life = (float)list[2];
+			m_lifeTime = Time.time + m_life;
+			m_triggerEvent = TriggerEvent.MechanismTouched;
+		}
+
+		public override string SyncOut()
+		{
+			return string.Format("{0},{1},{2},{3}", m_mid, m_numberLimit, m_life, m_lifeTime);
+		}
+		public override void SyncIn(string str)
+		{
+			object[] l = BTTool.Instance.StrToList(str);
+			m_mid = (int)l[0];
+			m_numberLimit = (int)l[1];
+
+			m_life = (float)l[2];
+			m_lifeTime = (float)l[3];
+		}
+
+		public override bool Run(TriggerEventContext context)
+		{
+			bool m_tobeFinished = false;
+
+			if (m_numberLimit > 0)
+			{
+				//时间到之前
+				if (m_life == 0 || Time.time < m_lifeTime)
+				{
+					if ((int)context.GetParam("mechanismId") == m_mid)
+					{
+						m_tobeFinished = true;
+						m_numberLimit--;
+					}
+				}
+				//时间到了
+				else
+				{
+					m_tobeRemoved = true;
+				}
+			}
+			else
+			{
+				m_tobeRemoved = true;
+			}
+
+			return Result(m_tobeFinished);
+		}
+	}
+}
