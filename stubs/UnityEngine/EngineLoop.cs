@@ -77,6 +77,7 @@ namespace UnityEngine
             PlayerPrefs.Clear();
             NavMeshAgent.Clear();
             Shader.globals.Clear();
+            EventSystems.EventSystem.current = null;
         }
 
         static bool Live(MonoBehaviour mb) => !mb.isDestroyed && mb.onEnabled;

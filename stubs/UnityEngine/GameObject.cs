@@ -28,6 +28,14 @@ namespace UnityEngine
 
         public Transform transform => tr;
         public GameObject gameObject => this;
+
+        // A prefab-like object that lives outside the scene (not found, not updated) until it is instantiated.
+        internal static GameObject CreateAsset(string name)
+        {
+            var go = new GameObject(name);
+            EngineLoop.gameObjects.Remove(go);
+            return go;
+        }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public Renderer renderer => GetComponent<Renderer>();
