@@ -15,6 +15,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Clear() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f; timeScale = 1f; frameCount = 0; }
     }
@@ -49,6 +50,12 @@ namespace UnityEngine
             foreach (var mb in behaviours.ToArray())
                 if (Live(mb) && mb.started) mb.Send("LateUpdate");
             foreach (var mb in behaviours.ToArray())
+                if (Live(mb) && mb.started && mb.owner.GetComponent<Camera>() is Camera cam && cam.enabled)
+                {
+                    mb.Send("OnPreRender");
+                    if (Live(mb)) mb.Send("OnPostRender");
+                }
+            foreach (var mb in behaviours.ToArray())
                 if (Live(mb) && mb.started) mb.Send("OnGUI");
             Resume(true);
             ProcessDestroyQueue();
@@ -71,6 +78,7 @@ namespace UnityEngine
             DestroyAll();
             gameObjects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear();
             Time.Clear();
+            Time.fixedDeltaTime = 0.02f;
             Input.Clear();
             GUI.Clear();
             Application.Clear();

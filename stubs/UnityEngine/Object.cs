@@ -102,8 +102,8 @@ namespace UnityEngine
         internal virtual void EnabledChanged() { }
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    public sealed class SerializeField : Attribute { }
+    public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
@@ -117,7 +117,8 @@ namespace UnityEngine
     public abstract class PropertyAttribute : Attribute { }
 
     // Instantiate: copies a GameObject tree with new component instances. Public and [SerializeField] fields are copied
-    // shallowly; references into the copied tree are pointed at the copies; UnityEvents get fresh, empty instances.
+    // shallowly (arrays and lists as new containers); references into the copied tree are pointed at the copies;
+    // UnityEvents get fresh, empty instances.
     static class Cloner
     {
         internal static Object Clone(Object original)
@@ -129,7 +130,7 @@ namespace UnityEngine
                 CloneTree(c.gameObject, out var map);
                 return (Object)map[c];
             }
-            var copy = (Object)CloneAsset(original);
+            var copy = original is Material m ? new Material(m) : (Object)CloneAsset(original);
             copy.name = original.name + "(Clone)";
             return copy;
         }
@@ -161,7 +162,8 @@ namespace UnityEngine
             foreach (var c in src.components.ToArray())
             {
                 if (!Object.Alive(c)) continue;
-                Component copy = c is Transform ? dst.transform : dst.CreateComponent(c.GetType());
+                Component copy = c is Transform ? dst.transform
+                    : dst.components.FirstOrDefault(x => x.GetType() == c.GetType() && !map.ContainsValue(x)) ?? dst.CreateComponent(c.GetType());
                 if (copy == null) continue;
                 map[c] = copy;
                 pairs.Add((c, copy));
@@ -214,13 +216,13 @@ namespace UnityEngine
             if (v == null) return null;
             if (map.TryGetValue(v, out var m)) return m;
             if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType(), true);
-            if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+            if (v is Array arr && arr.Rank == 1)
             {
                 var copy = (Array)arr.Clone();
                 for (int i = 0; i < copy.Length; i++) { var e = copy.GetValue(i); if (e != null && map.TryGetValue(e, out var me)) copy.SetValue(me, i); }
                 return copy;
             }
-            if (v is System.Collections.IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+            if (v is System.Collections.IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
                 var copy = (System.Collections.IList)Activator.CreateInstance(v.GetType());
                 foreach (var e in list) copy.Add(e != null && map.TryGetValue(e, out var me) ? me : e);

@@ -86,6 +86,15 @@ namespace UnityEngine
             return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
         }
 
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            float nx = position.x / pixelWidth * 2f - 1f, ny = position.y / pixelHeight * 2f - 1f;
+            var inv = (projectionMatrix * worldToCameraMatrix).inverse;
+            Vector4 a = inv * new Vector4(nx, ny, -1f, 1f), b = inv * new Vector4(nx, ny, 1f, 1f);
+            Vector3 pa = (Vector3)a / a.w, pb = (Vector3)b / b.w;
+            return new Ray(pa, pb - pa);
+        }
+
         public void Render() { }
         public void RenderWithShader(Shader shader, string replacementTag) { }
         public void SetTargetBuffers(RenderBuffer colorBuffer, RenderBuffer depthBuffer) { }

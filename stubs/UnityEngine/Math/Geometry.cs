@@ -37,6 +37,7 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
+        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public struct LayerMask

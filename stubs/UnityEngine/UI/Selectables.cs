@@ -122,6 +122,9 @@ namespace UnityEngine.UI
         {
             if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable()) isOn = !isOn;
         }
+
+        protected override void OnEnable() { base.OnEnable(); groupV?.RegisterToggle(this); }
+        protected override void OnDisable() { groupV?.UnregisterToggle(this); base.OnDisable(); }
     }
 
     public class ToggleGroup : UIBehaviour
