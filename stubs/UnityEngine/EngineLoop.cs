@@ -1,5 +1,6 @@
 // Part of the stand-in for the Unity engine: the frame loop (EngineLoop, a stand-in-only API for Run/ and the tests), Time,
-// the object registries, destruction and coroutine scheduling.
+// the object registries, destruction and coroutine scheduling. Time is simulated: realtimeSinceStartup is the sum of the
+// unscaled frame times handed to RunFrame.
 using System;
 using System.Collections;
 using System.Collections.Generic;

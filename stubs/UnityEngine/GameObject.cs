@@ -111,6 +111,7 @@ namespace UnityEngine
             c.owner = this;
             components.Add(c);
             if (c is MonoBehaviour mb) EngineLoop.behaviours.Add(mb);
+            if (c is Canvas && tr.parentTr == null) tr.localPosition = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
             return c;
         }
 

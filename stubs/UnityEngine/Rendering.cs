@@ -46,8 +46,9 @@ namespace UnityEngine
         {
             get
             {
+                // camera space looks down -z: the third row is negated
                 var m = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
-                m.m20 = -m.m20; m.m21 = -m.m21; m.m22 = -m.m22; m.m23 = -m.m23;
+                m.n.M13 = -m.n.M13; m.n.M23 = -m.n.M23; m.n.M33 = -m.n.M33; m.n.M43 = -m.n.M43;
                 return m;
             }
         }
@@ -56,17 +57,18 @@ namespace UnityEngine
         {
             get
             {
+                // OpenGL-style clip space, as Unity reports it (element [r,c] is n.M(c+1)(r+1))
                 var p = new Matrix4x4();
                 float n = nearClipPlane, f = farClipPlane;
                 if (orthographic)
                 {
                     float h = orthographicSize, w = h * aspect;
-                    p.m00 = 1f / w; p.m11 = 1f / h; p.m22 = -2f / (f - n); p.m23 = -(f + n) / (f - n); p.m33 = 1f;
+                    p.n.M11 = 1f / w; p.n.M22 = 1f / h; p.n.M33 = -2f / (f - n); p.n.M43 = -(f + n) / (f - n); p.n.M44 = 1f;
                 }
                 else
                 {
                     float t = 1f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f);
-                    p.m00 = t / aspect; p.m11 = t; p.m22 = -(f + n) / (f - n); p.m23 = -2f * f * n / (f - n); p.m32 = -1f;
+                    p.n.M11 = t / aspect; p.n.M22 = t; p.n.M33 = -(f + n) / (f - n); p.n.M43 = -2f * f * n / (f - n); p.n.M34 = -1f;
                 }
                 return p;
             }

@@ -136,10 +136,13 @@ namespace UnityEngine
 
         Rect ParentRect => parentTr is RectTransform p ? p.rect : new Rect(0f, 0f, Screen.width, Screen.height);
 
+        // A root canvas covers the screen, as a screen-space canvas does.
         public Rect rect
         {
             get
             {
+                if (parentTr == null && owner != null && owner.GetComponent<Canvas>() != null)
+                    return new Rect(-pivotV.x * Screen.width, -pivotV.y * Screen.height, Screen.width, Screen.height);
                 Vector2 ps = ParentRect.size;
                 float w = ps.x * (anchorMaxV.x - anchorMinV.x) + size.x, h = ps.y * (anchorMaxV.y - anchorMinV.y) + size.y;
                 return new Rect(-pivotV.x * w, -pivotV.y * h, w, h);

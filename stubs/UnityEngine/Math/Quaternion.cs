@@ -1,5 +1,6 @@
 // Part of the stand-in for the Unity engine: Quaternion and Matrix4x4 with real math (Unity's Z-X-Y Euler order, left-handed).
 using System;
+using N = System.Numerics;
 
 namespace UnityEngine
 {
@@ -26,11 +27,12 @@ namespace UnityEngine
         {
             get
             {
-                Matrix4x4 m = Matrix4x4.Rotate(this);
-                float sx = Mathf.Clamp(-m.m12, -1f, 1f), ax, ay, az;
-                ax = (float)Math.Asin(sx);
-                if (Math.Abs(sx) < 0.9999f) { ay = (float)Math.Atan2(m.m02, m.m22); az = (float)Math.Atan2(m.m10, m.m11); }
-                else { ay = (float)Math.Atan2(-m.m20, m.m00); az = 0f; }
+                // from the rotation matrix R = Ry * Rx * Rz
+                float m00 = 1 - 2 * (y * y + z * z), m02 = 2 * (x * z + y * w), m10 = 2 * (x * y + z * w), m11 = 1 - 2 * (x * x + z * z);
+                float m12 = 2 * (y * z - x * w), m20 = 2 * (x * z - y * w), m22 = 1 - 2 * (x * x + y * y);
+                float sx = Mathf.Clamp(-m12, -1f, 1f), ax = (float)Math.Asin(sx), ay, az;
+                if (Math.Abs(sx) < 0.9999f) { ay = (float)Math.Atan2(m02, m22); az = (float)Math.Atan2(m10, m11); }
+                else { ay = (float)Math.Atan2(-m20, m00); az = 0f; }
                 return new Vector3(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
             }
             set { this = Euler(value); }
@@ -131,107 +133,27 @@ namespace UnityEngine
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1}, {w:F1})";
     }
 
+    // Kept as a System.Numerics matrix holding the transpose (numerics multiplies row vectors, Unity column vectors).
     public struct Matrix4x4
     {
-        public float m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33;
+        internal N.Matrix4x4 n;
+        Matrix4x4(N.Matrix4x4 n) { this.n = n; }
 
-        public float this[int row, int col]
+        public static Matrix4x4 identity => new Matrix4x4(N.Matrix4x4.Identity);
+        public Matrix4x4 transpose => new Matrix4x4(N.Matrix4x4.Transpose(n));
+        public Matrix4x4 inverse => N.Matrix4x4.Invert(n, out var r) ? new Matrix4x4(r) : new Matrix4x4();
+
+        internal static Matrix4x4 TRS(Vector3 t, Quaternion r, Vector3 s) => new Matrix4x4(
+            N.Matrix4x4.CreateScale(s.x, s.y, s.z) * N.Matrix4x4.CreateFromQuaternion(new N.Quaternion(r.x, r.y, r.z, r.w))
+            * N.Matrix4x4.CreateTranslation(t.x, t.y, t.z));
+
+        internal Vector3 MultiplyPoint3x4(Vector3 p) { var v = N.Vector3.Transform(new N.Vector3(p.x, p.y, p.z), n); return new Vector3(v.X, v.Y, v.Z); }
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4(b.n * a.n);
+        public static Vector4 operator *(Matrix4x4 m, Vector4 v)
         {
-            get
-            {
-                switch (row + col * 4)
-                {
-                    case 0: return m00; case 1: return m10; case 2: return m20; case 3: return m30;
-                    case 4: return m01; case 5: return m11; case 6: return m21; case 7: return m31;
-                    case 8: return m02; case 9: return m12; case 10: return m22; case 11: return m32;
-                    case 12: return m03; case 13: return m13; case 14: return m23; default: return m33;
-                }
-            }
-            set
-            {
-                switch (row + col * 4)
-                {
-                    case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
-                    case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
-                    case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
-                    case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; default: m33 = value; break;
-                }
-            }
+            var r = N.Vector4.Transform(new N.Vector4(v.x, v.y, v.z, v.w), m.n);
+            return new Vector4(r.X, r.Y, r.Z, r.W);
         }
-
-        public static Matrix4x4 identity { get { var m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
-
-        public Matrix4x4 transpose
-        {
-            get { var r = new Matrix4x4(); for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) r[i, j] = this[j, i]; return r; }
-        }
-
-        public Matrix4x4 inverse
-        {
-            get
-            {
-                // Gauss-Jordan elimination with partial pivoting
-                double[,] a = new double[4, 8];
-                for (int i = 0; i < 4; i++) { for (int j = 0; j < 4; j++) a[i, j] = this[i, j]; a[i, i + 4] = 1; }
-                for (int c = 0; c < 4; c++)
-                {
-                    int p = c;
-                    for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[p, c])) p = r;
-                    if (Math.Abs(a[p, c]) < 1e-12) return new Matrix4x4();
-                    if (p != c) for (int j = 0; j < 8; j++) { double t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t; }
-                    double d = a[c, c];
-                    for (int j = 0; j < 8; j++) a[c, j] /= d;
-                    for (int r = 0; r < 4; r++)
-                    {
-                        if (r == c || a[r, c] == 0) continue;
-                        double f = a[r, c];
-                        for (int j = 0; j < 8; j++) a[r, j] -= f * a[c, j];
-                    }
-                }
-                var m = new Matrix4x4();
-                for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) m[i, j] = (float)a[i, j + 4];
-                return m;
-            }
-        }
-
-        internal static Matrix4x4 Rotate(Quaternion q)
-        {
-            float x = q.x, y = q.y, z = q.z, w = q.w;
-            var m = identity;
-            m.m00 = 1 - 2 * (y * y + z * z); m.m01 = 2 * (x * y - z * w); m.m02 = 2 * (x * z + y * w);
-            m.m10 = 2 * (x * y + z * w); m.m11 = 1 - 2 * (x * x + z * z); m.m12 = 2 * (y * z - x * w);
-            m.m20 = 2 * (x * z - y * w); m.m21 = 2 * (y * z + x * w); m.m22 = 1 - 2 * (x * x + y * y);
-            return m;
-        }
-
-        internal static Matrix4x4 TRS(Vector3 t, Quaternion r, Vector3 s)
-        {
-            var m = Rotate(r);
-            m.m00 *= s.x; m.m10 *= s.x; m.m20 *= s.x;
-            m.m01 *= s.y; m.m11 *= s.y; m.m21 *= s.y;
-            m.m02 *= s.z; m.m12 *= s.z; m.m22 *= s.z;
-            m.m03 = t.x; m.m13 = t.y; m.m23 = t.z;
-            return m;
-        }
-
-        internal Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
-            m00 * p.x + m01 * p.y + m02 * p.z + m03,
-            m10 * p.x + m11 * p.y + m12 * p.z + m13,
-            m20 * p.x + m21 * p.y + m22 * p.z + m23);
-
-        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-        {
-            var r = new Matrix4x4();
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 4; j++)
-                    r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
-            return r;
-        }
-
-        public static Vector4 operator *(Matrix4x4 m, Vector4 v) => new Vector4(
-            m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-            m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-            m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-            m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
     }
 }
