@@ -16,7 +16,7 @@ namespace Mono.Xml
             root = null;
             var stack = new Stack<SecurityElement>();
             var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, IgnoreComments = true, IgnoreProcessingInstructions = true };
-            using var reader = XmlReader.Create(new StringReader(xml), settings);
+            using var reader = XmlReader.Create(new StringReader(xml.TrimStart('\uFEFF')), settings);
             while (reader.Read())
             {
                 switch (reader.NodeType)

@@ -11,7 +11,6 @@ namespace UnityEngine
         public float width { get => w; set => w = value; }
         public float height { get => h; set => h = value; }
         public Vector2 size => new Vector2(w, h);
-        public Vector2 position => new Vector2(x, y);
         public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{w:F2}, height:{h:F2})";
     }
 
@@ -19,8 +18,8 @@ namespace UnityEngine
     {
         Vector3 c, e;
         public Bounds(Vector3 center, Vector3 size) { c = center; e = size * 0.5f; }
-        public Vector3 center { get => c; set => c = value; }
-        public Vector3 extents { get => e; set => e = value; }
+        public Vector3 center => c;
+        public Vector3 extents => e;
         public Vector3 size => e * 2f;
         public Vector3 min => c - e;
         public Vector3 max => c + e;
