@@ -187,7 +187,7 @@ namespace UnityEngine
                     bool engine = k.Assembly == typeof(Object).Assembly;
                     foreach (var f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.IsInitOnly || f.IsNotSerialized) continue;
+                        if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                         if (engine || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serialisable(f.FieldType)) list.Add(f);
                     }
                 }
@@ -201,7 +201,7 @@ namespace UnityEngine
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialisable(t.GetGenericArguments()[0]);
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract && !typeof(Object).IsAssignableFrom(t)) return false;
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || t.Assembly == typeof(Object).Assembly || t.IsSerializable && !t.IsGenericType;
+                || t.Assembly == typeof(Object).Assembly || t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType;
         }
 
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
