@@ -20,3 +20,16 @@ public class BaseModel<T> where T: BaseModel<T>, new() {
 
     public virtual void Destruct() { }
 }
+
+/// <summary>
+/// The base of every game model. isInitData marks a model whose table data is loaded; Destruct
+/// lets a model drop its listeners when the game resets.
+/// </summary>
+public class BaseModel
+{
+    public bool isInitData = false;
+
+    public BaseModel() { }
+
+    public virtual void Destruct() { }
+}

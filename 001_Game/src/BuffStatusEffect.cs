@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Logger = Engine.Utility.Logger;
 
 public class BuffStatusEffect
 {

@@ -4,7 +4,6 @@ using AI;
 using Helper;
 using Module;
 using ScriptTableWrap;
-using Utils;
 using Engine;
 using Engine.Utility;
 

@@ -11,7 +11,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cfg;
 using DG.Tweening;
-using Utils;
 using System;
 using LuaInterface;
 

@@ -12,7 +12,6 @@ using Engine.Utility;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
 
 
 /// <summary>

@@ -2,7 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Lua = KeraLua.Lua;
+using KLua = KeraLua.Lua;
 using LuaRegistry = KeraLua.LuaRegistry;
 using LuaType = KeraLua.LuaType;
 using LuaStatus = KeraLua.LuaStatus;
@@ -35,7 +35,7 @@ namespace LuaInterface
             owner.Unref(reference);
         }
 
-        internal void PushSelf(Lua lua)
+        internal void PushSelf(KLua lua)
         {
             lua.RawGetInteger(LuaRegistry.Index, reference);
         }
@@ -53,7 +53,7 @@ namespace LuaInterface
         public object[] Call(params object[] args)
         {
             int top = BeginPCall();
-            Lua lua = owner.lua;
+            KLua lua = owner.lua;
             int n = args == null ? 0 : args.Length;
             for (int i = 0; i < n; i++)
             {
@@ -73,7 +73,7 @@ namespace LuaInterface
         public int BeginPCall()
         {
             owner.FreeDeadRefs();
-            Lua lua = owner.lua;
+            KLua lua = owner.lua;
             callTop = lua.GetTop();
             lua.PushCFunction(LuaScriptMgr.traceback);
             PushSelf(lua);
@@ -83,7 +83,7 @@ namespace LuaInterface
         /// <summary>Runs the function with the args pushed since BeginPCall; a Lua error restores the stack and throws.</summary>
         public bool PCall(int oldTop, int args)
         {
-            Lua lua = owner.lua;
+            KLua lua = owner.lua;
             if (lua.PCall(args, -1, oldTop + 1) != LuaStatus.OK)
             {
                 string message = lua.ToString(-1, false);
@@ -110,7 +110,7 @@ namespace LuaInterface
         {
             get
             {
-                Lua lua = owner.lua;
+                KLua lua = owner.lua;
                 int n = 0;
                 PushSelf(lua);
                 lua.PushNil();
@@ -129,7 +129,7 @@ namespace LuaInterface
         {
             get
             {
-                Lua lua = owner.lua;
+                KLua lua = owner.lua;
                 List<object> values = new List<object>();
                 PushSelf(lua);
                 int t = lua.GetTop();
@@ -159,7 +159,7 @@ namespace LuaInterface
         {
             get
             {
-                Lua lua = owner.lua;
+                KLua lua = owner.lua;
                 PushSelf(lua);
                 LuaScriptMgr.PushVar(lua, key);
                 lua.RawGet(-2);
@@ -173,7 +173,7 @@ namespace LuaInterface
                 {
                     return;
                 }
-                Lua lua = owner.lua;
+                KLua lua = owner.lua;
                 PushSelf(lua);
                 LuaScriptMgr.PushVar(lua, key);
                 LuaScriptMgr.PushVar(lua, value);

@@ -4,7 +4,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using LuaInterface;
 using UnityEngine;
-using Lua = KeraLua.Lua;
+using KLua = KeraLua.Lua;
 using LuaRegistry = KeraLua.LuaRegistry;
 using LuaType = KeraLua.LuaType;
 
@@ -69,7 +69,7 @@ public partial class LuaScriptMgr
         PushVar(State(L), o);
     }
 
-    internal static void PushVar(Lua lua, object o)
+    internal static void PushVar(KLua lua, object o)
     {
         UnityEngine.Object u = o as UnityEngine.Object;
         if (o == null || (u is object && u == null))
@@ -132,8 +132,8 @@ public partial class LuaScriptMgr
 
     // ---- Lua -> C# ----
 
-    /// <summary>nil, bool, double (every Lua number), string, LuaTable, LuaFunction or the C# object of a userdata.</summary>
-    internal static object ToVar(Lua lua, int index)
+    /// <summary>nil, bool, double (every KLua number), string, LuaTable, LuaFunction or the C# object of a userdata.</summary>
+    internal static object ToVar(KLua lua, int index)
     {
         object o;
         switch (lua.Type(index))
@@ -158,19 +158,19 @@ public partial class LuaScriptMgr
         }
     }
 
-    static LuaScriptException ArgError(Lua lua, int index, string expected)
+    static LuaScriptException ArgError(KLua lua, int index, string expected)
     {
         return new LuaScriptException("bad argument #" + index + " (" + expected + " expected, got " + lua.TypeName(index) + ")");
     }
 
-    static bool IsNil(Lua lua, int index)
+    static bool IsNil(KLua lua, int index)
     {
         return lua.Type(index) == LuaType.Nil || lua.Type(index) == LuaType.None;
     }
 
     public static double GetNumber(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         if (!lua.IsNumber(index))
         {
             throw ArgError(lua, index, "number");
@@ -180,7 +180,7 @@ public partial class LuaScriptMgr
 
     public static bool GetBoolean(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         if (lua.Type(index) != LuaType.Boolean)
         {
             throw ArgError(lua, index, "boolean");
@@ -191,7 +191,7 @@ public partial class LuaScriptMgr
     /// <summary>A string or number as text; nil gives null.</summary>
     public static string GetLuaString(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         if (IsNil(lua, index))
         {
             return null;
@@ -206,7 +206,7 @@ public partial class LuaScriptMgr
     /// <summary>Like GetLuaString, but any other value gives its C# text.</summary>
     public static string GetString(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         if (IsNil(lua, index))
         {
             return null;
@@ -216,7 +216,7 @@ public partial class LuaScriptMgr
 
     public static LuaFunction GetLuaFunction(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         if (!IsNil(lua, index) && lua.Type(index) != LuaType.Function)
         {
             throw ArgError(lua, index, "function");
@@ -226,7 +226,7 @@ public partial class LuaScriptMgr
 
     public static LuaTable GetLuaTable(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         if (!IsNil(lua, index) && lua.Type(index) != LuaType.Table)
         {
             throw ArgError(lua, index, "table");
@@ -253,7 +253,7 @@ public partial class LuaScriptMgr
     /// </summary>
     public static object GetNetObject(IntPtr L, int index, Type t)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         object o;
         if (IsNil(lua, index))
         {
@@ -303,7 +303,7 @@ public partial class LuaScriptMgr
 
     public static Vector3 GetVector3(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         object o;
         if (TryGetNet(lua, index, out o) && o is Vector3)
         {
@@ -319,7 +319,7 @@ public partial class LuaScriptMgr
     /// <summary>A table {origin = Vector3, direction = Vector3}.</summary>
     public static Ray GetRay(IntPtr L, int index)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         object o;
         if (TryGetNet(lua, index, out o) && o is Ray)
         {
@@ -349,7 +349,7 @@ public partial class LuaScriptMgr
         return (T[])ReadArray(State(L), index, typeof(T));
     }
 
-    static Vector3 ReadVector3(Lua lua, int index)
+    static Vector3 ReadVector3(KLua lua, int index)
     {
         index = lua.AbsIndex(index);
         if (lua.Type(index) != LuaType.Table)
@@ -368,7 +368,7 @@ public partial class LuaScriptMgr
     }
 
     // A Lua array (1..#t) as a C# array, or an array that went to Lua as userdata.
-    static Array ReadArray(Lua lua, int index, Type element)
+    static Array ReadArray(KLua lua, int index, Type element)
     {
         object o;
         if (IsNil(lua, index))
@@ -442,7 +442,7 @@ public partial class LuaScriptMgr
     /// <summary>Whether the values from slot begin on can be read as the given types (picks an overload).</summary>
     public static bool CheckTypes(IntPtr L, int begin, params Type[] types)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         for (int i = 0; i < types.Length; i++)
         {
             if (!Fits(lua, begin + i, types[i]))
@@ -453,7 +453,7 @@ public partial class LuaScriptMgr
         return true;
     }
 
-    static bool Fits(Lua lua, int index, Type t)
+    static bool Fits(KLua lua, int index, Type t)
     {
         object o;
         if (t == typeof(object))

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 using LuaInterface;
-using Lua = KeraLua.Lua;
+using KLua = KeraLua.Lua;
 using LuaRegistry = KeraLua.LuaRegistry;
 using LuaType = KeraLua.LuaType;
 using LuaStatus = KeraLua.LuaStatus;
@@ -21,7 +21,7 @@ public partial class LuaScriptMgr
     /// <summary>Gives the text of the script for require "name"; the game sets it. Null or empty: no such module.</summary>
     public static Func<string, string> ScriptLoader;
 
-    static readonly Dictionary<IntPtr, Lua> states = new Dictionary<IntPtr, Lua>();
+    static readonly Dictionary<IntPtr, KLua> states = new Dictionary<IntPtr, KLua>();
     static readonly Dictionary<IntPtr, LuaScriptMgr> mgrs = new Dictionary<IntPtr, LuaScriptMgr>();
     static string pendingError;
     static readonly IntPtr ErrorMark = (IntPtr)1;
@@ -44,7 +44,7 @@ return function(f) return function(...) return check(f(...)) end end";
         public readonly Dictionary<string, LuaCSFunction> setters = new Dictionary<string, LuaCSFunction>();
     }
 
-    internal readonly Lua lua;
+    internal readonly KLua lua;
     readonly List<KeraFunction> keep = new List<KeraFunction>();
     readonly List<object> objects = new List<object>();
     readonly Stack<int> freeHandles = new Stack<int>();
@@ -58,7 +58,7 @@ return function(f) return function(...) return check(f(...)) end end";
 
     public LuaScriptMgr()
     {
-        lua = new Lua(true);
+        lua = new KLua(true);
         lua.Encoding = Encoding.UTF8;
         states[lua.Handle] = lua;
         mgrs[lua.Handle] = this;
@@ -153,7 +153,7 @@ return function(f) return function(...) return check(f(...)) end end";
     public static void RegisterLib(IntPtr L, string libName, Type t, LuaMethod[] regs, LuaField[] fields, Type baseType)
     {
         LuaScriptMgr m = Of(L);
-        Lua lua = State(L);
+        KLua lua = State(L);
         ClassInfo c = new ClassInfo { baseType = baseType };
         int id = m.classes.Count;
         m.classes.Add(c);
@@ -278,16 +278,16 @@ return function(f) return function(...) return check(f(...)) end end";
         return c;
     }
 
-    static ClassInfo ClassOfUpValue(Lua lua, LuaScriptMgr m)
+    static ClassInfo ClassOfUpValue(KLua lua, LuaScriptMgr m)
     {
-        int id = (int)lua.ToInteger(Lua.UpValueIndex(1));
+        int id = (int)lua.ToInteger(KLua.UpValueIndex(1));
         return id < 0 ? null : m.classes[id];
     }
 
     // obj.key: the class table's functions, then getters, up the registered base types.
     static int InstanceIndex(IntPtr L)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         LuaScriptMgr m = Of(L);
         string key = lua.Type(2) == LuaType.String ? lua.ToString(2, false) : null;
         for (ClassInfo c = ClassOfUpValue(lua, m); c != null; c = m.Registered(c.baseType))
@@ -312,7 +312,7 @@ return function(f) return function(...) return check(f(...)) end end";
 
     static int InstanceNewIndex(IntPtr L)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         LuaScriptMgr m = Of(L);
         string key = lua.ToString(2, false);
         for (ClassInfo c = ClassOfUpValue(lua, m); c != null; c = m.Registered(c.baseType))
@@ -330,7 +330,7 @@ return function(f) return function(...) return check(f(...)) end end";
     // Class.key after the class table itself missed: static getters, then the base classes' tables.
     static int StaticIndex(IntPtr L)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         LuaScriptMgr m = Of(L);
         ClassInfo first = ClassOfUpValue(lua, m);
         string key = lua.Type(2) == LuaType.String ? lua.ToString(2, false) : null;
@@ -359,7 +359,7 @@ return function(f) return function(...) return check(f(...)) end end";
 
     static int StaticNewIndex(IntPtr L)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         LuaScriptMgr m = Of(L);
         string key = lua.Type(2) == LuaType.String ? lua.ToString(2, false) : null;
         for (ClassInfo c = ClassOfUpValue(lua, m); c != null; c = m.Registered(c.baseType))
@@ -402,7 +402,7 @@ return function(f) return function(...) return check(f(...)) end end";
     static int EqualsMeta(IntPtr L)
     {
         object a, b;
-        Lua lua = State(L);
+        KLua lua = State(L);
         lua.PushBoolean(TryGetNet(lua, 1, out a) && TryGetNet(lua, 2, out b) && Equals(a, b));
         return 1;
     }
@@ -410,7 +410,7 @@ return function(f) return function(...) return check(f(...)) end end";
     // require: the script text comes from the game through ScriptLoader.
     static int Searcher(IntPtr L)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         string name = lua.ToString(1, false);
         string text = ScriptLoader == null ? null : ScriptLoader(name);
         if (string.IsNullOrEmpty(text))
@@ -465,7 +465,7 @@ return function(f) return function(...) return check(f(...)) end end";
         {
             return n;
         }
-        Lua lua = State(L);
+        KLua lua = State(L);
         lua.PushLightUserData(ErrorMark);
         lua.Where(2);
         lua.PushString(error);
@@ -483,7 +483,7 @@ return function(f) return function(...) return check(f(...)) end end";
 
     static int Traceback(IntPtr L)
     {
-        Lua lua = State(L);
+        KLua lua = State(L);
         string message = lua.ToString(1, false) ?? "(error object is a " + lua.TypeName(1) + " value)";
         lua.Traceback(lua, message, 1);
         return 1;
@@ -492,12 +492,12 @@ return function(f) return function(...) return check(f(...)) end end";
     // ---- states ----
 
     /// <summary>The KeraLua view of a state or thread pointer (strings as UTF-8).</summary>
-    internal static Lua State(IntPtr L)
+    internal static KLua State(IntPtr L)
     {
-        Lua s;
+        KLua s;
         if (!states.TryGetValue(L, out s))
         {
-            s = Lua.FromIntPtr(L);
+            s = KLua.FromIntPtr(L);
             s.Encoding = Encoding.UTF8;
             states[L] = s;
         }
@@ -531,7 +531,7 @@ return function(f) return function(...) return check(f(...)) end end";
 
     // ---- the object table ----
 
-    void PushNet(Lua lua, object o)
+    void PushNet(KLua lua, object o)
     {
         bool shared = !o.GetType().IsValueType;
         int h;
@@ -569,7 +569,7 @@ return function(f) return function(...) return check(f(...)) end end";
     }
 
     /// <summary>The C# object of a userdata this bridge made.</summary>
-    internal static bool TryGetNet(Lua lua, int index, out object o)
+    internal static bool TryGetNet(KLua lua, int index, out object o)
     {
         o = null;
         if (lua.Type(index) != LuaType.UserData || lua.GetMetaField(index, "__cs") == LuaType.Nil)

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Text;
 using Object = UnityEngine.Object;
-using Global;
 using Engine;
 using Engine.Utility;
 
