@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: the frame loop (EngineLoop, a stand-in-only API for Run/ and the tests), Time,
+// Part of the stand-in for the Unity engine: the frame loop (FixedUpdate at fixed steps, then Update...) (EngineLoop, a stand-in-only API for Run/ and the tests), Time,
 // the object registries, destruction and coroutine scheduling. Time is simulated: realtimeSinceStartup is the sum of the
 // unscaled frame times handed to RunFrame.
 using System;
@@ -28,6 +28,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         static bool endOfFrame;
+        static float fixedTime;
 
         // Lets other stand-ins (the DOTween updater) run each frame without a MonoBehaviour; called after Time has advanced.
         public static event Action FrameBegin;
@@ -44,6 +45,9 @@ namespace UnityEngine
 
             foreach (var mb in behaviours.ToArray())
                 if (Live(mb) && !mb.started) { mb.started = true; StartMessage(mb); }
+            for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f; fixedTime -= Time.fixedDeltaTime)
+                foreach (var mb in behaviours.ToArray())
+                    if (Live(mb) && mb.started) mb.Send("FixedUpdate");
             foreach (var mb in behaviours.ToArray())
                 if (Live(mb) && mb.started) mb.Send("Update");
             NavMeshAgent.StepAll(Time.deltaTime);
@@ -80,6 +84,7 @@ namespace UnityEngine
             gameObjects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear();
             Time.Clear();
             Time.fixedDeltaTime = 0.02f;
+            fixedTime = 0f;
             Input.Clear();
             GUI.Clear();
             Application.Clear();
