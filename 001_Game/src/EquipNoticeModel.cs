@@ -170,7 +170,7 @@ public class EquipNoticeModel : BaseModel
             else if (item.itemType == 2 || item.itemType == 3)
             {
                 // Uses the whole stack of the first matching bag entry.
-                ProtoRequest.BagUseItem(equipList[0].pos, (uint)equipList[0].stack);
+                ProtoRequest.BagUseItem(equipList[0].pos, equipList[0].stack);
             }
         }
         else

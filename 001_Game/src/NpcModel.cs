@@ -91,7 +91,7 @@ public class NpcModel : BaseModel
         return m_LevelList;
     }
 
-    internal List<int> GetNpcTypeList(int count, int value)
+    internal List<int> GetNpcTypeList(int count, int value = 0)
     {
         m_TypeList.Clear();
         for (int i = 0; i < count; i++)

@@ -572,7 +572,7 @@ public class ProtoRequest
     {
         DataEntry.messageTipModel.PrivateMessageState = true;
         MainView.GetInstance().MessageTip.SetActive(true);
-        DataEntry.messageTipModel.chatParam.ChatType = GameLoader.Utils.CustomType.CHAT_TYPE.PRIVATE;
+        DataEntry.messageTipModel.chatParam.ChatType = CHAT_TYPE.PRIVATE;
         DataEntry.messageTipModel.chatParam.TargetPlayerId = targetId;
         Logger.Log("SendPrivateChat");
         if (voiceContent == null)
@@ -599,6 +599,19 @@ public class ProtoRequest
     {
         Proto_C2S_Scene_Player_relive proto = new Proto_C2S_Scene_Player_relive();
         proto.relive = (sbyte)state;
+        m_kNSM.SendMessage(proto);
+    }
+
+    // Reports a scene object's new state and position
+    public static void ReqObjStateChange(SCENE_OBJECT_TYPE objType, int objId, int state, float x, float y, float z)
+    {
+        Proto_C2S_Scene_Obj_status_change proto = new Proto_C2S_Scene_Obj_status_change();
+        proto.objtype = (sbyte)objType;
+        proto.objId = objId;
+        proto.status = (sbyte)state;
+        proto.posX = x;
+        proto.posY = y;
+        proto.posZ = z;
         m_kNSM.SendMessage(proto);
     }
 

@@ -6,7 +6,7 @@ public class Proto_S2C_Mail_Notice_new_mail : ProtoBase
 
 	public Proto_S2C_Mail_Notice_new_mail ()
 	{
-		m_ModId = (short)8;
+		m_ModId = (byte)8;
 		m_MsgId = 102;
 		m_ProtoId = 2150;
 	}

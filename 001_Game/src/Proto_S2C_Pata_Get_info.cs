@@ -12,7 +12,7 @@ public class Proto_S2C_Pata_Get_info : ProtoBase
 
 	public Proto_S2C_Pata_Get_info ()
 	{
-		m_ModId = (short)20;
+		m_ModId = (byte)20;
 		m_MsgId = 101;
 		m_ProtoId = 5221;
 	}

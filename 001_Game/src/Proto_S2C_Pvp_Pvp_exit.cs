@@ -7,7 +7,7 @@ public class Proto_S2C_Pvp_Pvp_exit : ProtoBase
 
 	public Proto_S2C_Pvp_Pvp_exit ()
 	{
-		m_ModId = (short)10;
+		m_ModId = (byte)10;
 		m_MsgId = 6;
 		m_ProtoId = 2566;
 	}

@@ -8,7 +8,7 @@ public class Proto_S2C_Pvp_Pvp_sign : ProtoBase
 
 	public Proto_S2C_Pvp_Pvp_sign ()
 	{
-		m_ModId = (short)10;
+		m_ModId = (byte)10;
 		m_MsgId = 2;
 		m_ProtoId = 2562;
 	}

@@ -10,7 +10,7 @@ public class Proto_S2C_Pvp_RetRobotInfo : ProtoBase
 
 	public Proto_S2C_Pvp_RetRobotInfo ()
 	{
-		m_ModId = (short)10;
+		m_ModId = (byte)10;
 		m_MsgId = 9;
 		m_ProtoId = 2569;
 	}

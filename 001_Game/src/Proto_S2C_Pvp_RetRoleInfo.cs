@@ -11,7 +11,7 @@ public class Proto_S2C_Pvp_RetRoleInfo : ProtoBase
 
 	public Proto_S2C_Pvp_RetRoleInfo ()
 	{
-		m_ModId = (short)10;
+		m_ModId = (byte)10;
 		m_MsgId = 7;
 		m_ProtoId = 2567;
 	}

@@ -8,7 +8,7 @@ public class Proto_S2C_Pvp_Victory_1v1 : ProtoBase
 
 	public Proto_S2C_Pvp_Victory_1v1 ()
 	{
-		m_ModId = (short)10;
+		m_ModId = (byte)10;
 		m_MsgId = 3;
 		m_ProtoId = 2563;
 	}

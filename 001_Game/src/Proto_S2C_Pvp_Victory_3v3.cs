@@ -10,7 +10,7 @@ public class Proto_S2C_Pvp_Victory_3v3 : ProtoBase
 
 	public Proto_S2C_Pvp_Victory_3v3 ()
 	{
-		m_ModId = (short)10;
+		m_ModId = (byte)10;
 		m_MsgId = 4;
 		m_ProtoId = 2564;
 	}

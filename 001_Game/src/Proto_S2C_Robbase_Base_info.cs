@@ -7,7 +7,7 @@ public class Proto_S2C_Robbase_Base_info : ProtoBase
 
 	public Proto_S2C_Robbase_Base_info ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 9;
 		m_ProtoId = 4617;
 	}

@@ -9,7 +9,7 @@ public class Proto_S2C_Robbase_Kill_change : ProtoBase
 
 	public Proto_S2C_Robbase_Kill_change ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 4;
 		m_ProtoId = 4612;
 	}

@@ -7,7 +7,7 @@ public class Proto_S2C_Robbase_Leave_award : ProtoBase
 
 	public Proto_S2C_Robbase_Leave_award ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 6;
 		m_ProtoId = 4614;
 	}

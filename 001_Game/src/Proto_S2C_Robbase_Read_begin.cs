@@ -10,7 +10,7 @@ public class Proto_S2C_Robbase_Read_begin : ProtoBase
 
 	public Proto_S2C_Robbase_Read_begin ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 22;
 		m_ProtoId = 4630;
 	}

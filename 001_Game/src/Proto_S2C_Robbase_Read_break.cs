@@ -7,7 +7,7 @@ public class Proto_S2C_Robbase_Read_break : ProtoBase
 
 	public Proto_S2C_Robbase_Read_break ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 24;
 		m_ProtoId = 4632;
 	}

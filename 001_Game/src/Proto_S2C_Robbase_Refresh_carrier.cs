@@ -7,7 +7,7 @@ public class Proto_S2C_Robbase_Refresh_carrier : ProtoBase
 
 	public Proto_S2C_Robbase_Refresh_carrier ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 11;
 		m_ProtoId = 4619;
 	}

@@ -7,7 +7,7 @@ public class Proto_S2C_Robbase_Rob_info : ProtoBase
 
 	public Proto_S2C_Robbase_Rob_info ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 2;
 		m_ProtoId = 4610;
 	}

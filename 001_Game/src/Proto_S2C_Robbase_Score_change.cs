@@ -8,7 +8,7 @@ public class Proto_S2C_Robbase_Score_change : ProtoBase
 
 	public Proto_S2C_Robbase_Score_change ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 3;
 		m_ProtoId = 4611;
 	}

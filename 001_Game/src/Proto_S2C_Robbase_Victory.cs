@@ -8,7 +8,7 @@ public class Proto_S2C_Robbase_Victory : ProtoBase
 
 	public Proto_S2C_Robbase_Victory ()
 	{
-		m_ModId = (short)18;
+		m_ModId = (byte)18;
 		m_MsgId = 5;
 		m_ProtoId = 4613;
 	}

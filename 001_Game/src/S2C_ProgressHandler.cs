@@ -7,7 +7,7 @@ public class Proto_S2C_Progress_Challenge_update : ProtoBase
 
 	public Proto_S2C_Progress_Challenge_update ()
 	{
-		m_ModId = (short)7;
+		m_ModId = (byte)7;
 		m_MsgId = 10;
 		m_ProtoId = 1802;
 	}
@@ -29,7 +29,7 @@ public class Proto_S2C_Progress_Progress_resp : ProtoBase
 
 	public Proto_S2C_Progress_Progress_resp ()
 	{
-		m_ModId = (short)7;
+		m_ModId = (byte)7;
 		m_MsgId = 2;
 		m_ProtoId = 1794;
 	}
@@ -86,7 +86,7 @@ public class Proto_S2C_Progress_Progress_update : ProtoBase
 
 	public Proto_S2C_Progress_Progress_update ()
 	{
-		m_ModId = (short)7;
+		m_ModId = (byte)7;
 		m_MsgId = 3;
 		m_ProtoId = 1795;
 	}
@@ -106,7 +106,7 @@ public class Proto_S2C_Progress_RspActStatus : ProtoBase
 
 	public Proto_S2C_Progress_RspActStatus ()
 	{
-		m_ModId = (short)7;
+		m_ModId = (byte)7;
 		m_MsgId = 9;
 		m_ProtoId = 1801;
 	}
@@ -139,7 +139,7 @@ public class Proto_S2C_Progress_RspBuyChallengeTimes : ProtoBase
 
 	public Proto_S2C_Progress_RspBuyChallengeTimes ()
 	{
-		m_ModId = (short)7;
+		m_ModId = (byte)7;
 		m_MsgId = 5;
 		m_ProtoId = 1797;
 	}
@@ -160,7 +160,7 @@ public class Proto_S2C_Progress_RspChapterReward : ProtoBase
 
 	public Proto_S2C_Progress_RspChapterReward ()
 	{
-		m_ModId = (short)7;
+		m_ModId = (byte)7;
 		m_MsgId = 7;
 		m_ProtoId = 1799;
 	}

@@ -8,7 +8,7 @@ public class Proto_S2C_Role_AttrNotice : ProtoBase
 
 	public Proto_S2C_Role_AttrNotice ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 19;
 		m_ProtoId = 1299;
 	}
@@ -44,7 +44,7 @@ public class Proto_S2C_Role_ExprChange : ProtoBase
 
 	public Proto_S2C_Role_ExprChange ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 10;
 		m_ProtoId = 1290;
 	}
@@ -68,7 +68,7 @@ public class Proto_S2C_Role_MoneyUpdate : ProtoBase
 
 	public Proto_S2C_Role_MoneyUpdate ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 5;
 		m_ProtoId = 1285;
 	}
@@ -90,7 +90,7 @@ public class Proto_S2C_Role_RetAcceptVigour : ProtoBase
 
 	public Proto_S2C_Role_RetAcceptVigour ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 21;
 		m_ProtoId = 1301;
 	}
@@ -111,7 +111,7 @@ public class Proto_S2C_Role_RetBuyVigour : ProtoBase
 
 	public Proto_S2C_Role_RetBuyVigour ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 18;
 		m_ProtoId = 1298;
 	}
@@ -132,7 +132,7 @@ public class Proto_S2C_Role_RetNoticeRedInfo : ProtoBase
 
 	public Proto_S2C_Role_RetNoticeRedInfo ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 101;
 		m_ProtoId = 1381;
 	}
@@ -173,7 +173,7 @@ public class Proto_S2C_Role_RetRoleInfo : ProtoBase
 
 	public Proto_S2C_Role_RetRoleInfo ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 4;
 		m_ProtoId = 1284;
 	}
@@ -226,7 +226,7 @@ public class Proto_S2C_Role_RetRoleInfoList : ProtoBase
 
 	public Proto_S2C_Role_RetRoleInfoList ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 16;
 		m_ProtoId = 1296;
 	}
@@ -263,7 +263,7 @@ public class Proto_S2C_Role_RetRolePanel : ProtoBase
 
 	public Proto_S2C_Role_RetRolePanel ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 2;
 		m_ProtoId = 1282;
 	}
@@ -300,7 +300,7 @@ public class Proto_S2C_Role_RetRoleSkill : ProtoBase
 
 	public Proto_S2C_Role_RetRoleSkill ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 12;
 		m_ProtoId = 1292;
 	}
@@ -334,7 +334,7 @@ public class Proto_S2C_Role_RetRoleSkillUp : ProtoBase
 
 	public Proto_S2C_Role_RetRoleSkillUp ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 14;
 		m_ProtoId = 1294;
 	}
@@ -356,7 +356,7 @@ public class Proto_S2C_Role_VigourInfo : ProtoBase
 
 	public Proto_S2C_Role_VigourInfo ()
 	{
-		m_ModId = (short)5;
+		m_ModId = (byte)5;
 		m_MsgId = 22;
 		m_ProtoId = 1302;
 	}

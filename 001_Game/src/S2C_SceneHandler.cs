@@ -13,7 +13,7 @@ public class Proto_S2C_Scene_Ai_move : ProtoBase
 
 	public Proto_S2C_Scene_Ai_move ()
 	{
-		m_ModId = (short)2;
+		m_ModId = (byte)2;
 		m_MsgId = 50;
 		m_ProtoId = 562;
 	}
@@ -44,7 +44,7 @@ public class Proto_S2C_Scene_Ai_move_stop : ProtoBase
 
 	public Proto_S2C_Scene_Ai_move_stop ()
 	{
-		m_ModId = (short)2;
+		m_ModId = (byte)2;
 		m_MsgId = 52;
 		m_ProtoId = 564;
 	}
@@ -71,7 +71,7 @@ public class Proto_S2C_Scene_Auto_shoot : ProtoBase
 
 	public Proto_S2C_Scene_Auto_shoot ()
 	{
-		m_ModId = (short)2;
+		m_ModId = (byte)2;
 		m_MsgId = 82;
 		m_ProtoId = 594;
 	}
@@ -96,7 +96,7 @@ public class Proto_S2C_Scene_Broadcast_turn_card : ProtoBase
 
 	public Proto_S2C_Scene_Broadcast_turn_card ()
 	{
-		m_ModId = (short)2;
+		m_ModId = (byte)2;
 		m_MsgId = 33;
 		m_ProtoId = 545;
 	}

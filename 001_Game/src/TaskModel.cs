@@ -328,7 +328,7 @@ public class TaskModel : BaseModel
     {
         for (int i = 0; i < TaskInfoList.Count; i++)
         {
-            if (GetTaskVoById(TaskInfoList[i].taskId).type == (int)TASK_TYPE.GUILD)
+            if (GetTaskVoById(TaskInfoList[i].taskId).type == (int)TASK_TYPE.GUILD_RING)
             {
                 return GetTaskVoById(TaskInfoList[i].taskId);
             }
@@ -380,7 +380,7 @@ public class TaskModel : BaseModel
     {
         TaskVo vo = GetTaskVoById(taskId);
         //公会任务
-        if (vo.type == (int)TASK_TYPE.GUILD)
+        if (vo.type == (int)TASK_TYPE.GUILD_RING)
         {
             RingTaskAwardVo ringAwardTemp = GetRingAwardVoByRingCnt(CurrentRing);
             List<TaskRewardVo> rewardList = ringAwardTemp.baseRewardList;

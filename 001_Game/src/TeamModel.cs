@@ -370,7 +370,7 @@ public class TeamModel : BaseModel
         SceneVo sceneVo = DataEntry.sceneModel.GetSceneVo(m_iInviteSceneProtoId);
         string alertString = "";
 
-        if (DataEntry.roleModel.SceneType == (int)SCENE_TYPE.FREEBEING && DataEntry.roleModel.Lv >= DataEntry.funcModel.GetFuncVoByModule((int)FUNCTION_TYPE.INVITE).activeParam)
+        if (DataEntry.roleModel.SceneType == (int)SCENE_TYPE.SCENE_CITY && DataEntry.roleModel.Lv >= DataEntry.funcModel.GetFuncVoByModule((int)FUNCTION_TYPE.INVITE).activeParam)
         {
             if (sceneVo != null)
             {

@@ -197,6 +197,11 @@ namespace Engine
 		    return new Color( 1, 1, 1, 1 );
 	    }
 
+	    public Color GetQualityColor(QualityType quality)
+	    {
+		    return GetQualityColor((int)quality);
+	    }
+
 	    /// <summary>
 	    /// Hex counterparts of GetQualityColor's colours, with the same fallback to white for
 	    /// unknown qualities.
