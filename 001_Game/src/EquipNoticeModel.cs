@@ -31,7 +31,7 @@ public class EquipNoticeModel : BaseModel
         m_kEquipListCopy = new ArrayList();
  		// Registered in the constructor, so the rescan is active as soon as InitModels creates
  		// this model.
- 		Engine.GameDispatcher.AddEventListener (Engine.CSharpGameEvent.C2C_LEVEL_UP, GetItemFromByByLvUp);
+ 		Engine.GameDispatcher.AddEventListener (Engine.CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_LV, GetItemFromByByLvUp);
     }
 
     public ArrayList EquipList

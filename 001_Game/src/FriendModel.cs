@@ -344,7 +344,7 @@ public class FriendModel : BaseModel
     
     private void OnNewMail(ProtoBase protoData)
     {
-        Proto_p_mail_info userData = protoData as Proto_p_mail_info;
+        Proto_p_mail_info userData = (protoData as Proto_S2C_Mail_Notice_new_mail).mail;
         if (userData != null)
         {
             m_mailList.Add(userData);

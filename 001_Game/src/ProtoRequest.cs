@@ -522,7 +522,7 @@ public class ProtoRequest
 
     public static void ReqGetDailyTaskAward(int taskId)
     {
-        Proto_C2S_Task_Forgo_task proto = new Proto_C2S_Task_Forgo_task();
+        Proto_C2S_Task_Sumbit_task proto = new Proto_C2S_Task_Sumbit_task();
         proto.taskId = (short)taskId;
         m_kNSM.SendMessage(proto);
     }
@@ -1325,6 +1325,7 @@ public class ProtoRequest
 
     public static void On_Proto_C2S_Pata_Reset()
     {
+        var proto = new Proto_C2S_Pata_Reset();
         m_kNSM.SendMessage(proto);
     }
 

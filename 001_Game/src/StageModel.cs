@@ -48,6 +48,10 @@ public class StageModel : BaseModel {
         m_baoxiangList = new List<Proto_p_chapter_info>();
         m_actStatus = new List<Proto_p_chapter_info>();
         m_challengeList = new List<Proto_p_challenge_info>();
+        ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Progress_Progress_resp, OnStageProgressInfo);
+        ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Progress_Progress_update, OnStageProgressUpdate);
+        ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Progress_RspChapterReward, onGetBaoxiang);
+        ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Progress_RspActStatus, onActStatus);
     }
 
     // +++++++ 数据解析 +++++++

@@ -76,7 +76,7 @@ public class TaskModel : BaseModel
         ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Task_One_task, OnSingleTaskInfoUpdate);
         ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Guild_Loop_task_info, OnRingTaskInfoArrive);
         ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Guild_Loop_reward, OnLoopRewardInfoArrive);
-        ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Task_Sumbit_task_result, OnSumbitTaskResult);
+        ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Task_Sumbit_task_result, OnSubmitResultArrive);
 
         TaskInfoList = new List<Proto_p_task_info>();
 
