@@ -590,7 +590,7 @@ public class ProtoRequest
     public static void ReqVoiceData(uint voiceId)
     {
         Proto_C2S_Chat_Get_voice_msg proto = new Proto_C2S_Chat_Get_voice_msg();
-        proto.voice_id = (sbyte)voiceId;
+        proto.voice_id = (int)voiceId;
         m_kNSM.SendMessage(proto);
     }
 
