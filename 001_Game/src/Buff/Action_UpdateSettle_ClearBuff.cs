@@ -22,7 +22,7 @@ namespace Buff
         {
             // Entries with id 0 or less are always kept; m_nice of -1 removes every positive-id
             // buff regardless of nice. m_who is not used here.
-            Singleton<SkillSettle>.Instance.listBuff.RemoveAll((SkillBuffVo X) => X.id > 0 && (m_nice == -1 || DataEntry.buffModel.GetConfig(X.id).nice == m_nice));
+            Singleton<SkillSettle>.Instance.listBuff.RemoveAll(X => X.id > 0 && (m_nice == -1 || DataEntry.buffModel.GetConfig(X.id).nice == m_nice));
             return true;
         }
 
