@@ -3,6 +3,7 @@ using Game;
 using LitJson;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Security;
 using UnityEngine.UI;
 using DG.Tweening;
 #if UNITY_EDITOR

@@ -32,6 +32,7 @@ namespace UnityEngine
         public static string dataPath { get; private set; } = Path.Combine(Directory.GetCurrentDirectory(), "Data");
         public static string persistentDataPath { get; private set; } = Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
         public static bool quitRequested { get; private set; }
+        public static int targetFrameRate { get; set; } = -1;
 
         public static void SetPaths(string dataPath, string persistentDataPath)
         {
@@ -47,6 +48,7 @@ namespace UnityEngine
         {
             logCallback = null;
             quitRequested = false;
+            targetFrameRate = -1;
             platform = RuntimePlatform.WindowsPlayer;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
