@@ -18,7 +18,7 @@ namespace AI
 		public override bool Run(EntityBase obj)
 		{
 			 // Any other entity fails, even if its AutoFight is set.
-			 bool isAuto = obj.AutoFight && obj == EntityMainRole.Instance;
+			 bool isAuto = obj.AutoFight != RoleConst.AUTO_FIGHT_STATE.DISABLE && obj == EntityMainRole.Instance;
 			return Result(isAuto);
 		}
 	}
