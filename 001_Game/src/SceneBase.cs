@@ -851,6 +851,7 @@ public class SceneBase : ITick {
         m_protoMediator.AddCmdListener(ProtoMap.ID_S2C_Scene_Judge_addobj, On_S2C_Scene_Judge_addobj);
         m_protoMediator.AddCmdListener(ProtoMap.ID_S2C_Scene_Judge_removeobj, On_S2C_Scene_Judge_removeobj);
         m_protoMediator.AddCmdListener(ProtoMap.ID_S2C_Scene_Obj_sync, On_S2C_Scene_Obj_sync);
+        m_protoMediator.AddCmdListener(ProtoMap.ID_S2C_Scene_Trigger_sync, proto => m_triggerMgr.SyncIn(proto as Proto_S2C_Scene_Trigger_sync));
     }
 
     void On_Scene_Update_avatar(ProtoBase proto)
@@ -904,6 +905,7 @@ public class SceneBase : ITick {
         m_protoMediator.RemoveCmdListener(ProtoMap.ID_S2C_Scene_Judge_addobj);
         m_protoMediator.RemoveCmdListener(ProtoMap.ID_S2C_Scene_Judge_removeobj);
         m_protoMediator.RemoveCmdListener(ProtoMap.ID_S2C_Scene_Obj_sync);
+        m_protoMediator.RemoveCmdListener(ProtoMap.ID_S2C_Scene_Trigger_sync);
     }
 
     void On_S2C_Scene_Human_viewin(ProtoBase proto)
