@@ -42,5 +42,13 @@ namespace UnityEngine
         internal static System.Random rng = new System.Random();
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                double a = rng.NextDouble() * 2 * System.Math.PI, r = System.Math.Sqrt(rng.NextDouble());
+                return new Vector2((float)(r * System.Math.Cos(a)), (float)(r * System.Math.Sin(a)));
+            }
+        }
     }
 }
