@@ -12,6 +12,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Emit(LogType.Log, message?.ToString() ?? "Null", "");
+        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Emit(LogType.Warning, message?.ToString() ?? "Null", "");
         public static void LogError(object message) => Emit(LogType.Error, message?.ToString() ?? "Null", "");
         internal static void LogException(Exception e) => Emit(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace ?? "");

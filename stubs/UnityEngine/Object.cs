@@ -58,6 +58,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType<Object>().FirstOrDefault(o => type.IsInstanceOfType(o));
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
