@@ -196,7 +196,7 @@ public class SkillSettle : Singleton<SkillSettle>
         {
             kDefender.AniDie(kAttacker);
             if (kAttacker != null)
-                kAttacker.GetAIMemory().ChooseTarget((int)ChooseRule.Hp, (int)TargetType.Enemy, 0); 
+                kAttacker.GetAIMemory().ChooseTarget((int)AICampJudge.enemy, 1, 0); 
         }
 
         AddBuff();

@@ -32,7 +32,7 @@ namespace AI
 
         public override void On_Enter(EntityBase obj)
         {
-            SkillConfigData scfg = DataEntry.skillModel.GetSkillConfig(m_skillId, m_skillLv);
+            SkillVo scfg = DataEntry.skillModel.GetSkillConfig(m_skillId, m_skillLv);
             if (null == scfg)
                 return;
             AIMemory memory = obj.GetAIMemory();

@@ -49,7 +49,7 @@ namespace AI
             {
                 int skillId = m_skillIdList[i];
                 int skillLv = m_skillLvList[i];
-                SkillConfigData scfg = DataEntry.skillModel.GetSkillConfig(skillId, skillLv);
+                SkillVo scfg = DataEntry.skillModel.GetSkillConfig(skillId, skillLv);
                 if (null == scfg)
                     continue;
                 memory.availableSkillDic[skillId] = skillLv;

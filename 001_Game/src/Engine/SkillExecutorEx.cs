@@ -77,7 +77,7 @@ namespace Engine
 
         private void CancelEffect()
         {
-            SkillEffectCtrl.Instance.CancelAllCanBreakEffect(true);
+            SkillEffectCtrl.Instance.CancelAllCanBreakEffect(true, _caster.gid);
         }
 
         private void CancelBlink()
