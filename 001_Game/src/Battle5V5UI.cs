@@ -330,10 +330,10 @@ public class Battle5V5UI : Singleton<Battle5V5UI>
         for (int i = 0; i < guardTowers.Count; i++)
         {
             int guardId = guardTowers[i];
-            Entity5v5GuardTower data = Engine.EntityManager.GetInstance().GetEntity(guardId) as Entity5v5GuardTower;
+            Entity5v5GuardTower data = EntityManager.GetInstance().GetEntity(guardId) as Entity5v5GuardTower;
             if (data.camp == Tower5v5TeamType.BLUE)
             {
-                if (data.towerType == (int)Tower5v5TowerType.NEXUS)
+                if (data.towerType == (int)Tower5v5TowerType.Base)
                 {
                     towerGameObj = m_blueNexus;
                 }
@@ -347,7 +347,7 @@ public class Battle5V5UI : Singleton<Battle5V5UI>
             }
             else
             {
-                if (data.towerType == (int)Tower5v5TowerType.NEXUS)
+                if (data.towerType == (int)Tower5v5TowerType.Base)
                 {
                     towerGameObj = m_redNexus;
                 }
@@ -363,7 +363,7 @@ public class Battle5V5UI : Singleton<Battle5V5UI>
 
             RectTransform rect = (RectTransform)towerGameObj.transform;
 
-            if (data.towerType == (int)Tower5v5TowerType.NEXUS)
+            if (data.towerType == (int)Tower5v5TowerType.Base)
             {
                 rect.anchoredPosition = new Vector2(data.position.z * 2.6f - 210.0f, -(data.position.x * 2.5f + 75.0f));
             }

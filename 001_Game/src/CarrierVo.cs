@@ -17,6 +17,9 @@ public class CarrierVo : IConfig<int>
     public float attFactor;
     public float defFactor;
     public int effect;
+
+    // The carrier the main role drives now; its skill is the role's carrier skill.
+    public static int const_monster_self_id { get { return EntityMainRole.Instance.CarrierId; } }
     public int GetKey()
     {
         return this.id;

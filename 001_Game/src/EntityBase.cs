@@ -742,7 +742,7 @@ public class EntityBase : EventDispatcher
 		ActionBegin_Const(ACT_1_ID,true);
 	}
 	
-	public virtual void AIAimAt( Vector3 pos, SkillCallBack1 callback )
+	public virtual void AIAimAt( Vector3 pos, SkillCallBack1 callback = null )
 	{
 		m_autoAimDirection = pos - this.position;
 		
@@ -750,7 +750,7 @@ public class EntityBase : EventDispatcher
 		SetAutoAimTime(Time.time);
 	}
 	
-	public virtual void AIAimAt( EntityBase obj, SkillCallBack1 callback )
+	public virtual void AIAimAt( EntityBase obj, SkillCallBack1 callback = null )
 	{
         if (obj == null)
         {
@@ -1697,7 +1697,7 @@ public class EntityBase : EventDispatcher
 
 	#endregion
 	
-	public bool AIUseSkill(bool bMoveStop)
+	public bool AIUseSkill(bool bMoveStop = false)
 	{
 		bool newbeginTry = AIUseSkill_(bMoveStop);
 		if (entityType == (int)ROLE_TYPE.BOSS_TYPE)
@@ -1826,7 +1826,7 @@ public class EntityBase : EventDispatcher
         SkillCtrl.InitTick();
     }
 
-	public virtual bool UseSkill(int id, int lv, int camp, EntityBase target, Vector3? preBeginPos, Vector3? preBeginDir, Vector3? preEndPos, int comboId=0)
+	public virtual bool UseSkill(int id, int lv, int camp, EntityBase target = null, Vector3? preBeginPos = null, Vector3? preBeginDir = null, Vector3? preEndPos = null, int comboId=0)
 	{
         SkillInfo skillInfo = DataEntry.skillsModel.GetSkillInfo(id);
         if (null != skillInfo && CanUseSkill(skillInfo))
@@ -3006,7 +3006,7 @@ public class EntityBase : EventDispatcher
     {
         if (m_kHud != null)
         {
-            if (1 == (type & (int)(UGUIHUDManager.HIT_TYPE.BLOCK)))
+            if (1 == (type & 1))
             {
                 m_kHud.ApplyHitResult(UGUIHUDManager.HIT_RESULT.BLOCK);
             }
@@ -3209,7 +3209,7 @@ public class EntityBase : EventDispatcher
 		}
 	}
 
-	public void Remember_Ataacked(EntityBase attacker, int damage)
+	public void Remember_Ataacked(EntityBase attacker, int damage = 0)
 	{
         AIMemory m = GetAIMemory();
         if (m != null)

@@ -114,7 +114,7 @@ public class EntityCollect : EntityBase
     /// <param name="entity">交互入口</param>
     public override void OnInteractive(EntityBase entity, bool isDelay = true)
     {
-        if (m_ConfigVo.getEvent == (int)CollectGetEvent.CGE_CLICK)
+        if (m_ConfigVo.getEvent == (int)CollectGetEvent.CGE_SCENE_CALLBACK)
         {
             DoSceneCallBack(entity);
             return;

@@ -92,7 +92,7 @@ public class EntityMonster : EntityMoveable
             ShowBornEffect();
         }
 
-        if (SceneController.Instance.CurrentScene.SceneType == SCENE_TYPE.SOLO_TOWER_5V5 && m_isBoss)
+        if (SceneController.Instance.CurrentScene.SceneType == SCENE_TYPE.SCENE_PVE_PATA && m_isBoss)
         {
             InitEntityAttrs((int)Proto_obj_attr.obj_attr_hp, DataEntry.pataModel.PataInfo.boss_hp_per / 10000.0f * monsterVo.maxhp, 0f);
         }

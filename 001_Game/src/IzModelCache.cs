@@ -81,7 +81,7 @@ public class IzModelCache
 			IzModelCache.ms_kSig.GetModel( urlStrs[i], fnLoaded, urlStrs[i], priority, isPreload );
 		}
 	}
-	public void GetModel( string strURL, ON_MODEL_LOADED fnLoaded, object kArg, ushort priority, bool isPreload = false)
+	public void GetModel( string strURL, ON_MODEL_LOADED fnLoaded, object kArg = null, ushort priority = ResourceManager.DEFAULT_PRIORITY, bool isPreload = false)
 	{
 		MarkLastUseTime (strURL, DateTime.Now);
 		AddSceneModel (strURL);

@@ -403,7 +403,7 @@ public class ModAction : MonoBehaviour
 
     void OnBorn_CameraReset(AnimationEvent evt)
     {
-        CameraCtrl controller = Singleton<CameraMgr>.Instance.CameraCtrl;
+        FbCamera controller = Singleton<CameraMgr>.Instance.CameraCtrl;
         controller.followingType = FOLLOWING_TYPE.ENTITY;
 
         FbCamera.STATE_TWEENING_CALLBACK h = (kArg) =>

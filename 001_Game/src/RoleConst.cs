@@ -11,6 +11,9 @@ public class RoleConst
 
     public const int COUNT_ATTR = 25;
 
+    public const int MAX_USER_SKILLS = 4;           // 技能位 1..3; 4 is the carrier's skill
+    public const int USING_SKILL_MAX_SPACE = 333;   // ms after a skill the role still counts as using it
+
     // 属性ID 对应属性表头
     public const int ATTR_MAXHP = 1; /**最大生命**/
     public const int ATTR_HP = 2; /**当前生命**/

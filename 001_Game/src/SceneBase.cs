@@ -1462,7 +1462,7 @@ public class SceneBase : ITick {
     {
         TriggerNode condition = new Condition_Timer();
         condition.Init(delay, 1, 0f);
-        condition.m_id = TriggerType.TriggerTimer;
+        condition.m_id = 3;
         m_triggerMgr.AddTrigger(condition, action, order);
     }
 

@@ -41,16 +41,16 @@ public class SceneView : MonoBehaviour
 
     private void Start()
     {
-        Component[] arrScript = this.gameObject.GetComponentsInChildren(typeof(MoveScript), true);
+        Component[] arrScript = this.gameObject.GetComponentsInChildren(typeof(AnimationScript), true);
         for (int i = 0; i < arrScript.Length; ++i)
         {
-            MoveScript script = arrScript[i] as MoveScript;
+            AnimationScript script = arrScript[i] as AnimationScript;
             if (string.IsNullOrEmpty(script.strSoundName) == true)
             {
                 continue;
             }
 
-            SoundManager.Instance.PlaySound(script.strSoundName, SOUND_TYPE.HINT_OBJ, script.gameObject, true, true);
+            SoundManager.Instance.PlaySound(script.strSoundName, 1, script.gameObject, true, true);
         }
     }
 

@@ -10,8 +10,8 @@ public class Tower5v5MemberType
 
 public class Tower5v5TeamType
 {
-    public static readonly int RED = 11;
-    public static readonly int BLUE = 12;
+    public const int RED = 11;
+    public const int BLUE = 12;
 }
 
 /// <summary>

@@ -10,6 +10,6 @@ namespace Engine.Utility
 
     public enum EntityAttribute
     {
-        CURHP = Engine.FIGHT_STAT.FIGHT_HP,
+        CURHP = (int)Engine.FIGHT_STAT.FIGHT_HP,
     }
 }

@@ -372,7 +372,7 @@ namespace UGUIHud
             if (entity.GetAttribute((int)PropertyType.PT_SHIELD) > 0f) m_kAmmorBar.SetActiveExt(true);
 
             //主角血槽
-            if (type == HUD_TYPE.MAINROLE || type == HUD_TYPE.PET)
+            if (type == HUD_TYPE.PET)
             {
                 m_kPlayerTitleNode.SetActiveExt(false);
                 m_kPlayerNameNode.SetActiveExt(false);
