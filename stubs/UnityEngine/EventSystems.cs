@@ -1,5 +1,6 @@
 // Part of the stand-in for the Unity engine: UnityEngine.EventSystems (UIBehaviour, EventSystem, pointer event data, handler
-// interfaces). EventSystem.Click and EventSystem.Drag are stand-in-only helpers that deliver a player's click or drag to a UI object.
+// interfaces). EventSystem.Click and EventSystem.Drag are stand-in-only helpers that deliver a player's click or drag (pointer
+// down, drag, pointer up) to a UI object.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -30,6 +31,10 @@ namespace UnityEngine.EventSystems
 
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -57,6 +62,14 @@ namespace UnityEngine.EventSystems
             return null;
         }
 
+        // Hands the event to the enabled T handlers of the object that HandlerOf picks.
+        static void Send<T>(GameObject go, System.Action<T> send)
+        {
+            var target = HandlerOf<T>(go);
+            if (target != null)
+                foreach (var h in target.GetComponents<T>()) if (!(h is Behaviour b) || b.isActiveAndEnabled) send(h);
+        }
+
         static bool PassesFilters(GameObject go, Vector2 position)
         {
             for (var t = go.transform; t != null; t = t.parent)
@@ -76,12 +89,16 @@ namespace UnityEngine.EventSystems
             var target = HandlerOf<IPointerClickHandler>(go) ?? HandlerOf<Selectable>(go) ?? go;
             var selectables = target.GetComponents<Selectable>();
             foreach (var s in selectables) s.OnPointerEnter(data);
+            Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
             foreach (var s in selectables) s.OnPointerDown(data);
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             if (current != null && selectables.Length > 0) current.selected = target;
             foreach (var s in selectables) s.OnPointerUp(data);
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             var handlers = target.GetComponents<IPointerClickHandler>();
             foreach (var h in handlers) if (!(h is Behaviour b) || b.isActiveAndEnabled) h.OnPointerClick(data);
             foreach (var s in selectables) s.OnPointerExit(data);
+            Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
             return handlers.Length > 0;
         }
 
@@ -90,6 +107,7 @@ namespace UnityEngine.EventSystems
         {
             if (!Alive(go) || !go.activeInHierarchy) return;
             var data = new PointerEventData(current) { button = PointerEventData.InputButton.Left, position = from, pressPosition = from };
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             var begin = HandlerOf<IBeginDragHandler>(go);
             if (begin != null) foreach (var h in begin.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
             var drag = HandlerOf<IDragHandler>(go);
@@ -100,6 +118,7 @@ namespace UnityEngine.EventSystems
             }
             var end = HandlerOf<IEndDragHandler>(go);
             if (end != null) foreach (var h in end.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         }
     }
 }

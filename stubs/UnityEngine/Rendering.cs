@@ -194,7 +194,7 @@ namespace UnityEngine
 
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour { public float scaleFactor { get; set; } = 1f; }
-    public sealed class CanvasRenderer : Component { }
+    public sealed class CanvasRenderer : Component { public void Clear() { } }
 
     public sealed class ParticleSystem : Component
     {

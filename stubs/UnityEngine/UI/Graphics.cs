@@ -100,7 +100,10 @@ namespace UnityEngine.UI
 
         // No renderer: the alpha is set at once.
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => canvasColor.a = alpha;
+        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>();
         public virtual void SetAllDirty() { }
+        public virtual void SetVerticesDirty() { }
+        public virtual void SetMaterialDirty() { }
         public virtual void SetNativeSize() { }
 
         // One quad over the rect, in the graphic's color.
