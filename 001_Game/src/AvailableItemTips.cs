@@ -70,8 +70,8 @@ public static class AvailableItemTips
         m_kOpenQueue = new Queue<AvailableItem>();
 
         m_btnClose.onClick.AddListener(OnBtnCloseClick);
-        UGUIEventHandlerBase.AddListener(m_imgIcon.gameObject, UGUIEventType.eUET_TOUCH_START, OnItemClick);
-        UGUIEventHandlerBase.AddListener(m_txtTip.gameObject, UGUIEventType.eUET_TOUCH_START, OnItemClick);
+        UGUIEventHandlerBase.AddListener(m_imgIcon.gameObject, UGUIEventType.EU_POINTERDOWN, OnItemClick);
+        UGUIEventHandlerBase.AddListener(m_txtTip.gameObject, UGUIEventType.EU_POINTERDOWN, OnItemClick);
         root.SetActiveExt(false);
     }
 

@@ -133,8 +133,8 @@ public class Battle5V5ResultUI : Singleton<Battle5V5ResultUI>
     public void StartUp()
     {
         m_myRoleId = DataEntry.roleModel.RoleId;
-        UGUIEventHandlerBase.AddSingleListener(m_rewardPanel, UGUIExtend.UGUIEventType.OnPointerDown, PanelCallBack);
-        UGUIEventHandlerBase.AddSingleListener(m_btnConfirm, UGUIExtend.UGUIEventType.OnPointerDown, BtnConfirmCallBack);
+        UGUIEventHandlerBase.AddSingleListener(m_rewardPanel, UGUIExtend.UGUIEventType.EU_POINTERDOWN, PanelCallBack);
+        UGUIEventHandlerBase.AddSingleListener(m_btnConfirm, UGUIExtend.UGUIEventType.EU_POINTERDOWN, BtnConfirmCallBack);
     }
 
     /// <summary>
@@ -336,7 +336,7 @@ public class Battle5V5ResultUI : Singleton<Battle5V5ResultUI>
             GameObject btnAddFrd = target.transform.FindChild("btnAddFrd").gameObject;
             if (entity.entityType != EntityType.NPC_ROBOT)
             {
-                UGUIEventHandlerBase.AddSingleListener(btnAddFrd, UGUIExtend.UGUIEventType.OnPointerDown, (GameObject go, BaseEventData evt) => BtnAddFrdCallBack(roleId));
+                UGUIEventHandlerBase.AddSingleListener(btnAddFrd, UGUIExtend.UGUIEventType.EU_POINTERDOWN, (GameObject go, BaseEventData evt) => BtnAddFrdCallBack(roleId));
             }
 
             GameObject name = target.transform.FindChild("name").gameObject;

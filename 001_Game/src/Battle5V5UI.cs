@@ -133,7 +133,7 @@ public class Battle5V5UI : Singleton<Battle5V5UI>
         m_targetIcon = m_targetInfo.transform.FindChild("targetIcon").gameObject;
         m_sliderEnemyHp = m_targetInfo.transform.FindChild("sliderEnemyHp").gameObject;
 
-        UGUIEventHandlerBase.AddListener(m_btnSetting, UGUIExtend.UGUIEventType.Click, BackBtnCallBack);
+        UGUIEventHandlerBase.AddListener(m_btnSetting, UGUIExtend.UGUIEventType.EU_POINTERCLICK, BackBtnCallBack);
 
         SetActive(true);
 

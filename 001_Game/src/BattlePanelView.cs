@@ -220,7 +220,7 @@ public class BattlePanelView : Singleton<BattlePanelView>
 
         m_BackBtnCP = m_BackBtnObj.GetComponent<Button>();
 
-        UGUIEventHandlerBase.AddListener(m_BackBtnObj, UGUIExtend.UGUIEventType.Click, BackBtnCallBack);
+        UGUIEventHandlerBase.AddListener(m_BackBtnObj, UGUIExtend.UGUIEventType.EU_POINTERCLICK, BackBtnCallBack);
 
         m_AutoFightBtnObj = m_BattlePanelObj.transform.FindChild("BattlebtnAutoFight").gameObject;
 
@@ -230,13 +230,13 @@ public class BattlePanelView : Singleton<BattlePanelView>
 
         m_Image_zhandoubtObj = m_AutoFightBtnObj.transform.FindChild("Image_zhandoubt").gameObject;
 
-        UGUIEventHandlerBase.AddListener(m_AutoFightBtnObj, UGUIExtend.UGUIEventType.LongPress, AutoFightCallBack);
+        UGUIEventHandlerBase.AddListener(m_AutoFightBtnObj, UGUIExtend.UGUIEventType.EU_LONGPRESS, AutoFightCallBack);
 
         m_ZhanjiBtnObj = m_BattlePanelObj.transform.FindChild("BattleZhanjiBtn").gameObject;
 
         m_ButtonZhanji = m_ZhanjiBtnObj.GetComponent<Button>();
 
-        UGUIEventHandlerBase.AddListener(m_ZhanjiBtnObj, UGUIExtend.UGUIEventType.Click, OnZhanjiBtnClick);
+        UGUIEventHandlerBase.AddListener(m_ZhanjiBtnObj, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnZhanjiBtnClick);
 
         //战斗状态
         m_ShijianNode = m_BattlePanelObj.transform.FindChild("shijianNode").gameObject;

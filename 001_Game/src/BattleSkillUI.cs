@@ -136,7 +136,7 @@ public class BattleSkillUI : BattleBaseUI
         m_strSkillCDTextCPText = m_SkillCDTextCP[4].text;
 
         m_ComboObj = m_gameObj.transform.FindChild("btnCombo").gameObject;
-        UGUIEventHandlerBase.AddListener(m_ComboObj, UGUIExtend.UGUIEventType.POINTERDOWN, ComboBtnObjCallback);
+        UGUIEventHandlerBase.AddListener(m_ComboObj, UGUIExtend.UGUIEventType.EU_POINTERDOWN, ComboBtnObjCallback);
         m_ComboBtn = m_ComboObj.GetComponent<Button>();
         m_ComboObj.SetActiveExt(false);
 

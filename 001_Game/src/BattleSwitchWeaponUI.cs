@@ -45,7 +45,7 @@ public class BattleSwitchWeaponUI : BattleBaseUI
         m_SwitchWeaponBtnObj = m_gameObj.transform.FindChild("btnSwitchWeapon").gameObject;
         m_imgSwitchBtn = m_SwitchWeaponBtnObj.GetComponent<Image>();
         m_SwitchWeaponBtn = m_SwitchWeaponBtnObj.GetComponent<Button>();
-        UGUIEventHandlerBase.AddListener(m_SwitchWeaponBtnObj, UGUIEventType.BUTTON_CLICK, SwitchWeaponBtnCallBack);
+        UGUIEventHandlerBase.AddListener(m_SwitchWeaponBtnObj, UGUIEventType.EU_POINTERCLICK, SwitchWeaponBtnCallBack);
 
         if (m_SwitchWeaponBtnObj.GetComponent<Updater>() == null)
         {

@@ -85,9 +85,9 @@ public class ChatPanel : MonoBehaviour
         {
             m_txtTip.gameObject.SetActiveExt(false);
         }
-        UGUIEventHandlerBase.AddListener(m_btnTalk.gameObject, UGUIExtend.UGUIEventType.BUTTON_DOWN, OnTalkPress);
-        UGUIEventHandlerBase.AddListener(m_btnTalk.gameObject, UGUIExtend.UGUIEventType.BUTTON_UP, OnTalkRelease);
-        UGUIEventHandlerBase.AddListener(m_btnTalk.gameObject, UGUIExtend.UGUIEventType.BUTTON_DRAG, OnTalkDrag);
+        UGUIEventHandlerBase.AddListener(m_btnTalk.gameObject, UGUIExtend.UGUIEventType.EU_POINTERDOWN, OnTalkPress);
+        UGUIEventHandlerBase.AddListener(m_btnTalk.gameObject, UGUIExtend.UGUIEventType.EU_POINTERUP, OnTalkRelease);
+        UGUIEventHandlerBase.AddListener(m_btnTalk.gameObject, UGUIExtend.UGUIEventType.EU_DRAG, OnTalkDrag);
 
 
         m_NonPrivateMsgView.CurrentChannel = 1;

@@ -132,7 +132,7 @@ public class CompetitivePanel : MonoBehaviour {
         {
             SpriteManager.Instance.SetImage(img.transform.FindChild("icon").GetComponent<Image>(), openStr);
         }
-        UGUIEventHandlerBase.AddSingleListener(img.gameObject, UGUIExtend.UGUIEventType.POINTER_CLICK, OnCardBtnClick);
+        UGUIEventHandlerBase.AddSingleListener(img.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnCardBtnClick);
        
     }
     private void OnCardBtnClick(GameObject target, BaseEventData eventData)

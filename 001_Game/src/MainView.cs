@@ -150,7 +150,7 @@ public class MainView
 
         m_mask = m_kMainViewTrans.FindChild("Mask").gameObject;
         m_mask.SetActiveExt(false);
-        UGUIEventHandlerBase.AddListener(m_mask, UGUIExtend.UGUIEventType.CLICK, OnMaskClick);
+        UGUIEventHandlerBase.AddListener(m_mask, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnMaskClick);
 
         m_chatClose = m_kMainViewTrans.FindChild("ChatClose").GetComponent<Image>();
         SpriteManager.Instance.SetImage(m_chatClose, "liaotianClose");

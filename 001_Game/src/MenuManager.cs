@@ -77,7 +77,7 @@ public class MenuManager
         for (int i = 0; i < commondMenu.transform.childCount; i++)
         {
             commondMenu.transform.GetChild(i).gameObject.SetActiveExt(false);
-            UGUIEventHandlerBase.AddListener(m_kMenuWithButton.menu[i].gameObject, UGUIExtend.UGUIEventType.ButtonClick, OnMenuCallBack);
+            UGUIEventHandlerBase.AddListener(m_kMenuWithButton.menu[i].gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnMenuCallBack);
         }
         m_kMenuWithButton.mask.GetComponent<Button>().onClick.AddListener(AlertTweenOut);
         

@@ -368,7 +368,7 @@ public class NpcManager : Singleton<NpcManager>, ITick
         SpriteManager.Instance.SetImage(newGameObjectImage, uiName);
         m_CurDialog.transform.SetParentExt(GameTools.UICanvas.transform.parent);
         newGameObjectImage.SetNativeSize();
-        UGUIEventHandlerBase.AddListener(m_CurDialog, UGUIEventType.PointerClick, OnPointerClick);
+        UGUIEventHandlerBase.AddListener(m_CurDialog, UGUIEventType.EU_POINTERCLICK, OnPointerClick);
         m_DictClickDialog.Add(uiName, m_CurDialog);
         return m_CurDialog;
     }

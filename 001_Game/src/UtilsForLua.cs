@@ -404,11 +404,11 @@ public static class UtilsForLua
         }
     }
 
-    public static void AddListenerForCP(Component target, LuaInterface.LuaFunction luaFunc, UGUIExtend.UGUIComponentType CPType = UGUIExtend.UGUIComponentType.CT_NONE, UGUIExtend.UGUIEventType type = UGUIExtend.UGUIEventType.EU_NONE)
+    public static void AddListenerForCP(Component target, LuaInterface.LuaFunction luaFunc, UGUIExtend.UGUIComponentType CPType = UGUIExtend.UGUIComponentType.DEFAULT, UGUIExtend.UGUIEventType type = UGUIExtend.UGUIEventType.EU_NONE)
     {
         switch (CPType)
         {
-            case UGUIExtend.UGUIComponentType.CT_BUTTON:
+            case UGUIExtend.UGUIComponentType.BUTTON:
                 {
                     Button button = target as Button;
                     button.onClick.AddListener(() =>
@@ -417,7 +417,7 @@ public static class UtilsForLua
                     });
                 }
                 break;
-            case UGUIExtend.UGUIComponentType.CT_BUTTONWRAPPER:
+            case UGUIExtend.UGUIComponentType.BUTTONWRAPPER:
                 {
                     ButtonWrapper bw = target as ButtonWrapper;
                     switch (type)
@@ -443,7 +443,7 @@ public static class UtilsForLua
                     }
                 }
                 break;
-            case UGUIExtend.UGUIComponentType.CT_SLIDER:
+            case UGUIExtend.UGUIComponentType.SLIDER:
                 {
                     Slider slider = target as Slider;
                     slider.onValueChanged.AddListener((float value) =>
@@ -452,7 +452,7 @@ public static class UtilsForLua
                     });
                 }
                 break;
-            case UGUIExtend.UGUIComponentType.CT_SCROLLBAR:
+            case UGUIExtend.UGUIComponentType.SCROLLBAR:
                 {
                     Scrollbar scrollbar = target as Scrollbar;
                     scrollbar.onValueChanged.AddListener((float value) =>
@@ -461,7 +461,7 @@ public static class UtilsForLua
                     });
                 }
                 break;
-            case UGUIExtend.UGUIComponentType.CT_SCROLLRECT:
+            case UGUIExtend.UGUIComponentType.SCROLLRECT:
                 {
                     ScrollRect scrollrect = target as ScrollRect;
                     scrollrect.onValueChanged.AddListener((Vector2 value) =>
@@ -470,7 +470,7 @@ public static class UtilsForLua
                     });
                 }
                 break;
-            case UGUIExtend.UGUIComponentType.CT_TOGGLE:
+            case UGUIExtend.UGUIComponentType.TOGGLE:
                 {
                     Toggle toggle = target as Toggle;
                     toggle.onValueChanged.AddListener((bool value) =>
@@ -479,7 +479,7 @@ public static class UtilsForLua
                     });
                 }
                 break;
-            case UGUIExtend.UGUIComponentType.CT_INPUTFIELD:
+            case UGUIExtend.UGUIComponentType.INPUTFIELD:
                 {
                     InputField inputField = target as InputField;
                     switch (type)

@@ -32,7 +32,7 @@ namespace Chatting
             m_kRedDot = m_rectTargetTrans.GetChild(2).gameObject;
             RedDotOn = false;
 
-            UGUIEventHandlerBase.AddListener(m_toggle.gameObject, UGUIEventType.ON_TOGGLE_CLICK, OnToggleClick);
+            UGUIEventHandlerBase.AddListener(m_toggle.gameObject, UGUIEventType.EU_POINTERCLICK, OnToggleClick);
         }
 
         public void InitForUse(object param = null)

@@ -74,7 +74,7 @@ namespace Chatting
                 Transform temp = rectTrans.FindChild("ChannelList/ItemList/Grid/" + i);
                 if (temp != null)
                 {
-                    UGUIEventHandler.AddListener(temp.gameObject, UGUIExtend.UGUIEventType.PointerUp, SelectToggle);
+                    UGUIEventHandler.AddListener(temp.gameObject, UGUIExtend.UGUIEventType.EU_POINTERUP, SelectToggle);
                 }
             }
 

@@ -89,7 +89,7 @@ namespace  CommonUI
             m_listItem = new LinkedList<ComboListItem>();
 
             m_objItemList.SetActiveExt( false );
-            UGUIEventHandlerBase.AddListener( m_objSelectedItem, UGUIExtend.UGUIEventType.OnClick, OnSelectedItemClick);
+            UGUIEventHandlerBase.AddListener( m_objSelectedItem, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnSelectedItemClick);
 
             itemSelectedCallback = (ComboListItem item) =>
             {
@@ -400,10 +400,10 @@ namespace  CommonUI
             m_txtName = m_rectRoot.FindChild("Text").GetComponent<Text>();
             Name = name;
             m_objRoot.SetActiveExt(true);
-            UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.OnClick, OnSelectedItemClick);
-			UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.OnBeginDrag, OnItemBeginDrag);
-			UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.OnEndDrag, OnItemEndDrag);
-			UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.OnDrag, OnItemDrag);
+            UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnSelectedItemClick);
+			UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.EU_BEGINDRAG, OnItemBeginDrag);
+			UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.EU_ENDDRAG, OnItemEndDrag);
+			UGUIEventHandlerBase.AddListener( m_objRoot, UGUIExtend.UGUIEventType.EU_DRAG, OnItemDrag);
         }
 
         private void OnSelectedItemClick(GameObject target, BaseEventData evtDat)

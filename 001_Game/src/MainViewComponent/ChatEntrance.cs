@@ -24,8 +24,8 @@ namespace MainViewComponent
             m_txtMessage = m_objMessage.GetComponent<RichText>();
             //聊天入口
             m_objBtnChatEntrance = m_rectRoot.FindChild("Btn_ChatEntrance").gameObject;
-            UGUIEventHandlerBase.AddListener(m_objMessage, UGUIEventType.Click,   OnEnterChatPanel);
-            UGUIEventHandlerBase.AddListener(m_objBtnChatEntrance, UGUIEventType.Click, OnEnterChatPanel);
+            UGUIEventHandlerBase.AddListener(m_objMessage, UGUIEventType.EU_POINTERCLICK,   OnEnterChatPanel);
+            UGUIEventHandlerBase.AddListener(m_objBtnChatEntrance, UGUIEventType.EU_POINTERCLICK, OnEnterChatPanel);
             GameDispatcher.AddEventListener<Proto_S2C_Chat_Broadcast_channel_chat_info>(CSharpGameEvent.C2C_CHAT_NONPRIVATE_MESSAGE, OnMessageArrive);
         }
         public void StartUp()

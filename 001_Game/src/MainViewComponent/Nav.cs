@@ -70,7 +70,7 @@ namespace MainViewComponent
                 funcBtnWrapper.Init(m_objTemplate, datalist[i]);
                 m_funcBtnList.Add(funcBtnWrapper);
                 m_kObjFuncVoMap.Add(funcBtnWrapper.ObjectButton, funcBtnWrapper);
-                UGUIEventHandlerBase.AddListener(funcBtnWrapper.ObjectButton, UGUIEventType.PointerClick, OnNavBtnClick);
+                UGUIEventHandlerBase.AddListener(funcBtnWrapper.ObjectButton, UGUIEventType.EU_POINTERCLICK, OnNavBtnClick);
 
                 funcBtnWrapper.ObjectRoot.name = datalist[i].funcId.ToString();
             }

@@ -184,10 +184,10 @@ namespace MainViewComponent
 		}
 		void BindTaskItem(GameObject taskItem)
 		{
-			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.UGUIEVENT_PointerClick, OnTaskClick);
-			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.UGUIEVENT_BeginDrag, OnItemBeginDrag);
-			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.UGUIEVENT_EndDrag, OnItemEndDrag);
-			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.UGUIEVENT_Drag, OnItemDrag);
+			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnTaskClick);
+			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.EU_BEGINDRAG, OnItemBeginDrag);
+			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.EU_ENDDRAG, OnItemEndDrag);
+			UGUIEventHandlerBase.AddListener(taskItem, UGUIExtend.UGUIEventType.EU_DRAG, OnItemDrag);
 		}
 
 		void AddTaskItem(int taskId)

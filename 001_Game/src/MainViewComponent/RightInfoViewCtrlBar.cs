@@ -46,10 +46,10 @@ namespace MainViewComponent
             m_objShowBtn = m_transRoot.FindChild("Btn_ShowInfoZone").gameObject;
 
             //AddListener
-            UGUIEventHandlerBase.AddListener(m_objTask, UGUIEventType.PointerClick, OnTaskClick);
-            UGUIEventHandlerBase.AddListener(m_objTeam, UGUIEventType.PointerClick, OnTeamClick);
-            UGUIEventHandlerBase.AddListener(m_objHideBtn, UGUIEventType.PointerClick, OnHideClick);
-            UGUIEventHandlerBase.AddListener(m_objShowBtn, UGUIEventType.PointerClick, OnShowClick);
+            UGUIEventHandlerBase.AddListener(m_objTask, UGUIEventType.EU_POINTERCLICK, OnTaskClick);
+            UGUIEventHandlerBase.AddListener(m_objTeam, UGUIEventType.EU_POINTERCLICK, OnTeamClick);
+            UGUIEventHandlerBase.AddListener(m_objHideBtn, UGUIEventType.EU_POINTERCLICK, OnHideClick);
+            UGUIEventHandlerBase.AddListener(m_objShowBtn, UGUIEventType.EU_POINTERCLICK, OnShowClick);
 
             GameDispatcher.AddEventListener<object>(CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_LV, TeamToggleShow);
         }

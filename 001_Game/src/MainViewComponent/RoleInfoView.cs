@@ -104,15 +104,15 @@ namespace MainViewComponent
 			m_sliderVigour = m_kRoleInfoRootTrans.FindChild("Slider_Vigour").GetComponent<Slider>();
 			m_btnAddVigour = m_kRoleInfoRootTrans.FindChild("Btn_AddVigour").gameObject;
 
-			UGUIEventHandlerBase.AddListener(m_imgAvatarIcon.gameObject, UGUIExtend.UGUIEventType.POINTER_CLICK, OnAvatarIconClick);
-			UGUIEventHandlerBase.AddListener(m_btnAddVigour, UGUIExtend.UGUIEventType.POINTER_CLICK, OnAddVigour);
+			UGUIEventHandlerBase.AddListener(m_imgAvatarIcon.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnAvatarIconClick);
+			UGUIEventHandlerBase.AddListener(m_btnAddVigour, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnAddVigour);
 
 			m_txtLevel.text = DataEntry.roleModel.Lv.ToString();
 
 			m_txtPlayerName.text = DataEntry.roleModel.Name;
 
             showTili = m_kRoleInfoRootTrans.FindChild("btn").gameObject;
-            UGUIEventHandlerBase.AddListener(showTili, UGUIExtend.UGUIEventType.POINTER_CLICK, OnPointDown);
+            UGUIEventHandlerBase.AddListener(showTili, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnPointDown);
 		}
 
 

@@ -45,7 +45,7 @@ namespace MainViewComponent
 			m_txtTaskName = m_rectTaskViewTrans.FindChild("Background").FindChild("txtTaskTitle").GetComponent<Text>();
 			m_txtTaskBriefInfo = m_rectTaskViewTrans.FindChild("Background").FindChild("txtTaskBriefInfo").GetComponent<Text>();
 			m_btnGo = m_rectTaskViewTrans.FindChild("btnGo").GetComponent<Button>();
-			UGUIEventHandlerBase.AddListener(m_btnGo.gameObject, UGUIExtend.UGUIEventType.POINTER_CLICK, OnGoClick);
+			UGUIEventHandlerBase.AddListener(m_btnGo.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnGoClick);
 		}
 
 		public void StartUp()

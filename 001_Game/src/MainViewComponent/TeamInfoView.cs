@@ -41,7 +41,7 @@ namespace MainViewComponent
 
             InitMember(m_teamInfoZone.GetComponent<RectTransform>().FindChild("MemberList") as RectTransform);
 
-            UGUIEventHandlerBase.AddSingleListener(m_teamInfoZone.gameObject, UGUIExtend.UGUIEventType.POINTER_CLICK, OnTeamList);
+            UGUIEventHandlerBase.AddSingleListener(m_teamInfoZone.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnTeamList);
 
         }
 
