@@ -1,7 +1,8 @@
 /// <summary>
-/// Countdown alert styles; DEAD, with value zero, is the only one.
+/// Countdown alert styles; AlertManager.ShowAlertWithCountDown fills in and starts the countdown only for DEAD.
 /// </summary>
 internal enum COUNTDOWN_ALERT_STYLE
 {
-    DEAD
+    DEAD,
+    DEATH_DIRECT
 }

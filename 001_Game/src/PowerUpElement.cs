@@ -42,7 +42,7 @@ class PowerUpElement : IzPoolElement, PowerElementInterface
         m_imgDic = new Dictionary<int, Image>();
         m_imgObjDic = new Dictionary<int, GameObject>();
         m_imgPowerWord = m_kTargetTrans.FindChild("zhanli").GetComponent<Image>();
-        SpriteManager.GetInstance().SetImage(m_imgPowerWord, "zhanli", false, false);
+        SpriteManager.GetInstance().SetImage(m_imgPowerWord, "zhanli", false);
         m_imgAdd = m_kTargetTrans.FindChild("addImage").GetComponent<Image>();
 
         for (int i = 1; i <= 6; i++)
@@ -70,7 +70,7 @@ class PowerUpElement : IzPoolElement, PowerElementInterface
             if (i <= strPower.Length)
             {
                 m_imgObjDic[i].SetActive(true);
-                SpriteManager.GetInstance().SetImage(m_imgDic[i], "zhanlishuzi" + strPower.Substring(i - 1, 1), false, false);
+                SpriteManager.GetInstance().SetImage(m_imgDic[i], "zhanlishuzi" + strPower.Substring(i - 1, 1), false);
             }
             else
             {
@@ -90,6 +90,10 @@ class PowerUpElement : IzPoolElement, PowerElementInterface
     }
 
     public void Destroy()
+    {
+    }
+
+    public void Recycle()
     {
     }
 

@@ -124,7 +124,7 @@ namespace MainViewComponent
         //打开强化面板
         private void OnSkillClick()
         {
-            GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_WINDOW_EVENT_SHOW_WINDOW, ModuleType.STRENGTH_PANEL,null);
+            GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_WINDOW_EVENT_SHOW_WINDOW, ModuleType.EQUIP_CULTIVATION_PANEL,null);
         }
 
         private void OnFriendClick()
@@ -198,7 +198,7 @@ namespace MainViewComponent
 
         private void OnStrengthenClick()
         {
-            EntityMainRole.Instance.Reset();
+            EntityMainRole.Instance.Reset(EntityMainRole.Instance.gid);
         }
 
         private void OnMailClick()
