@@ -25,4 +25,8 @@ public class URL
     {
         get { return Path.Combine(Application.persistentDataPath, "cache") + "/"; }
     }
+
+    /// <summary>The voice-room web service VoiceTalk uses and the page it reports new rooms to; both local.</summary>
+    public static string voiceRoomApi = "http://127.0.0.1/respApi/room";
+    public static string voiceRoomReport = "http://127.0.0.1/cehua/write.asp";
 }

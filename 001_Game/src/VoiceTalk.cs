@@ -11,7 +11,7 @@ using UnityEngine;
 public class VoiceTalk : SingletonMonoBehaviour<VoiceTalk> {
     //测试用的唯一凭据
     const string APP_KEY = "YOUR_APP_KEY";
-    const string HTTP_HEAD = "https://voichannel.example:8443/respApi/room?appKey=" + APP_KEY + "&devAccount=YOUR_DEV_ACCOUNT&devPwd=YOUR_DEV_PASSWORD";
+    static readonly string HTTP_HEAD = URL.voiceRoomApi + "?appKey=" + APP_KEY + "&devAccount=YOUR_DEV_ACCOUNT&devPwd=YOUR_DEV_PASSWORD";
 	private string m_strChannel;
 	private string m_strUserName;
 
@@ -56,7 +56,7 @@ public class VoiceTalk : SingletonMonoBehaviour<VoiceTalk> {
 		// returned.
 		m_strChannel = kVoiceChannelId.roomId;
 		JoinChannel( m_strChannel );
-        Engine.GameTools.HttpRequest("http://203.0.113.10/cehua/write.asp?roomId=" + m_strChannel);
+        Engine.GameTools.HttpRequest(URL.voiceRoomReport + "?roomId=" + m_strChannel);
 		return m_strChannel;
     }
 	
