@@ -13,6 +13,11 @@ namespace Game.Asset {
 
     public static ObjectPool Instance { get; private set; }
 
+    // The low bit of an asset's record: 0 frees the loaded WWW right away, 1 keeps it.
+    public class UNLOAD_STRATEGY {
+      public const int DIRECT_UNLOAD = 0;
+    }
+
     public static string ASSET_ROOT_PATH = "";
     private static AssetRecord _assetRecord;
     private static Dictionary<string, int> _assetReferenceCountDict;
