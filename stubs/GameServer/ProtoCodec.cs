@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: reads a client (C2S) packet into the game's own C2S class and writes a server (S2C)
-// packet from the game's own S2C class. The generated proto classes declare their fields in wire order, so the codec
-// walks the declared instance fields: sbyte, byte, short, ushort, int, float, string, lists (int16 count, then the
+// packet from the game's own S2C class. The generated proto classes declare their fields in wire order (a few listed
+// below read them in another order), so the codec walks the declared instance fields: sbyte, byte, short, ushort, int, float, string, lists (int16 count, then the
 // items) and nested Proto_* records, all through the game's ByteArray.
 using System;
 using System.Collections;
@@ -14,6 +14,16 @@ namespace GameServer
     public static class ProtoCodec
     {
         static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
+
+        // The few classes whose read() takes the fields in another order than they are declared.
+        static readonly Dictionary<string, string[]> s_wireOrder = new Dictionary<string, string[]>
+        {
+            { "Proto_S2C_Bag_RetFashionInfo", new[] { "itemId", "showItemId" } },
+            { "Proto_S2C_Scene_Item_drop", new[] { "drops", "posX", "posY", "posZ" } },
+            { "Proto_S2C_Scene_Single_victory", new[] { "sceneProto", "vicLv", "awards", "drops", "vicLvAwards", "condition" } },
+            { "Proto_S2C_Task_Task_list", new[] { "taskInfoList", "doneTaskList", "vitality", "vitality_rewards", "doneDailys" } },
+            { "Proto_S2C_Title_NotifyUpdate", new[] { "op", "title", "equiped_title" } },
+        };
         static Dictionary<int, Type> s_c2s;
 
         public static FieldInfo[] Fields(Type t)
@@ -27,6 +37,8 @@ namespace GameServer
                     for (Type c = t; c != null && c != typeof(ProtoBase) && c != typeof(object); c = c.BaseType) chain.Insert(0, c);
                     fs = chain.SelectMany(c => c.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
                         .OrderBy(f => f.MetadataToken)).ToArray();
+                    if (s_wireOrder.TryGetValue(t.Name, out string[] order))
+                        fs = order.Select(n => fs.First(f => f.Name == n)).ToArray();
                     s_fields[t] = fs;
                 }
                 return fs;
