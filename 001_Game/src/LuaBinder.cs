@@ -17,5 +17,16 @@ public static class LuaBinder
         DoTweenForLuaWrap.Register(L);
         LuaLib_LuaExtendLibWrap.Register(L);
         UGUIExtend_UGUIComponentTypeWrap.Register(L);
+        AccountConfigWrap.Register(L);
+        Engine_NetSocketManagerWrap.Register(L);
+        Game_GlobalWrap.Register(L);
+        LoginModelWrap.Register(L);
+        ProtoRequestWrap.Register(L);
+        Proto_S2C_Login_LoginWrap.Register(L);
+        Proto_p_login_infoWrap.Register(L);
+        RandomNameWrap.Register(L);
+        ServerConfigWrap.Register(L);
+        System_Collections_Generic_Dictionary_uint_ServerConfigWrap.Register(L);
+        System_Collections_Generic_List_Proto_p_login_infoWrap.Register(L);
     }
 }

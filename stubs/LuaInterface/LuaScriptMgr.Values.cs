@@ -69,6 +69,23 @@ public partial class LuaScriptMgr
         PushVar(State(L), o);
     }
 
+    /// <summary>An array as a Lua table, its items from index 1.</summary>
+    public static void PushArray(IntPtr L, Array array)
+    {
+        KLua lua = State(L);
+        if (array == null)
+        {
+            lua.PushNil();
+            return;
+        }
+        lua.CreateTable(array.Length, 0);
+        for (int i = 0; i < array.Length; i++)
+        {
+            PushVar(lua, array.GetValue(i));
+            lua.RawSetInteger(-2, i + 1);
+        }
+    }
+
     internal static void PushVar(KLua lua, object o)
     {
         UnityEngine.Object u = o as UnityEngine.Object;

@@ -94,6 +94,10 @@ return function(f) return function(...) return check(f(...)) end end";
         lua.RawSetInteger(-2, 3);
         lua.Pop(2);
 
+        // print goes to the engine's console, as uLua sends it to Debug.Log
+        PushGuarded(Wrap(Print), -1);
+        lua.SetGlobal("print");
+
         LuaBinder.Bind(lua.Handle);
     }
 
@@ -405,6 +409,18 @@ return function(f) return function(...) return check(f(...)) end end";
         KLua lua = State(L);
         lua.PushBoolean(TryGetNet(lua, 1, out a) && TryGetNet(lua, 2, out b) && Equals(a, b));
         return 1;
+    }
+
+    static int Print(IntPtr L)
+    {
+        KLua lua = State(L);
+        StringBuilder text = new StringBuilder();
+        for (int i = 1, n = lua.GetTop(); i <= n; i++)
+        {
+            text.Append(i > 1 ? "\t" : "").Append(lua.ToString(i, true));
+        }
+        UnityEngine.Debug.Log(text.ToString());
+        return 0;
     }
 
     // require: the script text comes from the game through ScriptLoader.
