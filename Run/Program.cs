@@ -1,16 +1,37 @@
 // The start of the game on the engine stand-in. It does what the boot scene and the player did: it makes the scene
 // objects the code finds by name ("Driver" holding GameApp, "UICanvas", "UGUIRootCanvas", an EventSystem), types the
-// account into LoginForPlatform's box and presses its button, and runs frames until the given time has passed.
+// account into LoginForPlatform's box and presses its button, and runs frames until the given time has passed. Like a
+// player watching the screen, it prints what the loading screen says, which start-up step GameApp is in, and where the
+// main role stands once the game has entered a scene.
 // Usage: Run [account] [seconds]
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public static class Program
 {
+    // What GameApp.Update does at each value of its step counter.
+    static readonly string[] s_steps =
+    {
+        "",
+        "init bundles loaded; shaders, runtime materials and textures",
+        "error messages (f_errno)",
+        "global configs (XML skill and buff tables), Lua state",
+        "models",
+        "first load of the config tables",
+        "model cache",
+        "icon atlases for rich text",
+        "Lua: GameStartup listener, GlobalCommon.lua, GameApp.lua",
+        "effect and tracer caches",
+        "sound",
+        "finishing the loading screen",
+    };
+
     public static int Main(string[] args)
     {
         string account = args.Length > 0 ? args[0] : "player1";
@@ -21,24 +42,75 @@ public static class Program
         new GameObject("UICanvas").AddComponent<Canvas>();
         new GameObject("UGUIRootCanvas").AddComponent<Canvas>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
-        new GameObject("Driver").AddComponent<GameApp>();
+        GameApp app = new GameObject("Driver").AddComponent<GameApp>();
+
+        FieldInfo stepField = typeof(GameApp).GetField("step", BindingFlags.Instance | BindingFlags.NonPublic);
+        FieldInfo progressField = typeof(GameApp).GetField("showProgress", BindingFlags.Instance | BindingFlags.NonPublic);
+        uint lastStep = 0;
+        string lastTitle = null;
+        bool loggedIn = false, entered = false, listed = false, loading = false;
 
         const float dt = 1f / 30f;
-        bool loggedIn = false;
         var clock = Stopwatch.StartNew();
         while (clock.Elapsed.TotalSeconds < seconds && !Application.quitRequested)
         {
             if (!loggedIn && UnityEngine.Object.FindObjectOfType<LoginForPlatform>() != null)
             {
+                Say("login window: account " + account);
                 GUILayout.AnswerTextField(account);
                 GUI.PressButton("登录");
                 loggedIn = true;
             }
             EngineLoop.RunFrame(dt);
+
+            string title = LoadingTitle();
+            if (!string.IsNullOrEmpty(title) && title != lastTitle)
+                Say("loading screen: " + title);
+            lastTitle = title;
+
+            if (!listed && Game.Global.serverConfig != null)
+            {
+                foreach (ServerConfig server in Game.Global.serverConfig.Values)
+                    Say("server list: " + server.index + " " + server.name + " " + server.ip + ":" + server.port + (server.open == "1" ? " (open)" : ""));
+                listed = true;
+            }
+            if (!loading && app != null && (bool)progressField.GetValue(app))
+            {
+                Say("bundle version list: " + Engine.ResourceManager.Instance.GetResourcesByDir("", false).Count + " bundles; loading "
+                    + string.Join(", ", URLConst.listInitGameRes));
+                loading = true;
+            }
+            uint step = app == null ? lastStep : (uint)stepField.GetValue(app);
+            if (step != lastStep && step < s_steps.Length)
+                Say("GameApp step " + step + ": " + s_steps[step]);
+            lastStep = step;
+
+            if (!entered && SceneLoaderMgr.hasEnterScene && SceneController.Instance.CurrentScene != null
+                && SceneController.Instance.CurrentScene.mainRole != null && SceneController.Instance.CurrentScene.mainRole.IsLoaded)
+            {
+                EntityMainRole role = SceneController.Instance.CurrentScene.mainRole;
+                SceneVo scene = DataEntry.sceneModel.GetSceneVo(SceneController.Instance.CurrSceneId);
+                Say("entered scene " + scene.protoid + " " + scene.name + " (" + SceneController.Instance.CurrentScene.GetType().Name
+                    + "); main role " + role.gid + " " + DataEntry.roleModel.Name + " at " + role.position);
+                entered = true;
+            }
             Thread.Sleep((int)(dt * 1000));
         }
         EngineLoop.Quit();
         return 0;
+    }
+
+    static void Say(string text)
+    {
+        Console.WriteLine("[start] " + text);
+    }
+
+    // The loading screen's subtitle, as the player reads it.
+    static string LoadingTitle()
+    {
+        UIMainLoading loading = UnityEngine.Object.FindObjectOfType<UIMainLoading>();
+        Transform title = loading == null ? null : loading.transform.Find("Panel/txtTitle");
+        return title == null || !title.gameObject.activeInHierarchy ? null : title.GetComponent<Text>().text;
     }
 
     static string FindRoot()

@@ -1,6 +1,6 @@
 // Part of the stand-in for the Unity engine: TextAsset, AssetBundle and Resources. An AssetBundle is a plain folder or a zip
-// (or, failing both, a single file); each file becomes a TextAsset, or a blank placeholder for art. Resources.Load reads the
-// "Resources" folder under Application.dataPath the same way.
+// (or, failing both, a single file); each file becomes a TextAsset, or a blank placeholder for art (a .prefab may outline
+// its object tree, see Prefab). Resources.Load reads the "Resources" folder under Application.dataPath the same way.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,7 +44,8 @@ namespace UnityEngine
                     var tex = new Texture2D(2, 2);
                     o = wanted == typeof(Sprite) ? new Sprite { texture = tex } : (Object)tex;
                     break;
-                case ".prefab": case ".fbx": o = GameObject.CreateAsset(name); break;
+                case ".prefab": o = Prefab(name, read()); break;
+                case ".fbx": o = GameObject.CreateAsset(name); break;
                 case ".mat": o = new Material(new Shader { name = "Standard" }); break;
                 case ".ogg": case ".wav": case ".mp3": o = new AudioClip(); break;
                 case ".shader": o = new Shader(); break;
@@ -54,6 +55,41 @@ namespace UnityEngine
             }
             o.name = name;
             return o;
+        }
+
+        // A .prefab file is empty (a blank object) or an outline of the object tree: one object a line, the root first,
+        // each child indented one step (two spaces or a tab) under its parent, written "name" or "name : Class Class"
+        // with the component classes it carries; a renderer gets a blank material. The root takes the file's name.
+        static GameObject Prefab(string name, byte[] data)
+        {
+            var root = GameObject.CreateAsset(name);
+            var parents = new List<(int depth, GameObject go)>();
+            foreach (string raw in Decode(data).Split('\n'))
+            {
+                string line = raw.TrimEnd('\r');
+                string text = line.TrimStart(' ', '\t');
+                if (text.Length == 0) continue;
+                int depth = line.Substring(0, line.Length - text.Length).Replace("\t", "  ").Length / 2;
+                int colon = text.IndexOf(" : ", StringComparison.Ordinal);
+                GameObject go = root;
+                if (parents.Count > 0)
+                {
+                    while (parents.Count > 1 && parents[parents.Count - 1].depth >= depth) parents.RemoveAt(parents.Count - 1);
+                    go = GameObject.CreateAsset(colon < 0 ? text : text.Substring(0, colon));
+                    go.transform.Reparent(parents[parents.Count - 1].go.transform);
+                }
+                if (colon >= 0)
+                    foreach (string cls in text.Substring(colon + 3).Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        var type = EngineLoop.FindType(cls);
+                        if (type == null) { Debug.LogError("Prefab " + name + ": no component class named " + cls); continue; }
+                        var c = go.CreateComponent(type);
+                        if (c is MonoBehaviour mb) EngineLoop.behaviours.Remove(mb);
+                        if (c is Renderer r) r.sharedMaterial = new Material(new Shader { name = "Standard" });
+                    }
+                parents.Add((depth, go));
+            }
+            return root;
         }
     }
 
