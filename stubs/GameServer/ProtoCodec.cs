@@ -24,6 +24,8 @@ namespace GameServer
             { "Proto_S2C_Task_Task_list", new[] { "taskInfoList", "doneTaskList", "vitality", "vitality_rewards", "doneDailys" } },
             { "Proto_S2C_Title_NotifyUpdate", new[] { "op", "title", "equiped_title" } },
         };
+        // Where two client classes share an id, the one ProtoRequest sends (Team_Get_list, never sent, reuses 14/2).
+        static readonly string[] s_sent = { "Proto_C2S_Team_Create_team" };
         static Dictionary<int, Type> s_c2s;
 
         public static FieldInfo[] Fields(Type t)
@@ -55,7 +57,8 @@ namespace GameServer
                 {
                     if (!t.Name.StartsWith("Proto_C2S_") || !typeof(ProtoBase).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null) continue;
                     var p = (ProtoBase)Activator.CreateInstance(t);
-                    map[p.m_ModId << 8 | p.m_MsgId] = t;
+                    int id = p.m_ModId << 8 | p.m_MsgId;
+                    if (!map.ContainsKey(id) || !s_sent.Contains(map[id].Name)) map[id] = t;
                 }
                 s_c2s = map;
             }

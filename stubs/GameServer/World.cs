@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace GameServer
 {
-    public class Role
+    public partial class Role
     {
         public int id;
         public string account;
@@ -37,6 +37,10 @@ namespace GameServer
         public World()
         {
             InitLogin();
+            InitRole();
+            InitBag();
+            InitSocial();
+            InitTask();
         }
 
         void On<T>(Action<Session, T> handler) where T : ProtoBase
@@ -86,7 +90,10 @@ namespace GameServer
         {
             var r = new Role { id = ++m_nextRoleId, account = account, name = name, proto = proto, sceneId = citySceneId };
             roles[r.id] = r;
+            OnNewRole(r);
             return r;
         }
+
+        partial void OnNewRole(Role r);
     }
 }
