@@ -1,8 +1,8 @@
 // The start of the game on the engine stand-in. It does what the boot scene and the player did: it makes the scene
-// objects the code finds by name ("Driver" holding GameApp, "UICanvas", "UGUIRootCanvas", an EventSystem), types the
-// account into LoginForPlatform's box and presses its button, and runs frames until the given time has passed. Like a
-// player watching the screen, it prints what the loading screen says, which start-up step GameApp is in, and where the
-// main role stands once the game has entered a scene.
+// objects the code finds by name ("Driver" holding GameApp, "UGUIRootCanvas" with "UICanvas" in it, an EventSystem),
+// types the account into LoginForPlatform's box and presses its button, and runs frames until the given time has
+// passed. Like a player watching the screen, it prints what the loading screen says, which start-up step GameApp is in,
+// and where the main role stands once the game has entered a scene.
 // Usage: Run [account] [seconds]
 using System;
 using System.Diagnostics;
@@ -39,8 +39,9 @@ public static class Program
         string root = FindRoot();
         Application.SetPaths(Path.Combine(root, "res"), Path.Combine(root, "Run", "PersistentData"));
 
-        new GameObject("UICanvas").AddComponent<Canvas>();
-        new GameObject("UGUIRootCanvas").AddComponent<Canvas>();
+        GameObject rootCanvas = new GameObject("UGUIRootCanvas");
+        rootCanvas.AddComponent<Canvas>();
+        new GameObject("UICanvas").transform.SetParent(rootCanvas.transform, false);
         new GameObject("EventSystem").AddComponent<EventSystem>();
         GameApp app = new GameObject("Driver").AddComponent<GameApp>();
 

@@ -40,7 +40,7 @@ namespace GameServer
                     roleId = r.id, roleProto = r.proto, roleName = r.name, lv = r.lv, mapId = r.sceneId,
                     posX = r.x, posY = r.y, posZ = r.z, realGold = r.realGold, bindGold = r.bindGold, gold = r.gold,
                     honorGold = r.honorGold, vigour = r.vigour, guildGold = r.guildGold, expr = r.exp,
-                    guid = Guid.NewGuid().ToString("N"), guild_name = ""
+                    guid = Guid.NewGuid().ToString("N"), guild_name = "", avatar = Avatar(r)
                 });
             });
             On<Proto_C2S_Login_Heart>((s, m) =>

@@ -351,7 +351,10 @@ namespace GameServer
         static Proto_p_human_avatar_info Avatar(Role r)
         {
             RoleProtoVo vo = Tables.Find<RoleProtoVo>("roleProto_conf", v => v.protoId == r.proto);
-            return new Proto_p_human_avatar_info { head = (short)(vo?.head_avatarid ?? 0), body = (short)(vo?.body_avatarid ?? 0) };
+            int weaponItem = Equip(r, 1009)?.protoId ?? vo?.equip109 ?? 0;
+            Item item = Tables.Find<Item>("item_conf", i => i.protoId == weaponItem);
+            WeaponVo weapon = item == null ? null : Tables.Find<WeaponVo>("weapon_conf", w => w.id == item.objId);
+            return new Proto_p_human_avatar_info { head = (short)(vo?.head_avatarid ?? 0), body = (short)(vo?.body_avatarid ?? 0), gun = (short)(weapon?.prefabId ?? 0) };
         }
 
         static Proto_p_role_brief_info Brief(Role r)

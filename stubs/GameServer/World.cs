@@ -32,7 +32,7 @@ namespace GameServer
         int m_nextRoleId = 10000;
 
         /// <summary>The scene a new role starts in (the city of the shipped scene table).</summary>
-        public short citySceneId = 1;
+        public short citySceneId = 1001;
 
         public World()
         {
@@ -41,6 +41,7 @@ namespace GameServer
             InitBag();
             InitSocial();
             InitTask();
+            InitCity();
         }
 
         void On<T>(Action<Session, T> handler) where T : ProtoBase
