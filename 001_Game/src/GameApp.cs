@@ -327,6 +327,7 @@ public class GameApp : MonoBehaviour
 		GameStartup m_kGameStartup = new GameStartup();
 		m_kGameStartup.StartListener();
 		Singleton<LuaManager>.Instance.RequireGlobal();
+		SingletonMonoBehaviour<GlobalTimer>.Instance.update += LuaGarbageCollect;
 	}
 	
 	void InitSound(){
