@@ -3,7 +3,7 @@
 // types the account into LoginForPlatform's box and presses its button, and runs frames until the given time has
 // passed. Like a player watching the screen, it prints what the loading screen says, which start-up step GameApp is in,
 // and where the main role stands once the game has entered a scene.
-// Usage: Run [account] [seconds]
+// Usage: Run [account] [seconds] [action ...]   (actions: see Actions.cs)
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -13,7 +13,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public static class Program
+public static partial class Program
 {
     // What GameApp.Update does at each value of its step counter.
     static readonly string[] s_steps =
@@ -36,6 +36,7 @@ public static class Program
     {
         string account = args.Length > 0 ? args[0] : "player1";
         float seconds = args.Length > 1 ? float.Parse(args[1]) : 30f;
+        ParseActions(args, 2);
         string root = FindRoot();
         Application.SetPaths(Path.Combine(root, "res"), Path.Combine(root, "Run", "PersistentData"));
 
@@ -50,6 +51,7 @@ public static class Program
         uint lastStep = 0;
         string lastTitle = null;
         bool loggedIn = false, entered = false, listed = false, loading = false;
+        double enteredAt = 0;
 
         const float dt = 1f / 30f;
         var clock = Stopwatch.StartNew();
@@ -94,7 +96,10 @@ public static class Program
                 Say("entered scene " + scene.protoid + " " + scene.name + " (" + SceneController.Instance.CurrentScene.GetType().Name
                     + "); main role " + role.gid + " " + DataEntry.roleModel.Name + " at " + role.position);
                 entered = true;
+                enteredAt = clock.Elapsed.TotalSeconds;
             }
+            if (entered)
+                DoActions((float)(clock.Elapsed.TotalSeconds - enteredAt));
             Thread.Sleep((int)(dt * 1000));
         }
         EngineLoop.Quit();

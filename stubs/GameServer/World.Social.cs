@@ -280,6 +280,7 @@ namespace GameServer
         {
             OnRole<Proto_C2S_Chat_Send_channel_chat>((s, r, m) =>
             {
+                if (Gm(s, m.msg_content)) return;
                 if ((m.msg_content ?? "").Length > CHAT_LENGTH) { Error(s, m, 251); return; }
                 Team team = TeamOf(r);
                 if (m.channel_type == 2 && r.guildId == 0) { Error(s, m, 607); return; }

@@ -44,6 +44,27 @@ namespace GameServer
             InitCity();
         }
 
+        // Debug commands a tester types into the world chat ("$$name arg ..."), as the game's console sends them.
+        readonly Dictionary<string, Action<Session, string[]>> m_gm = new Dictionary<string, Action<Session, string[]>>();
+
+        void OnGm(string name, Action<Session, string[]> command)
+        {
+            m_gm[name] = command;
+        }
+
+        bool Gm(Session s, string text)
+        {
+            if (text == null || !text.StartsWith("$$"))
+                return false;
+            string[] args = text.Substring(2).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            Action<Session, string[]> command;
+            if (args.Length > 0 && m_gm.TryGetValue(args[0], out command))
+                command(s, args);
+            else
+                Console.WriteLine("server: unknown command " + text);
+            return true;
+        }
+
         void On<T>(Action<Session, T> handler) where T : ProtoBase
         {
             m_handlers[typeof(T)] = (s, m) => handler(s, (T)m);

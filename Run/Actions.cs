@@ -1,0 +1,83 @@
+// The player's actions for a run, given on the command line after the account and the run time. Each is
+// "<seconds after entering the first scene>:<verb>[:<arguments>]":
+//   key:<KeyCode>:<seconds>     hold a key for that long (W, A, S, D move the main role)
+//   cmd:<text>                  a debug command typed into TestClientExeCmd, the game's own console
+//                               ("##addplayer 2" runs on the client, "$$enter_scene 2001" goes to the server as chat)
+//   click:<object path>         click a UI object (for example a skill button)
+// Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public static partial class Program
+{
+    class PlayerAction
+    {
+        public float at;
+        public string verb;
+        public string[] args;
+    }
+
+    static readonly List<PlayerAction> s_actions = new List<PlayerAction>();
+    static readonly List<KeyValuePair<float, KeyCode>> s_heldKeys = new List<KeyValuePair<float, KeyCode>>();
+
+    static void ParseActions(string[] args, int from)
+    {
+        for (int i = from; i < args.Length; i++)
+        {
+            string[] parts = args[i].Split(new[] { ':' }, 3);
+            s_actions.Add(new PlayerAction
+            {
+                at = float.Parse(parts[0], CultureInfo.InvariantCulture),
+                verb = parts[1],
+                args = parts.Length > 2 ? parts[2].Split(':') : new string[0],
+            });
+        }
+    }
+
+    /// <summary>Does the actions whose time has come; sinceEnter is the time since the first scene was entered.</summary>
+    static void DoActions(float sinceEnter)
+    {
+        for (int i = s_heldKeys.Count - 1; i >= 0; i--)
+        {
+            if (s_heldKeys[i].Key <= sinceEnter)
+            {
+                Input.SetKey(s_heldKeys[i].Value, false);
+                s_heldKeys.RemoveAt(i);
+            }
+        }
+        foreach (PlayerAction action in s_actions.ToArray())
+        {
+            if (action.at > sinceEnter)
+                continue;
+            s_actions.Remove(action);
+            Say("player: " + action.verb + " " + string.Join(" ", action.args));
+            switch (action.verb)
+            {
+                case "key":
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), action.args[0]);
+                    Input.SetKey(key, true);
+                    s_heldKeys.Add(new KeyValuePair<float, KeyCode>(sinceEnter + float.Parse(action.args[1], CultureInfo.InvariantCulture), key));
+                    break;
+                case "cmd":
+                    GameObject driver = GameObject.Find("Driver");
+                    TestClientExeCmd console = driver.GetComponent<TestClientExeCmd>() ?? driver.AddComponent<TestClientExeCmd>();
+                    console.Cmd = string.Join(":", action.args);
+                    console.RunNow = true;
+                    break;
+                case "click":
+                    GameObject target = GameObject.Find(action.args[0]);
+                    if (target == null)
+                        Say("player: nothing to click at " + action.args[0]);
+                    else
+                        EventSystem.Click(target);
+                    break;
+                default:
+                    Say("player: unknown action " + action.verb);
+                    break;
+            }
+        }
+    }
+}
