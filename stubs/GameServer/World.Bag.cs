@@ -36,6 +36,15 @@ namespace GameServer
 
         void InitBag()
         {
+            // The game's console: "$$add_item <item id> [num]", "$$add_money <money id> <num>", "$$add_gold <num>".
+            OnGm("add_item", (s, args) =>
+            {
+                if (s.role == null || args.Length < 2) return;
+                if (!Grant(s, new[] { new KeyValuePair<int, int>(int.Parse(args[1]), args.Length > 2 ? int.Parse(args[2]) : 1) })) Error(s, new Proto_C2S_Bag_TestAddItem(), 270);
+            });
+            OnGm("add_money", (s, args) => { if (s.role != null && args.Length > 2) Gain(s, int.Parse(args[1]), int.Parse(args[2])); });
+            OnGm("add_gold", (s, args) => { if (s.role != null && args.Length > 1) Gain(s, GOLD, int.Parse(args[1])); });
+
             OnRole<Proto_C2S_Bag_ReqItemInfo>((s, r, m) =>
             {
                 Role t = m.roleId == 0 ? r : roles.TryGetValue(m.roleId, out Role o) ? o : null;
@@ -331,8 +340,8 @@ namespace GameServer
                 ItemRecipeVo recipe = Tables.Find<ItemRecipeVo>("itemRecipe_conf", v => v.recipeId == recipeId);
                 if (recipe == null) { Error(s, m, 274); return; }
                 if (m.num <= 0) { Error(s, m, 283); return; }
-                Make(s, m, Tables.Pairs(recipe.src), Tables.Pairs(recipe.money), recipe.tarId, m.num);
-                s.Send(new Proto_S2C_Bag_RetCombine { ret = 1 });
+                if (Make(s, m, Tables.Pairs(recipe.src), Tables.Pairs(recipe.money), recipe.tarId, m.num))
+                    s.Send(new Proto_S2C_Bag_RetCombine { ret = 1 });
             });
             OnRole<Proto_C2S_Bag_ReqEquipCombine>((s, r, m) =>
             {

@@ -29,6 +29,16 @@ namespace GameServer
 
         void InitTask()
         {
+            // The game's console: "$$finish_task <task id>" makes a task the role has ready to hand in.
+            OnGm("finish_task", (s, args) =>
+            {
+                Proto_p_task_info t = s.role == null || args.Length < 2 ? null : s.role.tasks.FirstOrDefault(x => x.taskId == int.Parse(args[1]));
+                TaskVo vo = t == null ? null : TaskVoOf(t.taskId);
+                if (vo == null) return;
+                t.status = 3;
+                t.eventValue = Math.Max(t.eventValue, vo.condNum);
+                SendTaskChanges(s, new List<Proto_p_task_info> { t });
+            });
             OnRole<Proto_C2S_Task_Accept_task>((s, r, m) =>
             {
                 Proto_p_task_info t = r.tasks.FirstOrDefault(x => x.taskId == m.taskId);
