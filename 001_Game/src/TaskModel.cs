@@ -877,7 +877,7 @@ public class TaskModel : BaseModel
                     case (int)Proto_p_task_event.SRV_TASK_JOIN_GUILD://31
                         if (DataEntry.roleModel.GuildId == 0)
                         {
-                            GameDispatcher.Dispatch<object>(CSharpGameEvent.C2C_FIND_NPC, (int)Proto_p_shop_id.e_npc_guild_id);
+                            GameDispatcher.Dispatch<object>(CSharpGameEvent.L2C_FIND_NPC, (int)Proto_p_shop_id.e_npc_guild_id);
                         }
                         else
                         {
@@ -889,7 +889,7 @@ public class TaskModel : BaseModel
                         if (node != null)
                         {
                             DataEntry.taskModel.CurrentTrackingTask = taskVo.taskid;
-                            GameDispatcher.Dispatch<object>(CSharpGameEvent.C2C_FIND_NPC, node.npcId);
+                            GameDispatcher.Dispatch<object>(CSharpGameEvent.L2C_FIND_NPC, node.npcId);
                         }
                         break;
                 }//end switch
@@ -900,7 +900,7 @@ public class TaskModel : BaseModel
                 if (node != null)
                 {
                     DataEntry.taskModel.CurrentTrackingTask = taskVo.taskid;
-                    GameDispatcher.Dispatch<object>(CSharpGameEvent.C2C_FIND_NPC, node.npcId);
+                    GameDispatcher.Dispatch<object>(CSharpGameEvent.L2C_FIND_NPC, node.npcId);
                 }
             }//end ifgoing on
         }//end if null

@@ -195,7 +195,7 @@ namespace MainViewComponent
                                 {
                                     if (DataEntry.roleModel.GuildId == 0)
                                     {
-                                        GameDispatcher.Dispatch<object>(CSharpGameEvent.C2C_FIND_NPC, 3);
+                                        GameDispatcher.Dispatch<object>(CSharpGameEvent.L2C_FIND_NPC, 3);
                                     }
                                     else
                                     {
