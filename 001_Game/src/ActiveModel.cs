@@ -75,6 +75,9 @@ public class ActiveModel : BaseModel
         Proto_S2C_Act_RspInfo data = protoData as Proto_S2C_Act_RspInfo;
 
         activeList = data.act_list;
+        activeNormalList.Clear();
+        activeTimeList.Clear();
+        activeFestivalList.Clear();
         for (int i = 0; i < activeList.Count; i++)
         {
             if (getActieVo(activeList[i].actid).actType == 1)

@@ -129,7 +129,7 @@ public class ChatModel
         privateMsgback = true;
         if (protoLogger.logger_list.Count > 0)
         {
-            int targetId = protoLogger.logger_list[0].send_roleid;
+            int targetId = DataEntry.messageTipModel.chatParam.TargetPlayerId;
             if(PrivateMsgList.ContainsKey(targetId))
                 if(PrivateMsgList[targetId]!=null)
                     PrivateMsgList[targetId].Clear();
@@ -268,7 +268,7 @@ public class ChatModel
     private void OnBroadcastPrivateMessageArrive(ProtoBase protocalData)
     {
         Proto_S2C_Chat_Broadcast_private_chat_info protoBroadcast = protocalData as Proto_S2C_Chat_Broadcast_private_chat_info;
-        RecordPrivateMessage(protoBroadcast, protoBroadcast.send_roleid);
+        RecordPrivateMessage(protoBroadcast, protoBroadcast.send_roleid == DataEntry.roleModel.RoleId ? DataEntry.messageTipModel.chatParam.TargetPlayerId : protoBroadcast.send_roleid);
         GameDispatcher.Dispatch(CSharpGameEvent.C2C_CHAT_PRIVATE_MESSAGE,protoBroadcast);   
     }
 

@@ -72,6 +72,7 @@ public class NickModel : BaseModel
     private void RetNickList(ProtoBase protoData)
     {
         Proto_S2C_Title_RetInfo proto = protoData as Proto_S2C_Title_RetInfo;
+        this.nickList.Clear();
         for (int i = 0; i < proto.titles.Count; i++)
         {
             this.nickList.Add(proto.titles[i].title_id);

@@ -1297,6 +1297,7 @@ public class ProtoRequest
     //请求消息记录聊天信息
     public static void On_Chat_Get_chat_logger(int roleId)
     {
+        DataEntry.messageTipModel.chatParam.TargetPlayerId = roleId;
         Proto_C2S_Chat_Get_chat_logger proto = new Proto_C2S_Chat_Get_chat_logger();
         proto.recvId = roleId;
         m_kNSM.SendMessage(proto);

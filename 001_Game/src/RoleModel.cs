@@ -542,7 +542,11 @@ public class RoleModel:BaseModel
     {
         Proto_S2C_Bag_RetItemInfo protocol = proto as Proto_S2C_Bag_RetItemInfo;
 
-        if (protocol.itemDetail.pos > 1000)
+        if (protocol.itemDetail.roleId != m_iRoleId)
+        {
+            // another role's item: only its tip is shown
+        }
+        else if (protocol.itemDetail.pos > 1000)
         {
             Proto_detailItemInfo oldItemInfo;
             Dictionary<int, float> oldSuitAtrrDic;

@@ -29,6 +29,7 @@ public class SocietyModel : BaseModel
         role_id = protoMsg.role_id;
         role_name = protoMsg.role_name;
         guild_id = protoMsg.guild_id;
+        guild_name = protoMsg.guild_name;
         update_time = protoMsg.update_time;
         string title = role_name+"邀请你加入" + guild_name+ "公会" + "，是否加入?";
         AlertManager.GetInstance().ShowAlertWithTwoButton(title, false, OnAcceptFunc, OnRefuseFunc, role_id, null, "是", "否", "");

@@ -167,7 +167,7 @@ public class TradeModel : BaseModel {
         if (m_iSellOff == 1) {
             //成功
             QuickTips.ShowGreenQuickTips("成功下架，请查收邮件!");
-            RemoveItem(m_kOthersItemDetail, m_iSellOffUid);
+            RemoveItem(m_kItemDetail, m_iSellOffUid);
 
             GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_ITEM_SELLOFF);
             GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_ITEM_SELLON_RESULT);
