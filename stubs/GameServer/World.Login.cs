@@ -35,18 +35,30 @@ namespace GameServer
                 if (!roles.TryGetValue(m.roleId, out r) || r.account != s.account)
                     return;
                 s.role = r;
+                r.guid = Guid.NewGuid().ToString("N");
+                r.packetsReceived = 0;
                 s.Send(new Proto_S2C_Login_RoleBaseInfo
                 {
                     roleId = r.id, roleProto = r.proto, roleName = r.name, lv = r.lv, mapId = r.sceneId,
                     posX = r.x, posY = r.y, posZ = r.z, realGold = r.realGold, bindGold = r.bindGold, gold = r.gold,
                     honorGold = r.honorGold, vigour = r.vigour, guildGold = r.guildGold, expr = r.exp,
-                    guid = Guid.NewGuid().ToString("N"), guild_name = "", avatar = Avatar(r)
+                    guid = r.guid, guild_name = "", avatar = Avatar(r)
                 });
             });
             On<Proto_C2S_Login_Heart>((s, m) =>
                 s.Send(new Proto_S2C_Login_Heart { serverTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() }));
+            // A reconnect names the session guid given at role selection; the answer says how many of the client's
+            // numbered packets arrived, so the client resends the rest.
             On<Proto_C2S_Login_Reconnect>((s, m) =>
-                s.Send(new Proto_S2C_Login_RetReconnect { ifSucc = 0, cid = m.ceid }));
+            {
+                Role r = roles.Values.FirstOrDefault(o => o.guid != null && o.guid == m.guid);
+                if (r != null)
+                {
+                    s.role = r;
+                    s.account = r.account;
+                }
+                s.Send(new Proto_S2C_Login_RetReconnect { ifSucc = r == null ? 0 : 1, cid = r == null ? 0 : r.packetsReceived });
+            });
             On<Proto_C2S_Role_ReqRolePanel>((s, m) =>
             {
                 Role r;

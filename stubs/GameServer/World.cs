@@ -16,6 +16,8 @@ namespace GameServer
         public sbyte lv = 1;
         public int exp;
         public short sceneId;
+        public string guid;
+        public int packetsReceived;
         public float x, y, z;
         public int realGold, bindGold, gold, honorGold, vigour = 100, guildGold;
         public readonly List<Proto_detailItemInfo> bag = new List<Proto_detailItemInfo>();
@@ -42,6 +44,7 @@ namespace GameServer
             InitSocial();
             InitTask();
             InitCity();
+            InitDungeon();
         }
 
         // Debug commands a tester types into the world chat ("$$name arg ..."), as the game's console sends them.
@@ -75,6 +78,9 @@ namespace GameServer
             Action<Session, ProtoBase> handler;
             lock (sync)
             {
+                // The client numbers its packets outside the login module; a reconnect asks how many arrived.
+                if (msg.m_ModId != 1 && session.role != null)
+                    session.role.packetsReceived++;
                 if (!m_handlers.TryGetValue(msg.GetType(), out handler))
                 {
                     Console.WriteLine("server: no answer for " + msg.GetType().Name);
@@ -85,6 +91,12 @@ namespace GameServer
         }
 
         public void Join(Session s) { lock (sync) m_sessions.Add(s); }
+
+        /// <summary>Cuts a role's link, as a network failure would.</summary>
+        public void DropLink(int roleId)
+        {
+            lock (sync) foreach (var s in m_sessions.Where(o => o.role != null && o.role.id == roleId).ToArray()) s.Close();
+        }
 
         public void Leave(Session s)
         {

@@ -1,0 +1,31 @@
+using Engine;
+using Xunit;
+
+// The link to the server (issue 4): a dropped link is found, reconnected with the session's guid, and play goes on.
+[Collection("Game")]
+public class NetworkTests
+{
+    [Fact]
+    public void DroppedLinkReconnectsToTheSameSession()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("roamer");
+            int roleId = DataEntry.roleModel.RoleId;
+            string link = null;
+            ProtocolMediator.Instance.AddCmdListener(Proto_C2C_Msg.ID_Proto_C2C_Connected, p => link = ((Proto_C2C_Msg)p).text);
+
+            game.Server.world.DropLink(roleId);
+            // The heartbeat finds the link gone, the retry timer reconnects and the guid resumes the role.
+            Assert.True(game.RunUntil(() => !NetSocketManager.Instance.IsConnected(), 60f), "the drop was not noticed");
+            Assert.True(game.RunUntil(() => link == "RECONNECTED", 60f), "no reconnect");
+
+            // The resumed session answers as the same role.
+            int infos = 0;
+            ProtocolMediator.Instance.AddCmdListener(ProtoMap.ID_S2C_Role_RetRoleInfo, p => infos++);
+            ProtoRequest.ReqOthersInfo(roleId);
+            Assert.True(game.RunUntil(() => infos > 0, 10f));
+            Assert.Single(game.Server.world.roles);
+        }
+    }
+}
