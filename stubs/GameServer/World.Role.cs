@@ -376,7 +376,7 @@ namespace GameServer
                 attrs[2] = vo.maxhp;
                 attrs[3] = vo.att;
                 attrs[4] = vo.def;
-                attrs[5] = vo.crit;
+                attrs[5] = vo.crit / 10000f;  // the table counts crit per 10000, the client as a fraction (RoleModel shows it times 10000)
                 attrs[6] = vo.speed;
             }
             foreach (Proto_detailItemInfo item in r.equips)

@@ -45,6 +45,7 @@ namespace GameServer
             InitTask();
             InitCity();
             InitDungeon();
+            InitSkill();
         }
 
         // Debug commands a tester types into the world chat ("$$name arg ..."), as the game's console sends them.
