@@ -740,7 +740,7 @@ public class RoleModel:BaseModel
         param.newExp = nowExp;
         param.oldLv = oldLv;
         param.newLv = nowLv;
-        GameDispatcher.Dispatch(CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_EXP, param);
+        GameDispatcher.Dispatch(CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_EXP, oldExp, nowExp, oldLv, nowLv);
         GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_ROLE_EVENT_UPDATE_EXP, param);
     }
 

@@ -33,6 +33,7 @@ namespace Engine
         public static void Dispatch<T>(string evt, T arg) { Invoke(evt, arg); }
         public static void Dispatch<T0, T1>(string evt, T0 arg0, T1 arg1) { Invoke(evt, arg0, arg1); }
         public static void Dispatch<T0, T1, T2>(string evt, T0 arg0, T1 arg1, T2 arg2) { Invoke(evt, arg0, arg1, arg2); }
+        public static void Dispatch<T0, T1, T2, T3>(string evt, T0 arg0, T1 arg1, T2 arg2, T3 arg3) { Invoke(evt, arg0, arg1, arg2, arg3); }
 
         public static void DispatchToLua(string evt, params object[] args)
         {
