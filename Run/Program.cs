@@ -43,6 +43,8 @@ public static partial class Program
         GameObject rootCanvas = new GameObject("UGUIRootCanvas");
         rootCanvas.AddComponent<Canvas>();
         new GameObject("UICanvas").transform.SetParent(rootCanvas.transform, false);
+        // The mask over the screen while an answer is awaited; a server error answer hides it (RoleModel).
+        new GameObject("LoadingMask").transform.SetParent(rootCanvas.transform, false);
         new GameObject("EventSystem").AddComponent<EventSystem>();
         GameApp app = new GameObject("Driver").AddComponent<GameApp>();
 

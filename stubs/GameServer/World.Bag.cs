@@ -42,7 +42,14 @@ namespace GameServer
                 if (s.role == null || args.Length < 2) return;
                 if (!Grant(s, new[] { new KeyValuePair<int, int>(int.Parse(args[1]), args.Length > 2 ? int.Parse(args[2]) : 1) })) Error(s, new Proto_C2S_Bag_TestAddItem(), 270);
             });
-            OnGm("add_money", (s, args) => { if (s.role != null && args.Length > 2) Gain(s, int.Parse(args[1]), int.Parse(args[2])); });
+            OnGm("add_money", (s, args) =>
+            {
+                if (s.role == null || args.Length < 3) return;
+                int id = int.Parse(args[1]), num = int.Parse(args[2]);
+                if (num >= 0) { Gain(s, id, num); return; }
+                SetMoney(s.role, id, Math.Max(0, Money(s.role, id) + num));  // a negative number takes money away
+                SendMoney(s, id);
+            });
             OnGm("add_gold", (s, args) => { if (s.role != null && args.Length > 1) Gain(s, GOLD, int.Parse(args[1])); });
 
             OnRole<Proto_C2S_Bag_ReqItemInfo>((s, r, m) =>

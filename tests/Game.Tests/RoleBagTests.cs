@@ -1,0 +1,206 @@
+using System.Collections.Generic;
+using System.Linq;
+using Engine;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+// Role, bag, items and equipment (issue 13): each request goes through ProtoRequest from the running client, the
+// server stand-in answers, and the registered handler leaves the models in the right state and raises its events.
+// Items: 10004 helmet (slot 1001, base hp 80 / def 8, binds when worked on, melts into two 30001), 30001 strengthen
+// stone, 30002 gem (attack 10; three make a 30004), 30003 star stone, 20001 potion, 40001 fashion.
+[Collection("Game")]
+public class RoleBagTests
+{
+    static RoleModel Role => DataEntry.roleModel;
+    static int RoleId => DataEntry.roleModel.RoleId;
+
+    [Fact]
+    public void MoneyExperienceAndLevelReachTheRoleWithTheirEventsAndTips()
+    {
+        using (var g = new SystemsGame("grower"))
+        {
+            var money = g.Events(CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_MONEY);
+            var levels = g.Events(CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_LV);
+            g.Money(MoneyType.GOLD, 500);
+            Assert.Equal(500, ((LuaEventParams.RoleMoneyUpdateEventParam)money.Last()).newValue);
+            Assert.Contains(QuickTips.Showing, t => t.text == "金币+500");
+
+            // 150 experience takes level 1 (100 to leave) to level 2 with 50 over; the level brings its vigour,
+            // attributes and battle score.
+            g.Console("$$add_money 8 150", () => Role.Lv == 2 && Role.GetAttrFinal(1) == 1320);
+            Assert.Equal(50, Role.Exp);
+            Assert.Equal(2, ((LuaEventParams.RoleLvUpdateEventParam)levels.Single()).newLv);
+            Assert.Equal(110, Role.GetMoneyValue(MoneyType.VIGOUR));
+            Assert.Equal(g.Role.btscore, Role.Btscore);
+            Assert.Contains("C2L_ROLE_EVENT_UPDATE_LV", g.LuaEvents());
+        }
+    }
+
+    [Fact]
+    public void AnErrorAnswerShowsItsTextAndHidesTheLoadingMask()
+    {
+        using (var g = new SystemsGame("mistaken"))
+        {
+            GameObject mask = GameObject.Find("UGUIRootCanvas/LoadingMask");
+            var errors = g.Events(CSharpGameEvent.GLOBAL_ERROR_CODE_BROADCAST);
+            Assert.Equal(271, g.ErrorOf(() => ProtoRequest.BagUseItem(50, 1)));
+            Assert.False(mask.activeSelf);
+            Assert.Single(errors);
+            Assert.Contains(QuickTips.Showing, t => t.text == Singleton<ProtoErrorMap>.Instance.GetErrorMsg(271) + "!");
+        }
+    }
+
+    [Fact]
+    public void SkillsAreListedAndUpgradedWithinTheirLevelRule()
+    {
+        using (var g = new SystemsGame("skiller"))
+        {
+            Assert.Equal(1, DataEntry.skillRoleModel.GetRoleSkillInfo(101).lv);
+            // skill_conf: level 1 of 101 asks role level 1 and no gold for the next level; level 2 asks role level 3.
+            Assert.Contains(DataEntry.skillRoleModel.GetCanUpgradeRoleSkillList(), s => s.skillId == 101);
+            g.Request<Proto_S2C_Role_RetRoleSkillUp>(ProtoMap.ID_S2C_Role_RetRoleSkillUp, () => ProtoRequest.RequestRoleSkillUp(101));
+            Assert.Equal(2, DataEntry.skillRoleModel.GetRoleSkillInfo(101).lv);
+            Assert.Contains("C2L_SKILL_UP_RESULT", g.LuaEvents());
+            Assert.DoesNotContain(DataEntry.skillRoleModel.GetCanUpgradeRoleSkillList(), s => s.skillId == 101);
+            Assert.Equal(113, g.ErrorOf(() => ProtoRequest.RequestRoleSkillUp(101)));
+            Assert.Equal(2, DataEntry.skillRoleModel.GetRoleSkillInfo(101).lv);
+        }
+    }
+
+    [Fact]
+    public void BagItemsAreUsedSoldAndTidied()
+    {
+        using (var g = new SystemsGame("bagger"))
+        {
+            short potions = g.Give(20001, 5);
+            var updated = g.Events(CSharpGameEvent.C2C_BAG_EVENT_UPDATE_ITEM);
+            ProtoRequest.BagUseItem(potions, 2);
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemNumById(20001) == 3));
+            Assert.Same(Role.GetBagItemByPos(potions), updated.Last());
+            Assert.Equal(3, DataEntry.bagModel.GetBagItemInfo(potions).stack);
+
+            // Selling takes the whole stack for its item_conf gold (10 a piece).
+            ProtoRequest.BagSellItem(potions);
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemByPos(potions) == null && Role.GetMoneyValue(MoneyType.GOLD) == 30));
+            Assert.Null(DataEntry.bagModel.GetBagItemInfo(potions));
+
+            // Tidying lays the bag out again from position 1: the helmet (order 5) before the stones (order 10).
+            g.Give(30001, 2);
+            g.Give(10004);
+            var tidied = g.Events(CSharpGameEvent.C2C_BAG_EVENT_BAG_INFO);
+            ProtoRequest.BagTidyBag();
+            Assert.True(g.Game.RunUntil(() => tidied.Count > 0));
+            Assert.Equal(10004, Role.GetBagItemByPos(1).protoId);
+            Assert.Equal(30001, DataEntry.bagModel.GetBagItemInfo(2).protoId);
+            Assert.Equal(2, Role.BagDetail.Count);
+            Assert.Contains("C2L_BAG_TIDY_BAG", g.LuaEvents());
+        }
+    }
+
+    [Fact]
+    public void EquipmentGoesOnAndOffAndItsAttributesAreSummed()
+    {
+        using (var g = new SystemsGame("wearer"))
+        {
+            short pos = g.Give(10004);
+            float hp = Role.GetAttrFinal(1);
+            ProtoRequest.ReqEquipUp(pos, RoleId);
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) != null && Role.GetAttrFinal(1) == hp + 80));
+            Assert.Null(Role.GetBagItemByPos(pos));
+            Assert.Contains("C2L_EQUIP_EVENT_EQUIP_UP", g.LuaEvents());
+
+            ProtoRequest.ReqEquipDown(1001, RoleId);
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) == null && Role.GetAttrFinal(1) == hp));
+            Assert.Equal(10004, Role.GetBagItemsById(10004).Single().protoId);
+            Assert.Contains("C2L_EQUIP_EVENT_EQUIP_DOWN", g.LuaEvents());
+        }
+    }
+
+    [Fact]
+    public void MeltingOneOrManyGivesTheirStonesAndMoney()
+    {
+        using (var g = new SystemsGame("melter"))
+        {
+            short first = g.Give(10004, 3);
+            ProtoRequest.ReqItemMelt(first, RoleId);
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemNumById(30001) == 2 && Role.GetMoneyValue(MoneyType.GOLD) == 50));
+            Assert.Equal(2, Role.GetBagItemNumById(10004));
+
+            List<short> rest = Role.GetBagItemsById(10004).Select(i => i.pos).ToList();
+            var melted = g.Request<Proto_S2C_Bag_ItemBetchMelt>(ProtoMap.ID_S2C_Bag_ItemBetchMelt,
+                () => ProtoRequest.ReqBatchMelt(SystemsGame.LuaArray(rest[0], rest[1])));
+            Assert.Equal(rest, melted.pos);
+            Assert.Equal(0, Role.GetBagItemNumById(10004));
+            Assert.Equal(6, Role.GetBagItemNumById(30001));
+            Assert.Equal(150, Role.GetMoneyValue(MoneyType.GOLD));
+            Assert.DoesNotContain(DataEntry.bagModel.m_itemList.Values, i => i != null && i.protoId == 10004);
+        }
+    }
+
+    [Fact]
+    public void AnotherRolesItemTipIsShownButNotStoredInOnesOwnBag()
+    {
+        using (var g = new SystemsGame("looker"))
+        using (var other = new Peer(g.Game, "shown"))
+        {
+            other.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "$$add_item 10004 1" });
+            Assert.True(g.Game.RunUntil(() => g.World.roles[other.RoleId].bag.Count == 1));
+            short mine = g.Give(20001);
+
+            var tip = g.Request<Proto_S2C_Bag_RetItemInfo>(ProtoMap.ID_S2C_Bag_RetItemInfo, () => ProtoRequest.BagReqItem(1, other.RoleId));
+            Assert.Equal(10004, tip.itemDetail.protoId);
+            Assert.Contains("C2L_BAG_EVENT_DETAIL_ITEM", g.LuaEvents());
+            Assert.Equal(20001, Role.GetBagItemByPos(mine).protoId);
+            Assert.Equal(0, Role.GetBagItemNumById(10004));
+
+            // One's own item comes back into one's own bag.
+            g.Request<Proto_S2C_Bag_RetItemInfo>(ProtoMap.ID_S2C_Bag_RetItemInfo, () => ProtoRequest.BagReqItem(mine, RoleId));
+            Assert.Equal(20001, Role.GetBagItemByPos(mine).protoId);
+        }
+    }
+
+    [Fact]
+    public void OtherPlayersInfoComesOneOrMany()
+    {
+        using (var g = new SystemsGame("asker"))
+        using (var other = new Peer(g.Game, "answered"))
+        {
+            var info = g.Request<Proto_S2C_Role_RetRoleInfo>(ProtoMap.ID_S2C_Role_RetRoleInfo, () => ProtoRequest.ReqOthersInfo(other.RoleId));
+            Assert.Equal("answered", info.roleName);
+            Assert.Contains("C2L_OTHER_ROLE_INFO", g.LuaEvents());
+            g.Request<Proto_S2C_Role_RetRoleInfoList>(ProtoMap.ID_S2C_Role_RetRoleInfoList,
+                () => ProtoRequest.ReqOthersInfoList(new List<int> { other.RoleId, RoleId }));
+            Assert.Equal(new[] { "answered", Role.Name }, DataEntry.friendModel.m_strongerInfo.Select(r => r.roleName));
+        }
+    }
+
+    [Fact]
+    public void FashionsAreListedAndWorn()
+    {
+        using (var g = new SystemsGame("dresser"))
+        {
+            short pos = g.Give(40001);
+            g.Request<Proto_S2C_Bag_RetFashionInfo>(ProtoMap.ID_S2C_Bag_RetFashionInfo, () => ProtoRequest.BagUseItem(pos, 1));
+            Assert.True(DataEntry.fashionModel.IsActive(40001));
+            Assert.Equal(0, Role.GetBagItemNumById(40001));
+            g.Request<Proto_S2C_Bag_RetShiftFashion>(ProtoMap.ID_S2C_Bag_RetShiftFashion, () => DataEntry.fashionModel.ReqShiftFashion(40001));
+            Assert.Equal(40001, DataEntry.fashionModel.GetCurrentFashionId());
+            Assert.Contains("C2L_SHIFT_FASHION", g.LuaEvents());
+        }
+    }
+
+    [Fact]
+    public void RedPointsLightTheMainViewGroupsTheServerNames()
+    {
+        using (var g = new SystemsGame("noticed"))
+        {
+            var on = g.Events(CSharpGameEvent.GLOBAL_MAINVIEW_REMINDER_ON);
+            g.Request<Proto_S2C_Role_RetNoticeRedInfo>(ProtoMap.ID_S2C_Role_RetNoticeRedInfo, ProtoRequest.On_C2S_Role_ReqNoticeRedInfo);
+            // A new role can raise skill 101 for nothing (11039); it has no friends' news (11016) nor a full bag (11019).
+            Assert.Contains(11039, on);
+            Assert.DoesNotContain(11016, on);
+            Assert.DoesNotContain(11019, on);
+        }
+    }
+}
