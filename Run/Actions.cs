@@ -4,10 +4,15 @@
 //   cmd:<text>                  a debug command typed into TestClientExeCmd, the game's own console
 //                               ("##addplayer 2" runs on the client, "$$enter_scene 2001" goes to the server as chat)
 //   click:<object path>         click a UI object (for example a skill button)
+//   touch:<object path>:<dx>:<dy>:<seconds>
+//                               put a finger on a UI object (the joystick: UGUIRootCanvas/UGUIFinger), slide it by
+//                               (dx, dy) screen pixels and hold it there that long, then lift it
+//   look                        say what the player sees: the main role, the camera and the other players in the scene
 // Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using Engine;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -22,6 +27,8 @@ public static partial class Program
 
     static readonly List<PlayerAction> s_actions = new List<PlayerAction>();
     static readonly List<KeyValuePair<float, KeyCode>> s_heldKeys = new List<KeyValuePair<float, KeyCode>>();
+    static Touch s_finger;
+    static float s_fingerUntil = -1f;
 
     static void ParseActions(string[] args, int from)
     {
@@ -47,6 +54,14 @@ public static partial class Program
                 Input.SetKey(s_heldKeys[i].Value, false);
                 s_heldKeys.RemoveAt(i);
             }
+        }
+        // A finger on the screen is seen by Input one frame at a time.
+        if (s_fingerUntil >= 0f)
+        {
+            s_finger.phase = sinceEnter >= s_fingerUntil ? TouchPhase.Ended : TouchPhase.Moved;
+            Input.SetTouches(s_finger);
+            if (s_finger.phase == TouchPhase.Ended)
+                s_fingerUntil = -1f;
         }
         foreach (PlayerAction action in s_actions.ToArray())
         {
@@ -74,10 +89,40 @@ public static partial class Program
                     else
                         EventSystem.Click(target);
                     break;
+                case "touch":
+                    // The event system selects what the finger lands on; the UI is not laid out, so the finger lands at
+                    // the object's anchored position.
+                    GameObject touched = GameObject.Find(action.args[0]);
+                    if (touched == null)
+                    {
+                        Say("player: nothing to touch at " + action.args[0]);
+                        break;
+                    }
+                    EventSystem.current.SetSelectedGameObject(touched);
+                    Vector2 at = touched.GetComponent<RectTransform>().anchoredPosition;
+                    Input.SetTouches(new Touch(0, at, TouchPhase.Began));
+                    s_finger = new Touch(0, at + new Vector2(float.Parse(action.args[1], CultureInfo.InvariantCulture),
+                        float.Parse(action.args[2], CultureInfo.InvariantCulture)), TouchPhase.Moved);
+                    s_fingerUntil = sinceEnter + float.Parse(action.args[3], CultureInfo.InvariantCulture);
+                    break;
+                case "look":
+                    Look();
+                    break;
                 default:
                     Say("player: unknown action " + action.verb);
                     break;
             }
         }
+    }
+
+    static void Look()
+    {
+        SceneBase scene = SceneController.Instance.CurrentScene;
+        if (scene == null || scene.mainRole == null)
+            return;
+        Say("sees: main role " + scene.mainRole.gid + " at " + scene.mainRole.position + ", camera at "
+            + GameTools.mainCamera.transform.position + " looking " + GameTools.mainCamera.transform.forward);
+        foreach (EntityBase player in EntityManager.Instance.GetEntityListByType(EntityType.EntityType_Player))
+            Say("sees: player " + player.gid + " at " + player.position + (player.IsMoving() ? " moving" : ""));
     }
 }

@@ -241,7 +241,7 @@ public class EntityMainRole : EntityPlayer
         base.Release(false);
     }
 
-    void BroadcastMoveStop()
+    public void BroadcastMoveStop()
     {
         if (m_scene != null && (m_scene.ExactSync || m_scene.SceneType == SceneType.CONST_SCENE2_CITY))
         {

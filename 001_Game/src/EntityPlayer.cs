@@ -580,6 +580,7 @@ public class EntityPlayer : EntityMoveable
     }
     public void SyncMoveStop(float px, float py, float pz, int tick)
     {
+        SyncMoveStop(new Vector3(px, py, pz), tick);
     }
 
     public void SyncCityPosition(float px, float py, float pz)

@@ -46,6 +46,12 @@ public class KeyManager
 
     public void Run(bool bRun = true)
     {
+        // Keys are read in OnGUI, on the scene's touch updater as TouchManager uses it.
+        GameObject kGO = SceneController.Instance.CurrentScene.TouchUpdater.gameObject;
+        Updater updater = kGO.GetComponent<Updater>() ?? kGO.AddComponent<Updater>();
+        updater.onGUI -= OnGUI;
+        if (bRun)
+            updater.onGUI += OnGUI;
     }
 
     private void OnGUI(float dt)

@@ -177,6 +177,8 @@ public class MoveController : Singleton<MoveController>, ITick
         m_bIsMouseDown = false;
         m_lastMouseDirection = Vector3.zero;
         m_role.DirTo(Vector3.zero, false);
+        if (m_moveVec != Vector3.zero)
+            m_role.BroadcastMoveStop();
 
         LeftJoyReposition();
         m_moveVec = Vector3.zero;
