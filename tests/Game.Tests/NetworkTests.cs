@@ -1,3 +1,6 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Engine;
 using Xunit;
 
@@ -27,5 +30,32 @@ public class NetworkTests
             Assert.True(game.RunUntil(() => infos > 0, 10f));
             Assert.Single(game.Server.world.roles);
         }
+    }
+
+    [Fact]
+    public void PacketSplitAcrossReadsWaitsForItsLastBytes()
+    {
+        GameHarness.Reset();
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        NetSocket socket = new NetSocket();
+        Assert.True(socket.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
+        using (TcpClient server = listener.AcceptTcpClient())
+        {
+            // A heartbeat reply: length 6, module 1, message 101, serverTime 0x01020304.
+            byte[] packet = { 0, 6, 1, 101, 1, 2, 3, 4 };
+            server.GetStream().Write(packet, 0, 7);
+            Thread.Sleep(200);
+            Assert.Equal(0, socket.MessageCount);
+
+            server.GetStream().Write(packet, 7, 1);
+            for (int i = 0; i < 50 && socket.MessageCount == 0; i++)
+                Thread.Sleep(20);
+            ByteArray received = socket.RecvMessage();
+            received.Postion = 4;
+            Assert.Equal(0x01020304, received.ReadInt());
+        }
+        socket.DisConnect();
+        listener.Stop();
     }
 }

@@ -337,7 +337,7 @@ namespace Engine
                 Logger.Log("数据包大小过长或者较短导致断开连接size=" + size);
                 return null;
             }
-            if (mRecvPosition < size)//数据包没有达到size
+            if (mRecvPosition < size + PackHeadSize)//数据包没有达到size
             {
                 Logger.Log("出现粘包!");
 				return null;
