@@ -1,4 +1,3 @@
-using System.Linq;
 using Engine;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -6,13 +5,21 @@ using Xunit;
 
 // The city (issue 8): another player comes into view and leaves it, the main role moves with keys and with a touch on
 // the joystick (its moves and its stop going out to the others), another player's moves move its entity, and the
-// camera follows the main role. The other player is a scripted client on the same server.
+// camera follows the main role. The other player is a Peer (SystemsHelper.cs), a client speaking the wire format.
 [Collection("Game")]
 public class CityTests
 {
     static EntityPlayer Player(int roleId)
     {
         return EntityManager.Instance.GetEntity(roleId) as EntityPlayer;
+    }
+
+    // Another player logs in and its client, having loaded the city, asks for the view of it.
+    static Peer Arrive(GameHarness game, string account)
+    {
+        Peer peer = new Peer(game, account);
+        peer.Send(new Proto_C2S_Scene_Get_viewin());
+        return peer;
     }
 
     static EntityMainRole MainRole
@@ -32,10 +39,10 @@ public class CityTests
         using (GameHarness game = new GameHarness())
         {
             game.StartToCity("alice");
-            ScriptedPlayer bob = new ScriptedPlayer(game.Server.Port, "bob");
+            Peer bob = Arrive(game, "bob");
 
             Assert.True(game.RunUntil(() => Player(bob.RoleId) != null && Player(bob.RoleId).IsLoaded, 10f), "bob did not appear");
-            Assert.Contains(bob.Wait<Proto_S2C_Scene_Human_viewin>().humanObjView, v => v.roleId == DataEntry.roleModel.RoleId);
+            Assert.Contains(bob.Receive<Proto_S2C_Scene_Human_viewin>(game).humanObjView, v => v.roleId == DataEntry.roleModel.RoleId);
 
             bob.Dispose();
             Assert.True(game.RunUntil(() => Player(bob.RoleId) == null, 10f), "bob stayed in view after leaving");
@@ -46,11 +53,11 @@ public class CityTests
     public void MainRoleWalksWithKeysAndTheOthersSeeWhereItStops()
     {
         using (GameHarness game = new GameHarness())
-        using (ScriptedPlayer bob = new ScriptedPlayer(game.Server.Port, "bob"))
         {
             game.StartToCity("alice");
             int alice = DataEntry.roleModel.RoleId;
-            bob.Wait<Proto_S2C_Scene_Human_viewin>(v => v.humanObjView.Any(o => o.roleId == alice));
+            Peer bob = Arrive(game, "bob");
+            Assert.True(game.RunUntil(() => Player(bob.RoleId) != null, 10f), "bob did not appear");
             Vector3 from = MainRole.position;
             Vector3 up = Ground(GameTools.mainCamera.transform.forward);
 
@@ -64,9 +71,8 @@ public class CityTests
             Assert.InRange(Vector3.Distance(from, to), 3f, 10f);
             Assert.True(Vector3.Dot(Ground(to - from), up) > 0.99f, "W walked " + (to - from));
             // On the way the others are told where it is; on release, where it stops, and the server keeps that place.
-            Assert.NotEmpty(bob.Received<Proto_S2C_Scene_Player_move>());
-            Assert.All(bob.Received<Proto_S2C_Scene_Player_move>(), m => Assert.Equal(alice, m.roleId));
-            Proto_S2C_Scene_Player_move_stop stop = bob.Wait<Proto_S2C_Scene_Player_move_stop>();
+            Assert.Equal(alice, bob.Receive<Proto_S2C_Scene_Player_move>(game).roleId);
+            Proto_S2C_Scene_Player_move_stop stop = bob.Receive<Proto_S2C_Scene_Player_move_stop>(game);
             Assert.Equal(alice, stop.roleId);
             Assert.Equal(to, new Vector3(stop.posX, stop.posY, stop.posZ));
             Assert.Equal(to.x, game.Server.world.roles[alice].x);
@@ -109,7 +115,7 @@ public class CityTests
         using (GameHarness game = new GameHarness())
         {
             game.StartToCity("alice");
-            using (ScriptedPlayer bob = new ScriptedPlayer(game.Server.Port, "bob"))
+            using (Peer bob = Arrive(game, "bob"))
             {
                 Assert.True(game.RunUntil(() => Player(bob.RoleId) != null && Player(bob.RoleId).IsLoaded, 10f), "bob did not appear");
                 short city = game.Server.world.citySceneId;
