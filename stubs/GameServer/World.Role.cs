@@ -196,7 +196,7 @@ namespace GameServer
             s.Send(new Proto_S2C_Login_ServError { protoCode = request.m_ModId << 8 | request.m_MsgId, code = (ushort)code });
         }
 
-        Session SessionOf(int roleId)
+        public Session SessionOf(int roleId)
         {
             return m_sessions.FirstOrDefault(o => o.role != null && o.role.id == roleId);
         }
