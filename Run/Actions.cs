@@ -78,7 +78,14 @@ public static partial class Program
                     break;
                 case "cmd":
                     GameObject driver = GameObject.Find("Driver");
-                    TestClientExeCmd console = driver.GetComponent<TestClientExeCmd>() ?? driver.AddComponent<TestClientExeCmd>();
+                    TestClientExeCmd console = driver.GetComponent<TestClientExeCmd>();
+                    if (console == null)
+                    {
+                        // The console's Start, in the next frame, clears RunNow: the line is typed once it has started.
+                        driver.AddComponent<TestClientExeCmd>();
+                        s_actions.Add(action);
+                        break;
+                    }
                     console.Cmd = string.Join(":", action.args);
                     console.RunNow = true;
                     break;
