@@ -48,6 +48,7 @@ public class RookieGuide : MonoBehaviour
         cross.SetParentExt(btn.transform);
 
         guidCopy = GameObject.Instantiate(guidePrefab) as GameObject;
+        guidCopy.name = "guide";
         guidCopy.SetParentExt(btn.transform);
 
         vertical.SetActiveExt(true);

@@ -55,6 +55,7 @@ public class RookieGuideTask : MonoBehaviour
         cross = crossPrefab;
 
         guidCopy = GameObject.Instantiate(guidePrefab) as GameObject;
+        guidCopy.name = "guide";
         guidCopy.SetParentExt(btn.transform);
 
         guidCopy.SetActiveExt(true);

@@ -60,6 +60,7 @@ public class RookieGuideWeak : MonoBehaviour
         if (guidCopy == null)
         {
             guidCopy = GameObjectExt.Instantiate(guide) as GameObject;
+            guidCopy.name = "guide";
         }
 
 

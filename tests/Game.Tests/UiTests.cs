@@ -1,0 +1,215 @@
+using System.Linq;
+using System.Reflection;
+using Engine;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// The C# interface (issue 15).
+[Collection("Game")]
+public class UiTests
+{
+    static Transform MainView => GameObject.Find("UGUIRootCanvas").transform.Find("UGUIMainView");
+
+    static string Label(string path) => MainView.Find(path).GetComponent<Text>().text;
+
+    // A number drawn as digit images, one child named by its digit (UtilsForLua.SetBattleValue).
+    static string Digits(string path) =>
+        string.Concat(MainView.Find(path).Cast<Transform>().Where(d => d != null && d.name != "num").Select(d => d.name));
+
+    static void Console(GameHarness game, string command)
+    {
+        TestClientExeCmd console = GameObject.Find("Driver").AddComponent<TestClientExeCmd>();
+        game.RunFrames(1);
+        console.Cmd = command;
+        console.RunNow = true;
+    }
+
+    // Opens a window the game's Lua scripts opened (they are not in the repository) the way they did: the shipped
+    // prefab through ResourceManager, placed under its parent.
+    static GameObject OpenWindow(GameHarness game, string name, string parent)
+    {
+        string url = URLConst.GetUI(name);
+        bool loaded = false;
+        ResourceManager.Instance.DownLoadBundle(url, o => loaded = true, 100);
+        Assert.True(game.RunUntil(() => loaded, 5f), "no bundle " + url);
+        GameObject window = ResourceManager.GetGameObject(url);
+        window.transform.SetParent(GameObject.Find(parent).transform, false);
+        return window;
+    }
+
+    static void Click(Transform root, string path)
+    {
+        Transform target = root.Find(path);
+        Assert.True(target != null, "no " + path);
+        Assert.True(EventSystem.Click(target.gameObject), "nothing took the click on " + path);
+    }
+
+    [Fact]
+    public void ChatLineGoesOutAndComesBackIntoTheList()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("talker");
+            ChatPanel chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas").GetComponent<ChatPanel>();
+            chat.InitPanel();
+            chat.StartUp(null);
+            game.RunUntil(() => Time.time > 5f);    // the panel lets a role speak once every 5 seconds from the start
+
+            InputField input = chat.transform.Find("Sprite/inputChat").GetComponent<InputField>();
+            input.text = "hello everyone";
+            Click(chat.transform, "Sprite/btnConfirm");
+            Assert.Equal("", input.text);
+            Transform list = chat.transform.Find("Sprite/NonPrivateChat/messageFrame/PrivateMessageFrame/PrivateFrame");
+            Assert.True(game.RunUntil(() => list.Cast<Transform>().Any(l => l.gameObject.activeSelf
+                && l.Find("content").GetComponent<RichText>().text.EndsWith("hello everyone")), 10f), "the line did not come back");
+            Assert.Equal("hello everyone", DataEntry.chatModel.WorldMsgList.First.Value.msg_content);
+        }
+    }
+
+    [Fact]
+    public void TwoButtonAlertCallsTheChosenButtonsCallback()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("buyer");
+            Transform alert = OpenWindow(game, "UIAlertCanvas", "UGUIRootCanvas").transform;
+            AlertManager.GetInstance().SetAlertLayer(alert.gameObject);
+            Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
+            // Vigour below its ceiling and diamonds to pay with: the vigour button offers a purchase.
+            game.Server.world.roles[DataEntry.roleModel.RoleId].vigour = 40;
+            Console(game, "$$add_money 7 1");
+            Assert.True(game.RunUntil(() => Label("RoleInfo/Txt_Vigour") == "41/100", 10f), Label("RoleInfo/Txt_Vigour"));
+            Console(game, "$$add_money 2 100");
+            Assert.True(game.RunUntil(() => DataEntry.roleModel.GetMoneyValue(2) == 100, 10f), "no diamonds");
+
+            Click(MainView, "RoleInfo/Btn_AddVigour");
+            Assert.True(alert.gameObject.activeSelf && alert.Find("AlertWithTwoButtons").gameObject.activeSelf);
+            Assert.Contains("50钻石", alert.Find("AlertWithTwoButtons/txtMessage").GetComponent<Text>().text);
+            Click(alert, "AlertWithTwoButtons/btnCancel");
+            Assert.True(game.RunUntil(() => !alert.gameObject.activeSelf, 5f), "the alert stays up");
+            game.RunFrames(30);
+            Assert.Equal("41/100", Label("RoleInfo/Txt_Vigour"));
+
+            Click(MainView, "RoleInfo/Btn_AddVigour");
+            Click(alert, "AlertWithTwoButtons/btnConfirm");
+            Assert.True(game.RunUntil(() => Label("RoleInfo/Txt_Vigour") == "101/100", 10f), Label("RoleInfo/Txt_Vigour"));
+            Assert.Equal(50, DataEntry.roleModel.GetMoneyValue(2));
+        }
+    }
+
+    static object Lua(string chunk)
+    {
+        LuaInterface.LuaFunction compiled = Singleton<LuaManager>.Instance.CallFunction("load", chunk) as LuaInterface.LuaFunction;
+        object[] results = compiled.Call();
+        return results == null || results.Length == 0 ? null : results[0];
+    }
+
+    static bool TouchOn => (bool)typeof(TouchManager).GetField("m_bIsOn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TouchManager.Instance);
+
+    static void WindowEvent(string evt, GameObject window, int moduleId) =>
+        GameDispatcher.Dispatch<object>(evt, new LuaEventParams.WindowManageParam { Target = window, ModuleId = moduleId });
+
+    [Fact]
+    public void WindowCacheOpensReusesAndClosesWindows()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("browser");
+            Lua("GameEvents.WINDOW_CACHEMANAGE_DESTROY_WINDOW = function(p) destroyed = p end");
+            Assert.True(TouchOn);
+            // The Lua window scripts tell the cache when they create, show again and hide a window.
+            GameObject chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas");
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CREATE_WINDOW, chat, 10024);
+            Assert.False(TouchOn);
+            chat.SetActive(false);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CLOSE_WINDOW, chat, 10024);
+            Assert.True(TouchOn);
+
+            GameObject[] others = Enumerable.Range(1, 19).Select(i => new GameObject("Window" + i)).ToArray();
+            foreach (GameObject other in others)
+            {
+                WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CREATE_WINDOW, other, 20000 + int.Parse(other.name.Substring(6)));
+                other.SetActive(false);
+                WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CLOSE_WINDOW, other, 0);
+            }
+            // The chat window, least recently used, is shown again: the next new window pushes out the one after it.
+            chat.SetActive(true);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_OPEN_WINDOW, chat, 10024);
+            Assert.False(TouchOn);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CREATE_WINDOW, new GameObject("Window20"), 20020);
+            game.RunFrames(1);
+            Assert.True(others[0] == null, "the least recently used window stays");
+            Assert.True(chat != null && others[1] != null);
+            Assert.Equal(20001, ((LuaEventParams.WindowManageParam)Lua("return destroyed")).ModuleId);
+            // Closing the chat window leaves the newest one shown, so touch stays paused.
+            chat.SetActive(false);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CLOSE_WINDOW, chat, 10024);
+            Assert.False(TouchOn);
+        }
+    }
+
+    [Fact]
+    public void NewbieGuideAdvancesWhenItsButtonIsPressed()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("rookie");
+            OpenWindow(game, "UGUINewbiePanel", "UGUIRootCanvas/UICanvas");
+            Lua("GameEvents.C2L_GUIDE_CLOSE = function() guideSteps = (guideSteps or 0) + 1 end");
+            Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
+            // A guide step points at the settings button (the script adds the component by name).
+            Transform button = MainView.Find("ResBar/Btn_Set");
+            UtilsForLua.AddComponent(button.gameObject, "RookieGuide");
+            game.RunFrames(2);
+            Assert.NotNull(button.Find("guide"));
+
+            Click(MainView, "ResBar/Btn_Set");
+            game.RunFrames(1);
+            Assert.Null(button.Find("guide"));
+            Assert.Null(button.GetComponent<RookieGuide>());
+            Assert.Equal(1, System.Convert.ToInt32(Lua("return guideSteps")));
+        }
+    }
+
+    [Fact]
+    public void TipShowsThenGoes()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("tipped");
+            const string addGold = "ResBar/UGUIResourcesBar/Gold/Button_btnAddGold";
+            Assert.True(game.RunUntil(() => MainView != null && MainView.Find(addGold) != null, 10f), "no resources bar");
+            Click(MainView, addGold);
+            Assert.Equal("暂未开放！", Assert.Single(QuickTips.Showing).text);
+            int frames = (int)(QuickTips.SHOW_TIME / GameHarness.FRAME);
+            game.RunFrames(frames - 5);
+            Assert.Single(QuickTips.Showing);
+            game.RunFrames(10);
+            Assert.Empty(QuickTips.Showing);
+        }
+    }
+
+    [Fact]
+    public void MainViewShowsTheRoleAndFollowsItsChanges()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("viewer");
+            const string gold = "ResBar/UGUIResourcesBar/Gold/battleValue/Grid";
+            Assert.True(game.RunUntil(() => MainView != null && MainView.Find(gold) != null, 10f), "no main view");
+            game.RunFrames(2);
+            Assert.Equal(DataEntry.roleModel.Name, Label("RoleInfo/Txt_playerName"));
+            Assert.Equal("1", Label("RoleInfo/Txt_Level"));
+            Assert.Equal(DataEntry.roleModel.GetMoneyValue(3).ToString(), Digits(gold));
+
+            Console(game, "$$add_money 3 1234");
+            int before = DataEntry.roleModel.GetMoneyValue(3);
+            Assert.True(game.RunUntil(() => Digits(gold) == (before + 1234).ToString(), 10f), "gold shows " + Digits(gold));
+            Console(game, "$$add_money 8 100000");
+            Assert.True(game.RunUntil(() => Label("RoleInfo/Txt_Level") != "1", 10f), "the level stays 1");
+            Assert.Equal(DataEntry.roleModel.Lv.ToString(), Label("RoleInfo/Txt_Level"));
+        }
+    }
+}
