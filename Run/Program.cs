@@ -45,6 +45,12 @@ public static partial class Program
         new GameObject("UICanvas").transform.SetParent(rootCanvas.transform, false);
         // The mask over the screen while an answer is awaited; a server error answer hides it (RoleModel).
         new GameObject("LoadingMask").transform.SetParent(rootCanvas.transform, false);
+        // The quick-tips layer with the dungeon story line's template (CopyStoryManager finds it when a fight panel loads).
+        GameObject tipsLayer = new GameObject("UIQuickTipsLayer", typeof(RectTransform));
+        tipsLayer.transform.SetParent(rootCanvas.transform, false);
+        GameObject story = new GameObject("CopyStoryTemplate", typeof(RectTransform));
+        story.transform.SetParent(tipsLayer.transform, false);
+        new GameObject("Text", typeof(RectTransform)).AddComponent<Text>().transform.SetParent(story.transform, false);
         new GameObject("EventSystem").AddComponent<EventSystem>();
         GameApp app = new GameObject("Driver").AddComponent<GameApp>();
 

@@ -53,7 +53,7 @@ namespace Engine
 
         public static void DispatchToLua<T>(string evt, object arg0, T arg1, object arg2)
         {
-            DispatchToLua(evt, arg0, arg1, arg2);
+            DispatchToLua(evt, new object[] { arg0, arg1, arg2 });
         }
 
         private static void Add(string evt, Delegate listener)
