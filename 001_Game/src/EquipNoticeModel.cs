@@ -68,11 +68,11 @@ public class EquipNoticeModel : BaseModel
                     {
                         string[] strAttr = new string[2];
                         string[] itemAttr = new string[2];
-                        strAttr = equip.baseAttr.Split(',');
-                        itemAttr = item.baseAttr.Split(',');
-                        // The second comma-separated field of baseAttr is compared as a float. For
-                        // example, a new "1,150" against an existing "1,120" gives 150 > 120, so
-                        // the new piece is queued.
+                        strAttr = equip.baseAttr.Split(',', '|');
+                        itemAttr = item.baseAttr.Split(',', '|');
+                        // The value of the first attribute in baseAttr ("id,value|id,value") is
+                        // compared as a float. For example, a new "1,150" against an existing
+                        // "1,120" gives 150 > 120, so the new piece is queued.
                         if (float.Parse(itemAttr[1]) > float.Parse(strAttr[1]))
                         {
                             if (!m_kEquipList.Contains(item))
@@ -94,8 +94,8 @@ public class EquipNoticeModel : BaseModel
                     Item bagItem = DataEntry.itemModel.GetItemVo(protoId);
                     string[] strAttr = new string[2];
                     string[] itemAttr = new string[2];
-                    strAttr = bagItem.baseAttr.Split(',');
-                    itemAttr = item.baseAttr.Split(',');
+                    strAttr = bagItem.baseAttr.Split(',', '|');
+                    itemAttr = item.baseAttr.Split(',', '|');
                     if (float.Parse(itemAttr[1]) > float.Parse(strAttr[1]))
                     {
                         if (!m_kEquipList.Contains(item))
@@ -226,7 +226,7 @@ public class EquipNoticeModel : BaseModel
 	void GetItemFromByByLvUp()
 	{
 		// Scans bag positions 1 to 100 and groups by slot the gear that the role's level now
-		// allows. It picks the highest second baseAttr value per slot and passes each winner to
+		// allows. It picks the highest first-attribute value per slot and passes each winner to
 		// PickUpEquip, which still compares it with the worn item.
 		string[] temp = new string[2];
 		
@@ -267,7 +267,7 @@ public class EquipNoticeModel : BaseModel
 				float maxP = 0;
 				for (int j = 0; j < allEquip[i].Count; j++) 
 				{
-					temp = allEquip[i][j].baseAttr.Split(',');
+					temp = allEquip[i][j].baseAttr.Split(',', '|');
 					float v = float.Parse(temp[1]);
 					if(v> maxP)
 					{
