@@ -27,13 +27,16 @@ public class RoleBagTests
             Assert.Contains(QuickTips.Showing, t => t.text == "金币+500");
 
             // 150 experience takes level 1 (100 to leave) to level 2 with 50 over; the level brings its vigour,
-            // attributes and battle score.
+            // attributes and battle score, and the 'use now' rescan of the bag weighs the helmet in it.
+            g.Give(10004);
             g.Console("$$add_money 8 150", () => Role.Lv == 2 && Role.GetAttrFinal(1) == 1320);
             Assert.Equal(50, Role.Exp);
             Assert.Equal(2, ((LuaEventParams.RoleLvUpdateEventParam)levels.Single()).newLv);
             Assert.Equal(110, Role.GetMoneyValue(MoneyType.VIGOUR));
             Assert.Equal(g.Role.btscore, Role.Btscore);
-            Assert.Contains("C2L_ROLE_EVENT_UPDATE_LV", g.LuaEvents());
+            var lua = g.LuaEvents();
+            Assert.Contains("C2L_ROLE_EVENT_UPDATE_LV", lua);
+            Assert.Contains("C2L_SHOW_SIGNIN_ICON", lua);  // the sign-in icon shows from its function's level
         }
     }
 
@@ -201,6 +204,122 @@ public class RoleBagTests
             Assert.Contains(11039, on);
             Assert.DoesNotContain(11016, on);
             Assert.DoesNotContain(11019, on);
+        }
+    }
+
+    [Fact]
+    public void WornEquipmentIsHoledInlaidStrengthenedStarredAndBaptisedWithItsAttributesSummed()
+    {
+        using (var g = new SystemsGame("smith"))
+        {
+            ProtoRequest.ReqEquipUp(g.Give(10004), RoleId);
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) != null));
+            g.Give(30001, 2);
+            short gem = g.Give(30002, 2);
+            g.Give(30003, 1);
+            g.Money(MoneyType.GOLD, 1000);
+            float attack = Role.GetAttrFinal(3);
+
+            // A hole (itemSlot_conf: one gem) binds the helmet, so the rest goes without the binding question.
+            g.Request<Proto_S2C_Bag_RetSlot>(ProtoMap.ID_S2C_Bag_RetSlot, () => ProtoRequest.On_C2S_Bag_ReqSlot(RoleId, 1001, 1));
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001).slot1 == 0 && Role.GetEquip(1001).bind == 1));
+            g.Request<Proto_S2C_Bag_RetGemEmbedUp>(ProtoMap.ID_S2C_Bag_RetGemEmbedUp, () => ProtoRequest.ReqGemEmbedUp(RoleId, 1001, 1, gem));
+            g.Request<Proto_S2C_Bag_RetItemStren>(ProtoMap.ID_S2C_Bag_RetItemStren, () => ProtoRequest.ReqItemStrength(RoleId, 1001));
+            g.Request<Proto_S2C_Bag_ItemPosChange>(ProtoMap.ID_S2C_Bag_ItemPosChange, () => ProtoRequest.ReqItemStarUp(1001, RoleId));
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001).star == 1));
+            Proto_detailItemInfo helmet = Role.GetEquip(1001);
+            Assert.Equal(new[] { 30002, 1 }, new[] { helmet.slot1, (int)helmet.slv });
+            Assert.Equal(new[] { "C2L_ITEM_SLOT", "C2L_ITEM_INLAY", "C2L_ITEM_STRENGTH" }, g.LuaEvents().Where(e => e.StartsWith("C2L_ITEM_")));
+            // Costs: the gems (hole, inlay), itemStrenLv_conf level 1 (100 gold, one 30001), itemStar_conf star 1 (500 gold, one 30003).
+            Assert.Equal(0, Role.GetBagItemNumById(30002));
+            Assert.Equal(1, Role.GetBagItemNumById(30001));
+            Assert.Equal(0, Role.GetBagItemNumById(30003));
+            Assert.Equal(400, Role.GetMoneyValue(MoneyType.GOLD));
+
+            // The item's attributes as the tips count them: base hp 80 and def 8 raised 5% by level 1, attack 10 from
+            // the gem and 5 from star 1; the role's attributes carry the same sums.
+            UtilsExtends.CountAttrs(helmet, out var sums);
+            Assert.Equal(84f, sums[1], 3);
+            Assert.Equal(8.4f, sums[4], 3);
+            Assert.Equal(15f, sums[3], 3);
+            Assert.True(g.Game.RunUntil(() => Role.GetAttrFinal(3) == attack + 15));
+
+            var baptised = g.Request<Proto_S2C_Bag_RetBaptise>(ProtoMap.ID_S2C_Bag_RetBaptise, () => ProtoRequest.ReqBaptise(RoleId, 1001));
+            Proto_baptise_attr line = baptised.baptiseAttr.Single();
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001).baptiseAttr.Count == 1));
+            Assert.Equal(line.val, Role.GetEquip(1001).baptiseAttr[0].val);
+            Assert.Contains("C2L_ITEM_BAPTISE", g.LuaEvents());
+            g.Request<Proto_S2C_Bag_RetBaptiseLock>(ProtoMap.ID_S2C_Bag_RetBaptiseLock, () => ProtoRequest.ReqBaptiseLock(RoleId, 1001, 1, 1));
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001).baptiseAttr[0].lock_stat == 1));
+
+            g.Request<Proto_S2C_Bag_RetGemEmbedDown>(ProtoMap.ID_S2C_Bag_RetGemEmbedDown, () => ProtoRequest.ReqGemEmbedDown(RoleId, 1001, 1));
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemNumById(30002) == 1 && Role.GetAttrFinal(3) == attack + 5));
+            Assert.Equal(0, Role.GetEquip(1001).slot1);
+        }
+    }
+
+    [Fact]
+    public void StrengtheningTakesItsLevelsPriceOrNothing()
+    {
+        using (var g = new SystemsGame("miser"))
+        {
+            ProtoRequest.ReqEquipUp(g.Give(10004), RoleId);
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) != null));
+            g.Give(30001, 2);
+            g.Money(MoneyType.GOLD, 250);
+            g.Give(30002);
+            g.Request<Proto_S2C_Bag_RetSlot>(ProtoMap.ID_S2C_Bag_RetSlot, () => ProtoRequest.On_C2S_Bag_ReqSlot(RoleId, 1001, 1));  // binds it
+            // Level 1 asks 100 gold and one stone; level 2 asks 200 gold and two stones (itemStrenLv_conf).
+            g.Request<Proto_S2C_Bag_RetItemStren>(ProtoMap.ID_S2C_Bag_RetItemStren, () => ProtoRequest.ReqItemStrength(RoleId, 1001));
+            Assert.Equal(150, Role.GetMoneyValue(MoneyType.GOLD));
+            Assert.Equal(1, Role.GetBagItemNumById(30001));
+            Assert.Equal(279, g.ErrorOf(() => ProtoRequest.ReqItemStrength(RoleId, 1001)));
+            g.Give(30001);
+            Assert.Equal(401, g.ErrorOf(() => ProtoRequest.ReqItemStrength(RoleId, 1001)));
+            Assert.Equal(150, Role.GetMoneyValue(MoneyType.GOLD));
+            Assert.Equal(2, Role.GetBagItemNumById(30001));
+            Assert.Equal(1, Role.GetEquip(1001).slv);
+        }
+    }
+
+    [Fact]
+    public void GemsAreCombinedAndEquipmentComposed()
+    {
+        using (var g = new SystemsGame("crafter"))
+        {
+            g.Give(30002, 4);
+            g.Give(30001, 5);
+            g.Money(MoneyType.GOLD, 700);
+            // itemRecipe_conf 1: three 30002 and 100 gold make a 30004.
+            g.Request<Proto_S2C_Bag_RetCombine>(ProtoMap.ID_S2C_Bag_RetCombine, () => ProtoRequest.ReqCombine(30002, 1));
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemNumById(30004) == 1));
+            Assert.Equal(1, Role.GetBagItemNumById(30002));
+            Assert.Contains("C2L_GEMSTONE_COMBINE", g.LuaEvents());
+            Assert.Equal(276, g.ErrorOf(() => ProtoRequest.ReqCombine(30002, 1)));
+
+            // itemEquipCombine_conf 10001: five 30001 and 500 gold make the rifle.
+            g.Request<Proto_S2C_Bag_RetEquipCombine>(ProtoMap.ID_S2C_Bag_RetEquipCombine, () => ProtoRequest.ReqEquipCombine(10001));
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemNumById(10001) == 1));
+            Assert.Equal(0, Role.GetBagItemNumById(30001));
+            Assert.Equal(100, Role.GetMoneyValue(MoneyType.GOLD));
+        }
+    }
+
+    [Fact]
+    public void ANewItemFloatsAndItsUseNowTipPutsItOn()
+    {
+        using (var g = new SystemsGame("finder"))
+        {
+            var floats = g.Events(CSharpGameEvent.GLOBAL_BAG_ITEM_FLOAT_ARRIVE);
+            g.Give(10004);
+            Assert.True(g.Game.RunUntil(() => floats.Count == 1));
+            Assert.Contains(QuickTips.Showing, t => t.text == "制式头盔x1");
+            Assert.Equal(10004, AvailableItemTips.ItemId);
+
+            // Tapping the tip wears the helmet.
+            var tip = (UnityEngine.UI.Text)typeof(AvailableItemTips).GetField("m_txtTip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            EventSystem.Click(tip.gameObject);
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) != null));
         }
     }
 }

@@ -100,6 +100,9 @@ public class SocialTests
             other.Send(new Proto_C2S_Chat_Send_private_chat { recvId = RoleId, msg_content = "hi back" });
             Assert.True(g.Game.RunUntil(() => chat.PrivateMsgList[other.RoleId].Count == 2));
             Assert.False(chat.PrivateMsgList.ContainsKey(RoleId));
+            // With the chat panel closed, the line waits behind the message tip.
+            Assert.True(DataEntry.messageTipModel.PrivateMessageState);
+            Assert.Equal("hi back", DataEntry.messageTipModel.m_chatInfo.msg_content);
 
             // The history, newest line one's own, is filed under the partner asked for.
             chat.ClearPrivateMsg();
@@ -306,6 +309,57 @@ public class SocialTests
                 g.World.StageCleared(g.World.SessionOf(RoleId), 2001, 3);
             Assert.True(g.Game.RunUntil(() => tasks.GetTaskState(2) == TASK_STATE.CAN_BE_DONE));
             Assert.Equal(2001, DataEntry.stageModel.m_stageList.Single().sceneId);
+        }
+    }
+
+    [Fact]
+    public void GuildRingTasksComeOneAfterAnotherAndCanBeGivenUp()
+    {
+        using (var g = new SystemsGame("runner"))
+        {
+            TaskModel tasks = DataEntry.taskModel;
+            Assert.Equal(607, g.ErrorOf(ProtoRequest.ReqNewRingTask));
+            lock (g.World.sync)
+                g.Role.guildId = 7;
+            var rings = g.Events(CSharpGameEvent.GLOBAL_TASK_GUILDRINGINFO_ARRIVE);
+            ProtoRequest.ReqNewRingTask();
+            Assert.True(g.Game.RunUntil(() => rings.Count == 1));
+            Assert.Equal(new[] { 1, 1, 9 }, new[] { tasks.CurrentLoop, tasks.CurrentRing, tasks.CurrentRestRing });
+            Assert.Equal(3, tasks.GetGuildRingtTaskInfoVo().taskid);
+            Assert.Equal(TASK_STATE.CAN_BE_DONE, tasks.GetTaskState(3));
+
+            ProtoRequest.ReqGiveUpTask(3);
+            Assert.True(g.Game.RunUntil(() => tasks.GetTaskState(3) == TASK_STATE.ACCEPTABLE));
+            ProtoRequest.ReqAcceptTask(3);
+            Assert.True(g.Game.RunUntil(() => tasks.GetTaskState(3) == TASK_STATE.CAN_BE_DONE));
+            ProtoRequest.ReqSummitTask(3);
+            Assert.True(g.Game.RunUntil(() => tasks.CurrentRing == 2 && DataEntry.roleModel.GetMoneyValue(MoneyType.GOLD) == 50));
+            Assert.Equal(TASK_STATE.CAN_BE_DONE, tasks.GetTaskState(3));
+        }
+    }
+
+    [Fact]
+    public void StagesRecordClearedScenesChestsAndClosedChapters()
+    {
+        using (var g = new SystemsGame("explorer"))
+        {
+            StageModel stages = DataEntry.stageModel;
+            Assert.Empty(stages.m_stageList);
+            Assert.Equal(520, g.ErrorOf(() => ProtoRequest.GetBaoxiang(1, 1)));
+            lock (g.World.sync)
+                g.World.StageCleared(g.World.SessionOf(RoleId), 2001, 2);
+            Assert.True(g.Game.RunUntil(() => stages.m_stageList.Count == 1));
+            Assert.Equal(2, stages.m_stageList[0].star);
+            Assert.Contains("C2L_STAGE_UPDATE_INFO", g.LuaEvents());
+
+            // Chapter 1 holds scene 2001 only: its chest opens once.
+            g.Request<Proto_S2C_Progress_RspChapterReward>(ProtoMap.ID_S2C_Progress_RspChapterReward, () => ProtoRequest.GetBaoxiang(1, 1));
+            Assert.True(stages.IsGetBaoxiang(1, 1));
+            Assert.True(g.Game.RunUntil(() => DataEntry.roleModel.GetMoneyValue(MoneyType.GOLD) == 1000));
+            Assert.Equal(521, g.ErrorOf(() => ProtoRequest.GetBaoxiang(1, 1)));
+
+            g.Request<Proto_S2C_Progress_RspActStatus>(ProtoMap.ID_S2C_Progress_RspActStatus, ProtoRequest.ReqActStatus);
+            Assert.True(stages.isAct(1, 1));
         }
     }
 }
