@@ -50,6 +50,24 @@ public class CityTests
     }
 
     [Fact]
+    public void MainRoleInADungeonLeavesTheCitysView()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("alice");
+            int alice = DataEntry.roleModel.RoleId;
+            Peer bob = Arrive(game, "bob");
+            Assert.True(game.RunUntil(() => Player(bob.RoleId) != null, 10f), "bob did not appear");
+
+            // Once the dungeon is loaded, the city's others no longer see the main role, nor it them.
+            ProtoRequest.ReqEnterDungeon(2001);
+            Assert.True(game.RunUntil(() => SceneController.Instance.CurrentScene is SceneFight && MainRole.IsLoaded, 10f), "no dungeon");
+            Assert.Equal(alice, bob.Receive<Proto_S2C_Scene_View_out>(game).roleId);
+            Assert.Null(Player(bob.RoleId));
+        }
+    }
+
+    [Fact]
     public void MainRoleWalksWithKeysAndTheOthersSeeWhereItStops()
     {
         using (GameHarness game = new GameHarness())
