@@ -322,4 +322,57 @@ public class RoleBagTests
             Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) != null));
         }
     }
+
+    [Fact]
+    public void WorkingAnUnboundBindingItemAsksFirstThenGoesStraight()
+    {
+        using (var g = new SystemsGame("careful"))
+        {
+            Transform alerts = g.Alerts();
+            short pos = g.Give(10004);
+            g.Give(30001, 3);
+            g.Money(MoneyType.GOLD, 300);
+            // The helmet binds when worked on (item_conf bind 2) and is not bound yet: strengthening asks first.
+            ProtoRequest.ReqItemStrength(RoleId, pos);
+            g.Game.RunFrames(10);
+            Assert.Equal(0, g.Role.bag.Single(i => i.pos == pos).slv);
+            Assert.Equal("进行操作装备将绑定，是否继续？", alerts.Find("AlertWithTwoButtons/txtMessage").GetComponent<UnityEngine.UI.Text>().text);
+            SystemsGame.Press(alerts, "AlertWithTwoButtons/btnConfirm");
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemByPos(pos).slv == 1 && Role.GetBagItemByPos(pos).bind == 1));
+
+            // Bound now, the next level is asked for at once.
+            Assert.True(g.Game.RunUntil(() => !alerts.gameObject.activeSelf));
+            g.Request<Proto_S2C_Bag_RetItemStren>(ProtoMap.ID_S2C_Bag_RetItemStren, () => ProtoRequest.ReqItemStrength(RoleId, pos));
+            Assert.False(alerts.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void VigourIsNotSoldAboveItsCeilingNorBeyondTheDaysPurchases()
+    {
+        using (var g = new SystemsGame("tired"))
+        {
+            Transform alerts = g.Alerts();
+            DataEntry.vigourModel.JudgeVigour();
+            Assert.Equal("体力已达上限，不能购买", alerts.Find("AlertWithOneButton/txtMessage").GetComponent<UnityEngine.UI.Text>().text);
+            SystemsGame.Press(alerts, "AlertWithOneButton/btnConfirm");
+
+            // vigour_buy_conf: two purchases a day at VIP 0, 50 then 100 diamonds for 60 vigour each.
+            g.Console("$$add_money 7 -90", () => Role.GetMoneyValue(MoneyType.VIGOUR) == 10);
+            g.Money(MoneyType.REAL_GOLD, 150);
+            for (int bought = 1; bought <= 2; bought++)
+            {
+                Assert.True(g.Game.RunUntil(() => !alerts.gameObject.activeSelf));
+                DataEntry.vigourModel.JudgeVigour();
+                SystemsGame.Press(alerts, "AlertWithTwoButtons/btnConfirm");
+                Assert.True(g.Game.RunUntil(() => Role.VigourBuy == bought));
+            }
+            Assert.Equal(130, Role.GetMoneyValue(MoneyType.VIGOUR));
+            Assert.Equal(0, Role.GetMoneyValue(MoneyType.REAL_GOLD));
+            g.Console("$$add_money 7 -100", () => Role.GetMoneyValue(MoneyType.VIGOUR) == 30);
+            Assert.True(g.Game.RunUntil(() => !alerts.gameObject.activeSelf));
+            DataEntry.vigourModel.JudgeVigour();
+            Assert.StartsWith("今日购买次数已经用完", alerts.Find("AlertWithTwoButtons/txtMessage").GetComponent<UnityEngine.UI.Text>().text);
+        }
+    }
 }

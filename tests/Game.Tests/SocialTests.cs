@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Engine;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Social and progress systems (issue 14): each request goes through ProtoRequest from the running client, the server
@@ -271,12 +273,13 @@ public class SocialTests
                 g.World.roles[other.RoleId].guildId = 7;
                 g.World.roles[other.RoleId].guildName = "Wolves";
             }
+            Transform alerts = g.Alerts();
             other.Send(new Proto_C2S_Guild_ReqInvite { role_id = RoleId });
             Assert.True(g.Game.RunUntil(() => DataEntry.societyModel.role_id == other.RoleId));
-            Assert.Equal("Wolves", DataEntry.societyModel.guild_name);
             Assert.Equal(7, DataEntry.societyModel.guild_id);
+            Assert.Equal(DataEntry.societyModel.role_name + "邀请你加入Wolves公会，是否加入?", alerts.Find("AlertWithTwoButtons/txtMessage").GetComponent<Text>().text);
 
-            DataEntry.societyModel.OnAcceptFunc(other.RoleId);
+            SystemsGame.Press(alerts, "AlertWithTwoButtons/btnConfirm");
             Assert.True(g.Game.RunUntil(() => g.Role.guildId == 7));
         }
     }

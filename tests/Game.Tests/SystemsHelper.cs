@@ -8,6 +8,7 @@ using System.Threading;
 using Engine;
 using LuaInterface;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
@@ -71,6 +72,27 @@ public sealed class SystemsGame : IDisposable
             "OnCSharpGameEvent = function(evt, ...) SeenEvents[#SeenEvents + 1] = evt handle(evt, ...) end end");
         string seen = (string)Lua.DoString("local s = table.concat(SeenEvents, ',') SeenEvents = {} return s")[0];
         return new List<string>(seen.Split(','));
+    }
+
+    /// <summary>The alert layer, loaded and handed to AlertManager as the Lua start scripts did.</summary>
+    public Transform Alerts()
+    {
+        string url = URLConst.GetUI("UIAlertCanvas");
+        bool loaded = false;
+        ResourceManager.Instance.DownLoadBundle(url, o => loaded = true, 100);
+        Assert.True(Game.RunUntil(() => loaded, 5f), "no bundle " + url);
+        GameObject layer = ResourceManager.GetGameObject(url);
+        layer.transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
+        AlertManager.GetInstance().SetAlertLayer(layer);
+        return layer.transform;
+    }
+
+    /// <summary>Presses a button of an open window (or asserts it is not up).</summary>
+    public static void Press(Transform window, string path)
+    {
+        Transform button = window.Find(path);
+        Assert.True(button != null && button.gameObject.activeInHierarchy, path + " is not up");
+        Assert.True(EventSystem.Click(button.gameObject), "nothing took the click on " + path);
     }
 
     /// <summary>Sends a request and runs frames until a packet of the reply's id has come.</summary>
