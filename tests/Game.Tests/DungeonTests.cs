@@ -12,12 +12,15 @@ using Xunit;
 [Collection("Game")]
 public class DungeonTests
 {
-    const int DUNGEON = 2001, TOWER_FLOOR = 2101, CITY = 1001, RESULT_WINDOW = 10026;
+    const int DUNGEON = 2001, TOWER_FLOOR = 2101, CITY = 1001, RESULT_WINDOW = 10026, ROLE_CAMP = 11, MONSTER_CAMP = 12;
+    const int PataFullHp = GameServer.World.PATA_FULL_HP;
 
-    /// <summary>A game started to the city, with the boot scene's quick-tips layer the fight panel's story line uses.</summary>
+    /// <summary>A game started to the city, with the boot scene's loading mask (an error answer hides it) and quick-tips
+    /// layer (the fight panel's story line is in it).</summary>
     static GameHarness Start(string account)
     {
         GameHarness game = new GameHarness();
+        new GameObject("LoadingMask").transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
         GameObject layer = new GameObject("UIQuickTipsLayer", typeof(RectTransform));
         layer.transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
         GameObject story = new GameObject("CopyStoryTemplate", typeof(RectTransform));
@@ -61,18 +64,22 @@ public class DungeonTests
 
     static int BagCount(int protoId) => DataEntry.bagModel.m_itemList.Values.Where(i => i.protoId == protoId).Sum(i => i.stack);
 
-    /// <summary>A blow that takes the target's life, settled as a skill hit is.</summary>
+    /// <summary>A blow that takes the target's life, settled as a skill hit is; without an attacker it comes from the
+    /// other side (as a trap's does).</summary>
     static void Kill(EntityBase attacker, EntityBase target)
     {
-        Singleton<SkillSettle>.Instance.Enter(attacker, target, attacker.camp, new float[26], target.GetAttribute(1) * 10, 0f, 0f, null,
-            attacker.position, target.position, Vector3.forward, null);
+        Vector3 from = attacker == null ? target.position : attacker.position;
+        int camp = attacker == null ? (target.camp == ROLE_CAMP ? MONSTER_CAMP : ROLE_CAMP) : attacker.camp;
+        Singleton<SkillSettle>.Instance.Enter(attacker, target, camp, new float[26], target.GetAttribute(1) * 10, 0f, 0f, null,
+            from, target.position, Vector3.forward, null);
     }
 
     static void EnterDungeon(GameHarness game, int sceneId)
     {
         // What the stage list's enter button sends.
         ProtoRequest.ReqEnterDungeon((short)sceneId);
-        Assert.True(game.RunUntil(() => InScene<ScenePVE>(sceneId), 10f), "the dungeon was not entered");
+        Assert.True(game.RunUntil(() => InScene<ScenePVE>(sceneId) && Singleton<BattlePanelView>.Instance.BattlePanelObj != null, 10f),
+            "the dungeon was not entered");
     }
 
     [Fact]
@@ -102,6 +109,115 @@ public class DungeonTests
 
             ProtoRequest.ReqLeaveDungeon();
             Assert.True(game.RunUntil(() => InScene<SceneCity>(CITY), 10f), "not back in the city");
+        }
+    }
+
+    [Fact]
+    public void DungeonNotClearedInItsTimeIsLost()
+    {
+        using (GameHarness game = Start("slowpoke"))
+        {
+            AccountConfig.GetInstance().SetShotType(0);  // the player fires by hand, and does not
+            EnterDungeon(game, DUNGEON);
+            // The scene's time limit (scene_conf tmlimit, 300 s) runs out with the monsters standing.
+            for (int i = 0; i < 31; i++)
+                EngineLoop.RunFrame(10f);
+
+            Assert.True(game.RunUntil(() => Shown(RESULT_WINDOW) != null, 10f), "no result window");
+            Assert.Equal(1, Field(Shown(RESULT_WINDOW), "sign"));
+            Assert.True(ServerRole(game).dungeon.over);
+            Assert.DoesNotContain(ServerRole(game).stages, p => p.sceneId == DUNGEON);
+        }
+    }
+
+    [Fact]
+    public void MonsterDropIsPickedUpIntoTheBag()
+    {
+        using (GameHarness game = Start("looter"))
+        {
+            EnterDungeon(game, DUNGEON);
+            EntityMonster guard = Monsters.First(m => m.Index == 1);
+            Kill(MainRole, guard);
+
+            // Its drop (monster_conf dropid) flies out of it; the main role goes up to it.
+            GameObject dropped = null;
+            Assert.True(game.RunUntil(() => (dropped = Scene.DropTrans.GetComponentsInChildren<Transform>().Select(t => t.gameObject)
+                .FirstOrDefault(g => g.name.StartsWith("1#20001#"))) != null, 10f), "nothing dropped");
+            game.RunFrames(30);
+            MainRole.SetPosition(dropped.transform.position.x, dropped.transform.position.y, dropped.transform.position.z);
+
+            Assert.True(game.RunUntil(() => BagCount(20001) == 1, 10f), "the drop is not in the bag");
+            Assert.True(dropped == null, "the drop stayed on the ground");
+            Assert.Empty(ServerRole(game).dungeon.drops);
+        }
+    }
+
+    [Fact]
+    public void MainRoleKilledIsCountedDownAndRelivedForDiamonds()
+    {
+        using (GameHarness game = Start("phoenix"))
+        {
+            EnterDungeon(game, DUNGEON);
+            Kill(null, MainRole);
+            Assert.True(MainRole.isDead);
+
+            // The server counts the scene's resurTime down on the fight panel.
+            GameObject countdown = Singleton<BattlePanelView>.Instance.BattlePanelObj.transform.Find("ResurTime").gameObject;
+            Assert.True(game.RunUntil(() => countdown.activeSelf, 5f), "no countdown");
+            Assert.True(game.RunUntil(() => !countdown.activeSelf, 10f), "the countdown did not end");
+
+            // The revive window's button: refused without the diamonds, granted with them.
+            ProtoRequest.ReqRelivePlayer((int)RELIVE_TYPE.HOLD_ON);
+            game.RunFrames(30);
+            Assert.True(MainRole.isDead);
+            ServerRole(game).bindGold = 5;
+            ProtoRequest.ReqRelivePlayer((int)RELIVE_TYPE.HOLD_ON);
+
+            Assert.True(game.RunUntil(() => !MainRole.isDead, 5f), "not relived");
+            Assert.Equal(MainRole.GetAttribute(1), MainRole.GetAttribute(2));
+            Assert.Equal(1, DataEntry.sceneModel.ReliveCounted);
+            Assert.Equal(0, ServerRole(game).bindGold);
+        }
+    }
+
+    [Fact]
+    public void TowerFloorFoughtTwiceKeepsTheBossHpThenTheTowerIsReset()
+    {
+        using (GameHarness game = Start("climber"))
+        {
+            // The tower window's fight button: the next floor (pata_conf), whose boss comes a second in.
+            ProtoRequest.On_Proto_C2S_Pata_Pk();
+            Assert.True(game.RunUntil(() => InScene<ScenePVE>(TOWER_FLOOR) && Monsters.Any(m => m.isBoss), 10f), "no tower floor with its boss");
+            game.RunFrames(90);  // the boss warning, then the boss shows itself
+            EntityMonster boss = Monsters.Single();
+
+            // Half its life taken, the fight is given up: the boss keeps what is left of it.
+            Singleton<SkillSettle>.Instance.Enter(MainRole, boss, MainRole.camp, new float[26], 1500f, 0f, 0f, null,
+                MainRole.position, boss.position, Vector3.forward, null);
+            game.RunFrames(10);
+            ProtoRequest.ReqLeaveDungeon();
+            Assert.True(game.RunUntil(() => InScene<SceneCity>(CITY) && Shown(100123) != null, 10f), "the tower window did not come back");
+            int kept = ServerRole(game).pataBossHp;
+            Assert.InRange(kept, 1, PataFullHp - 1);
+
+            ProtoRequest.On_Proto_C2S_Pata_Pk();
+            Assert.True(game.RunUntil(() => InScene<ScenePVE>(TOWER_FLOOR) && Monsters.Any(m => m.isBoss), 10f), "no second fight");
+            boss = Monsters.Single();
+            Assert.Equal(3000f * kept / PataFullHp, boss.GetAttribute(2), 0);
+            game.RunFrames(90);
+            Kill(MainRole, boss);
+            Assert.True(game.RunUntil(() => DataEntry.pataModel.PataInfo.cur_level == 1, 10f), "the floor was not cleared");
+            Assert.Equal(PataFullHp, DataEntry.pataModel.PataInfo.boss_hp_per);
+
+            // Back in the city, the tower is reset to its first floor, once a day.
+            ProtoRequest.ReqLeaveDungeon();
+            Assert.True(game.RunUntil(() => InScene<SceneCity>(CITY), 10f));
+            ProtoRequest.On_Proto_C2S_Pata_Reset();
+            Assert.True(game.RunUntil(() => DataEntry.pataModel.PataInfo.cur_level == 0, 5f), "not reset");
+            Assert.Equal(1, DataEntry.pataModel.PataInfo.reset_count);
+            ProtoRequest.On_Proto_C2S_Pata_Reset();
+            game.RunFrames(30);
+            Assert.Equal(1, DataEntry.pataModel.PataInfo.reset_count);
         }
     }
 }
