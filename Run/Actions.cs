@@ -7,7 +7,8 @@
 //   touch:<object path>:<dx>:<dy>:<seconds>
 //                               put a finger on a UI object (the joystick: UGUIRootCanvas/UGUIFinger), slide it by
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
-//   look                        say what the player sees: the main role, the camera and the other players in the scene
+//   look                        say what the player sees: the main role, the camera, the other players and the monsters
+//                               in the scene with their HP, the skill buttons cooling down
 // Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
 using System;
 using System.Collections.Generic;
@@ -131,5 +132,12 @@ public static partial class Program
             + GameTools.mainCamera.transform.position + " looking " + GameTools.mainCamera.transform.forward);
         foreach (EntityBase player in EntityManager.Instance.GetEntityListByType(EntityType.EntityType_Player))
             Say("sees: player " + player.gid + " at " + player.position + (player.IsMoving() ? " moving" : ""));
+        foreach (EntityBase monster in EntityManager.Instance.GetEntityListByType(EntityType.Monster))
+            Say("sees: monster " + monster.gid + " at " + monster.position + " hp " + monster.GetAttribute(RoleConst.ATTR_HP) + "/" + monster.GetAttribute(RoleConst.ATTR_MAXHP));
+        GameObject skills = GameObject.Find("UGUIBattlePanelView/BattleSkillUI");
+        if (skills != null)
+            foreach (UnityEngine.UI.Text cd in skills.GetComponentsInChildren<UnityEngine.UI.Text>())
+                if (cd.name == "textCD" && cd.gameObject.activeInHierarchy)
+                    Say("sees: skill button " + cd.transform.parent.name + " cooling down " + cd.text);
     }
 }
