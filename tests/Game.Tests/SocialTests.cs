@@ -160,6 +160,30 @@ public class SocialTests
     }
 
     [Fact]
+    public void ATeamInvitationIsAnsweredThroughItsAlertFromTheTeamLevelOn()
+    {
+        using (var g = new SystemsGame("invited"))
+        using (var other = new Peer(g.Game, "inviter"))
+        {
+            Transform alerts = g.Alerts();
+            other.Send(new Proto_C2S_Team_Create_team());
+            int teamId = other.Receive<Proto_S2C_Team_Create_result>(g.Game).team_id;
+            // Below the team function's level (func_conf 10048: level 3) the invitation is not put to the player.
+            other.Send(new Proto_C2S_Team_Invite_role { role_id = RoleId });
+            Assert.True(g.Game.RunUntil(() => DataEntry.teamModel.m_iInviteTeamId == teamId));
+            Assert.False(alerts.gameObject.activeSelf);
+
+            g.Console("$$add_money 8 400", () => DataEntry.roleModel.Lv == 3);
+            other.Send(new Proto_C2S_Team_Invite_role { role_id = RoleId });
+            Assert.True(g.Game.RunUntil(() => alerts.gameObject.activeSelf));
+            Assert.Equal("inviter邀请你加入自由组队，是否加入?", alerts.Find("AlertWithTwoButtons/txtMessage").GetComponent<Text>().text);
+            SystemsGame.Press(alerts, "AlertWithTwoButtons/btnConfirm");
+            Assert.True(g.Game.RunUntil(() => DataEntry.teamModel.m_kMyTeamInfo.team_id == teamId && DataEntry.teamModel.m_kMyTeamInfo.role_list.Count == 2));
+            Assert.True(DataEntry.teamModel.IsTeamLeader(0, other.RoleId));
+        }
+    }
+
+    [Fact]
     public void TradeLotsArePricedSoldListedPulledAndBought()
     {
         using (var g = new SystemsGame("trader"))
