@@ -69,6 +69,38 @@ public class UiTests
     }
 
     [Fact]
+    public void ChatRefusesLinesTooLongTooSoonOrForAGuildTheRoleLacks()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("chatter");
+            ChatPanel chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas").GetComponent<ChatPanel>();
+            chat.InitPanel();
+            chat.StartUp(null);
+            game.RunUntil(() => Time.time > 5f);
+            InputField input = chat.transform.Find("Sprite/inputChat").GetComponent<InputField>();
+            // Says a line and gives the tip it brought up, if any.
+            System.Func<string, string> say = line =>
+            {
+                int tips = QuickTips.Showing.Count;
+                input.text = line;
+                Click(chat.transform, "Sprite/btnConfirm");
+                return QuickTips.Showing.Count > tips ? QuickTips.Showing.Last().text : null;
+            };
+
+            // A Chinese character counts two: 40 of them reach the limit of 80.
+            Assert.Equal("一次不能说太多哦", say(new string('好', 40)));
+            Assert.Null(say(new string('好', 39)));
+            Assert.Equal("慢点说，不要急", say("again"));
+            game.RunFrames((int)(5f / GameHarness.FRAME) + 1);
+            EventSystem.Click(chat.transform.Find("Sprite/NonPrivateChat/ChannelList/ItemList/Grid/2").gameObject);
+            Assert.Equal("您没有加入任何公会!", say("guild"));
+            game.RunFrames(30);
+            Assert.Equal(new string('好', 39), Assert.Single(DataEntry.chatModel.AllMsgList).msg_content);
+        }
+    }
+
+    [Fact]
     public void TwoButtonAlertCallsTheChosenButtonsCallback()
     {
         using (GameHarness game = new GameHarness())
@@ -78,8 +110,7 @@ public class UiTests
             AlertManager.GetInstance().SetAlertLayer(alert.gameObject);
             Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
             // Vigour below its ceiling and diamonds to pay with: the vigour button offers a purchase.
-            game.Server.world.roles[DataEntry.roleModel.RoleId].vigour = 40;
-            Console(game, "$$add_money 7 1");
+            Console(game, "$$add_money 7 -59");
             Assert.True(game.RunUntil(() => Label("RoleInfo/Txt_Vigour") == "41/100", 10f), Label("RoleInfo/Txt_Vigour"));
             Console(game, "$$add_money 2 100");
             Assert.True(game.RunUntil(() => DataEntry.roleModel.GetMoneyValue(2) == 100, 10f), "no diamonds");
@@ -188,6 +219,47 @@ public class UiTests
             Assert.Single(QuickTips.Showing);
             game.RunFrames(10);
             Assert.Empty(QuickTips.Showing);
+        }
+    }
+
+    [Fact]
+    public void BattleHudShowsHpAndSkillCooldowns()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            // The host scene's layer the battle panel's story line goes in (Run makes it too).
+            GameObject layer = new GameObject("UIQuickTipsLayer");
+            layer.transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
+            GameObject story = new GameObject("CopyStoryTemplate");
+            story.transform.SetParent(layer.transform, false);
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(story.transform, false);
+            game.StartToCity("fighter");
+            AccountConfig.GetInstance().SetShotType(0);     // fires by hand: only the pressed skill starts a cooldown
+            ProtoRequest.ReqEnterDungeon(2001);
+            Assert.True(game.RunUntil(() => SceneController.Instance.CurrentScene is ScenePVE && EntityMainRole.Instance.IsLoaded
+                && GameObject.Find("UGUIBattlePanelView") != null && EntityManager.Instance.GetEntityListByType(EntityType.Monster).Any(), 10f), "no battle panel");
+            Transform hud = GameObject.Find("UGUIBattlePanelView").transform;
+            Text hp = hud.Find("BattleRoleUI/SliderHp/Text").GetComponent<Text>();
+            Assert.Equal("1200/1200", hp.text);
+
+            Transform skill = hud.Find("BattleSkillUI/jineng1/jineng1");
+            Click(hud, "BattleSkillUI/jineng1/jineng1");
+            // The cooldown (1 s) starts as the blow is released, after its wind-up.
+            Assert.True(game.RunUntil(() => skill.Find("imageCD").gameObject.activeSelf, 2f), "no cooldown shown");
+            Assert.True(skill.Find("textCD").gameObject.activeSelf);
+            Assert.InRange(float.Parse(skill.Find("textCD").GetComponent<Text>().text), 0.5f, 1f);
+            Assert.False(skill.GetComponent<Button>().enabled);
+
+            // A monster's blow of 100, settled as a skill hit is.
+            EntityBase monster = EntityManager.Instance.GetEntityListByType(EntityType.Monster).First();
+            Singleton<SkillSettle>.Instance.Enter(monster, EntityMainRole.Instance, monster.camp, new float[26], 100f, 0f, 0f, null,
+                monster.position, EntityMainRole.Instance.position, Vector3.forward, null);
+            Assert.Equal(EntityMainRole.Instance.GetAttributeAsInt((int)enAttributeType.Hp) + "/1200", hp.text);
+            Assert.NotEqual("1200/1200", hp.text);
+            Assert.Equal(EntityMainRole.Instance.GetAttribute((int)enAttributeType.Hp) / 1200f, hud.Find("BattleRoleUI/SliderHp").GetComponent<Slider>().value, 3);
+            game.RunFrames(30);
+            Assert.False(skill.Find("imageCD").gameObject.activeSelf);
+            Assert.True(skill.GetComponent<Button>().enabled);
         }
     }
 
