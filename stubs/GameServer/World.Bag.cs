@@ -40,7 +40,9 @@ namespace GameServer
             OnGm("add_item", (s, args) =>
             {
                 if (s.role == null || args.Length < 2) return;
-                if (!Grant(s, new[] { new KeyValuePair<int, int>(int.Parse(args[1]), args.Length > 2 ? int.Parse(args[2]) : 1) })) Error(s, new Proto_C2S_Bag_TestAddItem(), 270);
+                int id = int.Parse(args[1]);
+                if (id >= 100 && ItemVo(id) == null) { Error(s, new Proto_C2S_Bag_TestAddItem(), 271); return; }
+                if (!Grant(s, new[] { new KeyValuePair<int, int>(id, args.Length > 2 ? int.Parse(args[2]) : 1) })) Error(s, new Proto_C2S_Bag_TestAddItem(), 270);
             });
             OnGm("add_money", (s, args) =>
             {
