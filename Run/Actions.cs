@@ -9,6 +9,10 @@
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
 //   look                        say what the player sees: the main role, the camera, the other players and the monsters
 //                               in the scene with their HP, the skill buttons cooling down
+//   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images)
+//   type:<object path>:<text>   type a line into an input box (the chat window's: .../UGUIChatPanel/Sprite/inputChat)
+//   open:<window>               open a window the game's Lua scripts opened, through the C# entry they called:
+//                               UIAlertCanvas (the alert layer), UGUIChatPanel (the chat window), UGUINewbiePanel
 // Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
 using System;
 using System.Collections.Generic;
@@ -115,6 +119,15 @@ public static partial class Program
                     break;
                 case "look":
                     Look();
+                    break;
+                case "read":
+                    Read(action.args[0]);
+                    break;
+                case "type":
+                    Type(action.args[0], string.Join(":", action.args, 1, action.args.Length - 1));
+                    break;
+                case "open":
+                    Open(action.args[0]);
                     break;
                 default:
                     Say("player: unknown action " + action.verb);
