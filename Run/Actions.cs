@@ -12,7 +12,8 @@
 //   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images)
 //   type:<object path>:<text>   type a line into an input box (the chat window's: .../UGUIChatPanel/Sprite/inputChat)
 //   open:<window>               open a window the game's Lua scripts opened, through the C# entry they called:
-//                               UIAlertCanvas (the alert layer), UGUIChatPanel (the chat window), UGUINewbiePanel
+//                               UIAlertCanvas (the alert layer), UIMenuCanvas (the player menu), UGUIChatPanel (the
+//                               chat window), UGUINewbiePanel
 // Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
 using System;
 using System.Collections.Generic;

@@ -42,13 +42,16 @@ public static partial class Program
         ResourceManager.Instance.DownLoadBundle(url, o =>
         {
             GameObject go = ResourceManager.GetGameObject(url);
-            go.transform.SetParent(GameObject.Find(window == "UIAlertCanvas" ? "UGUIRootCanvas" : "UGUIRootCanvas/UICanvas").transform, false);
+            bool layer = window == "UIAlertCanvas" || window == "UIMenuCanvas";
+            go.transform.SetParent(GameObject.Find(layer ? "UGUIRootCanvas" : "UGUIRootCanvas/UICanvas").transform, false);
             if (window == "UIAlertCanvas")
             {
                 // AlertManager is internal to the game's assembly.
                 System.Type alerts = typeof(GameApp).Assembly.GetType("AlertManager");
                 alerts.GetMethod("SetAlertLayer").Invoke(alerts.GetMethod("GetInstance").Invoke(null, null), new object[] { go });
             }
+            if (window == "UIMenuCanvas")
+                MenuManager.GetInstance().InitPanel(go.transform.Find("MenuPanel").gameObject);
             ChatPanel chat = go.GetComponent<ChatPanel>();
             if (chat != null)
             {

@@ -101,6 +101,38 @@ public class UiTests
     }
 
     [Fact]
+    public void SpeakersHeadInTheChatListOpensThePlayerMenu()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("host");
+            ChatPanel chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas").GetComponent<ChatPanel>();
+            chat.InitPanel();
+            chat.StartUp(null);
+            Transform menu = OpenWindow(game, "UIMenuCanvas", "UGUIRootCanvas").transform.Find("MenuPanel");
+            MenuManager.GetInstance().InitPanel(menu.gameObject);
+            using (Peer guest = new Peer(game, "guest"))
+            {
+                guest.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "hi there" });
+                Transform list = chat.transform.Find("Sprite/NonPrivateChat/messageFrame/PrivateMessageFrame/PrivateFrame");
+                Transform line = null;
+                Assert.True(game.RunUntil(() => (line = list.Cast<Transform>().FirstOrDefault(l => l.gameObject.activeSelf
+                    && l.Find("content").GetComponent<RichText>().text.EndsWith("hi there"))) != null, 10f), "the guest's line did not come");
+                Assert.Equal("guest", line.Find("name").GetComponent<Text>().text);
+
+                Click(line, "avatar");
+                Assert.True(menu.Find("Mask").gameObject.activeSelf, "no menu");
+                Assert.Equal("guest", menu.Find("panel/name").GetComponent<Text>().text);
+                Assert.Equal(new[] { "查看信息", "加为好友", "私聊" }, menu.Find("panel/commondMenu/Grid").Cast<Transform>()
+                    .Where(b => b.gameObject.activeSelf).Select(b => b.Find("Text").GetComponent<Text>().text));
+                Click(menu, "panel/commondMenu/Grid/1");
+                Assert.Equal(game.Server.world.roles.Values.Single(r => r.account == "host").id, guest.Receive<Proto_S2C_Friend_Notice_apply_friend>(game).friend.roleId);
+                Assert.True(game.RunUntil(() => !menu.Find("Mask").gameObject.activeSelf, 5f), "the menu stays up");
+            }
+        }
+    }
+
+    [Fact]
     public void TwoButtonAlertCallsTheChosenButtonsCallback()
     {
         using (GameHarness game = new GameHarness())
@@ -257,6 +289,8 @@ public class UiTests
             Assert.Equal(EntityMainRole.Instance.GetAttributeAsInt((int)enAttributeType.Hp) + "/1200", hp.text);
             Assert.NotEqual("1200/1200", hp.text);
             Assert.Equal(EntityMainRole.Instance.GetAttribute((int)enAttributeType.Hp) / 1200f, hud.Find("BattleRoleUI/SliderHp").GetComponent<Slider>().value, 3);
+            // The bar over the role's head follows too.
+            Assert.Equal(EntityMainRole.Instance.GetAttribute((int)enAttributeType.Hp) / 1200f, UGUIHUDManager.GetInstance().GetHud(EntityMainRole.Instance.gameObject).Value, 3);
             game.RunFrames(30);
             Assert.False(skill.Find("imageCD").gameObject.activeSelf);
             Assert.True(skill.GetComponent<Button>().enabled);
