@@ -114,6 +114,7 @@ public class MainView
         m_rectChatEntranceRootTrans = m_kMainViewTrans.Find("ChatEntrance") as RectTransform;
         m_objChatEntrance = m_rectChatEntranceRootTrans.gameObject;
         m_kChatEntrance.Init(m_objChatEntrance);
+        m_MessageTip.Init(m_kMainViewTrans.FindChild("MessageTip").gameObject);
 
         m_rectRightInfoView = m_kMainViewTrans.FindChild("RightInfoZone") as RectTransform;
         m_objRightInfoView = m_rectRightInfoView.gameObject;

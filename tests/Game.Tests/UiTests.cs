@@ -133,6 +133,37 @@ public class UiTests
     }
 
     [Fact]
+    public void MainViewTipsOfPrivateLineAndMailOpenTheirWindows()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("postee");
+            Lua("GameEvents.C2L_WINDOW_EVENT_SHOW_WINDOW = function(id, p) shown = id shownWith = p end");
+            Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
+            Transform tips = MainView.Find("MessageTip");
+            Assert.False(tips.Find("btnPrivateChat").gameObject.activeSelf || tips.Find("btnMail").gameObject.activeSelf);
+            using (Peer friend = new Peer(game, "penpal"))
+            {
+                // A private line while the chat window is closed lights the private chat tip, which opens the chat with its sender.
+                friend.Send(new Proto_C2S_Chat_Send_private_chat { recvId = DataEntry.roleModel.RoleId, msg_content = "psst" });
+                Assert.True(game.RunUntil(() => tips.Find("btnPrivateChat").gameObject.activeInHierarchy, 10f), "no private chat tip");
+                Click(tips, "btnPrivateChat");
+                Assert.Equal(10024, System.Convert.ToInt32(Lua("return shown")));
+                Assert.Equal(friend.RoleId, ((LuaEventParams.ChattingStartupParam)Lua("return shownWith")).TargetPlayerId);
+            }
+            // New mail lights the mail tip, which opens the mailbox and goes out.
+            GameServer.World world = game.Server.world;
+            lock (world.sync)
+                world.SendMail(world.roles[DataEntry.roleModel.RoleId], "hello", "a letter", new System.Collections.Generic.List<Proto_p_mail_attachment_info>());
+            Assert.True(game.RunUntil(() => tips.Find("btnMail").gameObject.activeSelf, 10f), "no mail tip");
+            Click(tips, "btnMail");
+            Assert.Equal(10015, System.Convert.ToInt32(Lua("return shown")));
+            Assert.Equal("togMail", Lua("return shownWith"));
+            Assert.False(tips.Find("btnMail").gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void TwoButtonAlertCallsTheChosenButtonsCallback()
     {
         using (GameHarness game = new GameHarness())
