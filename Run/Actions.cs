@@ -7,17 +7,21 @@
 //   touch:<object path>:<dx>:<dy>:<seconds>
 //                               put a finger on a UI object (the joystick: UGUIRootCanvas/UGUIFinger), slide it by
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
-//   look                        say what the player sees: the main role, the camera, the other players and the monsters
-//                               in the scene with their HP, the skill buttons cooling down
+//   look                        say what the player sees: the scene, the main role, the camera, the other players and the
+//                               monsters in the scene with their HP, the drops on the ground, the skill buttons cooling down
 //   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images)
 //   type:<object path>:<text>   type a line into an input box (the chat window's: .../UGUIChatPanel/Sprite/inputChat)
 //   open:<window>               open a window the game's Lua scripts opened, through the C# entry they called:
 //                               UIAlertCanvas (the alert layer), UIMenuCanvas (the player menu), UGUIChatPanel (the
 //                               chat window), UGUINewbiePanel
+//   req:<ProtoRequest method>[:<argument>...]
+//                               press a button of a window the Lua scripts drew, which are not shipped (stage list,
+//                               tower, death and result windows): the request it sent ("req:ReqEnterDungeon:2001")
 // Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Engine;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -121,6 +125,14 @@ public static partial class Program
                 case "look":
                     Look();
                     break;
+                case "req":
+                    // A button of a window the Lua scripts drew (the stage list, the tower, the death and result
+                    // windows, not shipped): the ProtoRequest call it made.
+                    System.Reflection.MethodInfo request = typeof(ProtoRequest).GetMethods().First(m => m.Name == action.args[0]
+                        && m.GetParameters().Length == action.args.Length - 1);
+                    request.Invoke(null, request.GetParameters().Select((p, i) =>
+                        Convert.ChangeType(action.args[i + 1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+                    break;
                 case "read":
                     Read(action.args[0]);
                     break;
@@ -142,12 +154,17 @@ public static partial class Program
         SceneBase scene = SceneController.Instance.CurrentScene;
         if (scene == null || scene.mainRole == null)
             return;
-        Say("sees: main role " + scene.mainRole.gid + " at " + scene.mainRole.position + ", camera at "
+        Say("sees: scene " + SceneController.Instance.CurrSceneId + ", main role " + scene.mainRole.gid + " at " + scene.mainRole.position
+            + " hp " + scene.mainRole.GetAttribute(RoleConst.ATTR_HP) + "/" + scene.mainRole.GetAttribute(RoleConst.ATTR_MAXHP) + ", camera at "
             + GameTools.mainCamera.transform.position + " looking " + GameTools.mainCamera.transform.forward);
         foreach (EntityBase player in EntityManager.Instance.GetEntityListByType(EntityType.EntityType_Player))
             Say("sees: player " + player.gid + " at " + player.position + (player.IsMoving() ? " moving" : ""));
         foreach (EntityBase monster in EntityManager.Instance.GetEntityListByType(EntityType.Monster))
             Say("sees: monster " + monster.gid + " at " + monster.position + " hp " + monster.GetAttribute(RoleConst.ATTR_HP) + "/" + monster.GetAttribute(RoleConst.ATTR_MAXHP));
+        if (scene.DropTrans != null)
+            foreach (Transform drop in scene.DropTrans)
+                if (drop.name.Contains("#"))
+                    Say("sees: drop " + drop.name.Split('#')[0] + " (item " + drop.name.Split('#')[1] + ") at " + drop.position);
         GameObject skills = GameObject.Find("UGUIBattlePanelView/BattleSkillUI");
         if (skills != null)
             foreach (UnityEngine.UI.Text cd in skills.GetComponentsInChildren<UnityEngine.UI.Text>())

@@ -185,6 +185,14 @@ public class DungeonTests
     {
         using (GameHarness game = Start("climber"))
         {
+            // A story dungeon first: the tower floor's scene is the same ScenePVE, and new entities come after its own.
+            EnterDungeon(game, DUNGEON);
+            foreach (EntityMonster monster in Monsters)
+                Kill(MainRole, monster);
+            game.RunFrames(40);
+            ProtoRequest.ReqLeaveDungeon();
+            Assert.True(game.RunUntil(() => InScene<SceneCity>(CITY), 10f));
+
             // The tower window's fight button: the next floor (pata_conf), whose boss comes a second in.
             ProtoRequest.On_Proto_C2S_Pata_Pk();
             Assert.True(game.RunUntil(() => InScene<ScenePVE>(TOWER_FLOOR) && Monsters.Any(m => m.isBoss), 10f), "no tower floor with its boss");

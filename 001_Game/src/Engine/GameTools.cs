@@ -33,7 +33,8 @@ namespace Engine
         public static int isOpenSignInPanel = 0;
 
         private static int s_iProtoCount = 0;
-        private static int s_iGUID = 0;
+        // Client-made ids start above the entity kind numbers: the skill dispatcher (EntitySys) takes its kind as its id.
+        private static int s_iGUID = EntityType.MAX;
 
         /// <summary>
         /// The index of the next outgoing packet: each read hands out the current value and moves
