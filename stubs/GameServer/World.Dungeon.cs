@@ -65,6 +65,8 @@ namespace GameServer
             });
             OnRole<Proto_C2S_Scene_Obj_die>((s, r, m) =>
             {
+                // In a PvP fight the judge's deaths go to the others (World.Pvp.cs).
+                if (r.pvp != null) { ToFight(r.pvp, Relay<Proto_S2C_Scene_Obj_die>(m, m.gid), r.id); return; }
                 Dungeon d = r.dungeon;
                 if (d == null || d.over) return;
                 if (m.gid == r.id)
@@ -127,6 +129,7 @@ namespace GameServer
             });
             OnRole<Proto_C2S_Scene_Single_victory>((s, r, m) =>
             {
+                if (r.pvp != null) return;  // an offline PK's robot fell: its death has settled the fight (World.Pvp.cs)
                 Dungeon d = r.dungeon;
                 if (d == null || d.over || d.scene.protoid != m.sceneProto || d.dead) { Error(s, m, 1); return; }
                 d.over = true;
@@ -155,7 +158,6 @@ namespace GameServer
                 if (vo == null || r.dungeon != null) { Error(s, m, 1); return; }
                 PataDay(r);
                 r.pataEnters++;
-                SendPataInfo(s);
                 ToScene(s, vo);
             });
             OnRole<Proto_C2S_Pata_Reset>((s, r, m) =>
@@ -212,6 +214,7 @@ namespace GameServer
                     r.cityX = r.x; r.cityY = r.y; r.cityZ = r.z;
                 }
                 r.dungeon = new Dungeon { scene = vo, started = Now };
+                if (vo.stype == SCENE_PVE_PATA) SendPataInfo(s);  // the floor's boss takes its HP from it
                 s.Send(new Proto_S2C_Scene_Dungeon_info { sceneProto = (short)vo.protoid, relive = 0, isSingle = 1 });
                 TaskEvent(s, (int)Proto_p_task_event.SRV_TASK_ENTER_COPY, vo.protoid);
             }

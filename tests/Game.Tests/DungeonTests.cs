@@ -153,7 +153,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void MainRoleKilledIsCountedDownAndRelivedForDiamonds()
+    public void MainRoleKilledIsCountedDownAndRelivedForDiamondsOrGivesUp()
     {
         using (GameHarness game = Start("phoenix"))
         {
@@ -177,6 +177,14 @@ public class DungeonTests
             Assert.Equal(MainRole.GetAttribute(1), MainRole.GetAttribute(2));
             Assert.Equal(1, DataEntry.sceneModel.ReliveCounted);
             Assert.Equal(0, ServerRole(game).bindGold);
+
+            // Killed again, the player gives up: the dungeon is lost.
+            Kill(null, MainRole);
+            Assert.True(game.RunUntil(() => countdown.activeSelf, 5f), "no second countdown");
+            ProtoRequest.ReqRelivePlayer((int)RELIVE_TYPE.RE_ENTER);
+            Assert.True(game.RunUntil(() => Shown(RESULT_WINDOW) != null, 5f), "no result window");
+            Assert.Equal(1, Field(Shown(RESULT_WINDOW), "sign"));
+            Assert.True(MainRole.isDead);
         }
     }
 
@@ -226,6 +234,25 @@ public class DungeonTests
             ProtoRequest.On_Proto_C2S_Pata_Reset();
             game.RunFrames(30);
             Assert.Equal(1, DataEntry.pataModel.PataInfo.reset_count);
+        }
+    }
+
+    [Fact]
+    public void DungeonIsNotEnteredWithoutTheVigourItCosts()
+    {
+        using (GameHarness game = Start("tired"))
+        {
+            ServerRole(game).vigour = 4;  // scene_conf: 2001 takes 5
+            Proto_S2C_Login_ServError refusal = null;
+            Engine.GameDispatcher.AddEventListener<object>(Engine.CSharpGameEvent.GLOBAL_ERROR_CODE_BROADCAST, e => refusal = (Proto_S2C_Login_ServError)e);
+            ProtoRequest.ReqEnterDungeon(DUNGEON);
+
+            Assert.True(game.RunUntil(() => refusal != null, 5f), "no refusal");
+            Assert.Equal(new Proto_C2S_Scene_Enter_dungeon().m_ProtoId, refusal.protoCode);
+            game.RunFrames(30);
+            Assert.True(InScene<SceneCity>(CITY));
+            Assert.Equal(4, ServerRole(game).vigour);
+            Assert.Null(ServerRole(game).dungeon);
         }
     }
 }
