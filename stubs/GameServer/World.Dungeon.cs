@@ -2,9 +2,10 @@
 // dungeon of scene_conf (ReqEnterDungeon, or the console's "$$enter_scene <id>") and leaves it for the city it came from.
 // The client runs the fight and reports: an object's death (the main role's starts the relive countdown of the scene's
 // resurTime, a monster's drops the item its monster_conf dropid names), the pick of a drop (into the bag), a relive
-// (in place, paid in diamonds, at most relive_num times), the victory (stars: cleared, no death, within tmlimit; the
-// scene's passAward and the scene_award_conf award of the star count: 3 S, 2 A, 1 B) or the failure. The tower's floors
-// are the scenes of pata_conf in pataId order; a cleared floor opens the next, a lost fight keeps the boss's HP.
+// (in place, paid in diamonds, at most relive_num times; giving up instead loses the dungeon), the victory (stars:
+// cleared, no death, within tmlimit; the scene's passAward and the scene_award_conf award of the star count: 3 S, 2 A,
+// 1 B) or the failure. The tower's floors are the scenes of pata_conf in pataId order; a cleared floor opens the next, a
+// lost fight keeps the boss's HP.
 using System;
 using System.Collections.Generic;
 using System.Linq;
