@@ -2,30 +2,22 @@ using System;
 using System.Linq;
 using LuaInterface;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Solo fights (issue 11): a dungeon entered from the stage list, won and left; a dungeon lost; a drop picked up into the
-// bag; the main role killed, counted down and relived; a tower floor fought and the tower reset. Until the skills hit,
-// blows land through the game's own damage settlement (SkillSettle.Enter, where a skill's hit ends), which kills what it
-// takes to zero HP.
+// bag; the main role killed, counted down and relived; a tower floor fought and the tower reset. The tests' blows land
+// through the game's own damage settlement (SkillSettle.Enter, where a skill's hit ends), which kills what it takes to
+// zero HP, so each death comes when the test means it.
 [Collection("Game")]
 public class DungeonTests
 {
     const int DUNGEON = 2001, TOWER_FLOOR = 2101, CITY = 1001, RESULT_WINDOW = 10026, ROLE_CAMP = 11, MONSTER_CAMP = 12;
     const int PataFullHp = GameServer.World.PATA_FULL_HP;
 
-    /// <summary>A game started to the city, with the boot scene's loading mask (an error answer hides it) and quick-tips
-    /// layer (the fight panel's story line is in it).</summary>
+    /// <summary>A game started to the city.</summary>
     static GameHarness Start(string account)
     {
         GameHarness game = new GameHarness();
-        new GameObject("LoadingMask").transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
-        GameObject layer = new GameObject("UIQuickTipsLayer", typeof(RectTransform));
-        layer.transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
-        GameObject story = new GameObject("CopyStoryTemplate", typeof(RectTransform));
-        story.transform.SetParent(layer.transform, false);
-        new GameObject("Text", typeof(RectTransform)).AddComponent<Text>().transform.SetParent(story.transform, false);
         game.StartToCity(account);
         // Windows the game asks Lua to show, as the Lua window manager would receive them.
         Lua(@"shownWindows = {}
