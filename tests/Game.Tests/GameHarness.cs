@@ -74,6 +74,22 @@ public sealed class GameHarness : IDisposable
         return true;
     }
 
+    /// <summary>
+    /// Waits in real time, running no frame, until a packet from the server is queued; for a packet whose timing the
+    /// game measures in its own (simulated) time, such as another player's skill cast.
+    /// </summary>
+    public bool WaitForPacket(float seconds = 10f)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (Engine.NetSocketManager.Instance.mNetSocket.MessageCount == 0)
+        {
+            if (clock.Elapsed.TotalSeconds > seconds)
+                return false;
+            Thread.Sleep(1);
+        }
+        return true;
+    }
+
     public void RunFrames(int count)
     {
         for (int i = 0; i < count; i++)

@@ -112,8 +112,9 @@ public class SkillTests
                 skillId = BLOW, skillLv = 1, camp = (sbyte)other.camp, forwardX = 1, tick = TimeManager.Instance.ServerTick,
                 posX = 100000f, posY = 100000f, posZ = 100000f, dircX = 100000f, dircY = 100000f, dircZ = 100000f, endX = 100000f, endY = 100000f, endZ = 100000f,
             });
+            Assert.True(game.WaitForPacket(), "the cast did not arrive");
             Skill skill = null;
-            Assert.True(game.RunUntil(() => (skill = other.SkillCtrl.GetSkill(BLOW)) != null && skill.executed, 10), "the cast did not arrive");
+            Assert.True(game.RunUntil(() => (skill = other.SkillCtrl.GetSkill(BLOW)) != null && skill.executed, 10), "the cast did not play");
             Assert.Equal(1f, other.forward.x, 2);
             Assert.True(game.RunUntil(() => skill.spList[1].entered, 2), "the cast did not reach its release");
             Assert.True(game.RunUntil(() => !skill.executed, 2), "the cast did not end");
