@@ -155,12 +155,15 @@ public static partial class Program
         if (scene == null || scene.mainRole == null)
             return;
         Say("sees: scene " + SceneController.Instance.CurrSceneId + ", main role " + scene.mainRole.gid + " at " + scene.mainRole.position
-            + " hp " + scene.mainRole.GetAttribute(RoleConst.ATTR_HP) + "/" + scene.mainRole.GetAttribute(RoleConst.ATTR_MAXHP) + ", camera at "
+            + " hp " + scene.mainRole.GetAttribute(RoleConst.ATTR_HP) + "/" + scene.mainRole.GetAttribute(RoleConst.ATTR_MAXHP) + " speed "
+            + scene.mainRole.GetAttribute(RoleConst.ATTR_SPEED) + Status(scene.mainRole) + ", camera at "
             + GameTools.mainCamera.transform.position + " looking " + GameTools.mainCamera.transform.forward);
         foreach (EntityBase player in EntityManager.Instance.GetEntityListByType(EntityType.EntityType_Player))
             Say("sees: player " + player.gid + " at " + player.position + (player.IsMoving() ? " moving" : ""));
         foreach (EntityBase monster in EntityManager.Instance.GetEntityListByType(EntityType.Monster))
-            Say("sees: monster " + monster.gid + " at " + monster.position + " hp " + monster.GetAttribute(RoleConst.ATTR_HP) + "/" + monster.GetAttribute(RoleConst.ATTR_MAXHP));
+            Say("sees: monster " + monster.gid + " at " + monster.position + " hp " + monster.GetAttribute(RoleConst.ATTR_HP) + "/" + monster.GetAttribute(RoleConst.ATTR_MAXHP) + Status(monster));
+        foreach (EntityBase pickup in EntityManager.Instance.GetEntityListByType(EntityType.PickableBuff))
+            Say("sees: buff pickup " + pickup.gid + " at " + pickup.position);
         if (scene.DropTrans != null)
             foreach (Transform drop in scene.DropTrans)
                 if (drop.name.Contains("#"))
@@ -170,5 +173,12 @@ public static partial class Program
             foreach (UnityEngine.UI.Text cd in skills.GetComponentsInChildren<UnityEngine.UI.Text>())
                 if (cd.name == "textCD" && cd.gameObject.activeInHierarchy)
                     Say("sees: skill button " + cd.transform.parent.name + " cooling down " + cd.text);
+    }
+
+    /// <summary>The control state (ETB status) a buff has put an entity in, when not the normal one.</summary>
+    static string Status(EntityBase entity)
+    {
+        int status = entity.GetETBStatus();
+        return status == 0 ? "" : " status " + (Enum.IsDefined(typeof(ETB.ETBStatus), status) ? ((ETB.ETBStatus)status).ToString() : status.ToString());
     }
 }

@@ -124,6 +124,8 @@ public class BattleQTEUIWithLine : MonoBehaviour
                         if (IsLineAllInInside())
                         {
                             Debug.Log("穿过所有的了");
+                            m_CompleteCallBack(null);
+                            CloseQTE();
                         }
                         else
                         {

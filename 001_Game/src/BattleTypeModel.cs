@@ -73,6 +73,8 @@ public class BattleTypeModel : BaseModel
     private void OnPvpRetRoleInfo(ProtoBase protocalData)
     {
         m_PvpRetRoleInfo = protocalData as Proto_S2C_Pvp_RetRoleInfo;
+        // A robot opponent is the copy an offline PK scene puts up and asks the arena for (SceneOfflinePK).
+        if (m_PvpRetRoleInfo.isRobot == 1) DataEntry.sceneModel.TargetRoleId = m_PvpRetRoleInfo.roleBriefInfo.roleId;
         GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_PVP_RET_ROLE_INFO, m_PvpRetRoleInfo);
     }
 

@@ -44,6 +44,7 @@ public static class CommonProgressBar
         m_txtTitle    = m_kRootTrans.FindChild("Text").GetComponent<UnityEngine.UI.Text>();
 
         m_kRoot.SetActiveExt( false );
+		GlobalTimer.Instance.update -= UpdateFunc;
 		GlobalTimer.Instance.update += UpdateFunc;
     }
 

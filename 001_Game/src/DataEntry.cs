@@ -402,6 +402,7 @@ public class DataEntry
             skillSummonModel.ParseConfig("skillSummon_conf", "技能召唤物");
             pataModel.ParseConfig("pata_conf", "爬塔配置");
             tower5v5Model.ParseGuardTowerCfg("tower5v5GuardTower_conf", "5v5团战住/防御基地配置");
+            tower5v5Model.ParseCarrierTowerCfg("tower5v5CarrierTower_conf", "5v5团战运输塔配置");
             signModel.ParseConfig("sign_conf", "装饰配置表");
             gestureModel.ParseConfig("gesture_conf", "手势配置表");
 

@@ -73,6 +73,9 @@ public class PvpTowerPanel : Singleton<PvpTowerPanel>
         //加载守塔　和　攻塔状态组件
         m_Text = TextParent.transform.FindChild("Text").GetComponent<Text>();
 
+        //占塔读条
+        CommonProgressBar.Init(m_PvpPanel.transform.FindChild("ProgressBar").gameObject);
+
     }
     public void Show()
     {

@@ -354,7 +354,7 @@ public class SceneTower5V5 : ScenePVP
 		towerData.curProgress = 0;
 		towerData.maxProgress = (entity as Entity5v5CarrierTower).maxProgress;
 		towerData.pos = entity.position;
-		_dictCarrierTowers.Add(gid, towerData);
+		_dictCarrierTowers.Add(towerData.id, towerData);
 
 		Tower5v5TeamData team;
 		if (_dictTeams.TryGetValue(entity.camp, out team))

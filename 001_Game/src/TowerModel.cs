@@ -251,6 +251,7 @@ public class TowerModel : BaseModel
     /// <param name="info"></param>
     public void ResultCopyAward(Proto_S2C_Flagtower_Tower_victory info)
     {
+        IsWin = info.isWin;
     }
 
     /// <summary>

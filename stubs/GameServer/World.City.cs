@@ -79,7 +79,7 @@ namespace GameServer
             return new Proto_p_human_obj_view_info
             {
                 roleId = r.id, career = r.proto, lv = r.lv, roleName = r.name, sceneProto = r.sceneId, posX = r.x, posY = r.y, posZ = r.z,
-                avatar = Avatar(r), force = 11, speed = speed, maxhp = (int)hp, curhp = (int)hp,
+                avatar = Avatar(r), force = Force(r), speed = speed, maxhp = (int)hp, curhp = (int)hp,
                 gun1 = (short)(Equip(r, 1009)?.protoId ?? proto?.equip109 ?? 0), gun2 = (short)(Equip(r, 1010)?.protoId ?? proto?.equip110 ?? 0),
                 guildName = r.guildName ?? ""
             };

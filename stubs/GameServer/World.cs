@@ -46,6 +46,8 @@ namespace GameServer
             InitCity();
             InitDungeon();
             InitSkill();
+            InitBuff();
+            InitPvp();
         }
 
         // Debug commands a tester types into the world chat ("$$name arg ..."), as the game's console sends them.
@@ -113,12 +115,13 @@ namespace GameServer
         public void CloseAll()
         {
             lock (sync) foreach (var s in m_sessions.ToArray()) s.Close();
+            StopPvp();
         }
 
-        /// <summary>The other sessions whose role is in the same scene as this one's.</summary>
+        /// <summary>The other sessions whose role is in the same scene as this one's (and the same PvP fight).</summary>
         IEnumerable<Session> Others(Session s)
         {
-            return m_sessions.Where(o => o != s && o.role != null && s.role != null && o.role.sceneId == s.role.sceneId);
+            return m_sessions.Where(o => o != s && o.role != null && s.role != null && o.role.sceneId == s.role.sceneId && o.role.pvp == s.role.pvp);
         }
 
         Role NewRole(string account, string name, sbyte proto)

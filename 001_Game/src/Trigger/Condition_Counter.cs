@@ -28,7 +28,7 @@ namespace Trigger
 
 		public override string SyncOut()
 		{
-			return string.Format("{0},{1},{2},{3},{4},{5},{6}", m_order, m_count, m_reset, m_type, m_numberLimit, m_life, m_lifeTime);
+			return string.Format("{0},{1},{2},{3},{4},{5:0.0###},{6:0.0###}", m_order, m_count, m_reset, m_type, m_numberLimit, m_life, m_lifeTime);
 		}
 		public override void SyncIn(string str)
 		{

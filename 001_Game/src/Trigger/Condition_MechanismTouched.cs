@@ -22,7 +22,7 @@ namespace Trigger
 
 		public override string SyncOut()
 		{
-			return string.Format("{0},{1},{2},{3}", m_mid, m_numberLimit, m_life, m_lifeTime);
+			return string.Format("{0},{1},{2:0.0###},{3:0.0###}", m_mid, m_numberLimit, m_life, m_lifeTime);
 		}
 		public override void SyncIn(string str)
 		{

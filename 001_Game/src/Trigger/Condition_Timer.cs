@@ -27,7 +27,7 @@ namespace Trigger
 
 		public override string SyncOut()
 		{
-			return string.Format("{0},{1},{2},{3},{4}", m_interval, m_numberLimit, m_life, m_nextTime, m_lifeTime);
+			return string.Format("{0:0.0###},{1},{2:0.0###},{3:0.0###},{4:0.0###}", m_interval, m_numberLimit, m_life, m_nextTime, m_lifeTime);
 		}
 		public override void SyncIn(string str)
 		{

@@ -144,7 +144,9 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         float min, max = 1f, v;
-        public RectTransform fillRect { get; set; }
+        RectTransform fill;
+        // A slider read from an outline has no saved fill reference: it takes the child a default uGUI slider keeps it in.
+        public RectTransform fillRect { get => fill ?? (fill = transform.Find("Fill Area/Fill") as RectTransform); set => fill = value; }
         public RectTransform handleRect { get; set; }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public float minValue { get => min; set { min = value; this.value = v; } }
