@@ -76,7 +76,7 @@ namespace GameServer
         public const int MATCH_WAIT = 3000;           // ms a sign-up waits for others before the fight starts with fewer
         const int SIDE_MAX = 3;                       // roles a side of a 3v3 or flag tower fight takes
         public const int ROBBASE_SIDE = 5;            // fighters a side of the base war is filled to
-        public const int FLAG_WIN = 30;               // flag tower points that win
+        public const int FLAG_WIN = 10;               // flag tower points that win
         public const int ARENA_CD = 600;              // seconds between two arena challenges
         Timer m_pvpClock;
 
