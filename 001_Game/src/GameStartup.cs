@@ -23,6 +23,7 @@ public class GameStartup
     public void StartListener()
     {
         Engine.ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Login_RoleBaseInfo, OnLogin);
+        TimeManager.Instance.Initialize();  // listening before the connection's first heartbeat brings the server's time
     }
 
     private void OnLogin(ProtoBase protoBase)

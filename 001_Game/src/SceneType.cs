@@ -9,7 +9,7 @@ public class SceneType
     public const int CONST_SCENE2_CITY = SCENE_TYPE.SCENE_CITY;
     public const int TYPE_SINGLE_DUNGEON = SCENE_TYPE.SCENE_PVE_STORY;
     public const int SINGLE_PVP = SCENE_TYPE.SCENE_PVP_1V1;
-    public const int WORLD_FLASH_PVP = SCENE_TYPE.SCENE_PVP_3V3;
+    public const int WORLD_FLASH_PVP = SCENE_TYPE.SCENE_PVE_OFFLINE_PK;     // with SINGLE_PVP, the fights the 1v1 head-up display shows
     public const int TOWERT_SCENE = SCENE_TYPE.SCENE_TOWER_5V5;
 
     public enum Type

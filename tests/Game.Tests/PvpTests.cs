@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using Engine;
+using Xunit;
+
+// PvP (issue 12, part A): the 1v1 and 3v3 fights the players sign up for (their hits settled by the fight's judge, the
+// end told by the server), and the arena's offline PK against the copy of another role, which the client's AI plays.
+// The other players are Peers (SystemsHelper.cs), clients speaking the wire format that fire nothing; the main role
+// fires its guns by itself (the default shot setting).
+[Collection("Game")]
+public class PvpTests
+{
+    const int BATTLE_1V1 = 100132, BATTLE_3V3 = 100129;
+
+    static EntityPlayer Player(int roleId)
+    {
+        return EntityManager.Instance.GetEntity(roleId) as EntityPlayer;
+    }
+
+    /// <summary>A peer signs up for the battle and, taken into the fight's scene, asks for the view of it.</summary>
+    static Peer SignUp(SystemsGame g, string account, int battle)
+    {
+        var peer = new Peer(g.Game, account);
+        peer.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = battle });
+        Assert.Equal(1, peer.Receive<Proto_S2C_Pvp_Pvp_sign>(g.Game).isSucc);
+        return peer;
+    }
+
+    static void Enter(SystemsGame g, Peer peer)
+    {
+        peer.Receive<Proto_S2C_Scene_Enter_scene>(g.Game);
+        peer.Send(new Proto_C2S_Scene_Get_viewin());
+    }
+
+    static bool InFightWith(int roleId)
+    {
+        return SceneController.Instance.CurrentScene is ScenePVP && EntityMainRole.Instance.IsLoaded
+            && Player(roleId) != null && Player(roleId).IsLoaded;
+    }
+
+    [Fact]
+    public void OneVsOneIsFoughtUntilOneDiesThenLeftForTheCity()
+    {
+        using (var g = new SystemsGame("duelist"))
+        {
+            List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_1v1);
+            ProtoRequest.ReqPvpBattle(BATTLE_1V1);
+            using (Peer rival = SignUp(g, "rival", BATTLE_1V1))
+            {
+                Enter(g, rival);
+                Assert.True(g.Game.RunUntil(() => InFightWith(rival.RoleId), 10), "the rival is not in view");
+                Assert.True(EntityMainRole.Instance.IsJudge);
+
+                // The main role's shots, settled here as the judge's, bring the rival down; the server ends the fight.
+                EntityPlayer other = Player(rival.RoleId);
+                Assert.True(g.Game.RunUntil(() => results.Count > 0, 30), "no result; the rival has " + other.GetAttribute(2));
+                Assert.True(other.isHpZero);
+                Assert.Equal(1, ((Proto_S2C_Pvp_Victory_1v1)results[0]).isWin);
+                Assert.Equal(0, rival.Receive<Proto_S2C_Pvp_Victory_1v1>(g.Game).isWin);
+                Assert.Contains(rival.Receive<Proto_S2C_Scene_Judge_attr_change>(g.Game).gid, id => id == rival.RoleId);
+
+                ProtoRequest.ReqSceneOverLeave();
+                Assert.True(g.Game.RunUntil(() => GameHarness.InCity, 10), "not back in the city");
+            }
+        }
+    }
+
+    [Fact]
+    public void ThreeVsThreeIsLostBySideWhoseMembersHaveAllDied()
+    {
+        using (var g = new SystemsGame("leader"))
+        {
+            List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_3v3);
+            ProtoRequest.ReqPvpBattle(BATTLE_3V3);
+            using (Peer foe = SignUp(g, "foe", BATTLE_3V3))
+            using (Peer mate = SignUp(g, "mate", BATTLE_3V3))
+            {
+                // Three who have waited make a fight of two sides: the first and third against the second.
+                Enter(g, foe);
+                Enter(g, mate);
+                Assert.True(g.Game.RunUntil(() => InFightWith(foe.RoleId) && InFightWith(mate.RoleId), 15), "the others are not in view");
+                Assert.Equal(Player(mate.RoleId).camp, EntityMainRole.Instance.camp);
+
+                Assert.True(g.Game.RunUntil(() => results.Count > 0, 30), "no result");
+                var won = (Proto_S2C_Pvp_Victory_3v3)results[0];
+                Assert.Equal(1, won.isWin);
+                Assert.Equal(1, won.weKill);
+                Assert.False(Player(mate.RoleId).isHpZero);
+                Assert.Equal(0, foe.Receive<Proto_S2C_Pvp_Victory_3v3>(g.Game).isWin);
+                Assert.Equal(1, mate.Receive<Proto_S2C_Pvp_Victory_3v3>(g.Game).isWin);
+
+                ProtoRequest.ReqSceneOverLeave();
+                Assert.True(g.Game.RunUntil(() => GameHarness.InCity, 10), "not back in the city");
+            }
+        }
+    }
+
+    [Fact]
+    public void ArenaChallengeIsFoughtAgainstTheRivalsCopyPlayedByTheAi()
+    {
+        using (var g = new SystemsGame("challenger"))
+        using (var champion = new Peer(g.Game, "champion"))
+        {
+            List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_1v1);
+            List<ProtoBase> reports = g.Catch(ProtoMap.ID_S2C_Arena_SingleReport);
+            ProtoRequest.C2S_Arena_ReqPk(champion.RoleId);
+            EntityRobotPlayer copy = null;
+            Assert.True(g.Game.RunUntil(() => SceneController.Instance.CurrentScene is SceneOfflinePK
+                && (copy = EntityManager.Instance.GetEntity(champion.RoleId) as EntityRobotPlayer) != null && copy.IsLoaded, 10), "no copy of the rival");
+
+            // One of the two falls (or the scene's time runs out first, the larger share of HP winning).
+            Assert.True(g.Game.RunUntil(() => results.Count > 0, 60), "no result");
+            bool win = ((Proto_S2C_Pvp_Victory_1v1)results[0]).isWin == 1;
+            Assert.True(copy.isHpZero || EntityMainRole.Instance.isHpZero
+                ? win == copy.isHpZero
+                : win == EntityMainRole.Instance.GetAttribute(2) > copy.GetAttribute(2));
+            Assert.True(EntityMainRole.Instance.GetAttribute(2) < EntityMainRole.Instance.GetAttribute(1), "the copy did not fight back");
+            Assert.True(g.Game.RunUntil(() => reports.Count > 0, 5), "no arena report");
+            var report = (Proto_S2C_Arena_SingleReport)reports[0];
+            Assert.Equal(champion.RoleId, report.report.roleId2);
+            Assert.Equal(win ? 1 : 0, report.report.res);
+
+            ProtoRequest.ReqSceneOverLeave();
+            Assert.True(g.Game.RunUntil(() => GameHarness.InCity, 10), "not back in the city");
+        }
+    }
+}
