@@ -21,12 +21,6 @@ public class SkillTests
     static GameHarness EnterDungeon(string account)
     {
         GameHarness game = new GameHarness();
-        // The host scene's layer the battle panel's story line goes in.
-        GameObject layer = new GameObject("UIQuickTipsLayer", typeof(RectTransform));
-        layer.transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
-        GameObject story = new GameObject("CopyStoryTemplate", typeof(RectTransform));
-        story.transform.SetParent(layer.transform, false);
-        new GameObject("Text", typeof(RectTransform)).AddComponent<Text>().transform.SetParent(story.transform, false);
         game.StartToCity(account);
         AccountConfig.GetInstance().SetShotType(0);
         ProtoRequest.ReqEnterDungeon(DUNGEON);
