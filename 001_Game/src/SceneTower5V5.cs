@@ -306,7 +306,7 @@ public class SceneTower5V5 : ScenePVP
 	{
 		isFinal = true;
 		m_triggerMgr.Stop();
-		EntityManager.Instance.KillAllButSomething(new int[]{(int)eEntityType.PLAYER, (int)eEntityType.MONSTER, (int)eEntityType.ROBOTPLAYER_5V5, (int)eEntityType.GUARDTOWER_5v5});
+		EntityManager.Instance.KillAllButSomething(new int[]{(int)eEntityType.PLAYER, (int)eEntityType.ROLE, (int)eEntityType.MONSTER, (int)eEntityType.ROBOTPLAYER_5V5, (int)eEntityType.GUARDTOWER_5v5});
 		DoTeamMemberSomething(EntityMainRole.Instance.camp, winType); // -- winType 0 平局 1 胜利 -1 失败
 		DoTeamMemberSomething(GetEnemyCamp(EntityMainRole.Instance.camp), winType == 0 ? 0 : -winType);
 	}

@@ -25,8 +25,9 @@ namespace GameServer
             { "Proto_S2C_Title_NotifyUpdate", new[] { "op", "title", "equiped_title" } },
         };
         // Where two client classes share an id, the one the game sends (Team_Get_list, never sent, reuses 14/2;
-        // Scene_Obj_status_change, sent only by a revive handler nothing calls, reuses Obj_die's 2/19).
-        static readonly string[] s_sent = { "Proto_C2S_Team_Create_team", "Proto_C2S_Scene_Obj_die" };
+        // Scene_Obj_status_change, sent only by a revive handler nothing calls, reuses Obj_die's 2/19; Scene_Player_skill_impact,
+        // never sent, reuses the judge's object shot 2/43).
+        static readonly string[] s_sent = { "Proto_C2S_Team_Create_team", "Proto_C2S_Scene_Obj_die", "Proto_C2S_Scene_Obj_skill_shoot" };
         static Dictionary<int, Type> s_c2s;
 
         public static FieldInfo[] Fields(Type t)
