@@ -105,6 +105,7 @@ public static partial class Program
                     + "); main role " + role.gid + " " + DataEntry.roleModel.Name + " at " + role.position);
                 entered = true;
                 enteredAt = clock.Elapsed.TotalSeconds;
+                WatchPvp();
             }
             if (entered)
                 DoActions((float)(clock.Elapsed.TotalSeconds - enteredAt));
