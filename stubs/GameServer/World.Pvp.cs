@@ -5,7 +5,7 @@
 //   robot of the server's own) in an offline PK (type 22), the fight an arena challenge (Arena_ReqPk, "$$pvp arena
 //   [roleId]") also gives. A death ends a 1v1 (Pvp_Victory_1v1); an offline PK ends when one of the two dies or at the
 //   client's time-out (Pvp_Pk_result); an arena win takes the rival's rank (Arena_SingleReport).
-// - 3v3 (52): two to six roles dealt to the sides; a side whose members have all died loses (Pvp_Victory_3v3), at the
+// - 3v3 (52): two to six roles dealt to the sides; a side whose members have all died or left loses (Pvp_Victory_3v3), at the
 //   time limit the side with more kills wins.
 // - Flag tower (53): one to six roles; each tower a side has taken (Read_done) scores a point a second, FLAG_WIN
 //   points win (Tower_victory); leaving (Leave_award) lists what was won.
@@ -510,13 +510,14 @@ namespace GameServer
             ToScene(s, SceneOf(r.citySceneId), r.cityX, r.cityY, r.cityZ);
         }
 
-        /// <summary>Takes a role out of its fight: leaving a 1v1 or offline PK before its end gives it up; another client
-        /// judges what is left of a fight the judge leaves.</summary>
+        /// <summary>Takes a role out of its fight: leaving a 1v1 or offline PK before its end gives it up, a 3v3 fighter who
+        /// leaves counts as fallen; another client judges what is left of a fight the judge leaves.</summary>
         void Quit(Role r)
         {
             PvpFight f = r.pvp;
             if (!f.over && f.scene.stype == SCENE_OFFLINE_PK) EndOfflinePk(f, false);
             else if (!f.over && f.scene.stype == SCENE_1V1) EndFight(f, Other(f.force[r.id]));
+            else if (!f.over && f.scene.stype == SCENE_3V3 && f.down.Add(r.id) && f.Side(f.force[r.id]).All(f.down.Contains)) EndFight(f, Other(f.force[r.id]));
             f.humans.Remove(r.id);
             f.informed.Remove(r.id);
             if (f.judge == r.id && f.humans.Count > 0)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Engine;
 using Xunit;
 
@@ -121,6 +122,93 @@ public class PvpTests
 
             ProtoRequest.ReqSceneOverLeave();
             Assert.True(g.Game.RunUntil(() => GameHarness.InCity, 10), "not back in the city");
+        }
+    }
+
+    [Fact]
+    public void TheJudgesBlowsComeAsAttributesAndLeavingAOneVsOneGivesItUp()
+    {
+        using (var g = new SystemsGame("deserter"))
+        {
+            List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_1v1);
+            using (Peer judge = SignUp(g, "judge", BATTLE_1V1))
+            {
+                ProtoRequest.ReqPvpBattle(BATTLE_1V1);
+                Enter(g, judge);
+                Assert.True(g.Game.RunUntil(() => InFightWith(judge.RoleId), 10), "the rival is not in view");
+                Assert.False(EntityMainRole.Instance.IsJudge);
+
+                // The main role's shots go to the judge, who settles them; what it settles comes back as attributes.
+                Assert.Equal(DataEntry.roleModel.RoleId, judge.Receive<Proto_S2C_Scene_Skill_impact>(g.Game).roleId);
+                Assert.Equal(1200f, Player(judge.RoleId).GetAttribute(2));
+                var blow = new Proto_C2S_Scene_Judge_attr_change();
+                blow.gid.Add(DataEntry.roleModel.RoleId);
+                blow.attrId.Add(2);
+                blow.attrVal.Add(700f);
+                blow.diffHP.Add(-500);
+                blow.itype.Add(0);
+                judge.Send(blow);
+                Assert.True(g.Game.RunUntil(() => EntityMainRole.Instance.GetAttribute(2) == 700f, 5), "the judge's blow did not land");
+
+                ProtoRequest.ReqSceneOverLeave();
+                Assert.True(g.Game.RunUntil(() => GameHarness.InCity, 10), "not back in the city");
+                Assert.Equal(0, ((Proto_S2C_Pvp_Victory_1v1)Assert.Single(results)).isWin);
+                Assert.Equal(1, judge.Receive<Proto_S2C_Pvp_Victory_1v1>(g.Game).isWin);
+            }
+        }
+    }
+
+    [Fact]
+    public void ARoleThatLeftTheQueueIsNotMatched()
+    {
+        using (var g = new SystemsGame("hesitant"))
+        {
+            List<ProtoBase> exits = g.Catch(ProtoMap.ID_S2C_Pvp_Pvp_exit);
+            List<ProtoBase> signs = g.Catch(ProtoMap.ID_S2C_Pvp_Pvp_sign);
+            ProtoRequest.ReqPvpBattle(BATTLE_1V1);
+            Assert.True(g.Game.RunUntil(() => signs.Count == 1, 5), "no sign-up answer");
+            ProtoRequest.ReqPvpExit(BATTLE_1V1);
+            ProtoRequest.ReqPvpExit(BATTLE_1V1);
+            Assert.True(g.Game.RunUntil(() => exits.Count == 2, 5), "no exit answers");
+            Assert.Equal(new[] { 1, 0 }, exits.Select(e => (int)((Proto_S2C_Pvp_Pvp_exit)e).isSucc));
+
+            // Another who signs up now finds nobody: it is still waiting, and can leave the queue in turn.
+            using (Peer other = SignUp(g, "eager", BATTLE_1V1))
+            {
+                other.Send(new Proto_C2S_Pvp_Pvp_exit { pvpType = BATTLE_1V1 });
+                Assert.Equal(1, other.Receive<Proto_S2C_Pvp_Pvp_exit>(g.Game).isSucc);
+                Assert.True(GameHarness.InCity);
+            }
+        }
+    }
+
+    [Fact]
+    public void WhenTheJudgeLeavesA3v3AnotherJudgesAndTheSideLeftEmptyLoses()
+    {
+        using (var g = new SystemsGame("survivor"))
+        using (var judge = new Peer(g.Game, "quitter"))
+        using (var mate = new Peer(g.Game, "remaining"))
+        {
+            List<ProtoBase> signs = g.Catch(ProtoMap.ID_S2C_Pvp_Pvp_sign);
+            List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_3v3);
+            // Dealt in turn: the first and third (both peers) against the main role.
+            judge.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BATTLE_3V3 });
+            judge.Receive<Proto_S2C_Pvp_Pvp_sign>(g.Game);
+            ProtoRequest.ReqPvpBattle(BATTLE_3V3);
+            Assert.True(g.Game.RunUntil(() => signs.Count == 1, 5), "no sign-up answer");
+            mate.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BATTLE_3V3 });
+            Enter(g, judge);
+            Enter(g, mate);
+            Assert.True(g.Game.RunUntil(() => InFightWith(judge.RoleId) && InFightWith(mate.RoleId), 15), "the others are not in view");
+            Assert.False(EntityMainRole.Instance.IsJudge);
+
+            judge.Send(new Proto_C2S_Scene_Over_leave());
+            Enter(g, judge);
+            Assert.True(g.Game.RunUntil(() => EntityMainRole.Instance.IsJudge && Player(judge.RoleId) == null, 5), "the judging was not handed on");
+            Assert.True(g.Game.RunUntil(() => results.Count > 0, 30), "no result");
+            Assert.True(Player(mate.RoleId).isHpZero);
+            Assert.Equal(1, ((Proto_S2C_Pvp_Victory_3v3)results[0]).isWin);
+            Assert.Equal(0, mate.Receive<Proto_S2C_Pvp_Victory_3v3>(g.Game).isWin);
         }
     }
 }
