@@ -191,7 +191,8 @@ public static partial class Program
         // The PvP scenes' objects: flag towers, the base war's robots, guard and carrier towers and carriers.
         foreach (int kind in new[] { EntityType.FlagTower, EntityType.Robot5v5Player, EntityType.GuardTower, EntityType.CarrierTower, EntityType.Carrier })
             foreach (EntityBase e in EntityManager.Instance.GetEntityListByType(kind))
-                Say("sees: " + e.GetType().Name + " " + e.gid + " camp " + e.camp + " at " + e.position + " hp " + e.GetAttribute(RoleConst.ATTR_HP) + (e.isDead ? " dead" : ""));
+                Say("sees: " + e.GetType().Name + " " + e.gid + (kind == EntityType.FlagTower ? " held by side " + DataEntry.towerModel.GetTowerInfo(e.gid)?.force
+                    : " camp " + e.camp + " hp " + e.GetAttribute(RoleConst.ATTR_HP) + (e.isDead ? " dead" : "")) + " at " + e.position);
         if (scene is SceneFlagTower)
             Say("sees: flag tower points " + DataEntry.towerModel.TeamA.score + " : " + DataEntry.towerModel.TeamB.score + ", towers held "
                 + DataEntry.towerModel.GetTowerNumber(11) + " : " + DataEntry.towerModel.GetTowerNumber(12)
