@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// PvP modes of issue 12, part B: the flag tower (towers taken by standing at them, points until the win, the leave
+// PvP modes of issue 12, part B: the flag tower (towers taken by standing at them alone, points until the win, the leave
 // award), the 5v5 base war (robots and towers, a fallen base, the result window left by its button), the carrier
 // mounted in the base war, and the battle panel's QTE (a tap and a line answered through the input).
 [Collection("Game")]
@@ -76,17 +76,29 @@ public class PvpTowerTests
     }
 
     [Fact]
-    public void AFlagTowerLeftBeforeItsReadingEndsIsNotTaken()
+    public void AFlagTowerContestedOrLeftBeforeItsReadingEndsIsNotTaken()
     {
         using (var sg = new SystemsGame("flag2"))
+        using (var other = new Peer(sg.Game, "flag3"))
         {
             GameHarness game = sg.Game;
-            SignUp<SceneFlagTower>(sg, FLAG_TOWER);
-            Assert.True(game.RunUntil(() => DataEntry.towerModel.TowerList.Count == 2 && GameObject.Find("UGUIPvpPanel") != null, 10f));
+            ProtoRequest.ReqPvpBattle(FLAG_TOWER);
+            game.RunFrames(5);
+            other.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = FLAG_TOWER });
+            Assert.True(game.RunUntil(() => Entered<SceneFlagTower>() && EntityManager.Instance.GetEntity(other.RoleId) != null
+                && DataEntry.towerModel.TowerList.Count == 2 && GameObject.Find("UGUIPvpPanel") != null, 15f));
+            EntityBase enemy = EntityManager.Instance.GetEntity(other.RoleId);
+            Assert.Equal(SIDE_B, enemy.camp);
             List<ProtoBase> scores = sg.Catch(Engine.ProtoMap.ID_S2C_Flagtower_Score_change);
             EntityBase tower = Entities(EntityType.FlagTower)[0];
 
+            // Both sides at the tower: nobody reads it.
+            enemy.SetPosition(tower.position.x, tower.position.y, tower.position.z + 1.5f);
             StandBy(tower, 0f, -1.5f);
+            game.RunFrames(30);
+            Assert.False(CaptureBarUp);
+
+            enemy.SetPosition(tower.position.x, tower.position.y, tower.position.z + 8f);
             Assert.True(game.RunUntil(() => CaptureBarUp, 5f));
             StandBy(tower, 0f, -6f);
             Assert.True(game.RunUntil(() => !CaptureBarUp, 2f), "the capture bar stays up away from the tower");
