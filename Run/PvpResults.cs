@@ -1,6 +1,6 @@
-// What the player reads off the PvP windows that the game's Lua scripts drew (not shipped): the sign-up's answer, each
-// fight's result as the game receives it (the 1v1 and offline PK result, the 3v3 result with the kills of both sides),
-// the fighters' HP at that moment, and the arena's report of a challenge.
+// What the player reads off the PvP windows that the game's Lua scripts drew (not shipped): the sign-up's answer, the
+// 1v1 opponent, each fight's result as the game receives it (the 1v1 and offline PK result, the 3v3 result with the
+// kills of both sides), the fighters' HP at that moment, and the arena's report of a challenge.
 using System.Collections.Generic;
 using System.Linq;
 using Engine;
@@ -12,6 +12,11 @@ public static partial class Program
         ProtocolMediator mediator = ProtocolMediator.Instance;
         mediator.AddCmdListener(new Proto_S2C_Pvp_Pvp_sign().m_ProtoId, p =>
             Say("pvp: signed up for battle " + ((Proto_S2C_Pvp_Pvp_sign)p).pvpType + (((Proto_S2C_Pvp_Pvp_sign)p).isSucc == 1 ? "" : ": refused")));
+        mediator.AddCmdListener(new Proto_S2C_Pvp_RetRoleInfo().m_ProtoId, p =>
+        {
+            Proto_p_role_brief_info rival = ((Proto_S2C_Pvp_RetRoleInfo)p).roleBriefInfo;
+            Say("pvp: opponent " + rival.roleId + " " + rival.roleName + " lv " + rival.lv + (((Proto_S2C_Pvp_RetRoleInfo)p).isRobot == 1 ? " (its copy, played by the AI)" : ""));
+        });
         mediator.AddCmdListener(new Proto_S2C_Pvp_Victory_1v1().m_ProtoId, p =>
             PvpResult(((Proto_S2C_Pvp_Victory_1v1)p).isWin == 1, "", ((Proto_S2C_Pvp_Victory_1v1)p).awards));
         mediator.AddCmdListener(new Proto_S2C_Pvp_Victory_3v3().m_ProtoId, p =>
