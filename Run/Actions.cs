@@ -7,9 +7,6 @@
 //   touch:<object path>:<dx>:<dy>:<seconds>
 //                               put a finger on a UI object (the joystick: UGUIRootCanvas/UGUIFinger), slide it by
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
-//   drag:<x0>:<y0>:<x1>:<y1>:<seconds>
-//                               slide a finger across the screen from one point (pixels) to another over that time
-//   tap:<x>:<y>                 press and release the mouse button (a tap) at a screen point (pixels)
 //   look                        say what the player sees: the scene, the main role, the camera, the other players and the
 //                               monsters in the scene with their HP, the drops on the ground, the skill buttons cooling down
 //   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images)
@@ -42,9 +39,6 @@ public static partial class Program
     static readonly List<KeyValuePair<float, KeyCode>> s_heldKeys = new List<KeyValuePair<float, KeyCode>>();
     static Touch s_finger;
     static float s_fingerUntil = -1f;
-    static Vector2 s_dragFrom, s_dragTo;
-    static float s_dragAt = -1f;
-    static bool s_tapped;
 
     static void ParseActions(string[] args, int from)
     {
@@ -71,20 +65,13 @@ public static partial class Program
                 s_heldKeys.RemoveAt(i);
             }
         }
-        if (s_tapped)
-        {
-            Input.SetMouse(Input.mousePosition, 0, false);
-            s_tapped = false;
-        }
-        // A finger on the screen is seen by Input one frame at a time; a dragging finger moves along its line.
+        // A finger on the screen is seen by Input one frame at a time.
         if (s_fingerUntil >= 0f)
         {
-            if (s_dragAt >= 0f)
-                s_finger.position = Vector2.Lerp(s_dragFrom, s_dragTo, Mathf.Clamp01((sinceEnter - s_dragAt) / (s_fingerUntil - s_dragAt)));
             s_finger.phase = sinceEnter >= s_fingerUntil ? TouchPhase.Ended : TouchPhase.Moved;
             Input.SetTouches(s_finger);
             if (s_finger.phase == TouchPhase.Ended)
-                s_fingerUntil = s_dragAt = -1f;
+                s_fingerUntil = -1f;
         }
         foreach (PlayerAction action in s_actions.ToArray())
         {
@@ -134,19 +121,6 @@ public static partial class Program
                     s_finger = new Touch(0, at + new Vector2(float.Parse(action.args[1], CultureInfo.InvariantCulture),
                         float.Parse(action.args[2], CultureInfo.InvariantCulture)), TouchPhase.Moved);
                     s_fingerUntil = sinceEnter + float.Parse(action.args[3], CultureInfo.InvariantCulture);
-                    break;
-                case "drag":
-                    float[] d = action.args.Select(a => float.Parse(a, CultureInfo.InvariantCulture)).ToArray();
-                    s_dragFrom = new Vector2(d[0], d[1]);
-                    s_dragTo = new Vector2(d[2], d[3]);
-                    s_dragAt = sinceEnter;
-                    Input.SetTouches(new Touch(0, s_dragFrom, TouchPhase.Began));
-                    s_finger = new Touch(0, s_dragFrom, TouchPhase.Moved);
-                    s_fingerUntil = sinceEnter + d[4];
-                    break;
-                case "tap":
-                    Input.SetMouse(new Vector3(float.Parse(action.args[0], CultureInfo.InvariantCulture), float.Parse(action.args[1], CultureInfo.InvariantCulture), 0f), 0, true);
-                    s_tapped = true;
                     break;
                 case "look":
                     Look();
@@ -200,15 +174,6 @@ public static partial class Program
         GameObject bar = GameObject.Find("UGUIPvpPanel/ProgressBar");
         if (bar != null && bar.activeInHierarchy)
             Say("sees: capture bar " + bar.transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text + " " + bar.GetComponentInChildren<UnityEngine.UI.Slider>().value.ToString("0.00"));
-        // The battle panel's QTE: each gesture shown (parked off screen when done) with the points to tap or draw through.
-        GameObject qte = GameObject.Find("UGUIBattlePanelView/BattleQTEUI");
-        if (qte != null)
-            foreach (Transform gesture in qte.transform)
-                if (gesture.GetComponent<BattleQTEUIWithPoint>() != null || gesture.GetComponent<BattleQTEUIWithLine>() != null)
-                    if (((RectTransform)gesture).anchoredPosition.x < 10000f)
-                        Say("sees: QTE " + (gesture.GetComponent<BattleQTEUIWithPoint>() != null ? "tap" : "line") + " through "
-                            + string.Join(", ", Enumerable.Range(1, 5).Select(i => gesture.Find(i.ToString())).Where(t => t.gameObject.activeSelf)
-                                .Select(t => ((RectTransform)t).anchoredPosition.ToString())));
         foreach (EntityBase pickup in EntityManager.Instance.GetEntityListByType(EntityType.PickableBuff))
             Say("sees: buff pickup " + pickup.gid + " at " + pickup.position);
         if (scene.DropTrans != null)

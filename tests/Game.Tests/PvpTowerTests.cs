@@ -170,14 +170,15 @@ public class PvpTowerTests
     }
 
     /// <summary>The dungeon's battle panel with the QTE of a tap (gesture 1) and a line through three points (gesture 2)
-    /// opened through the game's console; the logged lines are caught.</summary>
+    /// opened on it (nothing in this version of the game opens it: SkillEventQTE is empty); the logged lines are caught.</summary>
     static List<string> OpenQte(SystemsGame sg)
     {
         ProtoRequest.ReqEnterDungeon(DUNGEON);
         Assert.True(sg.Game.RunUntil(() => Entered<ScenePVE>() && Singleton<BattlePanelView>.Instance.BattlePanelObj != null, 10f));
         var logs = new List<string>();
         Application.RegisterLogCallbackThreaded((text, stack, type) => { lock (logs) logs.Add(text); });
-        sg.Console("##qte 1 2", () => Gestures().Count(g => g.anchoredPosition.x < 10000f) == 2);
+        Singleton<BattlePanelView>.Instance.BattleQTEUI.ShowQTE(new List<int> { 1, 2 });
+        Assert.True(sg.Game.RunUntil(() => Gestures().Count(g => g.anchoredPosition.x < 10000f) == 2, 2f), "no QTE");
         return logs;
     }
 

@@ -74,13 +74,6 @@ gm 命令格式 gm命令使用空格间隔
             {
                 SoundManager.Instance.isPlayMusic = !SoundManager.Instance.isPlayMusic;
             }
-            else if (args[0] == "qte")
-            {
-                // 首领QTE: ##qte 手势id ... (gesture_conf)
-                List<int> gestures = new List<int>();
-                for (int i = 1; i < args.Length; i++) gestures.Add(Convert.ToInt32(args[i]));
-                Singleton<BattlePanelView>.Instance.BattleQTEUI.ShowQTE(gestures);
-            }
         }
 
 
