@@ -211,4 +211,36 @@ public class PvpTests
             Assert.Equal(0, mate.Receive<Proto_S2C_Pvp_Victory_3v3>(g.Game).isWin);
         }
     }
+
+    [Fact]
+    public void AnOfflinePkRunOutOfTimeIsWonByTheLargerShareOfHpWhichTakesTheRivalsRank()
+    {
+        using (var g = new SystemsGame("timely"))
+        using (var champion = new Peer(g.Game, "holder"))
+        {
+            List<ProtoBase> infos = g.Catch(ProtoMap.ID_S2C_Arena_RetRoleInfo);
+            List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_1v1);
+            List<ProtoBase> reports = g.Catch(ProtoMap.ID_S2C_Arena_SingleReport);
+            // The rival came to the arena first: it ranks above the challenger.
+            champion.Send(new Proto_C2S_Arena_ReqArenaInfo());
+            Assert.Equal(1, champion.Receive<Proto_S2C_Arena_RetArenaInfo>(g.Game).myRank);
+            ProtoRequest.C2S_Arena_ReqPk(champion.RoleId);
+            EntityRobotPlayer copy = null;
+            Assert.True(g.Game.RunUntil(() => infos.Count > 0 && (copy = EntityManager.Instance.GetEntity(champion.RoleId) as EntityRobotPlayer) != null
+                && copy.IsLoaded, 10), "no copy of the rival");
+            g.Game.RunFrames(1);
+
+            // The copy is down to half its HP when the server's clock passes the scene's time limit (60 s).
+            copy.SetAttibute(2, copy.GetAttribute(1) / 2);
+            SceneBase scene = SceneController.Instance.CurrentScene;
+            TimeManager.Instance.SetServerSec(scene.CreateTime + 61);
+            Assert.True(g.Game.RunUntil(() => results.Count > 0, 5), "no result at the time limit");
+            Assert.False(copy.isHpZero);
+            Assert.Equal(1, ((Proto_S2C_Pvp_Victory_1v1)results[0]).isWin);
+            Assert.True(g.Game.RunUntil(() => reports.Count > 0, 5), "no arena report");
+            var report = (Proto_S2C_Arena_SingleReport)reports[0];
+            Assert.Equal(new[] { 2, 1, 1 }, new[] { report.report.rank1, report.report.rank2, report.myRank });
+            Assert.Equal(2, champion.Receive<Proto_S2C_Arena_SingleReport>(g.Game).myRank);
+        }
+    }
 }
