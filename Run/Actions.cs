@@ -162,8 +162,9 @@ public static partial class Program
             Say("sees: player " + player.gid + " at " + player.position + (player.IsMoving() ? " moving" : ""));
         foreach (EntityBase monster in EntityManager.Instance.GetEntityListByType(EntityType.Monster))
             Say("sees: monster " + monster.gid + " at " + monster.position + " hp " + monster.GetAttribute(RoleConst.ATTR_HP) + "/" + monster.GetAttribute(RoleConst.ATTR_MAXHP) + Status(monster));
-        // The PvP scenes' objects: flag towers, the base war's robots, guard and carrier towers and carriers.
-        foreach (int kind in new[] { EntityType.FlagTower, EntityType.Robot5v5Player, EntityType.GuardTower, EntityType.CarrierTower, EntityType.Carrier })
+        // The PvP scenes' objects: the offline PK's copy of the rival, flag towers, the base war's robots, guard and carrier
+        // towers and carriers.
+        foreach (int kind in new[] { EntityType.RobotPlayer, EntityType.FlagTower, EntityType.Robot5v5Player, EntityType.GuardTower, EntityType.CarrierTower, EntityType.Carrier })
             foreach (EntityBase e in EntityManager.Instance.GetEntityListByType(kind))
                 Say("sees: " + e.GetType().Name + " " + e.gid + (kind == EntityType.FlagTower ? " held by side " + DataEntry.towerModel.GetTowerInfo(e.gid)?.force
                     : " camp " + e.camp + " hp " + e.GetAttribute(RoleConst.ATTR_HP) + (e.isDead ? " dead" : "")) + " at " + e.position);
