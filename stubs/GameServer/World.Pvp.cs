@@ -28,6 +28,7 @@ namespace GameServer
         public PvpFight pvp;                          // the PvP fight the role is in (until it leaves), null elsewhere
         public int pvpQueue;                          // the battle id the role waits a match for, 0 when none
         public long pvpQueuedAt;                      // when it signed up (ms)
+        public long pvpQueueOrder;                    // the sign-ups' order (several fall in one tick of the clock)
         public bool robot;                            // a role of the server's own, played by the clients' AI
     }
 
@@ -79,6 +80,7 @@ namespace GameServer
         public const int FLAG_WIN = 10;               // flag tower points that win
         public const int ARENA_CD = 600;              // seconds between two arena challenges
         Timer m_pvpClock;
+        long m_signUps;
 
         static long Ms => Environment.TickCount64;
 
@@ -224,6 +226,7 @@ namespace GameServer
             {
                 r.pvpQueue = m.pvpType;
                 r.pvpQueuedAt = Ms;
+                r.pvpQueueOrder = ++m_signUps;
             }
             s.Send(new Proto_S2C_Pvp_Pvp_sign { pvpType = m.pvpType, isSucc = (sbyte)(ok ? 1 : 0), isCaptain = 0 });
             if (ok) Match(m.pvpType);
@@ -235,7 +238,7 @@ namespace GameServer
         /// <summary>Starts the fights the waiting roles make up (in the order they signed up).</summary>
         void Match(int battleId)
         {
-            List<Role> waiting = roles.Values.Where(o => o.pvpQueue == battleId && SessionOf(o.id) != null).OrderBy(o => o.pvpQueuedAt).ToList();
+            List<Role> waiting = roles.Values.Where(o => o.pvpQueue == battleId && SessionOf(o.id) != null).OrderBy(o => o.pvpQueueOrder).ToList();
             bool waited = waiting.Count > 0 && Ms - waiting[0].pvpQueuedAt >= MATCH_WAIT;
             switch (battleId)
             {
