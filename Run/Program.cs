@@ -38,7 +38,7 @@ public static partial class Program
         float seconds = args.Length > 1 ? float.Parse(args[1]) : 30f;
         ParseActions(args, 2);
         string root = FindRoot();
-        Application.SetPaths(Path.Combine(root, "res"), Path.Combine(root, "Run", "PersistentData"));
+        Application.SetPaths(Path.Combine(root, "res"), Path.Combine(root, "Run", "PersistentData", account));
 
         GameObject rootCanvas = new GameObject("UGUIRootCanvas");
         rootCanvas.AddComponent<Canvas>();
