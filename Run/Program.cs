@@ -40,19 +40,7 @@ public static partial class Program
         string root = FindRoot();
         Application.SetPaths(Path.Combine(root, "res"), Path.Combine(root, "Run", "PersistentData", account));
 
-        GameObject rootCanvas = new GameObject("UGUIRootCanvas");
-        rootCanvas.AddComponent<Canvas>();
-        new GameObject("UICanvas").transform.SetParent(rootCanvas.transform, false);
-        // The mask over the screen while an answer is awaited; a server error answer hides it (RoleModel).
-        new GameObject("LoadingMask").transform.SetParent(rootCanvas.transform, false);
-        // The quick-tips layer with the dungeon story line's template (CopyStoryManager finds it when a fight panel loads).
-        GameObject tipsLayer = new GameObject("UIQuickTipsLayer", typeof(RectTransform));
-        tipsLayer.transform.SetParent(rootCanvas.transform, false);
-        GameObject story = new GameObject("CopyStoryTemplate", typeof(RectTransform));
-        story.transform.SetParent(tipsLayer.transform, false);
-        new GameObject("Text", typeof(RectTransform)).AddComponent<Text>().transform.SetParent(story.transform, false);
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        GameApp app = new GameObject("Driver").AddComponent<GameApp>();
+        GameApp app = MakeBootScene();
 
         FieldInfo stepField = typeof(GameApp).GetField("step", BindingFlags.Instance | BindingFlags.NonPublic);
         FieldInfo progressField = typeof(GameApp).GetField("showProgress", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -113,6 +101,25 @@ public static partial class Program
         }
         EngineLoop.Quit();
         return 0;
+    }
+
+    /// <summary>The host's part of the boot scene, as the tests make it too: the UI roots, the layers the game finds in
+    /// them, the event system and the "Driver" with GameApp.</summary>
+    public static GameApp MakeBootScene()
+    {
+        GameObject rootCanvas = new GameObject("UGUIRootCanvas");
+        rootCanvas.AddComponent<Canvas>();
+        new GameObject("UICanvas").transform.SetParent(rootCanvas.transform, false);
+        // The mask over the screen while an answer is awaited; a server error answer hides it (RoleModel).
+        new GameObject("LoadingMask").transform.SetParent(rootCanvas.transform, false);
+        // The quick-tips layer with the dungeon story line's template (CopyStoryManager finds it when a fight panel loads).
+        GameObject tipsLayer = new GameObject("UIQuickTipsLayer", typeof(RectTransform));
+        tipsLayer.transform.SetParent(rootCanvas.transform, false);
+        GameObject story = new GameObject("CopyStoryTemplate", typeof(RectTransform));
+        story.transform.SetParent(tipsLayer.transform, false);
+        new GameObject("Text", typeof(RectTransform)).AddComponent<Text>().transform.SetParent(story.transform, false);
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        return new GameObject("Driver").AddComponent<GameApp>();
     }
 
     static void Say(string text)

@@ -47,17 +47,7 @@ public sealed class GameHarness : IDisposable
         Application.SetPaths(data, Path.Combine(m_tempDir, "persistent"));
         Engine.ResourceManager.LocalBundlePath = Path.Combine(root, "res", "bundles") + "/";
 
-        GameObject rootCanvas = new GameObject("UGUIRootCanvas");
-        rootCanvas.AddComponent<Canvas>();
-        new GameObject("UICanvas").transform.SetParent(rootCanvas.transform, false);
-        new GameObject("LoadingMask").transform.SetParent(rootCanvas.transform, false);
-        GameObject tipsLayer = new GameObject("UIQuickTipsLayer", typeof(RectTransform));
-        tipsLayer.transform.SetParent(rootCanvas.transform, false);
-        GameObject story = new GameObject("CopyStoryTemplate", typeof(RectTransform));
-        story.transform.SetParent(tipsLayer.transform, false);
-        new GameObject("Text", typeof(RectTransform)).AddComponent<UnityEngine.UI.Text>().transform.SetParent(story.transform, false);
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-        App = new GameObject("Driver").AddComponent<GameApp>();
+        App = Program.MakeBootScene();
     }
 
     /// <summary>Runs frames until the condition holds; false when the time (real seconds) runs out first.</summary>
