@@ -62,6 +62,8 @@ public class BuffAiTests
         {
             EntityMainRole role = EntityMainRole.Instance;
             EntityMonster guard = Guard(1);
+            // The other guard, a little farther, picks its moves at random too: it stands by so the blow is this one's.
+            Guard(2).PopAI();
             float hp = role.GetAttribute(HP);
             float far = Distance(guard, role);
 

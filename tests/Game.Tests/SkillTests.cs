@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Engine;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -100,6 +101,10 @@ public class SkillTests
             Assert.True(game.RunUntil(() => (other = EntityManager.Instance.GetEntity(peer.RoleId) as EntityPlayer) != null && other.IsLoaded, 10),
                 "the other player did not come into view");
 
+            // The cast is stamped with the server clock as this client keeps it, so first the clock check that entering
+            // the dungeon began ends (a tick from before it would read as a cast long past).
+            FieldInfo checking = typeof(TimeManager).GetField("m_IsChecking", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True(game.RunUntil(() => !(bool)checking.GetValue(TimeManager.Instance), 5), "the clock check did not end");
             // Its client casts the blow facing +x, with no preset places (100000), at the server tick of now.
             peer.Send(new Proto_C2S_Scene_Player_skill_use
             {
