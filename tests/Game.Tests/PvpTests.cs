@@ -228,6 +228,8 @@ public class PvpTests
             EntityRobotPlayer copy = null;
             Assert.True(g.Game.RunUntil(() => infos.Count > 0 && (copy = EntityManager.Instance.GetEntity(champion.RoleId) as EntityRobotPlayer) != null
                 && copy.IsLoaded, 10), "no copy of the rival");
+            // The two HP bars, whose shares judge the run, show full when they come up.
+            Assert.True(g.Game.RunUntil(() => Singleton<Battle1v1RoleInfoUI>.Instance.IsActive(), 10), "no HP bars");
             g.Game.RunFrames(1);
 
             // The copy is down to half its HP when the server's clock passes the scene's time limit (60 s).
