@@ -82,8 +82,10 @@ public class PvpTowerTests
         using (var other = new Peer(sg.Game, "flag3"))
         {
             GameHarness game = sg.Game;
+            // This client signs up first, so it is the judge that places the towers.
+            List<ProtoBase> signs = sg.Catch(Engine.ProtoMap.ID_S2C_Pvp_Pvp_sign);
             ProtoRequest.ReqPvpBattle(FLAG_TOWER);
-            game.RunFrames(5);
+            Assert.True(game.RunUntil(() => signs.Count == 1, 5f), "no sign-up answer");
             other.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = FLAG_TOWER });
             Assert.True(game.RunUntil(() => Entered<SceneFlagTower>() && EntityManager.Instance.GetEntity(other.RoleId) != null
                 && DataEntry.towerModel.TowerList.Count == 2 && GameObject.Find("UGUIPvpPanel") != null, 15f));
