@@ -150,8 +150,9 @@ public class PvpTowerTests
         using (var other = new Peer(sg.Game, "rider2"))
         {
             GameHarness game = sg.Game;
+            List<ProtoBase> signs = sg.Catch(Engine.ProtoMap.ID_S2C_Pvp_Pvp_sign);
             ProtoRequest.ReqPvpBattle(BASE_WAR);
-            game.RunFrames(5);
+            Assert.True(game.RunUntil(() => signs.Count == 1, 5f), "no sign-up answer");
             other.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BASE_WAR });
             Assert.True(game.RunUntil(Entered<SceneTower5V5>, 15f), "not taken into the base war");
             Assert.True(MainRole.IsJudge);
