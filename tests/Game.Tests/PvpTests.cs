@@ -44,7 +44,7 @@ public class PvpTests
         using (var g = new SystemsGame("duelist"))
         {
             List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_1v1);
-            ProtoRequest.ReqPvpBattle(BATTLE_1V1);
+            g.SignUp(BATTLE_1V1);
             using (Peer rival = SignUp(g, "rival", BATTLE_1V1))
             {
                 Enter(g, rival);
@@ -71,7 +71,7 @@ public class PvpTests
         using (var g = new SystemsGame("leader"))
         {
             List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_3v3);
-            ProtoRequest.ReqPvpBattle(BATTLE_3V3);
+            g.SignUp(BATTLE_3V3);
             using (Peer foe = SignUp(g, "foe", BATTLE_3V3))
             using (Peer mate = SignUp(g, "mate", BATTLE_3V3))
             {
@@ -164,9 +164,7 @@ public class PvpTests
         using (var g = new SystemsGame("hesitant"))
         {
             List<ProtoBase> exits = g.Catch(ProtoMap.ID_S2C_Pvp_Pvp_exit);
-            List<ProtoBase> signs = g.Catch(ProtoMap.ID_S2C_Pvp_Pvp_sign);
-            ProtoRequest.ReqPvpBattle(BATTLE_1V1);
-            Assert.True(g.Game.RunUntil(() => signs.Count == 1, 5), "no sign-up answer");
+            g.SignUp(BATTLE_1V1);
             ProtoRequest.ReqPvpExit(BATTLE_1V1);
             ProtoRequest.ReqPvpExit(BATTLE_1V1);
             Assert.True(g.Game.RunUntil(() => exits.Count == 2, 5), "no exit answers");
@@ -189,13 +187,11 @@ public class PvpTests
         using (var judge = new Peer(g.Game, "quitter"))
         using (var mate = new Peer(g.Game, "remaining"))
         {
-            List<ProtoBase> signs = g.Catch(ProtoMap.ID_S2C_Pvp_Pvp_sign);
             List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_3v3);
             // Dealt in turn: the first and third (both peers) against the main role.
             judge.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BATTLE_3V3 });
             judge.Receive<Proto_S2C_Pvp_Pvp_sign>(g.Game);
-            ProtoRequest.ReqPvpBattle(BATTLE_3V3);
-            Assert.True(g.Game.RunUntil(() => signs.Count == 1, 5), "no sign-up answer");
+            g.SignUp(BATTLE_3V3);
             mate.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BATTLE_3V3 });
             Enter(g, judge);
             Enter(g, mate);

@@ -22,7 +22,7 @@ public class PvpTowerTests
     /// <summary>Signs up for a battle as its window's button does and waits to be taken into its scene.</summary>
     static void SignUp<T>(SystemsGame sg, int battleId) where T : SceneBase
     {
-        ProtoRequest.ReqPvpBattle(battleId);
+        sg.SignUp(battleId);
         Assert.True(sg.Game.RunUntil(Entered<T>, 15f), "not taken into the battle " + battleId);
     }
 
@@ -83,9 +83,7 @@ public class PvpTowerTests
         {
             GameHarness game = sg.Game;
             // This client signs up first, so it is the judge that places the towers.
-            List<ProtoBase> signs = sg.Catch(Engine.ProtoMap.ID_S2C_Pvp_Pvp_sign);
-            ProtoRequest.ReqPvpBattle(FLAG_TOWER);
-            Assert.True(game.RunUntil(() => signs.Count == 1, 5f), "no sign-up answer");
+            sg.SignUp(FLAG_TOWER);
             other.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = FLAG_TOWER });
             Assert.True(game.RunUntil(() => Entered<SceneFlagTower>() && EntityManager.Instance.GetEntity(other.RoleId) != null
                 && DataEntry.towerModel.TowerList.Count == 2 && GameObject.Find("UGUIPvpPanel") != null, 15f));
@@ -150,9 +148,7 @@ public class PvpTowerTests
         using (var other = new Peer(sg.Game, "rider2"))
         {
             GameHarness game = sg.Game;
-            List<ProtoBase> signs = sg.Catch(Engine.ProtoMap.ID_S2C_Pvp_Pvp_sign);
-            ProtoRequest.ReqPvpBattle(BASE_WAR);
-            Assert.True(game.RunUntil(() => signs.Count == 1, 5f), "no sign-up answer");
+            sg.SignUp(BASE_WAR);
             other.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BASE_WAR });
             Assert.True(game.RunUntil(Entered<SceneTower5V5>, 15f), "not taken into the base war");
             Assert.True(MainRole.IsJudge);

@@ -44,6 +44,16 @@ public sealed class SystemsGame : IDisposable
         return m_replies[type];
     }
 
+    /// <summary>Signs up for a PvP battle as its window's button does and waits for the server's answer, so whoever signs
+    /// up after stands behind the main role in the queue (the first of a fight is its judge).</summary>
+    public void SignUp(int battleId)
+    {
+        List<ProtoBase> signs = Catch(ProtoMap.ID_S2C_Pvp_Pvp_sign);
+        int answered = signs.Count;
+        ProtoRequest.ReqPvpBattle(battleId);
+        Assert.True(Game.RunUntil(() => signs.Count > answered, 5f), "no sign-up answer");
+    }
+
     /// <summary>Keeps the argument of every C# game event of this name from now on.</summary>
     public List<object> Events(string evt)
     {
