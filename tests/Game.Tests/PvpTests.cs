@@ -32,6 +32,18 @@ public class PvpTests
         peer.Send(new Proto_C2S_Scene_Get_viewin());
     }
 
+    /// <summary>Challenges the rival from the arena as its window does and waits for the offline PK's copy of the rival,
+    /// filled with the rival's data (Arena_RetRoleInfo).</summary>
+    static EntityRobotPlayer Challenge(SystemsGame g, Peer rival)
+    {
+        List<ProtoBase> infos = g.Catch(ProtoMap.ID_S2C_Arena_RetRoleInfo);
+        ProtoRequest.C2S_Arena_ReqPk(rival.RoleId);
+        EntityRobotPlayer copy = null;
+        Assert.True(g.Game.RunUntil(() => SceneController.Instance.CurrentScene is SceneOfflinePK && infos.Count > 0
+            && (copy = EntityManager.Instance.GetEntity(rival.RoleId) as EntityRobotPlayer) != null && copy.IsLoaded, 10), "no copy of the rival");
+        return copy;
+    }
+
     static bool InFightWith(int roleId)
     {
         return SceneController.Instance.CurrentScene is ScenePVP && EntityMainRole.Instance.IsLoaded
@@ -103,10 +115,7 @@ public class PvpTests
         {
             List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_1v1);
             List<ProtoBase> reports = g.Catch(ProtoMap.ID_S2C_Arena_SingleReport);
-            ProtoRequest.C2S_Arena_ReqPk(champion.RoleId);
-            EntityRobotPlayer copy = null;
-            Assert.True(g.Game.RunUntil(() => SceneController.Instance.CurrentScene is SceneOfflinePK
-                && (copy = EntityManager.Instance.GetEntity(champion.RoleId) as EntityRobotPlayer) != null && copy.IsLoaded, 10), "no copy of the rival");
+            EntityRobotPlayer copy = Challenge(g, champion);
 
             // One of the two falls (or the scene's time runs out first, the larger share of HP winning).
             Assert.True(g.Game.RunUntil(() => results.Count > 0, 60), "no result");
@@ -214,16 +223,12 @@ public class PvpTests
         using (var g = new SystemsGame("timely"))
         using (var champion = new Peer(g.Game, "holder"))
         {
-            List<ProtoBase> infos = g.Catch(ProtoMap.ID_S2C_Arena_RetRoleInfo);
             List<ProtoBase> results = g.Catch(ProtoMap.ID_S2C_Pvp_Victory_1v1);
             List<ProtoBase> reports = g.Catch(ProtoMap.ID_S2C_Arena_SingleReport);
             // The rival came to the arena first: it ranks above the challenger.
             champion.Send(new Proto_C2S_Arena_ReqArenaInfo());
             Assert.Equal(1, champion.Receive<Proto_S2C_Arena_RetArenaInfo>(g.Game).myRank);
-            ProtoRequest.C2S_Arena_ReqPk(champion.RoleId);
-            EntityRobotPlayer copy = null;
-            Assert.True(g.Game.RunUntil(() => infos.Count > 0 && (copy = EntityManager.Instance.GetEntity(champion.RoleId) as EntityRobotPlayer) != null
-                && copy.IsLoaded, 10), "no copy of the rival");
+            EntityRobotPlayer copy = Challenge(g, champion);
             // The two HP bars, whose shares judge the run, show full when they come up.
             Assert.True(g.Game.RunUntil(() => Singleton<Battle1v1RoleInfoUI>.Instance.IsActive(), 10), "no HP bars");
             g.Game.RunFrames(1);
