@@ -21,14 +21,7 @@ namespace GameServer
             On<Proto_C2S_Scene_Get_viewin>((s, m) =>
             {
                 if (s.role == null) return;
-                if (s.role.viewSceneId != s.role.sceneId) ViewOut(s);
-                var reply = new Proto_S2C_Scene_Human_viewin();
-                reply.humanObjView.AddRange(Others(s).Select(o => View(o.role)));
-                s.Send(reply);
-                var newcomer = new Proto_S2C_Scene_Human_viewin();
-                newcomer.humanObjView.Add(View(s.role));
-                foreach (Session o in Others(s)) o.Send(newcomer);
-                s.role.viewSceneId = s.role.sceneId;
+                ViewIn(s);
             });
             On<Proto_C2S_Scene_Player_move>((s, m) =>
             {
@@ -56,6 +49,19 @@ namespace GameServer
         partial void OnLeave(Session s)
         {
             ViewOut(s);
+        }
+
+        /// <summary>Shows the others in the session's scene to it, and its role to them.</summary>
+        void ViewIn(Session s)
+        {
+            if (s.role.viewSceneId != s.role.sceneId) ViewOut(s);
+            var reply = new Proto_S2C_Scene_Human_viewin();
+            reply.humanObjView.AddRange(Others(s).Select(o => View(o.role)));
+            s.Send(reply);
+            var newcomer = new Proto_S2C_Scene_Human_viewin();
+            newcomer.humanObjView.Add(View(s.role));
+            foreach (Session o in Others(s)) o.Send(newcomer);
+            s.role.viewSceneId = s.role.sceneId;
         }
 
         /// <summary>Takes the session's role out of the view of the others in the scene they saw it in.</summary>

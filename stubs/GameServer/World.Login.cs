@@ -12,6 +12,15 @@ namespace GameServer
         {
             On<Proto_C2S_Login_Login>((s, m) =>
             {
+                // A second login of the account tells the first link it was logged in elsewhere and takes its role
+                // out of view.
+                foreach (Session o in m_sessions.Where(o => o != s && o.account == m.acc).ToList())
+                {
+                    Error(o, m, 130);
+                    ViewOut(o);
+                    o.role = null;
+                    o.account = null;
+                }
                 s.account = m.acc;
                 var reply = new Proto_S2C_Login_Login { unixtime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
                 foreach (Role r in roles.Values.Where(r => r.account == m.acc))
@@ -48,7 +57,8 @@ namespace GameServer
             On<Proto_C2S_Login_Heart>((s, m) =>
                 s.Send(new Proto_S2C_Login_Heart { serverTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() }));
             // A reconnect names the session guid given at role selection; the answer says how many of the client's
-            // numbered packets arrived, so the client resends the rest.
+            // numbered packets arrived, so the client resends the rest. The others in the role's scene, who saw it
+            // leave with its link, see it again.
             On<Proto_C2S_Login_Reconnect>((s, m) =>
             {
                 Role r = roles.Values.FirstOrDefault(o => o.guid != null && o.guid == m.guid);
@@ -58,6 +68,7 @@ namespace GameServer
                     s.account = r.account;
                 }
                 s.Send(new Proto_S2C_Login_RetReconnect { ifSucc = r == null ? 0 : 1, cid = r == null ? 0 : r.packetsReceived });
+                if (r != null && r.viewSceneId == 0) ViewIn(s);
             });
             On<Proto_C2S_Role_ReqRolePanel>((s, m) =>
             {

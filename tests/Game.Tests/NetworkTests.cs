@@ -2,9 +2,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Engine;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-// The link to the server (issue 4): a dropped link is found, reconnected with the session's guid, and play goes on.
+// The link to the server (issues 4, 21): a dropped link is found, reconnected with the session's guid, and play goes on
+// in sight of the others; a second login of the account tells the first link it was logged in elsewhere.
 [Collection("Game")]
 public class NetworkTests
 {
@@ -17,18 +20,40 @@ public class NetworkTests
             int roleId = DataEntry.roleModel.RoleId;
             string link = null;
             ProtocolMediator.Instance.AddCmdListener(Proto_C2C_Msg.ID_Proto_C2C_Connected, p => link = ((Proto_C2C_Msg)p).text);
+            Peer bob = new Peer(game, "bob");
+            bob.Send(new Proto_C2S_Scene_Get_viewin());
+            Assert.Contains(bob.Receive<Proto_S2C_Scene_Human_viewin>(game).humanObjView, v => v.roleId == roleId);
 
             game.Server.world.DropLink(roleId);
-            // The heartbeat finds the link gone, the retry timer reconnects and the guid resumes the role.
+            // The heartbeat finds the link gone, the retry timer reconnects and the guid resumes the role; the other
+            // player, who saw it go with its link, sees it again.
             Assert.True(game.RunUntil(() => !NetSocketManager.Instance.IsConnected(), 60f), "the drop was not noticed");
+            Assert.Equal(roleId, bob.Receive<Proto_S2C_Scene_View_out>(game).roleId);
             Assert.True(game.RunUntil(() => link == "RECONNECTED", 60f), "no reconnect");
+            Assert.Contains(bob.Receive<Proto_S2C_Scene_Human_viewin>(game).humanObjView, v => v.roleId == roleId);
 
             // The resumed session answers as the same role.
             int infos = 0;
             ProtocolMediator.Instance.AddCmdListener(ProtoMap.ID_S2C_Role_RetRoleInfo, p => infos++);
             ProtoRequest.ReqOthersInfo(roleId);
             Assert.True(game.RunUntil(() => infos > 0, 10f));
-            Assert.Single(game.Server.world.roles);
+            Assert.Single(game.Server.world.roles.Values, r => r.account == "roamer");
+        }
+    }
+
+    [Fact]
+    public void ASecondLoginOfTheAccountTellsTheFirstLinkItLoggedInElsewhere()
+    {
+        using (var g = new SystemsGame("twice"))
+        {
+            Transform alerts = g.Alerts();
+            using (Peer second = new Peer(g.Game, "twice"))
+            {
+                Assert.True(g.Game.RunUntil(() => alerts.gameObject.activeSelf, 10f), "no alert");
+                Assert.Equal("您的账号已在其它地方登录!", alerts.Find("AlertWithOneButton/txtMessage").GetComponent<Text>().text);
+                Assert.Equal("重新登录", alerts.Find("AlertWithOneButton/btnConfirm/Text").GetComponent<Text>().text);
+                Assert.Equal(DataEntry.roleModel.RoleId, second.RoleId);
+            }
         }
     }
 
