@@ -53,10 +53,10 @@ namespace GameServer
             OnRole<Proto_C2S_Scene_Enter_dungeon>((s, r, m) =>
             {
                 SceneVo vo = SceneOf(m.sceneProto);
-                if (vo == null || !IsSolo(vo.stype) || vo.stype == SCENE_PVE_PATA) { Error(s, m, 1); return; }
-                if (r.lv < vo.enterlv) { Error(s, m, 2); return; }
-                if (Tables.Numbers(vo.prescene).Any(id => id > 0 && !r.stages.Any(p => p.sceneId == (int)id))) { Error(s, m, 1); return; }
-                if (!Pay(s, VIGOUR, vo.vigour)) { Error(s, m, 1); return; }
+                if (vo == null || !IsSolo(vo.stype) || vo.stype == SCENE_PVE_PATA) { Error(s, m, vo == null ? 512 : 508); return; }
+                if (r.lv < vo.enterlv) { Error(s, m, 113); return; }
+                if (Tables.Numbers(vo.prescene).Any(id => id > 0 && !r.stages.Any(p => p.sceneId == (int)id))) { Error(s, m, 507); return; }
+                if (!Pay(s, VIGOUR, vo.vigour)) { Error(s, m, 403); return; }
                 ToScene(s, vo);
             });
             OnRole<Proto_C2S_Scene_Leave_dungeon>((s, r, m) =>
@@ -95,9 +95,9 @@ namespace GameServer
             OnRole<Proto_C2S_Scene_Item_pick>((s, r, m) =>
             {
                 Proto_p_drop_info drop = null;
-                if (r.dungeon == null || !r.dungeon.drops.TryGetValue(m.objTag, out drop)) { Error(s, m, 1); return; }
+                if (r.dungeon == null || !r.dungeon.drops.TryGetValue(m.objTag, out drop)) { Error(s, m, r.dungeon == null ? 524 : 271); return; }
                 var gain = new KeyValuePair<int, int>(drop.itemProto, drop.itemCnt);
-                if (!CanAdd(r, new[] { gain })) { Error(s, m, 4); return; }
+                if (!CanAdd(r, new[] { gain })) { Error(s, m, 270); return; }
                 r.dungeon.drops.Remove(m.objTag);
                 r.dungeon.picked.Add(new Proto_p_award_info { itemProto = drop.itemProto, itemCnt = drop.itemCnt });
                 var changes = new List<Proto_detailItemInfo>();
@@ -109,15 +109,15 @@ namespace GameServer
             OnRole<Proto_C2S_Scene_Player_relive>((s, r, m) =>
             {
                 Dungeon d = r.dungeon;
-                if (d == null || !d.dead || d.over) { Error(s, m, 1); return; }
+                if (d == null || !d.dead || d.over) { Error(s, m, d == null ? 524 : d.over ? 504 : 1); return; }
                 if (m.relive == RELIVE_RE_ENTER)
                 {
                     Fail(s);
                     return;
                 }
                 // In place, for (relives + 1) times the diamonds of the scene type (as the client counts them).
-                if (m.relive != RELIVE_HOLD_ON || d.relives >= d.scene.relive_num) { Error(s, m, 1); return; }
-                if (!PayDiamonds(s, (d.relives + 1) * ReliveCost(d.scene.stype))) { Error(s, m, 1); return; }
+                if (m.relive != RELIVE_HOLD_ON || d.relives >= d.scene.relive_num) { Error(s, m, m.relive != RELIVE_HOLD_ON ? 1 : 501); return; }
+                if (!PayDiamonds(s, (d.relives + 1) * ReliveCost(d.scene.stype))) { Error(s, m, 126); return; }
                 d.dead = false;
                 d.relives++;
                 s.Send(new Proto_S2C_Scene_Dungeon_info { sceneProto = (short)d.scene.protoid, relive = (sbyte)d.relives, isSingle = 1 });
@@ -125,14 +125,14 @@ namespace GameServer
             });
             OnRole<Proto_C2S_Scene_Mission_fail>((s, r, m) =>
             {
-                if (r.dungeon == null || r.dungeon.over || r.dungeon.scene.protoid != m.sceneProto) { Error(s, m, 1); return; }
+                if (r.dungeon == null || r.dungeon.over || r.dungeon.scene.protoid != m.sceneProto) { Error(s, m, r.dungeon == null ? 524 : r.dungeon.over ? 504 : 525); return; }
                 Fail(s);
             });
             OnRole<Proto_C2S_Scene_Single_victory>((s, r, m) =>
             {
                 if (r.pvp != null) return;  // an offline PK's robot fell: its death has settled the fight (World.Pvp.cs)
                 Dungeon d = r.dungeon;
-                if (d == null || d.over || d.scene.protoid != m.sceneProto || d.dead) { Error(s, m, 1); return; }
+                if (d == null || d.over || d.scene.protoid != m.sceneProto || d.dead) { Error(s, m, d == null ? 524 : d.over ? 504 : 525); return; }
                 d.over = true;
                 int condition = 1 | (d.deaths == 0 ? 2 : 0) | (d.scene.tmlimit <= 0 || Now - d.started <= d.scene.tmlimit ? 4 : 0);
                 sbyte stars = (sbyte)((condition & 1) + (condition >> 1 & 1) + (condition >> 2 & 1));
@@ -141,7 +141,7 @@ namespace GameServer
                 msg.awards.AddRange(Awards(d.scene.passAward));
                 msg.drops.AddRange(d.picked);
                 msg.vicLvAwards.AddRange(Awards(award == null ? null : stars == 3 ? award.awardS : stars == 2 ? award.awardA : award.awardB));
-                if (!Grant(s, msg.awards.Concat(msg.vicLvAwards).Select(a => new KeyValuePair<int, int>(a.itemProto, a.itemCnt)))) { Error(s, m, 4); return; }
+                if (!Grant(s, msg.awards.Concat(msg.vicLvAwards).Select(a => new KeyValuePair<int, int>(a.itemProto, a.itemCnt)))) { Error(s, m, 270); return; }
                 s.Send(msg);
                 StageCleared(s, m.sceneProto, stars);
                 if (d.scene.stype != SCENE_PVE_PATA) return;
@@ -156,7 +156,7 @@ namespace GameServer
                 // The next floor: the one after those cleared.
                 PataVo floor = PataFloors().ElementAtOrDefault(r.pataLevel);
                 SceneVo vo = floor == null ? null : SceneOf(floor.sceneId);
-                if (vo == null || r.dungeon != null) { Error(s, m, 1); return; }
+                if (vo == null || r.dungeon != null) { Error(s, m, r.dungeon != null ? 506 : floor == null ? 955 : 951); return; }
                 PataDay(r);
                 r.pataEnters++;
                 ToScene(s, vo);
@@ -164,7 +164,7 @@ namespace GameServer
             OnRole<Proto_C2S_Pata_Reset>((s, r, m) =>
             {
                 PataDay(r);
-                if (r.pataResets >= PATA_RESETS || r.dungeon != null) { Error(s, m, 1); return; }
+                if (r.pataResets >= PATA_RESETS || r.dungeon != null) { Error(s, m, r.dungeon != null ? 523 : 953); return; }
                 r.pataResets++;
                 r.pataLevel = 0;
                 r.pataBossHp = PATA_FULL_HP;

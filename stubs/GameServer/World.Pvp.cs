@@ -104,7 +104,7 @@ namespace GameServer
             OnRole<Proto_C2S_Arena_ReqPk>((s, r, m) => Challenge(s, m));
             OnRole<Proto_C2S_Pvp_Pk_result>((s, r, m) =>
             {
-                if (r.pvp == null || r.pvp.over || r.pvp.scene.stype != SCENE_OFFLINE_PK) { Error(s, m, 1); return; }
+                if (r.pvp == null || r.pvp.over || r.pvp.scene.stype != SCENE_OFFLINE_PK) { Error(s, m, r.pvp != null && r.pvp.over ? 504 : 1); return; }
                 EndOfflinePk(r.pvp, m.isWin == 1);
             });
             OnRole<Proto_C2S_Robbase_Player_dead>((s, r, m) => Dead(r, m.deadRoleId, m.killRoleId));
@@ -362,9 +362,9 @@ namespace GameServer
             Role r = s.role;
             Role t = RoleOf(m.roleId);
             if (t == null || t == r) { Error(s, m, 1400); return; }
-            if (r.pvp != null || r.dungeon != null || r.pvpQueue != 0) { Error(s, m, 1); return; }
-            if (r.arenaFights >= ARENA_FREE + r.arenaBought) { Error(s, m, 1102); return; }
-            if (r.arenaLastFight != 0 && Now - r.arenaLastFight < ARENA_CD) { Error(s, m, 1103); return; }
+            if (r.pvp != null || r.dungeon != null || r.pvpQueue != 0) { Error(s, m, 121); return; }
+            if (r.arenaFights >= ARENA_FREE + r.arenaBought) { Error(s, m, 1104); return; }
+            if (r.arenaLastFight != 0 && Now - r.arenaLastFight < ARENA_CD) { Error(s, m, 1105); return; }
             ArenaRank(r);
             ArenaRank(t);
             r.arenaFights++;

@@ -162,6 +162,7 @@ public class DungeonTests
             ProtoRequest.ReqRelivePlayer((int)RELIVE_TYPE.HOLD_ON);
             game.RunFrames(30);
             Assert.True(MainRole.isDead);
+            Assert.Contains(QuickTips.Showing, t => t.text == "钻石不足!");
             ServerRole(game).bindGold = 5;
             ProtoRequest.ReqRelivePlayer((int)RELIVE_TYPE.HOLD_ON);
 

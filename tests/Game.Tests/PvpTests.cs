@@ -131,6 +131,10 @@ public class PvpTests
 
             ProtoRequest.ReqSceneOverLeave();
             Assert.True(g.Game.RunUntil(() => GameHarness.InCity, 10), "not back in the city");
+            // Another challenge waits for the cooldown, and none is left once the day's fights are used.
+            Assert.Equal(1105, g.ErrorOf(() => ProtoRequest.C2S_Arena_ReqPk(champion.RoleId)));
+            g.Role.arenaFights = 5;  // the day's five free fights
+            Assert.Equal(1104, g.ErrorOf(() => ProtoRequest.C2S_Arena_ReqPk(champion.RoleId)));
         }
     }
 
