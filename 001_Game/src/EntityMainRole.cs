@@ -106,7 +106,7 @@ public class EntityMainRole : EntityPlayer
         SetHumanModel(roleModel.Avatar, weaponId, weaponType);
     }
 
-    protected void InitRoleAttrs()
+    public void InitRoleAttrs()
     {
         for (int type = RoleAttribute.ROLE_ATTR_AP; type <= RoleAttribute.ROLE_ATTR_MAG_RES_PER; ++type)
         {

@@ -73,15 +73,19 @@ namespace GameServer
                 if (m.num <= 0 || m.num > item.stack) { Error(s, m, 283); return; }
                 Item vo = ItemVo(item.protoId);
                 if (vo != null && vo.useLv > r.lv) { Error(s, m, 293); return; }
-                // The one use effect the tables name: a fashion item (a fashion_conf fashionId) joins the fashions.
-                // Other items are used up with no effect the server can read from the tables.
+                // The use effects the tables name: a fashion item (a fashion_conf fashionId) joins the fashions, a potion
+                // (item_conf itemType 2) puts the buff its objId names on the role. Other items cannot be used.
                 bool isFashion = Tables.Rows<FashionVo>("fashion_conf").Any(f => f.fashionId == item.protoId);
+                int buff = vo != null && vo.itemType == 2 ? vo.objId : 0;
+                if (!isFashion && buff <= 0) { Error(s, m, 303); return; }
                 if (isFashion && r.fashions.Contains(item.protoId)) { Error(s, m, 305); return; }
                 if (isFashion) r.fashions.Add(item.protoId);
                 var changes = new List<Proto_detailItemInfo>();
                 TakeAt(r, item, m.num, changes);
                 SendChanges(s, changes);
                 if (isFashion) s.Send(FashionInfo(r));
+                var on = new Proto_S2C_Scene_Player_buff_on { casterId = r.id, victimId = r.id, buffId = buff };
+                if (buff > 0) foreach (Session o in Others(s).Append(s)) o.Send(on);
             });
             OnRole<Proto_C2S_Bag_SellItem>((s, r, m) =>
             {
@@ -151,8 +155,8 @@ namespace GameServer
             OnRole<Proto_C2S_Bag_EquipDown>((s, r, m) =>
             {
                 Proto_detailItemInfo item = Equip(r, m.pos);
-                if (item == null) { Error(s, m, 271); return; }
                 if (m.pos == 1009) { Error(s, m, 304); return; }  // the main weapon stays (the client puts a default one there)
+                if (item == null) { Error(s, m, 271); return; }
                 int free = FreePos(r);
                 if (free == 0) { Error(s, m, 270); return; }
                 r.equips.Remove(item);
@@ -365,6 +369,7 @@ namespace GameServer
                 if (m.itemId != 0 && !r.fashions.Contains(m.itemId)) { Error(s, m, 271); return; }
                 r.fashion = m.itemId;
                 s.Send(new Proto_S2C_Bag_RetShiftFashion { itemId = r.fashion });
+                SendAttrs(s);
             });
 
             InitTrade();

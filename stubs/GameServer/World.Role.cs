@@ -364,8 +364,9 @@ namespace GameServer
 
         // ---- attributes ----
 
-        /// <summary>The role's fixed attributes (RoleConst ids): its career and level's roleAttr_conf row, plus each
-        /// worn item's base, strengthening, gem, enchant and star attributes, counted as the client's item tips count them.</summary>
+        /// <summary>The role's fixed attributes (RoleConst ids): its career and level's roleAttr_conf row, the fashion worn
+        /// (its fashion_conf fashionAtt for the career), plus each worn item's base, strengthening, gem, enchant and star
+        /// attributes, counted as the client's item tips count them.</summary>
         static Dictionary<int, float> Attrs(Role r)
         {
             var attrs = new Dictionary<int, float>();
@@ -379,6 +380,9 @@ namespace GameServer
                 attrs[5] = vo.crit / 10000f;  // the table counts crit per 10000, the client as a fraction (RoleModel shows it times 10000)
                 attrs[6] = vo.speed;
             }
+            FashionVo fashion = Tables.Find<FashionVo>("fashion_conf", f => f.fashionId == r.fashion && f.protoId == r.proto);
+            foreach (var a in Tables.Pairs(fashion?.fashionAtt))
+                attrs[a.Key] = (attrs.TryGetValue(a.Key, out float v) ? v : 0) + a.Value;
             foreach (Proto_detailItemInfo item in r.equips)
                 foreach (var a in ItemAttrs(item))
                     attrs[a.Key] = (attrs.TryGetValue(a.Key, out float v) ? v : 0) + a.Value;

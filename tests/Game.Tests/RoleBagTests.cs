@@ -14,6 +14,7 @@ public class RoleBagTests
 {
     static RoleModel Role => DataEntry.roleModel;
     static int RoleId => DataEntry.roleModel.RoleId;
+    static EntityMainRole MainRole => SceneController.Instance.CurrentScene.mainRole;
 
     [Fact]
     public void MoneyExperienceAndLevelReachTheRoleWithTheirEventsAndTips()
@@ -30,6 +31,8 @@ public class RoleBagTests
             // attributes and battle score, and the 'use now' rescan of the bag weighs the helmet in it.
             g.Give(10004);
             g.Console("$$add_money 8 150", () => Role.Lv == 2 && Role.GetAttrFinal(1) == 1320);
+            // The main role in the city takes the level's HP at once.
+            Assert.Equal(new[] { 1320f, 1320f }, new[] { MainRole.GetAttribute(1), MainRole.GetAttribute(2) });
             Assert.Equal(50, Role.Exp);
             Assert.Equal(2, ((LuaEventParams.RoleLvUpdateEventParam)levels.Single()).newLv);
             Assert.Equal(110, Role.GetMoneyValue(MoneyType.VIGOUR));
@@ -76,10 +79,16 @@ public class RoleBagTests
     {
         using (var g = new SystemsGame("bagger"))
         {
+            // A potion puts its item_conf buff (objId 4, HP over time) on the main role; a helmet is not used up.
             short potions = g.Give(20001, 5);
             var updated = g.Events(CSharpGameEvent.C2C_BAG_EVENT_UPDATE_ITEM);
+            float half = MainRole.GetAttribute(1) / 2;
+            MainRole.SetAttibute(2, half);
             ProtoRequest.BagUseItem(potions, 2);
-            Assert.True(g.Game.RunUntil(() => Role.GetBagItemNumById(20001) == 3));
+            Assert.True(g.Game.RunUntil(() => Role.GetBagItemNumById(20001) == 3 && MainRole.GetAttribute(2) > half));
+            short helmet = g.Give(10004);
+            Assert.Equal(303, g.ErrorOf(() => ProtoRequest.BagUseItem(helmet, 1)));
+            Assert.Equal(1, Role.GetBagItemNumById(10004));
             Assert.Same(Role.GetBagItemByPos(potions), updated.Last());
             Assert.Equal(3, DataEntry.bagModel.GetBagItemInfo(potions).stack);
 
@@ -90,7 +99,6 @@ public class RoleBagTests
 
             // Tidying lays the bag out again from position 1: the helmet (order 5) before the stones (order 10).
             g.Give(30001, 2);
-            g.Give(10004);
             var tidied = g.Events(CSharpGameEvent.C2C_BAG_EVENT_BAG_INFO);
             ProtoRequest.BagTidyBag();
             Assert.True(g.Game.RunUntil(() => tidied.Count > 0));
@@ -117,6 +125,7 @@ public class RoleBagTests
             Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) == null && Role.GetAttrFinal(1) == hp));
             Assert.Equal(10004, Role.GetBagItemsById(10004).Single().protoId);
             Assert.Contains("C2L_EQUIP_EVENT_EQUIP_DOWN", g.LuaEvents());
+            Assert.Equal(304, g.ErrorOf(() => ProtoRequest.ReqEquipDown(1009, RoleId)));
         }
     }
 
@@ -187,8 +196,10 @@ public class RoleBagTests
             g.Request<Proto_S2C_Bag_RetFashionInfo>(ProtoMap.ID_S2C_Bag_RetFashionInfo, () => ProtoRequest.BagUseItem(pos, 1));
             Assert.True(DataEntry.fashionModel.IsActive(40001));
             Assert.Equal(0, Role.GetBagItemNumById(40001));
+            float hp = Role.GetAttrFinal(1);
             g.Request<Proto_S2C_Bag_RetShiftFashion>(ProtoMap.ID_S2C_Bag_RetShiftFashion, () => DataEntry.fashionModel.ReqShiftFashion(40001));
             Assert.Equal(40001, DataEntry.fashionModel.GetCurrentFashionId());
+            Assert.True(g.Game.RunUntil(() => Role.GetAttrFinal(1) == hp + 100));  // fashion_conf fashionAtt {1,100}
             Assert.Contains("C2L_SHIFT_FASHION", g.LuaEvents());
         }
     }
