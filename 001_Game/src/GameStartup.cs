@@ -94,6 +94,11 @@ public class GameStartup
         // and before the map is entered.
         SceneController.Instance.EnterMap(DataEntry.roleModel.SceneId, -1, false);
         GameTools.UICanvas = GameObject.Find("UICanvas");
+        // The layers over the windows: alerts, the player menu and the combat-power notice.
+        Transform root = GameTools.UICanvas.transform.parent;
+        ResourceManager.Instance.LoadUI("UIAlertCanvas", root, AlertManager.GetInstance().SetAlertLayer);
+        ResourceManager.Instance.LoadUI("UIMenuCanvas", root, menu => MenuManager.GetInstance().InitPanel(menu.transform.FindChild("MenuPanel").gameObject));
+        ResourceManager.Instance.LoadUI("UIPowerUpLayer", root, PowerUpImage.InitPowerUpLayer);
         GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_GAME_STARTUP, null, null, null);
         TimeManager.Instance.Initialize();
         PluginTool.Instance.LogEnterGame(

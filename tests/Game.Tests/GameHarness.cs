@@ -80,6 +80,14 @@ public sealed class GameHarness : IDisposable
         return true;
     }
 
+    /// <summary>Runs frames until the UI object at this path under UGUIRootCanvas is there (shown or not), and gives it.</summary>
+    public Transform Ui(string path)
+    {
+        Transform found = null;
+        Assert.True(RunUntil(() => (found = GameObject.Find("UGUIRootCanvas").transform.Find(path)) != null, 10f), "no " + path);
+        return found;
+    }
+
     public void RunFrames(int count)
     {
         for (int i = 0; i < count; i++)

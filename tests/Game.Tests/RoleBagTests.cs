@@ -316,10 +316,13 @@ public class RoleBagTests
             Assert.Contains(QuickTips.Showing, t => t.text == "制式头盔x1");
             Assert.Equal(10004, AvailableItemTips.ItemId);
 
-            // Tapping the tip wears the helmet.
+            // Tapping the tip wears the helmet; the combat-power notice shows the gain, one digit slot a digit.
+            Transform gain = g.Game.Ui("UIPowerUpLayer/ParentNode/Horizon/addPower");
+            int before = Role.Btscore;
             var tip = (UnityEngine.UI.Text)typeof(AvailableItemTips).GetField("m_txtTip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             EventSystem.Click(tip.gameObject);
-            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) != null));
+            Assert.True(g.Game.RunUntil(() => Role.GetEquip(1001) != null && Role.Btscore != before));
+            Assert.Equal((Role.Btscore - before).ToString().Length, gain.Cast<Transform>().Count(d => d.gameObject.activeSelf));
         }
     }
 

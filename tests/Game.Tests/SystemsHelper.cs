@@ -84,18 +84,8 @@ public sealed class SystemsGame : IDisposable
         return new List<string>(seen.Split(','));
     }
 
-    /// <summary>The alert layer, loaded and handed to AlertManager as the Lua start scripts did.</summary>
-    public Transform Alerts()
-    {
-        string url = URLConst.GetUI("UIAlertCanvas");
-        bool loaded = false;
-        ResourceManager.Instance.DownLoadBundle(url, o => loaded = true, 100);
-        Assert.True(Game.RunUntil(() => loaded, 5f), "no bundle " + url);
-        GameObject layer = ResourceManager.GetGameObject(url);
-        layer.transform.SetParent(GameObject.Find("UGUIRootCanvas").transform, false);
-        AlertManager.GetInstance().SetAlertLayer(layer);
-        return layer.transform;
-    }
+    /// <summary>The alert layer the start sets up.</summary>
+    public Transform Alerts() => Game.Ui("UIAlertCanvas");
 
     /// <summary>Presses a button of an open window (or asserts it is not up).</summary>
     public static void Press(Transform window, string path)

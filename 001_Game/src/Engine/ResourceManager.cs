@@ -535,5 +535,17 @@ namespace Engine
                 Instance.DestoryResource(path, false);
             return go;
         }
+
+        /// <summary>Loads a UI bundle (URLConst.GetUI), puts an instance of its object under the parent and hands it on.</summary>
+        public void LoadUI(string name, Transform parent, Action<GameObject> loaded)
+        {
+            string url = URLConst.GetUI(name);
+            DownLoadBundle(url, o =>
+            {
+                GameObject go = GetGameObject(url);
+                go.transform.SetParent(parent, false);
+                loaded(go);
+            }, UI_PRIORITY);
+        }
     }
 }
