@@ -11,7 +11,7 @@ public class GuideManager : MonoBehaviour
 
     void Start()
     {
-        GameObject btnGo = GameObjectExt.Instantiate(m_kBtnGuide) as GameObject;
+        GameObject btnGo = GameObjectExt.Instantiate(m_kBtnGuide.gameObject) as GameObject;
         btnGo.transform.position = btnGo.transform.position;
         // Setting transform.parent keeps the world position rather than the local one.
         btnGo.transform.parent = m_kBtnParent.transform;

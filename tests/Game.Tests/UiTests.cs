@@ -26,17 +26,12 @@ public class UiTests
         console.RunNow = true;
     }
 
-    // Opens a window the game's Lua scripts opened (they are not in the repository) the way they did: the shipped
-    // prefab through ResourceManager, placed under its parent.
-    static GameObject OpenWindow(GameHarness game, string name, string parent)
+    // The chat window, opened as the player opens it: the main view's chat entrance.
+    static ChatPanel OpenChat(GameHarness game)
     {
-        string url = URLConst.GetUI(name);
-        bool loaded = false;
-        ResourceManager.Instance.DownLoadBundle(url, o => loaded = true, 100);
-        Assert.True(game.RunUntil(() => loaded, 5f), "no bundle " + url);
-        GameObject window = ResourceManager.GetGameObject(url);
-        window.transform.SetParent(GameObject.Find(parent).transform, false);
-        return window;
+        Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
+        Click(MainView, "ChatEntrance/Btn_ChatEntrance");
+        return game.Ui("UICanvas/UGUIChatPanel").GetComponent<ChatPanel>();
     }
 
     static void Click(Transform root, string path)
@@ -47,24 +42,22 @@ public class UiTests
     }
 
     [Fact]
-    public void ChatLineGoesOutAndComesBackIntoTheList()
+    public void ChatLineGoesOutFilteredAndComesBackIntoTheList()
     {
         using (GameHarness game = new GameHarness())
         {
             game.StartToCity("talker");
-            ChatPanel chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas").GetComponent<ChatPanel>();
-            chat.InitPanel();
-            chat.StartUp(null);
+            ChatPanel chat = OpenChat(game);
             game.RunUntil(() => Time.time > 5f);    // the panel lets a role speak once every 5 seconds from the start
 
             InputField input = chat.transform.Find("Sprite/inputChat").GetComponent<InputField>();
-            input.text = "hello everyone";
+            input.text = "hello 外挂";              // a word of the word filter (filters_zh)
             Click(chat.transform, "Sprite/btnConfirm");
             Assert.Equal("", input.text);
             Transform list = chat.transform.Find("Sprite/NonPrivateChat/messageFrame/PrivateMessageFrame/PrivateFrame");
             Assert.True(game.RunUntil(() => list.Cast<Transform>().Any(l => l.gameObject.activeSelf
-                && l.Find("content").GetComponent<RichText>().text.EndsWith("hello everyone")), 10f), "the line did not come back");
-            Assert.Equal("hello everyone", DataEntry.chatModel.WorldMsgList.First.Value.msg_content);
+                && l.Find("content").GetComponent<RichText>().text.EndsWith("hello **")), 10f), "the line did not come back");
+            Assert.Equal("hello **", DataEntry.chatModel.WorldMsgList.First.Value.msg_content);
         }
     }
 
@@ -74,9 +67,7 @@ public class UiTests
         using (GameHarness game = new GameHarness())
         {
             game.StartToCity("chatter");
-            ChatPanel chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas").GetComponent<ChatPanel>();
-            chat.InitPanel();
-            chat.StartUp(null);
+            ChatPanel chat = OpenChat(game);
             game.RunUntil(() => Time.time > 5f);
             InputField input = chat.transform.Find("Sprite/inputChat").GetComponent<InputField>();
             // Says a line and gives the tip it brought up, if any.
@@ -106,11 +97,8 @@ public class UiTests
         using (GameHarness game = new GameHarness())
         {
             game.StartToCity("host");
-            ChatPanel chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas").GetComponent<ChatPanel>();
-            chat.InitPanel();
-            chat.StartUp(null);
-            Transform menu = OpenWindow(game, "UIMenuCanvas", "UGUIRootCanvas").transform.Find("MenuPanel");
-            MenuManager.GetInstance().InitPanel(menu.gameObject);
+            ChatPanel chat = OpenChat(game);
+            Transform menu = game.Ui("UIMenuCanvas/MenuPanel");
             using (Peer guest = new Peer(game, "guest"))
             {
                 guest.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "hi there" });
@@ -139,17 +127,27 @@ public class UiTests
         {
             game.StartToCity("postee");
             Lua("GameEvents.C2L_WINDOW_EVENT_SHOW_WINDOW = function(id, p) shown = id shownWith = p end");
-            Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
+            Assert.True(game.RunUntil(() => MainView != null && Time.time > 5f, 10f), "no main view");
             Transform tips = MainView.Find("MessageTip");
             Assert.False(tips.Find("btnPrivateChat").gameObject.activeSelf || tips.Find("btnMail").gameObject.activeSelf);
             using (Peer friend = new Peer(game, "penpal"))
             {
-                // A private line while the chat window is closed lights the private chat tip, which opens the chat with its sender.
+                // A private line while the chat window is closed lights the private chat tip, which opens the chat with its
+                // sender, their lines in it; what is said there goes to him alone.
                 friend.Send(new Proto_C2S_Chat_Send_private_chat { recvId = DataEntry.roleModel.RoleId, msg_content = "psst" });
                 Assert.True(game.RunUntil(() => tips.Find("btnPrivateChat").gameObject.activeInHierarchy, 10f), "no private chat tip");
                 Click(tips, "btnPrivateChat");
-                Assert.Equal(10024, System.Convert.ToInt32(Lua("return shown")));
-                Assert.Equal(friend.RoleId, ((LuaEventParams.ChattingStartupParam)Lua("return shownWith")).TargetPlayerId);
+                Transform chat = game.Ui("UICanvas/UGUIChatPanel/Sprite");
+                Transform lines = chat.Find("PrivateChat/PrivateMessageFrame/PrivateFrame");
+                Assert.True(game.RunUntil(() => lines.Cast<Transform>().Any(l => l.gameObject.activeSelf
+                    && l.Find("content").GetComponent<RichText>().text == "psst"), 10f), "the sender's line is not in the chat");
+                chat.Find("inputChat").GetComponent<InputField>().text = "hi back";
+                Click(chat, "btnConfirm");
+                Proto_S2C_Chat_Broadcast_private_chat_info reply;
+                do reply = friend.Receive<Proto_S2C_Chat_Broadcast_private_chat_info>(game);
+                while (reply.msg_content == "psst");    // his own line, as the server shows it him
+                Assert.Equal("hi back", reply.msg_content);
+                Assert.Equal(DataEntry.roleModel.RoleId, reply.send_roleid);
             }
             // New mail lights the mail tip, which opens the mailbox and goes out.
             GameServer.World world = game.Server.world;
@@ -169,8 +167,7 @@ public class UiTests
         using (GameHarness game = new GameHarness())
         {
             game.StartToCity("buyer");
-            Transform alert = OpenWindow(game, "UIAlertCanvas", "UGUIRootCanvas").transform;
-            AlertManager.GetInstance().SetAlertLayer(alert.gameObject);
+            Transform alert = game.Ui("UIAlertCanvas");
             Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
             // Vigour below its ceiling and diamonds to pay with: the vigour button offers a purchase.
             Console(game, "$$add_money 7 -59");
@@ -214,7 +211,7 @@ public class UiTests
             Lua("GameEvents.WINDOW_CACHEMANAGE_DESTROY_WINDOW = function(p) destroyed = p end");
             Assert.True(TouchOn);
             // The Lua window scripts tell the cache when they create, show again and hide a window.
-            GameObject chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas");
+            GameObject chat = new GameObject("UGUIChatPanel");
             WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CREATE_WINDOW, chat, 10024);
             Assert.False(TouchOn);
             chat.SetActive(false);
@@ -245,25 +242,40 @@ public class UiTests
     }
 
     [Fact]
-    public void NewbieGuideAdvancesWhenItsButtonIsPressed()
+    public void NewbieGuidesFirstStepPointsAtTheMenuButtonAndGoesWhenPressed()
     {
         using (GameHarness game = new GameHarness())
         {
             game.StartToCity("rookie");
-            OpenWindow(game, "UGUINewbiePanel", "UGUIRootCanvas/UICanvas");
             Lua("GameEvents.C2L_GUIDE_CLOSE = function() guideSteps = (guideSteps or 0) + 1 end");
-            Assert.True(game.RunUntil(() => MainView != null, 10f), "no main view");
-            // A guide step points at the settings button (the script adds the component by name).
-            Transform button = MainView.Find("ResBar/Btn_Set");
-            UtilsForLua.AddComponent(button.gameObject, "RookieGuide");
-            game.RunFrames(2);
-            Assert.NotNull(button.Find("guide"));
+            // The first main task asks for the newbie guide: a copy of the menu button over the guide panel, pointed at.
+            Transform button = game.Ui("UICanvas/UGUINewbiePanel/btn_Menu(Clone)");
+            Assert.True(game.RunUntil(() => button.Find("guide") != null, 5f), "no pointer");
 
-            Click(MainView, "ResBar/Btn_Set");
+            Click(button.parent, button.name);
             game.RunFrames(1);
             Assert.Null(button.Find("guide"));
             Assert.Null(button.GetComponent<RookieGuide>());
             Assert.Equal(1, System.Convert.ToInt32(Lua("return guideSteps")));
+            Assert.True(global::MainView.Instance.IsNavHide, "the copy did not do the menu button's work");
+        }
+    }
+
+    [Fact]
+    public void TheMenusCompetitiveEntryShowsTheBattleCardsOneOpenOneLocked()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("rival");
+            Lua("GameEvents.C2L_WINDOW_EVENT_SHOW_WINDOW = function(id) shown = id end");
+            Click(game.Ui("UGUIMainView/SecNav/Layout/Grid"), "11051/Button");
+            Transform cards = game.Ui("UICanvas/UGUICompetitivePanel/ScrollCard");
+            Assert.True(game.RunUntil(() => cards.Find("100134") != null, 5f), "no cards");
+            // battle_conf's first two: the 1v1 asks for its window, the 5v5 (func_conf 11055, level 20) tells its lock.
+            Click(cards, "100132");
+            Assert.Equal(100132, System.Convert.ToInt32(Lua("return shown")));
+            Click(cards, "100134");
+            Assert.Equal("20级开放", QuickTips.Showing.Last().text);
         }
     }
 

@@ -2,7 +2,8 @@
  * The chat window's input box. While listening, a link written into the box (an item link that
  * ChatPanel.InsertMessage appends, <a href=ARGS>label</a>) shows as its label only, and the link is
  * kept. RealText is the box's text with each kept label that is still there turned back into its
- * link, in order: that is what ChatPanel sends. ClearText empties the box and forgets the links.
+ * link, in order, with the words of the word filter starred (StringFilterUtil): that is what
+ * ChatPanel sends. ClearText empties the box and forgets the links.
  */
 using System.Collections.Generic;
 using System.Text;
@@ -59,7 +60,7 @@ namespace Chatting
                     real.Append(shown, pos, at - pos).Append(link.Value);
                     pos = at + link.Key.Length;
                 }
-                return real.Append(shown, pos, shown.Length - pos).ToString();
+                return StringFilterUtil.FindFilterMsg(real.Append(shown, pos, shown.Length - pos).ToString());
             }
         }
 

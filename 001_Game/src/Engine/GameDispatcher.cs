@@ -2,7 +2,8 @@
  * The string-keyed event bus of the C# side and its bridge to Lua. Listeners are kept per event
  * name in the order they were added, and Dispatch calls each of them with the values it is given
  * (a listener of no arguments ignores them). DispatchToLua hands the event name and its values to
- * the global Lua function OnCSharpGameEvent(evt, ...), which the Lua scripts define.
+ * the global Lua function OnCSharpGameEvent(evt, ...), which the Lua scripts define; a request for
+ * a window C# draws itself opens it there instead (CSharpWindowType.Open).
  */
 using System;
 using System.Collections.Generic;
@@ -37,6 +38,8 @@ namespace Engine
 
         public static void DispatchToLua(string evt, params object[] args)
         {
+            if (evt == CSharpGameEvent.C2L_WINDOW_EVENT_SHOW_WINDOW && CSharpWindowType.Open(args))
+                return;
             object[] callArgs = new object[1 + (args == null ? 0 : args.Length)];
             callArgs[0] = evt;
             if (args != null)
