@@ -1,5 +1,7 @@
 // The player's actions for a run, given on the command line after the account and the run time. Each is
-// "<seconds after entering the first scene>:<verb>[:<arguments>]":
+// "<seconds after entering the first scene>:<verb>[:<arguments>]", or "login:<verb>[:<arguments>]" for one done on the
+// login window, a second after it shows and before its button is pressed (the server list's choice:
+// "login:click:UGUIServerList/ServerList/Grid/Template(Clone)"):
 //   key:<KeyCode>:<seconds>     hold a key for that long (W, A, S, D move the main role)
 //   cmd:<text>                  a debug command typed into TestClientExeCmd, the game's own console
 //                               ("##addplayer 2" runs on the client, "$$enter_scene 2001" goes to the server as chat)
@@ -11,9 +13,6 @@
 //                               monsters in the scene with their HP, the drops on the ground, the skill buttons cooling down
 //   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images)
 //   type:<object path>:<text>   type a line into an input box (the chat window's: .../UGUIChatPanel/Sprite/inputChat)
-//   open:<window>               open a window the game's Lua scripts opened, through the C# entry they called:
-//                               UIAlertCanvas (the alert layer), UIMenuCanvas (the player menu), UGUIChatPanel (the
-//                               chat window), UGUINewbiePanel
 //   req:<ProtoRequest method>[:<argument>...]
 //                               press a button of a window the Lua scripts drew, which are not shipped (stage list,
 //                               tower, death and result windows): the request it sent ("req:ReqEnterDungeon:2001")
@@ -35,6 +34,9 @@ public static partial class Program
         public string[] args;
     }
 
+    // The time of an action on the login window.
+    const float LOGIN = -1f;
+
     static readonly List<PlayerAction> s_actions = new List<PlayerAction>();
     static readonly List<KeyValuePair<float, KeyCode>> s_heldKeys = new List<KeyValuePair<float, KeyCode>>();
     static Touch s_finger;
@@ -47,7 +49,7 @@ public static partial class Program
             string[] parts = args[i].Split(new[] { ':' }, 3);
             s_actions.Add(new PlayerAction
             {
-                at = float.Parse(parts[0], CultureInfo.InvariantCulture),
+                at = parts[0] == "login" ? LOGIN : float.Parse(parts[0], CultureInfo.InvariantCulture),
                 verb = parts[1],
                 args = parts.Length > 2 ? parts[2].Split(':') : new string[0],
             });
@@ -138,9 +140,6 @@ public static partial class Program
                     break;
                 case "type":
                     Type(action.args[0], string.Join(":", action.args, 1, action.args.Length - 1));
-                    break;
-                case "open":
-                    Open(action.args[0]);
                     break;
                 default:
                     Say("player: unknown action " + action.verb);

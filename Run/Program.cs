@@ -47,7 +47,7 @@ public static partial class Program
         uint lastStep = 0;
         string lastTitle = null;
         bool loggedIn = false, entered = false, listed = false, loading = false;
-        double enteredAt = 0;
+        double enteredAt = 0, loginShownAt = -1;
 
         const float dt = 1f / 30f;
         var clock = Stopwatch.StartNew();
@@ -55,10 +55,17 @@ public static partial class Program
         {
             if (!loggedIn && UnityEngine.Object.FindObjectOfType<LoginForPlatform>() != null)
             {
-                Say("login window: account " + account);
-                GUILayout.AnswerTextField(account);
-                GUI.PressButton("登录");
-                loggedIn = true;
+                if (loginShownAt < 0)
+                    loginShownAt = clock.Elapsed.TotalSeconds;
+                // The player's actions on the login window come a second after it shows (its server list loads), then its button.
+                if (!s_actions.Exists(a => a.at == LOGIN) || clock.Elapsed.TotalSeconds - loginShownAt >= 1)
+                {
+                    DoActions(LOGIN);
+                    Say("login window: account " + account);
+                    GUILayout.AnswerTextField(account);
+                    GUI.PressButton("登录");
+                    loggedIn = true;
+                }
             }
             EngineLoop.RunFrame(dt);
 

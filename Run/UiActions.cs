@@ -1,7 +1,4 @@
-// The player's actions on the interface (see Actions.cs): reading what a UI object shows, typing into an input box, and
-// opening the C# windows that the game's Lua scripts opened (those scripts are not in the repository) through the C#
-// entries they called.
-using Engine;
+// The player's actions on the interface (see Actions.cs): reading what a UI object shows and typing into an input box.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -34,31 +31,5 @@ public static partial class Program
             Say("player: no input box at " + path);
         else
             target.GetComponent<InputField>().text = text;
-    }
-
-    static void Open(string window)
-    {
-        string url = URLConst.GetUI(window);
-        ResourceManager.Instance.DownLoadBundle(url, o =>
-        {
-            GameObject go = ResourceManager.GetGameObject(url);
-            bool layer = window == "UIAlertCanvas" || window == "UIMenuCanvas";
-            go.transform.SetParent(GameObject.Find(layer ? "UGUIRootCanvas" : "UGUIRootCanvas/UICanvas").transform, false);
-            if (window == "UIAlertCanvas")
-            {
-                // AlertManager is internal to the game's assembly.
-                System.Type alerts = typeof(GameApp).Assembly.GetType("AlertManager");
-                alerts.GetMethod("SetAlertLayer").Invoke(alerts.GetMethod("GetInstance").Invoke(null, null), new object[] { go });
-            }
-            if (window == "UIMenuCanvas")
-                MenuManager.GetInstance().InitPanel(go.transform.Find("MenuPanel").gameObject);
-            ChatPanel chat = go.GetComponent<ChatPanel>();
-            if (chat != null)
-            {
-                chat.InitPanel();
-                chat.StartUp(null);
-            }
-            Say("opened: " + window);
-        }, 100);
     }
 }
