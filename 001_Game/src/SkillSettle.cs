@@ -242,7 +242,7 @@ public class SkillSettle : Singleton<SkillSettle>
                         hitDir = UtilsExtends.RandomPos(kDefender.position, 1);
                     }
                     hitDir.Normalize();
-                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(hitDir, false), hitDir.x, 0f, hitDir.z);
+                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(hitDir, true), hitDir.x, 0f, hitDir.z);
                     break;
                 case Buff.BuffType.BUFF_52:
                     hitDir.y = 0;
@@ -251,7 +251,7 @@ public class SkillSettle : Singleton<SkillSettle>
                         hitDir = UtilsExtends.RandomPos(kDefender.position, 1);
                     }
                     hitDir.Normalize();
-                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(hitDir, false), hitDir.x, 0f, hitDir.z);
+                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(hitDir, true), hitDir.x, 0f, hitDir.z);
                     break;
                 case Buff.BuffType.BUFF_53:
                     hitDir.Normalize();
@@ -259,11 +259,11 @@ public class SkillSettle : Singleton<SkillSettle>
                     break;
                 case Buff.BuffType.BUFF_104:
                     hitDir.Normalize();
-                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(srcPos, false), srcPos.x, srcPos.y, srcPos.z);
+                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(srcPos, true), srcPos.x, srcPos.y, srcPos.z);
                     break;
                 case Buff.BuffType.BUFF_58:
                     vec3 = adder.position;
-                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(vec3, false), vec3.x, vec3.y, vec3.z);
+                    buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(vec3, true), vec3.x, vec3.y, vec3.z);
                     break;
                 default:
                     buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster);

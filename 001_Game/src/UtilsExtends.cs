@@ -180,9 +180,17 @@ public static partial class UtilsExtends
         values[index] += value;
     }
 
+    /// <summary>"x,y,z" (or "x,z"), each number read back by BTTool.StrToList as the same float.</summary>
     public static string Vec3ToStr(Vector3 v, bool withY)
     {
-        return withY ? string.Format("{0},{1},{2}", v.x, v.y, v.z) : string.Format("{0},{1}", v.x, v.z);
+        return withY ? FloatToStr(v.x) + "," + FloatToStr(v.y) + "," + FloatToStr(v.z) : FloatToStr(v.x) + "," + FloatToStr(v.z);
+    }
+
+    // The shortest form that reads back as the same float, with ".0" where it would read as a whole number.
+    private static string FloatToStr(float f)
+    {
+        string s = f.ToString("R");
+        return int.TryParse(s, out _) ? s + ".0" : s;
     }
 
     /// <summary>Seconds since 1970-01-01 UTC.</summary>

@@ -47,7 +47,7 @@ public class BuffAiTests
     }
 
     /// <summary>A hit of the attacker on the target carrying the buffs, settled as a skill's hit is.</summary>
-    static void Hit(EntityBase attacker, EntityBase target, params int[] buffs)
+    internal static void Hit(EntityBase attacker, EntityBase target, params int[] buffs)
     {
         List<SkillBuffData> list = buffs.Select(id => new SkillBuffData { type = SKILL_BUFF_ADD_TYPE.命中敌人, id = id }).ToList();
         Vector3 dir = (target.position - attacker.position).normalized;

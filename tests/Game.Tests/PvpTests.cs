@@ -10,7 +10,7 @@ using Xunit;
 [Collection("Game")]
 public class PvpTests
 {
-    const int BATTLE_1V1 = 100132, BATTLE_3V3 = 100129;
+    const int BATTLE_1V1 = 100132, BATTLE_3V3 = 100129, KNOCK_BACK = 3;
 
     static EntityPlayer Player(int roleId)
     {
@@ -73,6 +73,40 @@ public class PvpTests
 
                 ProtoRequest.ReqSceneOverLeave();
                 Assert.True(g.Game.RunUntil(() => GameHarness.InCity, 10), "not back in the city");
+            }
+        }
+    }
+
+    [Fact]
+    public void TheJudgesKnockBackReachesTheOtherClientsAsTheSameKnockBack()
+    {
+        using (var g = new SystemsGame("smiter"))
+        {
+            g.SignUp(BATTLE_1V1);
+            using (Peer rival = SignUp(g, "smitten", BATTLE_1V1))
+            {
+                Enter(g, rival);
+                Assert.True(g.Game.RunUntil(() => InFightWith(rival.RoleId), 10), "the rival is not in view");
+                AccountConfig.GetInstance().SetShotType(0);
+                EntityMainRole role = EntityMainRole.Instance;
+                EntityPlayer other = Player(rival.RoleId);
+
+                // The judge's blow (buff 3, knock-back) moves the rival here and goes out as the buff and its string.
+                UnityEngine.Vector3 from = other.position;
+                BuffAiTests.Hit(role, other, KNOCK_BACK);
+                Proto_S2C_Scene_Player_buff_on sent;
+                do sent = rival.Receive<Proto_S2C_Scene_Player_buff_on>(g.Game); while (sent.buffId != KNOCK_BACK);
+                Assert.True(g.Game.RunUntil(() => other.GetETBStatus() == 0, 2), "the knock-back did not end");
+                UnityEngine.Vector3 moved = other.position - from;
+                Assert.True(moved.magnitude > 1f, "the rival was not moved");
+
+                // A client rebuilds it from the string alone: handed on to this client with the main role as its victim.
+                from = role.position;
+                rival.Send(new Proto_C2S_Scene_Player_buff_on { casterId = rival.RoleId, victimId = role.gid, buffId = KNOCK_BACK, t = sent.t, paramStr = sent.paramStr });
+                Assert.True(g.Game.RunUntil(() => role.GetETBStatus() == (int)ETB.ETBStatus.ETBS_HITBACK, 5), "no knock-back from " + sent.paramStr);
+                Assert.True(g.Game.RunUntil(() => role.GetETBStatus() == 0, 2), "the synced knock-back did not end");
+                Assert.Equal(moved.x, role.position.x - from.x, 2);
+                Assert.Equal(moved.z, role.position.z - from.z, 2);
             }
         }
     }
