@@ -263,7 +263,7 @@ public class MainView
         {
             m_mask.SetActiveExt(false);
             m_kRightInfoView.Show();
-            m_rectSecNavRootTrans.DOLocalMove(m_vec3SecNavOriginPos - m_vecSecHideDir, m_fTweeningTime);
+            m_rectSecNavRootTrans.DOLocalMove(m_vecSecOriginRootLocalPos, m_fTweeningTime);
         }
 
         this.OnHideMainNav();

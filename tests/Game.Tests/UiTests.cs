@@ -329,6 +329,25 @@ public class UiTests
     }
 
     [Fact]
+    public void MenuButtonHidesTheSecondMenuBarAndBringsItBack()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("menus");
+            Assert.True(game.RunUntil(() => MainView != null && MainView.Find("ResBar/btn_Menu") != null, 10f), "no main view");
+            Transform bar = MainView.Find("SecNav");
+            Vector3 shown = bar.localPosition;
+            // Each press moves the bar for half a second and is taken only after that time.
+            Click(MainView, "ResBar/btn_Menu");
+            game.RunFrames(20);
+            Assert.Equal(shown + new Vector3(0, -595, 0), bar.localPosition);
+            Click(MainView, "ResBar/btn_Menu");
+            game.RunFrames(20);
+            Assert.Equal(shown, bar.localPosition);
+        }
+    }
+
+    [Fact]
     public void MainViewShowsTheRoleAndFollowsItsChanges()
     {
         using (GameHarness game = new GameHarness())
