@@ -45,7 +45,7 @@ public static partial class Program
         FieldInfo stepField = typeof(GameApp).GetField("step", BindingFlags.Instance | BindingFlags.NonPublic);
         FieldInfo progressField = typeof(GameApp).GetField("showProgress", BindingFlags.Instance | BindingFlags.NonPublic);
         uint lastStep = 0;
-        string lastTitle = null;
+        string lastTitle = null, lastTip = null;
         bool loggedIn = false, entered = false, listed = false, loading = false;
         double enteredAt = 0;
 
@@ -62,10 +62,13 @@ public static partial class Program
             }
             EngineLoop.RunFrame(dt);
 
-            string title = LoadingTitle();
+            string title = LoadingText("txtTitle"), tip = LoadingText("txtTip");
             if (!string.IsNullOrEmpty(title) && title != lastTitle)
                 Say("loading screen: " + title);
+            if (!string.IsNullOrEmpty(tip) && tip != lastTip)
+                Say("loading tip: " + tip);
             lastTitle = title;
+            lastTip = tip;
 
             if (!listed && Game.Global.serverConfig != null)
             {
@@ -127,11 +130,11 @@ public static partial class Program
         Console.WriteLine("[start] " + text);
     }
 
-    // The loading screen's subtitle, as the player reads it.
-    static string LoadingTitle()
+    // A line of the loading screen (its subtitle or its tip), as the player reads it.
+    static string LoadingText(string line)
     {
         UIMainLoading loading = UnityEngine.Object.FindObjectOfType<UIMainLoading>();
-        Transform title = loading == null ? null : loading.transform.Find("Panel/txtTitle");
+        Transform title = loading == null ? null : loading.transform.Find("Panel/" + line);
         return title == null || !title.gameObject.activeInHierarchy ? null : title.GetComponent<Text>().text;
     }
 

@@ -1,6 +1,6 @@
 /*
  * Loads a scene's map. SceneController.EnterMap hands it the scene id and the map id (the scene's
- * prefab id, "%03d"); the loader shows the loading screen, fetches the map bundle
+ * prefab id, "%03d"); the loader shows the loading screen afresh, fetches the map bundle
  * "map/<mapId>.assetbundle" through ResourceManager, instantiates its main asset as the scene's root
  * GameObject and calls back with it. While it runs, isLoading is set and UpdateLoadingManager cycles
  * the loading tips; hasEnterScene turns true with the first map and stays so until the account is
@@ -39,7 +39,7 @@ public class SceneLoaderMgr : Singleton<SceneLoaderMgr>
         m_iLoadingSceneId = sceneId;
         m_fnLoadFinish = fnFinish;
 
-        SingletonMonoBehaviour<UIMainLoading>.Instance.ShowLoading();
+        DefaultUI.Reset();
         SetLoadingVo();
         UpdateLoadingManager.Instance.enabled = true;
 
@@ -54,6 +54,7 @@ public class SceneLoaderMgr : Singleton<SceneLoaderMgr>
             return;
 
         UpdateLoadingManager.Instance.LoadingInfo = DataEntry.loadingModel.GetLoadTipsVoById(DataEntry.loadingModel.GetLoadIndex());
+        UIMainLoading.Instance.SetTip(UpdateLoadingManager.Instance.LoadingInfo.TipContentA);
     }
 
     private void OnMapLoaded(string strURL)

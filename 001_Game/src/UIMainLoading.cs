@@ -1,7 +1,8 @@
 /*
- * The game's own loading screen: a canvas kept across scenes with a subtitle, the loaded percent
- * and a busy handle. ShowLoading and CloseLoading show and hide it; LoadingPercent (0 to 1) drives
- * the percent text. DefaultUI fronts it during start-up.
+ * The game's own loading screen: a canvas kept across scenes with a subtitle, the loaded percent,
+ * the loading tip (SceneLoaderMgr's, in a scene change) and a busy handle. ShowLoading and
+ * CloseLoading show and hide it; LoadingPercent (0 to 1) drives the percent text. DefaultUI fronts
+ * it during start-up and resets it for a scene change.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,6 +12,7 @@ public class UIMainLoading : SingletonMonoBehaviour<UIMainLoading>
     private GameObject m_kPanel;
     private Text m_kTitle;
     private Text m_kPercent;
+    private Text m_kTip;
     private GameObject m_kHandle;
     private float m_fPercent;
 
@@ -48,6 +50,12 @@ public class UIMainLoading : SingletonMonoBehaviour<UIMainLoading>
         m_kTitle.text = text;
     }
 
+    internal void SetTip(string text)
+    {
+        EnsureUI();
+        m_kTip.text = text;
+    }
+
     internal void SetHandle(bool show)
     {
         EnsureUI();
@@ -64,6 +72,7 @@ public class UIMainLoading : SingletonMonoBehaviour<UIMainLoading>
         m_kPanel.transform.SetParent(transform, false);
         m_kTitle = NewChild("txtTitle").AddComponent<Text>();
         m_kPercent = NewChild("txtPercent").AddComponent<Text>();
+        m_kTip = NewChild("txtTip").AddComponent<Text>();
         m_kHandle = NewChild("imgHandle");
         m_kHandle.AddComponent<Image>();
         m_kPercent.text = "0%";
