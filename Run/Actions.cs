@@ -9,7 +9,8 @@
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
 //   look                        say what the player sees: the scene, the main role, the camera, the other players and the
 //                               monsters in the scene with their HP, the drops on the ground, the skill buttons cooling down
-//   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images)
+//   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images;
+//                               the oldest tip on screen: UGUIRootCanvas/UIQuickTipsLayer/QuickTip)
 //   type:<object path>:<text>   type a line into an input box (the chat window's: .../UGUIChatPanel/Sprite/inputChat)
 //   open:<window>               open a window the game's Lua scripts opened, through the C# entry they called:
 //                               UIAlertCanvas (the alert layer), UIMenuCanvas (the player menu), UGUIChatPanel (the

@@ -1,42 +1,39 @@
 /*
  * Short floating messages: a red one for failures, a green one for success, any colour, and
- * "item x count" gains. Each stays up for SHOW_TIME seconds; the newest is last in Showing.
+ * "item x count" gains. Each is a line of text ("QuickTip") in the quick-tips layer of the boot
+ * scene (UGUIRootCanvas/UIQuickTipsLayer) for SHOW_TIME seconds; the newest is last in Showing.
  * Every tip is also written to the log. ShowAvailableItem hands the "use now" tip to
  * AvailableItemTips.
  */
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class QuickTips
 {
-    public class Tip
-    {
-        public string text;
-        public Color color;
-        public float endTime;
-    }
-
     public const float SHOW_TIME = 2f;
 
-    private static readonly List<Tip> s_listTips = new List<Tip>();
+    private static readonly List<Text> s_listTips = new List<Text>();
 
     /// <summary>The tips still on screen, oldest first.</summary>
-    public static List<Tip> Showing
+    public static List<Text> Showing
     {
         get
         {
-            s_listTips.RemoveAll(t => t.endTime <= Time.realtimeSinceStartup);
+            s_listTips.RemoveAll(t => t == null);
             return s_listTips;
         }
     }
 
     public static void ShowQuickTips(string text, Color color)
     {
-        Tip tip = new Tip();
+        Text tip = new GameObject("QuickTip", typeof(RectTransform)).AddComponent<Text>();
+        tip.transform.SetParent(GameObject.Find("UGUIRootCanvas/UIQuickTipsLayer").transform, false);
         tip.text = text;
         tip.color = color;
-        tip.endTime = Time.realtimeSinceStartup + SHOW_TIME;
         Showing.Add(tip);
+        DOTween.Sequence().AppendInterval(SHOW_TIME).AppendCallback(() => Object.Destroy(tip.gameObject)).SetUpdate(true);
         Logger.Log("[tips] " + text, color);
     }
 

@@ -275,12 +275,15 @@ public class UiTests
             game.StartToCity("tipped");
             const string addGold = "ResBar/UGUIResourcesBar/Gold/Button_btnAddGold";
             Assert.True(game.RunUntil(() => MainView != null && MainView.Find(addGold) != null, 10f), "no resources bar");
+            const string tip = "UGUIRootCanvas/UIQuickTipsLayer/QuickTip";
             Click(MainView, addGold);
-            Assert.Equal("暂未开放！", Assert.Single(QuickTips.Showing).text);
+            Assert.Equal("暂未开放！", GameObject.Find(tip).GetComponent<Text>().text);
+            Assert.Single(QuickTips.Showing);
             int frames = (int)(QuickTips.SHOW_TIME / GameHarness.FRAME);
             game.RunFrames(frames - 5);
-            Assert.Single(QuickTips.Showing);
+            Assert.NotNull(GameObject.Find(tip));
             game.RunFrames(10);
+            Assert.Null(GameObject.Find(tip));
             Assert.Empty(QuickTips.Showing);
         }
     }
