@@ -17,7 +17,8 @@
 //                               chat window), UGUINewbiePanel
 //   req:<ProtoRequest method>[:<argument>...]
 //                               press a button of a window the Lua scripts drew, which are not shipped (stage list,
-//                               tower, death and result windows): the request it sent ("req:ReqEnterDungeon:2001")
+//                               tower, death and result windows): the request it sent ("req:ReqEnterDungeon:2001");
+//                               a list argument is its items with commas ("req:ReqSysmsgBrocast:1:2:a,b")
 // Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
 using System;
 using System.Collections.Generic;
@@ -131,8 +132,7 @@ public static partial class Program
                     // windows, not shipped): the ProtoRequest call it made.
                     System.Reflection.MethodInfo request = typeof(ProtoRequest).GetMethods().First(m => m.Name == action.args[0]
                         && m.GetParameters().Length == action.args.Length - 1);
-                    request.Invoke(null, request.GetParameters().Select((p, i) =>
-                        Convert.ChangeType(action.args[i + 1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+                    request.Invoke(null, request.GetParameters().Select((p, i) => Argument(action.args[i + 1], p.ParameterType)).ToArray());
                     break;
                 case "read":
                     Read(action.args[0]);
@@ -148,6 +148,17 @@ public static partial class Program
                     break;
             }
         }
+    }
+
+    /// <summary>A request's argument from its text; a list (List&lt;sbyte&gt;, List&lt;string&gt;) from its items, given with commas.</summary>
+    static object Argument(string text, Type type)
+    {
+        if (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(List<>))
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(type);
+        foreach (string item in text.Split(',', StringSplitOptions.RemoveEmptyEntries))
+            list.Add(Argument(item, type.GetGenericArguments()[0]));
+        return list;
     }
 
     static void Look()
