@@ -3,7 +3,11 @@
 //   key:<KeyCode>:<seconds>     hold a key for that long (W, A, S, D move the main role)
 //   cmd:<text>                  a debug command typed into TestClientExeCmd, the game's own console
 //                               ("##addplayer 2" runs on the client, "$$enter_scene 2001" goes to the server as chat)
-//   click:<object path>         click a UI object (for example a skill button)
+//   click:<object path>[:<x>:<y>]
+//                               click a UI object (for example a skill button), at a point x right of and y down from
+//                               its top-left corner if given (a link in a chat line)
+//   hold:<object path>:<seconds>
+//                               press a UI object and let it go that long after (the chat window's talk button)
 //   touch:<object path>:<dx>:<dy>:<seconds>
 //                               put a finger on a UI object (the joystick: UGUIRootCanvas/UGUIFinger), slide it by
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
@@ -39,6 +43,7 @@ public static partial class Program
 
     static readonly List<PlayerAction> s_actions = new List<PlayerAction>();
     static readonly List<KeyValuePair<float, KeyCode>> s_heldKeys = new List<KeyValuePair<float, KeyCode>>();
+    static readonly List<KeyValuePair<float, GameObject>> s_heldObjects = new List<KeyValuePair<float, GameObject>>();
     static Touch s_finger;
     static float s_fingerUntil = -1f;
 
@@ -65,6 +70,14 @@ public static partial class Program
             {
                 Input.SetKey(s_heldKeys[i].Value, false);
                 s_heldKeys.RemoveAt(i);
+            }
+        }
+        for (int i = s_heldObjects.Count - 1; i >= 0; i--)
+        {
+            if (s_heldObjects[i].Key <= sinceEnter)
+            {
+                EventSystem.Release(s_heldObjects[i].Value);
+                s_heldObjects.RemoveAt(i);
             }
         }
         // A finger on the screen is seen by Input one frame at a time.
@@ -104,9 +117,27 @@ public static partial class Program
                 case "click":
                     GameObject target = GameObject.Find(action.args[0]);
                     if (target == null)
+                    {
                         Say("player: nothing to click at " + action.args[0]);
-                    else
-                        EventSystem.Click(target);
+                        break;
+                    }
+                    if (action.args.Length > 2)
+                    {
+                        Rect rect = target.GetComponent<RectTransform>().rect;
+                        Input.SetMouse(target.transform.TransformPoint(new Vector3(rect.x + float.Parse(action.args[1], CultureInfo.InvariantCulture),
+                            rect.y + rect.height - float.Parse(action.args[2], CultureInfo.InvariantCulture), 0f)), 0, false);
+                    }
+                    EventSystem.Click(target);
+                    break;
+                case "hold":
+                    GameObject held = GameObject.Find(action.args[0]);
+                    if (held == null)
+                    {
+                        Say("player: nothing to hold at " + action.args[0]);
+                        break;
+                    }
+                    EventSystem.Press(held);
+                    s_heldObjects.Add(new KeyValuePair<float, GameObject>(sinceEnter + float.Parse(action.args[1], CultureInfo.InvariantCulture), held));
                     break;
                 case "touch":
                     // The event system selects what the finger lands on; the UI is not laid out, so the finger lands at

@@ -2,7 +2,8 @@
  * Stand-in for the receiver of the native platform SDK's callbacks, a component on the Driver
  * object. On a device the SDK would raise loginCallBack ("user|uid|ext|isSwitch|platform"),
  * lifeCycleCallBack (a LIFE_CYCLE number), talkWordMessageCallBack and onVolumeChange; this PC
- * build has no native side, so nothing raises them (the PC login goes through LoginForPlatform).
+ * build has no native side, so only the recorder stand-in (PluginTool.StopTalk) raises one,
+ * talkWordMessageCallBack (the PC login goes through LoginForPlatform).
  * Voice messages from the server are kept as files under persistentDataPath/voice.
  */
 using System;

@@ -102,6 +102,13 @@ namespace UnityEngine.EventSystems
             return handlers.Length > 0;
         }
 
+        // Stand-in only: a left button pressed on go and held (Press), then let go (Release), at the current mouse position.
+        public static void Press(GameObject go) => Send<IPointerDownHandler>(go, h => h.OnPointerDown(LeftButton()));
+        public static void Release(GameObject go) => Send<IPointerUpHandler>(go, h => h.OnPointerUp(LeftButton()));
+
+        static PointerEventData LeftButton() =>
+            new PointerEventData(current) { button = PointerEventData.InputButton.Left, position = Input.mousePosition, pressPosition = Input.mousePosition };
+
         // Stand-in only: a left-button drag on go from one screen point to another, in the given number of steps.
         public static void Drag(GameObject go, Vector2 from, Vector2 to, int steps = 1)
         {

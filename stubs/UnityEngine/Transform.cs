@@ -24,7 +24,7 @@ namespace UnityEngine
 
         internal Transform Root { get { var t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
         internal Matrix4x4 LocalToWorld => parentTr == null ? Matrix4x4.TRS(LocalPos, lr, ls) : parentTr.LocalToWorld * Matrix4x4.TRS(LocalPos, lr, ls);
-        internal Vector3 TransformPoint(Vector3 p) => LocalToWorld.MultiplyPoint3x4(p);
+        public Vector3 TransformPoint(Vector3 p) => LocalToWorld.MultiplyPoint3x4(p);
         internal Vector3 InverseTransformPoint(Vector3 p) => LocalToWorld.inverse.MultiplyPoint3x4(p);
 
         public Vector3 position

@@ -69,6 +69,37 @@ public class UiTests
     }
 
     [Fact]
+    public void TalkButtonHeldSendsAVoiceLineWhoseLinkFetchesTheClip()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("speaker");
+            ChatPanel chat = OpenWindow(game, "UGUIChatPanel", "UGUIRootCanvas/UICanvas").GetComponent<ChatPanel>();
+            chat.InitPanel();
+            chat.StartUp(null);
+            // Held for two seconds, the talk button records a clip that goes out as a voice line and comes back.
+            GameObject talk = chat.transform.Find("Sprite/btnTalk").gameObject;
+            EventSystem.Press(talk);
+            game.RunFrames(60);
+            EventSystem.Release(talk);
+            Transform list = chat.transform.Find("Sprite/NonPrivateChat/messageFrame/PrivateMessageFrame/PrivateFrame");
+            RichText line = null;
+            Assert.True(game.RunUntil(() => (line = list.GetComponentsInChildren<RichText>().FirstOrDefault(t => t.text.Contains("<a href=sound,"))) != null, 10f), "no voice line");
+            uint voice = DataEntry.chatModel.VoiceIDMap[DataEntry.chatModel.WorldMsgList.First.Value];
+            Assert.EndsWith("[yy2</color></a>", line.text);
+
+            // Its link (the line's first glyph) fetches the clip: a blank AMR clip of two seconds, a frame each 20 ms.
+            Rect r = line.rectTransform.rect;
+            Input.SetMouse(line.transform.TransformPoint(new Vector3(r.x + 2f, r.y + r.height - 2f, 0f)), 0, false);
+            Assert.True(EventSystem.Click(line.gameObject));
+            Assert.True(game.RunUntil(() => PluginCBTool.Instance.VoiceFileExists(voice), 10f), "the clip was not fetched");
+            byte[] clip = System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.persistentDataPath, "voice", voice.ToString()));
+            Assert.Equal("#!AMR\n", System.Text.Encoding.ASCII.GetString(clip, 0, 6));
+            Assert.Equal(6 + 100, clip.Length);
+        }
+    }
+
+    [Fact]
     public void ChatRefusesLinesTooLongTooSoonOrForAGuildTheRoleLacks()
     {
         using (GameHarness game = new GameHarness())

@@ -4,9 +4,15 @@
  * native side, so nothing here calls out: each call is written to the log and the state it sets is
  * kept. On the PC path the account comes from the LoginForPlatform box (LoginModel adds it), not
  * from Login, as the game does on PC. downLittleVoume/restoreVolume are what the SDK would call
- * around voice playback.
+ * around voice playback. The recorder records silence: StopTalk hands PluginCBTool's
+ * talkWordMessageCallBack the clip held since StartToRecordVoice, a blank AMR clip (its header and
+ * a no-data frame for each 20 ms) kept as persistentDataPath/voice/record.amr, with its length in
+ * whole seconds as its text.
  */
 using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
 
 namespace Engine
 {
@@ -19,6 +25,7 @@ namespace Engine
 
         private bool m_bDebug;
         private string m_strMessageConfig;
+        private float m_fRecordStart;
 
         public static PluginTool Instance
         {
@@ -73,12 +80,22 @@ namespace Engine
 
         public void StartToRecordVoice()
         {
-            Logger.Log("[PluginTool] StartToRecordVoice: no recorder on this build");
+            m_fRecordStart = Time.realtimeSinceStartup;
+            Logger.Log("[PluginTool] StartToRecordVoice");
         }
 
         public void StopTalk()
         {
-            Logger.Log("[PluginTool] StopTalk");
+            float seconds = Time.realtimeSinceStartup - m_fRecordStart;
+            byte[] clip = new byte[6 + Mathf.RoundToInt(seconds * 50)];
+            Encoding.ASCII.GetBytes("#!AMR\n").CopyTo(clip, 0);
+            for (int i = 6; i < clip.Length; i++)
+                clip[i] = 0x7C;
+            string path = Path.Combine(Application.persistentDataPath, "voice", "record.amr");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, clip);
+            Logger.Log("[PluginTool] StopTalk: recorded " + seconds.ToString("0.0") + " s, " + clip.Length + " bytes");
+            PluginCBTool.Instance.talkWordMessageCallBack(path, Mathf.RoundToInt(seconds).ToString(), clip);
         }
 
         public void PlayRecordVoice(string voiceId)
