@@ -5,17 +5,23 @@
 //   key:<KeyCode>:<seconds>     hold a key for that long (W, A, S, D move the main role)
 //   cmd:<text>                  a debug command typed into TestClientExeCmd, the game's own console
 //                               ("##addplayer 2" runs on the client, "$$enter_scene 2001" goes to the server as chat)
-//   click:<object path>         click a UI object (for example a skill button)
+//   click:<object path>[:<x>:<y>]
+//                               click a UI object (for example a skill button), at a point x right of and y down from
+//                               its top-left corner if given (a link in a chat line)
+//   hold:<object path>:<seconds>
+//                               press a UI object and let it go that long after (the chat window's talk button)
 //   touch:<object path>:<dx>:<dy>:<seconds>
 //                               put a finger on a UI object (the joystick: UGUIRootCanvas/UGUIFinger), slide it by
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
 //   look                        say what the player sees: the scene, the main role, the camera, the other players and the
 //                               monsters in the scene with their HP, the drops on the ground, the skill buttons cooling down
-//   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images)
+//   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images;
+//                               the oldest tip on screen: UGUIRootCanvas/UIQuickTipsLayer/QuickTip)
 //   type:<object path>:<text>   type a line into an input box (the chat window's: .../UGUIChatPanel/Sprite/inputChat)
 //   req:<ProtoRequest method>[:<argument>...]
 //                               press a button of a window the Lua scripts drew, which are not shipped (stage list,
-//                               tower, death and result windows): the request it sent ("req:ReqEnterDungeon:2001")
+//                               tower, death and result windows): the request it sent ("req:ReqEnterDungeon:2001");
+//                               a list argument is its items with commas ("req:ReqSysmsgBrocast:1:2:a,b")
 // Example: Run player1 20 1:key:W:2 4:cmd:$$enter_scene 2001
 using System;
 using System.Collections.Generic;
@@ -39,6 +45,7 @@ public static partial class Program
 
     static readonly List<PlayerAction> s_actions = new List<PlayerAction>();
     static readonly List<KeyValuePair<float, KeyCode>> s_heldKeys = new List<KeyValuePair<float, KeyCode>>();
+    static readonly List<KeyValuePair<float, GameObject>> s_heldObjects = new List<KeyValuePair<float, GameObject>>();
     static Touch s_finger;
     static float s_fingerUntil = -1f;
 
@@ -65,6 +72,14 @@ public static partial class Program
             {
                 Input.SetKey(s_heldKeys[i].Value, false);
                 s_heldKeys.RemoveAt(i);
+            }
+        }
+        for (int i = s_heldObjects.Count - 1; i >= 0; i--)
+        {
+            if (s_heldObjects[i].Key <= sinceEnter)
+            {
+                EventSystem.Release(s_heldObjects[i].Value);
+                s_heldObjects.RemoveAt(i);
             }
         }
         // A finger on the screen is seen by Input one frame at a time.
@@ -104,9 +119,27 @@ public static partial class Program
                 case "click":
                     GameObject target = GameObject.Find(action.args[0]);
                     if (target == null)
+                    {
                         Say("player: nothing to click at " + action.args[0]);
-                    else
-                        EventSystem.Click(target);
+                        break;
+                    }
+                    if (action.args.Length > 2)
+                    {
+                        Rect rect = target.GetComponent<RectTransform>().rect;
+                        Input.SetMouse(target.transform.TransformPoint(new Vector3(rect.x + float.Parse(action.args[1], CultureInfo.InvariantCulture),
+                            rect.y + rect.height - float.Parse(action.args[2], CultureInfo.InvariantCulture), 0f)), 0, false);
+                    }
+                    EventSystem.Click(target);
+                    break;
+                case "hold":
+                    GameObject held = GameObject.Find(action.args[0]);
+                    if (held == null)
+                    {
+                        Say("player: nothing to hold at " + action.args[0]);
+                        break;
+                    }
+                    EventSystem.Press(held);
+                    s_heldObjects.Add(new KeyValuePair<float, GameObject>(sinceEnter + float.Parse(action.args[1], CultureInfo.InvariantCulture), held));
                     break;
                 case "touch":
                     // The event system selects what the finger lands on; the UI is not laid out, so the finger lands at
@@ -132,8 +165,7 @@ public static partial class Program
                     // windows, not shipped): the ProtoRequest call it made.
                     System.Reflection.MethodInfo request = typeof(ProtoRequest).GetMethods().First(m => m.Name == action.args[0]
                         && m.GetParameters().Length == action.args.Length - 1);
-                    request.Invoke(null, request.GetParameters().Select((p, i) =>
-                        Convert.ChangeType(action.args[i + 1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+                    request.Invoke(null, request.GetParameters().Select((p, i) => Argument(action.args[i + 1], p.ParameterType)).ToArray());
                     break;
                 case "read":
                     Read(action.args[0]);
@@ -146,6 +178,17 @@ public static partial class Program
                     break;
             }
         }
+    }
+
+    /// <summary>A request's argument from its text; a list (List&lt;sbyte&gt;, List&lt;string&gt;) from its items, given with commas.</summary>
+    static object Argument(string text, Type type)
+    {
+        if (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(List<>))
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(type);
+        foreach (string item in text.Split(',', StringSplitOptions.RemoveEmptyEntries))
+            list.Add(Argument(item, type.GetGenericArguments()[0]));
+        return list;
     }
 
     static void Look()

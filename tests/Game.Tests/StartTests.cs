@@ -44,4 +44,20 @@ public class StartTests
             Assert.Equal("二服", DataEntry.loginModel.serverName);
         }
     }
+
+    [Fact]
+    public void SceneChangesLoadingScreenStartsAfreshWithALoadingTip()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("traveller");
+            ProtoRequest.ReqEnterDungeon(2001);
+            Assert.True(game.RunUntil(() => SceneLoaderMgr.isLoading, 5f), "no scene load");
+            Transform panel = UIMainLoading.Instance.transform.Find("Panel");
+            Assert.True(panel.gameObject.activeSelf);
+            Assert.Equal("", panel.Find("txtTitle").GetComponent<Text>().text);
+            Assert.Equal("0%", panel.Find("txtPercent").GetComponent<Text>().text);
+            Assert.Contains(panel.Find("txtTip").GetComponent<Text>().text, new[] { "按住摇杆可以移动角色", "释放技能前注意冷却时间" });
+        }
+    }
 }

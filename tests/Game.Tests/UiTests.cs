@@ -62,6 +62,35 @@ public class UiTests
     }
 
     [Fact]
+    public void TalkButtonHeldSendsAVoiceLineWhoseLinkFetchesTheClip()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("speaker");
+            ChatPanel chat = OpenChat(game);
+            // Held for two seconds, the talk button records a clip that goes out as a voice line and comes back.
+            GameObject talk = chat.transform.Find("Sprite/btnTalk").gameObject;
+            EventSystem.Press(talk);
+            game.RunFrames(60);
+            EventSystem.Release(talk);
+            Transform list = chat.transform.Find("Sprite/NonPrivateChat/messageFrame/PrivateMessageFrame/PrivateFrame");
+            RichText line = null;
+            Assert.True(game.RunUntil(() => (line = list.GetComponentsInChildren<RichText>().FirstOrDefault(t => t.text.Contains("<a href=sound,"))) != null, 10f), "no voice line");
+            uint voice = DataEntry.chatModel.VoiceIDMap[DataEntry.chatModel.WorldMsgList.First.Value];
+            Assert.EndsWith("[yy2</color></a>", line.text);
+
+            // Its link (the line's first glyph) fetches the clip: a blank AMR clip of two seconds, a frame each 20 ms.
+            Rect r = line.rectTransform.rect;
+            Input.SetMouse(line.transform.TransformPoint(new Vector3(r.x + 2f, r.y + r.height - 2f, 0f)), 0, false);
+            Assert.True(EventSystem.Click(line.gameObject));
+            Assert.True(game.RunUntil(() => PluginCBTool.Instance.VoiceFileExists(voice), 10f), "the clip was not fetched");
+            byte[] clip = System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.persistentDataPath, "voice", voice.ToString()));
+            Assert.Equal("#!AMR\n", System.Text.Encoding.ASCII.GetString(clip, 0, 6));
+            Assert.Equal(6 + 100, clip.Length);
+        }
+    }
+
+    [Fact]
     public void ChatRefusesLinesTooLongTooSoonOrForAGuildTheRoleLacks()
     {
         using (GameHarness game = new GameHarness())
@@ -287,12 +316,15 @@ public class UiTests
             game.StartToCity("tipped");
             const string addGold = "ResBar/UGUIResourcesBar/Gold/Button_btnAddGold";
             Assert.True(game.RunUntil(() => MainView != null && MainView.Find(addGold) != null, 10f), "no resources bar");
+            const string tip = "UGUIRootCanvas/UIQuickTipsLayer/QuickTip";
             Click(MainView, addGold);
-            Assert.Equal("暂未开放！", Assert.Single(QuickTips.Showing).text);
+            Assert.Equal("暂未开放！", GameObject.Find(tip).GetComponent<Text>().text);
+            Assert.Single(QuickTips.Showing);
             int frames = (int)(QuickTips.SHOW_TIME / GameHarness.FRAME);
             game.RunFrames(frames - 5);
-            Assert.Single(QuickTips.Showing);
+            Assert.NotNull(GameObject.Find(tip));
             game.RunFrames(10);
+            Assert.Null(GameObject.Find(tip));
             Assert.Empty(QuickTips.Showing);
         }
     }
@@ -337,6 +369,25 @@ public class UiTests
             game.RunFrames(30);
             Assert.False(skill.Find("imageCD").gameObject.activeSelf);
             Assert.True(skill.GetComponent<Button>().enabled);
+        }
+    }
+
+    [Fact]
+    public void MenuButtonHidesTheSecondMenuBarAndBringsItBack()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("menus");
+            Assert.True(game.RunUntil(() => MainView != null && MainView.Find("ResBar/btn_Menu") != null, 10f), "no main view");
+            Transform bar = MainView.Find("SecNav");
+            Vector3 shown = bar.localPosition;
+            // Each press moves the bar for half a second and is taken only after that time.
+            Click(MainView, "ResBar/btn_Menu");
+            game.RunFrames(20);
+            Assert.Equal(shown + new Vector3(0, -595, 0), bar.localPosition);
+            Click(MainView, "ResBar/btn_Menu");
+            game.RunFrames(20);
+            Assert.Equal(shown, bar.localPosition);
         }
     }
 
