@@ -2,7 +2,7 @@
 // client's TextReader reads them. The tables are the <name>.txt files of res/bundles/config/data.assetbundle (a folder or
 // a zip): a header line of field names, then one row per line, cells split by single whitespace characters, "nil" for
 // an absent string; a row with another cell count ends the table. An absent table reads as empty, and the handlers then
-// fall back to plain rules.
+// fall back to plain rules. The stand-in's own data files (cdkeys.txt, notice.txt) lie beside the program.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,9 +32,17 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>A data file of the stand-in's own, kept beside the program (null when absent).</summary>
+        public static string Own(string file)
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, file);
+            return File.Exists(path) ? File.ReadAllText(path) : null;
+        }
+
         static string ReadText(string table)
         {
             string file = table + ".txt";
+            if (Own(file) != null) return Own(file);
             if (DataPath == null) return null;
             if (Directory.Exists(DataPath))
             {

@@ -17,6 +17,8 @@ namespace GameServer
                 foreach (Role r in roles.Values.Where(r => r.account == m.acc))
                     reply.login_info.Add(new Proto_p_login_info { roleId = r.id, roleProto = r.proto, roleName = r.name, lv = r.lv });
                 s.Send(reply);
+                // The server's notice (its own notice.txt), which the client keeps for its notice window.
+                s.Send(new Proto_S2C_Login_Send_notice { notice = Tables.Own("notice.txt")?.Trim() ?? "" });
             });
             On<Proto_C2S_Login_CreateRole>((s, m) =>
             {

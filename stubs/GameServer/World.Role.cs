@@ -22,14 +22,20 @@ namespace GameServer
         public readonly List<string> cdkeys = new List<string>();
     }
 
+    /// <summary>A row of the stand-in's cdkeys.txt: an exchange code and the gifts of its mail ("{id,n}{id,n}").</summary>
+    public class CdkeyRow
+    {
+        public string code, gifts;
+    }
+
     public partial class World
     {
         // The money ids of RoleModel's MoneyType.
         public const int REAL_GOLD = 1, DIAMOND = 2, GOLD = 3, HONOR_GOLD = 4, GUILD_GOLD = 5, VIGOUR = 7, EXPR = 8;
 
-        /// <summary>The exchange codes this server honours, each with the attachments of the mail it sends (no code
-        /// table ships with the game, so the list starts empty).</summary>
-        public readonly Dictionary<string, List<Proto_p_mail_attachment_info>> cdkeys = new Dictionary<string, List<Proto_p_mail_attachment_info>>();
+        /// <summary>The exchange codes this server honours (its own cdkeys.txt), each with the attachments of the mail it sends.</summary>
+        public readonly Dictionary<string, List<Proto_p_mail_attachment_info>> cdkeys = Tables.Rows<CdkeyRow>("cdkeys").ToDictionary(v => v.code,
+            v => Tables.Pairs(v.gifts).Select(p => new Proto_p_mail_attachment_info { itemId = p.Key, itemNum = p.Value }).ToList());
 
         static int Now => (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         static int Today => (int)(DateTime.Now.Date - DateTime.UnixEpoch.Date).TotalDays;

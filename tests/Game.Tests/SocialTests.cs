@@ -276,13 +276,28 @@ public class SocialTests
     {
         using (var g = new SystemsGame("redeemer"))
         {
-            lock (g.World.sync)
-                g.World.cdkeys["WELCOME"] = new List<Proto_p_mail_attachment_info> { new Proto_p_mail_attachment_info { itemId = 20001, itemNum = 2 } };
+            // WELCOME is a code of the server's own list.
             g.Request<Proto_S2C_Common_Exchange_cdkey>(ProtoMap.ID_S2C_Common_Exchange_cdkey, () => ProtoRequest.On_C2S_Common_Exchange_cdkey("WELCOME"));
             Assert.Contains(QuickTips.Showing, t => t.text == "兑换成功请查收邮件!");
             Assert.True(g.Game.RunUntil(() => DataEntry.friendModel.m_mailList.Count == 1));
+            Assert.Equal(20001, DataEntry.friendModel.m_mailList.Single().attachments.Single().itemId);
             Assert.Equal(1013, g.ErrorOf(() => ProtoRequest.On_C2S_Common_Exchange_cdkey("WELCOME")));
             Assert.Equal(1002, g.ErrorOf(() => ProtoRequest.On_C2S_Common_Exchange_cdkey("NOSUCH")));
+        }
+    }
+
+    [Fact]
+    public void TheServersNoticeIsKeptAtLoginAndABroadcastReachesEveryPlayer()
+    {
+        using (var g = new SystemsGame("crier"))
+        using (var other = new Peer(g.Game, "listener"))
+        {
+            Assert.Equal("欢迎来到本地服！\n兑换码WELCOME可在邮件中领取小型血瓶两瓶。", DataEntry.noticeModel.m_notice);
+
+            var mine = g.Request<Proto_S2C_Sysmsg_Brocast>(ProtoMap.ID_S2C_Sysmsg_Brocast, () => ProtoRequest.ReqSysmsgBrocast(1, 7, new List<string> { "crier" }));
+            Proto_S2C_Sysmsg_Brocast heard = other.Receive<Proto_S2C_Sysmsg_Brocast>(g.Game);
+            foreach (Proto_S2C_Sysmsg_Brocast b in new[] { mine, heard })
+                Assert.Equal("1 7 crier", b.msgPos + " " + b.msgId + " " + string.Join(",", b.strParam));
         }
     }
 
