@@ -346,6 +346,11 @@ public class SocialTests
             Assert.Equal(TASK_STATE.ACCEPTABLE, tasks.GetTaskState(2));
             ProtoRequest.ReqAcceptTask(2);
             Assert.True(g.Game.RunUntil(() => tasks.GetTaskState(2) == TASK_STATE.GOING_ON));
+            var positions = g.Events(CSharpGameEvent.L2C_FIND_POSITION);
+            tasks.TaskPathing(2);
+            Assert.Equal(new Vector3(0f, 0f, 10f), positions.Single());
+            Assert.Equal(2001, tasks.TargetSceneId);
+            Assert.True(g.Game.RunUntil(() => (EntityMainRole.Instance.position - new Vector3(0f, 0f, 10f)).magnitude < 0.5f, 10f), "no walk to the door");
             Assert.Equal(223, g.ErrorOf(() => ProtoRequest.ReqGiveUpTask(2)));
             lock (g.World.sync)
                 g.World.StageCleared(g.World.SessionOf(RoleId), 2001, 3);
