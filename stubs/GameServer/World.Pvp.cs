@@ -10,8 +10,9 @@
 // - Flag tower (53): one to six roles; each tower a side has taken (Read_done) scores a point a second, FLAG_WIN
 //   points win (Tower_victory); leaving (Leave_award) lists what was won.
 // - 5v5 base war (54): one to five players on the blue side, both sides filled with robots to ROBBASE_SIDE members
-//   (Rob_info machine infos the clients' AI plays); the side whose base tower falls (Destroy_base) loses
-//   (Robbase_Victory).
+//   (Rob_info machine infos the clients' AI plays); a carrier tower read to its end (Read_begin, its progress growing by
+//   its readTime until a Read_break) is held by the reader's side (Base_info); the side whose base tower falls
+//   (Destroy_base) loses (Robbase_Victory); leaving (Leave_award) lists what was won.
 // These scenes are synced: the first role of the fight is its judge, whose client adds the scene's objects, runs the AI
 // and settles the blows; the server hands its objects, AI moves, buffs, deaths and carrier mounts to the others in the
 // fight. Flag tower and base-war fighters rise again at their side's start after the scene's relive time (resurTime,
@@ -54,11 +55,25 @@ namespace GameServer
         public readonly Dictionary<int, sbyte> towers = new Dictionary<int, sbyte>();       // flag tower gid: owner side
         public readonly Dictionary<sbyte, short> score = new Dictionary<sbyte, short> { { SIDE_A, 0 }, { SIDE_B, 0 } };
         public long scoredAt;
-        public readonly Dictionary<int, List<Proto_p_award_info>> won = new Dictionary<int, List<Proto_p_award_info>>();   // flag tower: by fighter
+        public readonly Dictionary<int, List<Proto_p_award_info>> won = new Dictionary<int, List<Proto_p_award_info>>();   // flag tower, base war: by fighter
+        public readonly Dictionary<int, CarrierTower> bases = new Dictionary<int, CarrierTower>();                        // base war: carrier towers by gid
 
         public const sbyte SIDE_A = 11, SIDE_B = 12;
         public IEnumerable<int> Side(sbyte side) => force.Where(p => p.Value == side).Select(p => p.Key);
         public int Kills(sbyte side) => Side(side).Sum(id => kills.TryGetValue(id, out short k) ? k : 0);
+    }
+
+    /// <summary>A carrier tower of the base war: the side reading or holding it, its holders and progress as the clients are
+    /// told them, its tower5v5CarrierTower_conf row, and the role reading it (0 for none) since when (ms).</summary>
+    public class CarrierTower
+    {
+        public Proto_p_5v5_info info;
+        public Tower5v5CarrierTowerVo vo;
+        public int reader;
+        public long since;
+
+        /// <summary>The progress now: what it had when the reading began, and maxProgress more each readTime seconds since.</summary>
+        public short Progress(long now) => (short)(reader == 0 ? info.progress : Math.Min(vo.maxProgress, info.progress + (now - since) * vo.maxProgress / (vo.readTime * 1000)));
     }
 
     public partial class World
@@ -124,7 +139,14 @@ namespace GameServer
                     foreach (int id in f.informed) SessionOf(id)?.Send(FlagTowerInfo(f));
                 }
                 else if (m.otype == EntityType.CarrierTower)
-                    foreach (int id in f.informed) SessionOf(id)?.Send(BaseInfo(f));
+                {
+                    f.bases[m.gid] = new CarrierTower
+                    {
+                        info = new Proto_p_5v5_info { gid = m.gid },
+                        vo = Tables.Find<Tower5v5CarrierTowerVo>("tower5v5CarrierTower_conf", v => v.protoId == m.protoid) ?? new Tower5v5CarrierTowerVo { maxProgress = 100, readTime = 3 }
+                    };
+                    SendBaseInfo(f);
+                }
             });
             OnRole<Proto_C2S_Scene_Judge_removeobj>((s, r, m) =>
             {
@@ -167,18 +189,44 @@ namespace GameServer
             });
             OnRole<Proto_C2S_Flagtower_Leave_award>((s, r, m) =>
             {
-                if (r.pvp == null || r.pvp.scene.stype != SCENE_FLAG_TOWER) { Error(s, m, 1); return; }
                 var award = new Proto_S2C_Flagtower_Leave_award();
-                if (r.pvp.won.TryGetValue(r.id, out List<Proto_p_award_info> won)) award.awards.AddRange(won);
-                s.Send(award);
-                LeavePvp(s);
+                LeaveWithAward(s, m, SCENE_FLAG_TOWER, award, award.awards);
             });
 
-            // Base war: the sides (robots with their machine infos) and the carrier towers; a fallen base ends it.
+            // Base war: the sides (robots with their machine infos) and the carrier towers, which the judge's reports of
+            // their reading take; a fallen base ends it.
             OnRole<Proto_C2S_Robbase_Rob_info>((s, r, m) =>
             {
                 if (r.pvp == null || r.pvp.scene.stype != SCENE_5V5) { Error(s, m, 1); return; }
                 s.Send(new Proto_S2C_Robbase_Rob_info { sideA = RobTeam(r.pvp, PvpFight.SIDE_A), sideB = RobTeam(r.pvp, PvpFight.SIDE_B) });
+            });
+            OnRole<Proto_C2S_Robbase_Read_begin>((s, r, m) =>
+            {
+                PvpFight f = r.pvp;
+                if (!Judging(r, SCENE_5V5) || !f.bases.TryGetValue(m.base_gid, out CarrierTower tower) || !f.force.TryGetValue(m.role_id, out sbyte side)) return;
+                tower.info.progress = tower.info.force == side ? tower.Progress(Ms) : (short)0;   // another side's reading starts over
+                tower.info.force = side;
+                tower.reader = m.role_id;
+                tower.since = Ms;
+                var begin = Relay<Proto_S2C_Robbase_Read_begin>(m, 0);
+                begin.if_succ = 1;
+                begin.force_id = side;
+                ToFight(f, begin);
+                SendBaseInfo(f);
+            });
+            OnRole<Proto_C2S_Robbase_Read_break>((s, r, m) =>
+            {
+                PvpFight f = r.pvp;
+                if (!Judging(r, SCENE_5V5) || !f.bases.TryGetValue(m.base_gid, out CarrierTower tower) || tower.reader != m.role_id) return;
+                tower.info.progress = tower.Progress(Ms);
+                tower.reader = 0;
+                ToFight(f, Relay<Proto_S2C_Robbase_Read_break>(m, 0));
+                SendBaseInfo(f);
+            });
+            OnRole<Proto_C2S_Robbase_Leave_award>((s, r, m) =>
+            {
+                var award = new Proto_S2C_Robbase_Leave_award();
+                LeaveWithAward(s, m, SCENE_5V5, award, award.awards);
             });
             OnRole<Proto_C2S_Robbase_Get_info>((s, r, m) =>
             {
@@ -199,6 +247,16 @@ namespace GameServer
         void StopPvp()
         {
             m_pvpClock?.Dispose();
+        }
+
+        /// <summary>Leaving a flag tower or base war fight with the list of what it won.</summary>
+        void LeaveWithAward(Session s, ProtoBase request, int stype, ProtoBase answer, List<Proto_p_award_info> awards)
+        {
+            Role r = s.role;
+            if (r.pvp == null || r.pvp.scene.stype != stype) { Error(s, request, 1); return; }
+            if (r.pvp.won.TryGetValue(r.id, out List<Proto_p_award_info> won)) awards.AddRange(won);
+            s.Send(answer);
+            LeavePvp(s);
         }
 
         /// <summary>A role's side in the fight it is in (11 elsewhere).</summary>
@@ -483,6 +541,7 @@ namespace GameServer
                 sbyte side = f.force[id];
                 bool won = side == winner;
                 List<Proto_p_award_info> awards = Award(s, f, won);
+                f.won[id] = awards;
                 ProtoBase result;
                 switch (f.scene.stype)
                 {
@@ -493,7 +552,6 @@ namespace GameServer
                         result = new Proto_S2C_Pvp_Victory_3v3 { isWin = (sbyte)(won ? 1 : 0), weKill = (short)f.Kills(side), theyKill = (short)f.Kills(Other(side)), awards = awards };
                         break;
                     case SCENE_FLAG_TOWER:
-                        f.won[id] = awards;
                         result = new Proto_S2C_Flagtower_Tower_victory { isWin = (sbyte)(won ? 1 : 0), awards = awards };
                         break;
                     default:
@@ -570,6 +628,14 @@ namespace GameServer
                     sbyte leader = f.score[PvpFight.SIDE_A] > f.score[PvpFight.SIDE_B] ? PvpFight.SIDE_A : f.score[PvpFight.SIDE_B] > f.score[PvpFight.SIDE_A] ? PvpFight.SIDE_B : (sbyte)0;
                     if (leader != 0 && f.score[leader] >= FLAG_WIN) EndFight(f, leader);
                 }
+                // A carrier tower read to its end is held by the reader.
+                foreach (CarrierTower tower in f.bases.Values.Where(t => t.reader != 0 && t.Progress(now) >= t.vo.maxProgress).ToList())
+                {
+                    tower.info.progress = tower.Progress(now);
+                    tower.info.owners = new List<int> { tower.reader };
+                    tower.reader = 0;
+                    SendBaseInfo(f);
+                }
                 if (f.over || f.scene.stype == SCENE_OFFLINE_PK || f.scene.tmlimit <= 0 || now - f.started < f.scene.tmlimit * 1000L) continue;
                 // Time is up: the side ahead wins (points for the flag tower, kills for the others), a 1v1 is drawn.
                 sbyte a = PvpFight.SIDE_A, b = PvpFight.SIDE_B;
@@ -618,12 +684,18 @@ namespace GameServer
             return team;
         }
 
-        /// <summary>The carrier towers the judge has put in the scene; nobody holds them.</summary>
+        /// <summary>The carrier towers the judge has put in the scene, each with the side reading or holding it, its holders
+        /// and progress.</summary>
         static Proto_S2C_Robbase_Base_info BaseInfo(PvpFight f)
         {
             var info = new Proto_S2C_Robbase_Base_info();
-            info.bases.AddRange(f.objects.Where(o => o.otype == EntityType.CarrierTower).Select(o => new Proto_p_5v5_info { gid = o.gid, force = 0, progress = 0 }));
+            info.bases.AddRange(f.bases.Values.Select(t => new Proto_p_5v5_info { gid = t.info.gid, force = t.info.force, owners = t.info.owners, progress = t.Progress(Ms) }));
             return info;
+        }
+
+        void SendBaseInfo(PvpFight f)
+        {
+            foreach (int id in f.informed) SessionOf(id)?.Send(BaseInfo(f));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -137,6 +138,45 @@ public class PvpTowerTests
 
             SystemsGame.Press(result, "panel/RewardPanel");
             SystemsGame.Press(result, "panel/ResultPanel/btnConfirm");
+            Assert.True(game.RunUntil(() => GameHarness.InCity, 10f), "not back in the city");
+        }
+    }
+
+    [Fact]
+    public void ACarrierTowerReadToItsEndIsHeldAndTheBaseWarAwardIsListedOnLeaving()
+    {
+        using (var sg = new SystemsGame("reader"))
+        {
+            GameHarness game = sg.Game;
+            SignUp<SceneTower5V5>(sg, BASE_WAR);
+            var scene = (SceneTower5V5)Scene;
+            Assert.True(game.RunUntil(() => Entities(EntityType.CarrierTower).Count == 1 && scene.GetMemberData(MainRole.gid) != null, 10f));
+            Tower5v5CarrierTowerData tower = scene.GetCarrierTowerData(Entities(EntityType.CarrierTower)[0].gid);
+            // What the judge's client reports of the main role at the tower (the Lua side sent it; nothing in C# does). The
+            // reading takes the server's time (tower5v5CarrierTower_conf: 100 in 3 s), waited without frames, in which the
+            // robots would end the war.
+            Action<ProtoBase> send = Engine.NetSocketManager.Instance.SendMessage;
+
+            // Broken off after a second, the reading keeps its progress, and nobody holds the tower.
+            send(new Proto_C2S_Robbase_Read_begin { base_gid = tower.id, role_id = MainRole.gid, force_id = SIDE_B });
+            Assert.True(game.RunUntil(() => scene.GetMemberData(MainRole.gid).isRead && tower.progressCamp == SIDE_B, 5f));
+            Thread.Sleep(1000);
+            send(new Proto_C2S_Robbase_Read_break { base_gid = tower.id, role_id = MainRole.gid });
+            Assert.True(game.RunUntil(() => !scene.GetMemberData(MainRole.gid).isRead && tower.curProgress > 0, 5f));
+            Assert.InRange(tower.curProgress, 30, 99);
+            Assert.Equal(0, tower.ownCamp);
+
+            // Read on to the end, it is the reader's side's.
+            send(new Proto_C2S_Robbase_Read_begin { base_gid = tower.id, role_id = MainRole.gid, force_id = SIDE_B });
+            Thread.Sleep(2500);
+            Assert.True(game.RunUntil(() => tower.curProgress == tower.maxProgress, 5f), "the reading did not end");
+            Assert.Equal(SIDE_B, tower.ownCamp);
+            Assert.Equal(new[] { MainRole.gid }, tower.owners);
+
+            scene.DistoryBaseTower(SIDE_A);
+            Assert.True(game.RunUntil(() => Battle5V5ResultUI.Instance.IsActive(), 10f), "no result window");
+            var award = sg.Request<Proto_S2C_Robbase_Leave_award>(Engine.ProtoMap.ID_S2C_Robbase_Leave_award, () => send(new Proto_C2S_Robbase_Leave_award()));
+            Assert.Equal("3 x300", string.Join(",", award.awards.Select(a => a.itemProto + " x" + a.itemCnt)));
             Assert.True(game.RunUntil(() => GameHarness.InCity, 10f), "not back in the city");
         }
     }
