@@ -132,7 +132,8 @@ namespace GameServer
                 if (f == null || f.judge != r.id) return;
                 var add = Relay<Proto_S2C_Scene_Judge_addobj>(m, m.gid);
                 f.objects.Add(add);
-                ToFight(f, add, r.id);
+                // A base-war fighter gets the objects once it has the sides (Rob_info), whose levels its client sets the towers by.
+                foreach (int id in f.humans.Where(id => id != r.id && (f.scene.stype != SCENE_5V5 || f.informed.Contains(id)))) SessionOf(id)?.Send(add);
                 if (m.otype == EntityType.FlagTower)
                 {
                     f.towers[m.gid] = 0;
@@ -199,6 +200,8 @@ namespace GameServer
             {
                 if (r.pvp == null || r.pvp.scene.stype != SCENE_5V5) { Error(s, m, 1); return; }
                 s.Send(new Proto_S2C_Robbase_Rob_info { sideA = RobTeam(r.pvp, PvpFight.SIDE_A), sideB = RobTeam(r.pvp, PvpFight.SIDE_B) });
+                if (r.pvp.judge != r.id && r.pvp.informed.Add(r.id))
+                    foreach (Proto_S2C_Scene_Judge_addobj add in r.pvp.objects) s.Send(add);
             });
             OnRole<Proto_C2S_Robbase_Read_begin>((s, r, m) =>
             {

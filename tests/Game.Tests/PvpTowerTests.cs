@@ -208,6 +208,35 @@ public class PvpTowerTests
         }
     }
 
+    [Fact]
+    public void AGuardTowerTheJudgeAddsAsAnotherPlayerEntersHasItsSidesHp()
+    {
+        using (var sg = new SystemsGame("watcher"))
+        using (var judge = new Peer(sg.Game, "placer"))
+        {
+            GameHarness game = sg.Game;
+            judge.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BASE_WAR });
+            judge.Receive<Proto_S2C_Pvp_Pvp_sign>();
+            List<ProtoBase> entered = sg.Catch(Engine.ProtoMap.ID_S2C_Scene_Enter_scene);
+            sg.SignUp(BASE_WAR);
+            Assert.True(game.RunUntil(() => entered.Count == 1, 15f), "not taken into the base war");
+            // The judge adds a guard tower while this client enters the scene and asks for the sides (Rob_info): the server
+            // has the tower first, and both come to the client in one tick.
+            lock (sg.World.sync)
+            {
+                Assert.True(game.RunUntil(() => Scene is SceneTower5V5, 10f));
+                sg.World.Handle(sg.World.SessionOf(judge.RoleId), new Proto_C2S_Scene_Judge_addobj { gid = 9001, otype = EntityType.GuardTower, protoid = 2, forceId = SIDE_A, posz = -7f });
+            }
+            Assert.True(SpinWait.SpinUntil(() => { lock (sg.World.sync) return sg.Role.pvp.informed.Contains(sg.Role.id); }, 5000), "the sides were not asked for");
+            Thread.Sleep(200);  // into the client's queue (a later arrival would only hide the fault this test looks for)
+
+            Assert.True(game.RunUntil(() => EntityManager.Instance.GetEntity(9001) != null, 5f), "no tower");
+            EntityBase tower = EntityManager.Instance.GetEntity(9001);
+            Assert.True(tower.GetAttribute(RoleConst.ATTR_HP) > 0f, "the tower is at HP 0");
+            Assert.Equal(tower.GetAttribute(RoleConst.ATTR_MAXHP), tower.GetAttribute(RoleConst.ATTR_HP));
+        }
+    }
+
     /// <summary>The dungeon's battle panel with the QTE of a tap (gesture 1) and a line through three points (gesture 2)
     /// opened on it (nothing in this version of the game opens it: SkillEventQTE is empty); the logged lines are caught.</summary>
     static List<string> OpenQte(SystemsGame sg)
