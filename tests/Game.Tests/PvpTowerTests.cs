@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -142,6 +143,45 @@ public class PvpTowerTests
     }
 
     [Fact]
+    public void ACarrierTowerReadToItsEndIsHeldAndTheBaseWarAwardIsListedOnLeaving()
+    {
+        using (var sg = new SystemsGame("reader"))
+        {
+            GameHarness game = sg.Game;
+            SignUp<SceneTower5V5>(sg, BASE_WAR);
+            var scene = (SceneTower5V5)Scene;
+            Assert.True(game.RunUntil(() => Entities(EntityType.CarrierTower).Count == 1 && scene.GetMemberData(MainRole.gid) != null, 10f));
+            Tower5v5CarrierTowerData tower = scene.GetCarrierTowerData(Entities(EntityType.CarrierTower)[0].gid);
+            // What the judge's client reports of the main role at the tower (the Lua side sent it; nothing in C# does). The
+            // reading takes the server's time (tower5v5CarrierTower_conf: 100 in 3 s), waited without frames, in which the
+            // robots would end the war.
+            Action<ProtoBase> send = Engine.NetSocketManager.Instance.SendMessage;
+
+            // Broken off after a second, the reading keeps its progress, and nobody holds the tower.
+            send(new Proto_C2S_Robbase_Read_begin { base_gid = tower.id, role_id = MainRole.gid, force_id = SIDE_B });
+            Assert.True(game.RunUntil(() => scene.GetMemberData(MainRole.gid).isRead && tower.progressCamp == SIDE_B, 5f));
+            Thread.Sleep(1000);
+            send(new Proto_C2S_Robbase_Read_break { base_gid = tower.id, role_id = MainRole.gid });
+            Assert.True(game.RunUntil(() => !scene.GetMemberData(MainRole.gid).isRead && tower.curProgress > 0, 5f));
+            Assert.InRange(tower.curProgress, 30, 99);
+            Assert.Equal(0, tower.ownCamp);
+
+            // Read on to the end, it is the reader's side's.
+            send(new Proto_C2S_Robbase_Read_begin { base_gid = tower.id, role_id = MainRole.gid, force_id = SIDE_B });
+            Thread.Sleep(2500);
+            Assert.True(game.RunUntil(() => tower.curProgress == tower.maxProgress, 5f), "the reading did not end");
+            Assert.Equal(SIDE_B, tower.ownCamp);
+            Assert.Equal(new[] { MainRole.gid }, tower.owners);
+
+            scene.DistoryBaseTower(SIDE_A);
+            Assert.True(game.RunUntil(() => Battle5V5ResultUI.Instance.IsActive(), 10f), "no result window");
+            var award = sg.Request<Proto_S2C_Robbase_Leave_award>(Engine.ProtoMap.ID_S2C_Robbase_Leave_award, () => send(new Proto_C2S_Robbase_Leave_award()));
+            Assert.Equal("3 x300", string.Join(",", award.awards.Select(a => a.itemProto + " x" + a.itemCnt)));
+            Assert.True(game.RunUntil(() => GameHarness.InCity, 10f), "not back in the city");
+        }
+    }
+
+    [Fact]
     public void ACarrierMountedInTheBaseWarIsShownToTheOtherPlayers()
     {
         using (var sg = new SystemsGame("rider"))
@@ -165,6 +205,35 @@ public class PvpTowerTests
             Assert.Equal(MainRole.gid, seen.roleId);
             Assert.Equal(1, seen.carrierInfo.protoId);
             Assert.Equal(carrier.gid, seen.carrierInfo.carrierId);
+        }
+    }
+
+    [Fact]
+    public void AGuardTowerTheJudgeAddsAsAnotherPlayerEntersHasItsSidesHp()
+    {
+        using (var sg = new SystemsGame("watcher"))
+        using (var judge = new Peer(sg.Game, "placer"))
+        {
+            GameHarness game = sg.Game;
+            judge.Send(new Proto_C2S_Pvp_Pvp_sign { pvpType = BASE_WAR });
+            judge.Receive<Proto_S2C_Pvp_Pvp_sign>();
+            List<ProtoBase> entered = sg.Catch(Engine.ProtoMap.ID_S2C_Scene_Enter_scene);
+            sg.SignUp(BASE_WAR);
+            Assert.True(game.RunUntil(() => entered.Count == 1, 15f), "not taken into the base war");
+            // The judge adds a guard tower while this client enters the scene and asks for the sides (Rob_info): the server
+            // has the tower first, and both come to the client in one tick.
+            lock (sg.World.sync)
+            {
+                Assert.True(game.RunUntil(() => Scene is SceneTower5V5, 10f));
+                sg.World.Handle(sg.World.SessionOf(judge.RoleId), new Proto_C2S_Scene_Judge_addobj { gid = 9001, otype = EntityType.GuardTower, protoid = 2, forceId = SIDE_A, posz = -7f });
+            }
+            Assert.True(SpinWait.SpinUntil(() => { lock (sg.World.sync) return sg.Role.pvp.informed.Contains(sg.Role.id); }, 5000), "the sides were not asked for");
+            Thread.Sleep(200);  // into the client's queue (a later arrival would only hide the fault this test looks for)
+
+            Assert.True(game.RunUntil(() => EntityManager.Instance.GetEntity(9001) != null, 5f), "no tower");
+            EntityBase tower = EntityManager.Instance.GetEntity(9001);
+            Assert.True(tower.GetAttribute(RoleConst.ATTR_HP) > 0f, "the tower is at HP 0");
+            Assert.Equal(tower.GetAttribute(RoleConst.ATTR_MAXHP), tower.GetAttribute(RoleConst.ATTR_HP));
         }
     }
 
