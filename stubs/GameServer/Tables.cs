@@ -42,7 +42,8 @@ namespace GameServer
         static string ReadText(string table)
         {
             string file = table + ".txt";
-            if (Own(file) != null) return Own(file);
+            string own = Own(file);
+            if (own != null) return own;
             if (DataPath == null) return null;
             if (Directory.Exists(DataPath))
             {
