@@ -45,7 +45,7 @@ public static partial class Program
         FieldInfo stepField = typeof(GameApp).GetField("step", BindingFlags.Instance | BindingFlags.NonPublic);
         FieldInfo progressField = typeof(GameApp).GetField("showProgress", BindingFlags.Instance | BindingFlags.NonPublic);
         uint lastStep = 0;
-        string lastTitle = null, lastTip = null;
+        string lastTitle = null, lastTip = null, lastAlert = null;
         bool loggedIn = false, entered = false, listed = false, loading = false;
         double enteredAt = 0, loginShownAt = -1;
 
@@ -76,6 +76,10 @@ public static partial class Program
                 Say("loading tip: " + tip);
             lastTitle = title;
             lastTip = tip;
+            string alert = AlertText();
+            if (alert != null && alert != lastAlert)
+                Say("alert: " + alert);
+            lastAlert = alert;
 
             if (!listed && Game.Global.serverConfig != null)
             {
@@ -143,6 +147,13 @@ public static partial class Program
         UIMainLoading loading = UnityEngine.Object.FindObjectOfType<UIMainLoading>();
         Transform title = loading == null ? null : loading.transform.Find("Panel/" + line);
         return title == null || !title.gameObject.activeInHierarchy ? null : title.GetComponent<Text>().text;
+    }
+
+    // The one-button alert's message while it is up (a failed connection's at login, a login elsewhere's).
+    static string AlertText()
+    {
+        Transform alert = GameObject.Find("UGUIRootCanvas").transform.Find("UIAlertCanvas/AlertWithOneButton");
+        return alert == null || !alert.gameObject.activeInHierarchy ? null : alert.Find("txtMessage").GetComponent<Text>().text;
     }
 
     static string FindRoot()

@@ -24,6 +24,8 @@ public class GameStartup
     {
         Engine.ProtocolMediator.GetInstance().AddCmdListener(ProtoMap.ID_S2C_Login_RoleBaseInfo, OnLogin);
         TimeManager.Instance.Initialize();  // listening before the connection's first heartbeat brings the server's time
+        // The alert layer is up before the login window, so an alert at login (a failed connection) shows too.
+        ResourceManager.Instance.LoadUI("UIAlertCanvas", GameObject.Find("UICanvas").transform.parent, AlertManager.GetInstance().SetAlertLayer);
     }
 
     private void OnLogin(ProtoBase protoBase)
@@ -94,9 +96,8 @@ public class GameStartup
         // and before the map is entered.
         SceneController.Instance.EnterMap(DataEntry.roleModel.SceneId, -1, false);
         GameTools.UICanvas = GameObject.Find("UICanvas");
-        // The layers over the windows: alerts, the player menu and the combat-power notice.
+        // The layers over the windows: the player menu and the combat-power notice.
         Transform root = GameTools.UICanvas.transform.parent;
-        ResourceManager.Instance.LoadUI("UIAlertCanvas", root, AlertManager.GetInstance().SetAlertLayer);
         ResourceManager.Instance.LoadUI("UIMenuCanvas", root, menu => MenuManager.GetInstance().InitPanel(menu.transform.FindChild("MenuPanel").gameObject));
         ResourceManager.Instance.LoadUI("UIPowerUpLayer", root, PowerUpImage.InitPowerUpLayer);
         GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_GAME_STARTUP, null, null, null);

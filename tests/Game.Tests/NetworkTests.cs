@@ -58,6 +58,22 @@ public class NetworkTests
     }
 
     [Fact]
+    public void AFailedConnectionAtLoginShowsTheReloginAlert()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.Server.Stop();
+            game.Login("lonely");
+            Transform alerts = game.Ui("UIAlertCanvas");
+            Assert.True(game.RunUntil(() => alerts.gameObject.activeSelf, 20f), "no alert");
+            Assert.Equal("网络已断开，请重新登录", alerts.Find("AlertWithOneButton/txtMessage").GetComponent<Text>().text);
+            UnityEngine.EventSystems.EventSystem.Click(alerts.Find("AlertWithOneButton/btnConfirm").gameObject);
+            Assert.True(game.RunUntil(() => !alerts.gameObject.activeSelf, 5f), "the alert stays up");
+            Assert.NotNull(Object.FindObjectOfType<LoginForPlatform>());
+        }
+    }
+
+    [Fact]
     public void PacketSplitAcrossReadsWaitsForItsLastBytes()
     {
         GameHarness.Reset();
