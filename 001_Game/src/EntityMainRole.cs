@@ -115,6 +115,23 @@ public class EntityMainRole : EntityPlayer
         m_AttrFinal[RoleAttribute.ROLE_ATTR_HP] = m_AttrFinal[RoleAttribute.ROLE_ATTR_ORI_HP];
         GameDispatcher.Dispatch(CSharpGameEvent.C2C_BATTLE_UPDATE_ROLE_HP);
     }
+    /// <summary>The role model's new attributes (a level, gear) in a scene: what running buffs added stays on top of
+    /// them, and the HP stays, raised only by a higher maximum.</summary>
+    public void UpdateRoleAttrs()
+    {
+        float hp = GetAttribute(RoleAttribute.ROLE_ATTR_HP), maxHp = GetAttribute(RoleAttribute.ROLE_ATTR_ORI_HP);
+        for (int type = RoleAttribute.ROLE_ATTR_AP; type <= RoleAttribute.ROLE_ATTR_MAG_RES_PER; ++type)
+        {
+            float buffFix = m_AttrFixed[type] - m_initFixAttrs[type], buffPer = m_AttrPercent[type] - m_initPerAttrs[type];
+            InitEntityAttrs(type, DataEntry.roleModel.GetAttrFix(type), DataEntry.roleModel.GetAttrPer(type));
+            m_AttrFixed[type] += buffFix;
+            m_AttrPercent[type] += buffPer;
+            UpdateFinalAttr(type);
+        }
+        float newMaxHp = GetAttribute(RoleAttribute.ROLE_ATTR_ORI_HP);
+        m_AttrFinal[RoleAttribute.ROLE_ATTR_HP] = Mathf.Min(hp + Mathf.Max(0, newMaxHp - maxHp), newMaxHp);
+        GameDispatcher.Dispatch(CSharpGameEvent.C2C_BATTLE_UPDATE_ROLE_HP);
+    }
     protected override void UpdateHP(float fixVal, float percentVal, int type = 0, EntityBase caster = null)
     {
         base.UpdateHP(fixVal, percentVal, type, caster);

@@ -117,9 +117,9 @@ public class RoleModel:BaseModel
             }
             m_AttrFinal[id] = m_AttrFixed[id] * (1 + m_AttrPercent[id]);
         }
-        // The main role in the scene takes the new attributes as it does on entering a scene.
+        // The main role in the scene takes the new attributes, keeping its HP and what its running buffs add.
         SceneBase scene = SceneController.Instance.CurrentScene;
-        if (scene != null && scene.mainRole != null) scene.mainRole.InitRoleAttrs();
+        if (scene != null && scene.mainRole != null) scene.mainRole.UpdateRoleAttrs();
         GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_ROLE_ATTR_UPDATE);
         if (m_iBtscore != proto.btscore)
         {

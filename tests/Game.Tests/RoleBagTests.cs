@@ -30,9 +30,13 @@ public class RoleBagTests
             // 150 experience takes level 1 (100 to leave) to level 2 with 50 over; the level brings its vigour,
             // attributes and battle score, and the 'use now' rescan of the bag weighs the helmet in it.
             g.Give(10004);
+            float speed = MainRole.GetAttribute(RoleConst.ATTR_SPEED);
+            MainRole.RoleUseBuff(1, 0);  // haste: speed +50%
+            MainRole.UpdateAttribute(RoleConst.ATTR_HP, -100, 0);
             g.Console("$$add_money 8 150", () => Role.Lv == 2 && Role.GetAttrFinal(1) == 1320);
-            // The main role in the city takes the level's HP at once.
-            Assert.Equal(new[] { 1320f, 1320f }, new[] { MainRole.GetAttribute(1), MainRole.GetAttribute(2) });
+            // The main role in the city takes the level's HP at once: its HP raised by the maximum's gain, the haste kept.
+            Assert.Equal(new[] { 1320f, 1220f }, new[] { MainRole.GetAttribute(1), MainRole.GetAttribute(2) });
+            Assert.Equal(speed * 1.5f, MainRole.GetAttribute(RoleConst.ATTR_SPEED), 3);
             Assert.Equal(50, Role.Exp);
             Assert.Equal(2, ((LuaEventParams.RoleLvUpdateEventParam)levels.Single()).newLv);
             Assert.Equal(110, Role.GetMoneyValue(MoneyType.VIGOUR));
