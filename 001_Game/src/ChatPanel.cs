@@ -192,7 +192,8 @@ public class ChatPanel : MonoBehaviour
     /// </summary>
     private void OnDeletePrivateMsg()
     {
-        ProtoRequest.On_Chat_Clear_chat_logger(startUpParam.TargetPlayerId);
+        if (m_enumCurrentChatType == CHAT_TYPE.PRIVATE)
+            ProtoRequest.On_Chat_Clear_chat_logger(startUpParam.TargetPlayerId);
     }
 
     private void OnTalk()

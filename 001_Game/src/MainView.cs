@@ -155,6 +155,8 @@ public class MainView
 
         m_chatClose = m_kMainViewTrans.FindChild("ChatClose").GetComponent<Image>();
         SpriteManager.Instance.SetImage(m_chatClose, "liaotianClose");
+        SetChatCloseShow(false);
+        UGUIEventHandlerBase.AddListener(m_chatClose.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, (target, data) => CSharpWindowType.Close(ModuleType.CHAT_PANEL));
 
         SetMenuRedPoint();
 	}

@@ -58,6 +58,15 @@ public class UiTests
             Assert.True(game.RunUntil(() => list.Cast<Transform>().Any(l => l.gameObject.activeSelf
                 && l.Find("content").GetComponent<RichText>().text.EndsWith("hello **")), 10f), "the line did not come back");
             Assert.Equal("hello **", DataEntry.chatModel.WorldMsgList.First.Value.msg_content);
+
+            // While the window is open the touches wait; its delete button clears no partner in the channels. The main
+            // view's close image closes it, and the touches come back.
+            Assert.False(TouchOn);
+            Click(chat.transform, "Sprite/btnDelete");
+            Click(MainView, "ChatClose");
+            Assert.False(chat.gameObject.activeSelf || MainView.Find("ChatClose").gameObject.activeSelf);
+            Assert.False(DataEntry.chatModel.ChatPanelOpened);
+            Assert.True(TouchOn);
         }
     }
 
@@ -177,6 +186,14 @@ public class UiTests
                 while (reply.msg_content == "psst");    // his own line, as the server shows it him
                 Assert.Equal("hi back", reply.msg_content);
                 Assert.Equal(DataEntry.roleModel.RoleId, reply.send_roleid);
+                // The reply, back in the open window, leaves the partner as he was: the delete button clears his lines.
+                game.RunFrames(30);
+                Assert.False(DataEntry.messageTipModel.TmpPrivateStage, "one's own line lit the private chat tip again");
+                int cleared = 0;
+                GameDispatcher.AddEventListener<int>(CSharpGameEvent.C2C_DELETE_LASTEST_CHAT_LOGGER, id => cleared = id);
+                Click(chat, "btnDelete");
+                Assert.True(game.RunUntil(() => cleared != 0, 10f), "nothing cleared");
+                Assert.Equal(friend.RoleId, cleared);
             }
             // New mail lights the mail tip, which opens the mailbox and goes out.
             GameServer.World world = game.Server.world;
@@ -287,6 +304,12 @@ public class UiTests
             Assert.Null(button.GetComponent<RookieGuide>());
             Assert.Equal(1, System.Convert.ToInt32(Lua("return guideSteps")));
             Assert.True(global::MainView.Instance.IsNavHide, "the copy did not do the menu button's work");
+            // The step's end closes the guide panel; a later request shows the step again on it.
+            Transform panel = button.parent;
+            Assert.False(panel.gameObject.activeSelf);
+            GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_WINDOW_EVENT_SHOW_WINDOW, ModuleType.NEWBIE_PANEL);
+            Assert.True(game.RunUntil(() => panel.Find("btn_Menu(Clone)/guide") != null, 5f), "no second step");
+            Assert.Single(panel.Cast<Transform>(), t => t.name == "btn_Menu(Clone)");
         }
     }
 

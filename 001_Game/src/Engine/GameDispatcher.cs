@@ -3,7 +3,8 @@
  * name in the order they were added, and Dispatch calls each of them with the values it is given
  * (a listener of no arguments ignores them). DispatchToLua hands the event name and its values to
  * the global Lua function OnCSharpGameEvent(evt, ...), which the Lua scripts define; a request for
- * a window C# draws itself opens it there instead (CSharpWindowType.Open).
+ * a window C# draws itself opens it there instead (CSharpWindowType.Open), and a guide step's end closes the guide
+ * panel it drew.
  */
 using System;
 using System.Collections.Generic;
@@ -40,6 +41,8 @@ namespace Engine
         {
             if (evt == CSharpGameEvent.C2L_WINDOW_EVENT_SHOW_WINDOW && CSharpWindowType.Open(args))
                 return;
+            if (evt == CSharpGameEvent.C2L_GUIDE_CLOSE)
+                CSharpWindowType.Close(ModuleType.NEWBIE_PANEL);
             object[] callArgs = new object[1 + (args == null ? 0 : args.Length)];
             callArgs[0] = evt;
             if (args != null)
