@@ -305,6 +305,11 @@ public class UiTests
             Assert.Equal(100132, System.Convert.ToInt32(Lua("return shown")));
             Click(cards, "100134");
             Assert.Equal("20级开放", QuickTips.Showing.Last().text);
+            // The console's experience takes the role through roleExpr_conf to level 20, which opens the 5v5.
+            Console(game, "$$add_money 8 133000");
+            Assert.True(game.RunUntil(() => DataEntry.roleModel.Lv == 20, 10f), "level " + DataEntry.roleModel.Lv);
+            Click(cards, "100134");
+            Assert.Equal(100134, System.Convert.ToInt32(Lua("return shown")));
         }
     }
 
