@@ -52,6 +52,7 @@ namespace GameServer
             });
             OnRole<Proto_C2S_Scene_Enter_dungeon>((s, r, m) =>
             {
+                if (r.dungeon != null) { Error(s, m, 506); return; }
                 SceneVo vo = SceneOf(m.sceneProto);
                 if (vo == null || !IsSolo(vo.stype) || vo.stype == SCENE_PVE_PATA) { Error(s, m, vo == null ? 512 : 508); return; }
                 if (r.lv < vo.enterlv) { Error(s, m, 113); return; }

@@ -81,6 +81,12 @@ public class DungeonTests
         {
             int vigour = ServerRole(game).vigour;
             EnterDungeon(game, DUNGEON);
+            // Asked for again from inside, the entry is refused (506: only from a town); the vigour is paid once.
+            Proto_S2C_Login_ServError refusal = null;
+            Engine.GameDispatcher.AddEventListener<object>(Engine.CSharpGameEvent.GLOBAL_ERROR_CODE_BROADCAST, e => refusal = (Proto_S2C_Login_ServError)e);
+            ProtoRequest.ReqEnterDungeon(DUNGEON);
+            Assert.True(game.RunUntil(() => refusal != null, 5f), "no refusal");
+            Assert.Equal(506, refusal.code);
 
             // The monsters of sceneobj_conf stand where the table puts them.
             EntityMonster[] monsters = Monsters;
