@@ -1,6 +1,6 @@
 // Part of the game-server stand-in: the login module (1): account login with its role list, role creation, role
 // selection with the role's base info, reconnect and heartbeat; and the first requests a client sends after it enters
-// (role panel, bag, skills, stage progress).
+// (role panel, bag, skills; stage progress is the task module's).
 using System;
 using System.Linq;
 
@@ -93,7 +93,6 @@ namespace GameServer
                     reply.skillList.Add(new Proto_skillInfo { skillId = kv.Key, lv = (short)kv.Value });
                 s.Send(reply);
             });
-            On<Proto_C2S_Progress_Progress_req>((s, m) => s.Send(new Proto_S2C_Progress_Progress_resp()));
         }
     }
 }
