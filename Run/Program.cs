@@ -2,7 +2,7 @@
 // objects the code finds by name ("Driver" holding GameApp, "UGUIRootCanvas" with "UICanvas" in it, an EventSystem),
 // types the account into LoginForPlatform's box and presses its button, and runs frames until the given time has
 // passed. Like a player watching the screen, it prints what the loading screen says, which start-up step GameApp is in,
-// and where the main role stands once the game has entered a scene.
+// a one-button alert as it shows, and where the main role stands once the game has entered a scene.
 // Usage: Run [account] [seconds] [action ...]   (actions: see Actions.cs)
 using System;
 using System.Diagnostics;
