@@ -51,6 +51,7 @@ namespace UnityEngine
             foreach (var mb in behaviours.ToArray())
                 if (Live(mb) && mb.started) mb.Send("Update");
             NavMeshAgent.StepAll(Time.deltaTime);
+            Physics.StepTriggers();
             Resume(false);
             foreach (var mb in behaviours.ToArray())
                 if (Live(mb) && mb.started) mb.Send("LateUpdate");
@@ -90,6 +91,7 @@ namespace UnityEngine
             Application.Clear();
             PlayerPrefs.Clear();
             NavMeshAgent.Clear();
+            Physics.Clear();
             Shader.globals.Clear();
             EventSystems.EventSystem.current = null;
         }

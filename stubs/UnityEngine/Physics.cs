@@ -1,8 +1,9 @@
-// Part of the stand-in for the Unity engine: colliders, CharacterController (Move really moves), Rigidbody and Physics (no hits,
-// there is no physics world), and NavMesh. NavMesh treats the whole world as one open walkable plane: every position is on it,
+// Part of the stand-in for the Unity engine: colliders, CharacterController (Move really moves), Rigidbody and Physics (no ray
+// hits, there is no physics world; trigger messages from the colliders' bounds), and NavMesh. NavMesh treats the whole world as one open walkable plane: every position is on it,
 // nothing blocks a ray, a path is the straight line, and a NavMeshAgent walks that line at its speed each frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -85,6 +86,42 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) => new RaycastHit[0];
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) { }
+
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        // Called by the frame loop once a frame, after the moves of Update. As the engine does: two enabled colliders on
+        // active objects, one a trigger and one with a Rigidbody or a CharacterController, get OnTriggerEnter on both
+        // objects' scripts when their bounds come to overlap and OnTriggerExit when they part.
+        internal static void StepTriggers()
+        {
+            var live = EngineLoop.gameObjects.Where(g => !g.isDestroyed && g.activeInHierarchy)
+                .SelectMany(g => g.components.OfType<Collider>()).Where(c => !c.isDestroyed && c.enabled).ToList();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < live.Count; i++)
+                for (int j = i + 1; j < live.Count; j++)
+                {
+                    Collider a = live[i], b = live[j];
+                    if ((a.isTrigger || b.isTrigger) && a.owner != b.owner && (Body(a) || Body(b)) && Overlap(a.bounds, b.bounds)) now.Add((a, b));
+                }
+            foreach (var p in now.Where(p => !touching.Contains(p)).ToList()) Message(p, "OnTriggerEnter");
+            foreach (var p in touching.Where(p => !now.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)).ToList()) Message(p, "OnTriggerExit");
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        internal static void Clear() => touching.Clear();
+
+        static bool Body(Collider c) => c is CharacterController || c.owner.GetComponent<Rigidbody>() != null;
+
+        static bool Overlap(Bounds a, Bounds b) =>
+            a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+
+        static void Message((Collider, Collider) pair, string name)
+        {
+            foreach (var (self, other) in new[] { pair, (pair.Item2, pair.Item1) })
+                foreach (var mb in self.owner.components.OfType<MonoBehaviour>().ToList())
+                    if (!mb.isDestroyed) mb.Send(name, other, typeof(Collider));
+        }
     }
 
     public struct NavMeshHit { public Vector3 position { get; set; } }

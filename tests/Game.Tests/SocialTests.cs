@@ -350,7 +350,12 @@ public class SocialTests
             tasks.TaskPathing(2);
             Assert.Equal(new Vector3(0f, 0f, 10f), positions.Single());
             Assert.Equal(2001, tasks.TargetSceneId);
-            Assert.True(g.Game.RunUntil(() => (EntityMainRole.Instance.position - new Vector3(0f, 0f, 10f)).magnitude < 0.5f, 10f), "no walk to the door");
+            // The walk ends in the door, whose trigger asks for the dungeon's dialog with the dungeon and stops the role.
+            SystemsGame.Lua.DoString("GameEvents.C2L_WINDOW_EVENT_SHOW_WINDOW = function(id, p) shown = id shownWith = p end");
+            Assert.True(g.Game.RunUntil(() => SystemsGame.Lua.DoString("return shown")[0] != null, 10f), "the door asked for no window");
+            Assert.Equal(Define.WindowID_TaskDialog, System.Convert.ToInt32(SystemsGame.Lua.DoString("return shown")[0]));
+            Assert.Equal(2001, System.Convert.ToInt32(SystemsGame.Lua.DoString("return shownWith")[0]));
+            Assert.InRange(EntityMainRole.Instance.position.z, 8.9f, 9.5f);
             Assert.Equal(223, g.ErrorOf(() => ProtoRequest.ReqGiveUpTask(2)));
             lock (g.World.sync)
                 g.World.StageCleared(g.World.SessionOf(RoleId), 2001, 3);
