@@ -370,6 +370,8 @@ namespace GameServer
                 r.fashion = m.itemId;
                 s.Send(new Proto_S2C_Bag_RetShiftFashion { itemId = r.fashion });
                 SendAttrs(s);
+                var look = new Proto_S2C_Scene_Update_avatar { roleId = r.id, avatar = Avatar(r) };
+                foreach (Session o in Others(s).Append(s)) o.Send(look);
             });
 
             InitTrade();

@@ -360,7 +360,8 @@ namespace GameServer
             int weaponItem = Equip(r, 1009)?.protoId ?? vo?.equip109 ?? 0;
             Item item = Tables.Find<Item>("item_conf", i => i.protoId == weaponItem);
             WeaponVo weapon = item == null ? null : Tables.Find<WeaponVo>("weapon_conf", w => w.id == item.objId);
-            return new Proto_p_human_avatar_info { head = (short)(vo?.head_avatarid ?? 0), body = (short)(vo?.body_avatarid ?? 0), gun = (short)(weapon?.prefabId ?? 0) };
+            FashionVo fashion = Tables.Find<FashionVo>("fashion_conf", f => f.fashionId == r.fashion && f.protoId == r.proto);
+            return new Proto_p_human_avatar_info { head = (short)(vo?.head_avatarid ?? 0), body = (short)(fashion?.avatarId ?? vo?.body_avatarid ?? 0), gun = (short)(weapon?.prefabId ?? 0) };
         }
 
         static Proto_p_role_brief_info Brief(Role r)

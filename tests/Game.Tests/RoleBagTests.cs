@@ -209,6 +209,26 @@ public class RoleBagTests
     }
 
     [Fact]
+    public void AFashionPutOnAndTakenOffChangesTheBodyTheWearerAndAnotherPlayerSee()
+    {
+        using (var g = new SystemsGame("dandy"))
+        using (var onlooker = new Peer(g.Game, "onlooker"))
+        {
+            onlooker.Send(new Proto_C2S_Scene_Get_viewin());
+            short pos = g.Give(40001);
+            g.Request<Proto_S2C_Bag_RetFashionInfo>(ProtoMap.ID_S2C_Bag_RetFashionInfo, () => ProtoRequest.BagUseItem(pos, 1));
+            // fashion_conf avatarId 1011 is the warrior's body in fashion 40001; with none worn, his career's body 1001.
+            foreach (var (fashion, body) in new[] { (40001, 1011), (0, 1001) })
+            {
+                DataEntry.fashionModel.ReqShiftFashion(fashion);
+                Assert.True(g.Game.RunUntil(() => MainRole.prefabId == body && Role.BodyPrefabId == body, 10f), "the wearer sees body " + MainRole.prefabId);
+                Proto_S2C_Scene_Update_avatar seen = onlooker.Receive<Proto_S2C_Scene_Update_avatar>(g.Game);
+                Assert.Equal((RoleId, body), (seen.roleId, (int)seen.avatar.body));
+            }
+        }
+    }
+
+    [Fact]
     public void RedPointsLightTheMainViewGroupsTheServerNames()
     {
         using (var g = new SystemsGame("noticed"))
