@@ -13,8 +13,9 @@
 //   touch:<object path>:<dx>:<dy>:<seconds>
 //                               put a finger on a UI object (the joystick: UGUIRootCanvas/UGUIFinger), slide it by
 //                               (dx, dy) screen pixels and hold it there that long, then lift it
-//   look                        say what the player sees: the scene, the main role, the camera, the other players and the
-//                               monsters in the scene with their HP, the drops on the ground, the skill buttons cooling down
+//   look                        say what the player sees: the scene, the main role, the camera, the other players (each
+//                               role with its body model) and the monsters in the scene with their HP, the drops on the
+//                               ground, the skill buttons cooling down
 //   read:<object path>          say what a UI object shows (its text, or the number drawn under it in digit images;
 //                               the oldest tip on screen: UGUIRootCanvas/UIQuickTipsLayer/QuickTip)
 //   type:<object path>:<text>   type a line into an input box (the chat window's: .../UGUIChatPanel/Sprite/inputChat)
@@ -198,10 +199,10 @@ public static partial class Program
             return;
         Say("sees: scene " + SceneController.Instance.CurrSceneId + ", main role " + scene.mainRole.gid + " at " + scene.mainRole.position
             + " hp " + scene.mainRole.GetAttribute(RoleConst.ATTR_HP) + "/" + scene.mainRole.GetAttribute(RoleConst.ATTR_MAXHP) + " speed "
-            + scene.mainRole.GetAttribute(RoleConst.ATTR_SPEED) + Status(scene.mainRole) + (scene.mainRole.isOnCarrier ? " on a carrier" : "") + ", camera at "
+            + scene.mainRole.GetAttribute(RoleConst.ATTR_SPEED) + Status(scene.mainRole) + (scene.mainRole.isOnCarrier ? " on a carrier" : "") + " body " + scene.mainRole.prefabId + ", camera at "
             + GameTools.mainCamera.transform.position + " looking " + GameTools.mainCamera.transform.forward);
         foreach (EntityBase player in EntityManager.Instance.GetEntityListByType(EntityType.EntityType_Player))
-            Say("sees: player " + player.gid + " at " + player.position + (player.IsMoving() ? " moving" : ""));
+            Say("sees: player " + player.gid + " at " + player.position + (player.IsMoving() ? " moving" : "") + " body " + player.prefabId);
         foreach (EntityBase monster in EntityManager.Instance.GetEntityListByType(EntityType.Monster))
             Say("sees: monster " + monster.gid + " at " + monster.position + " hp " + monster.GetAttribute(RoleConst.ATTR_HP) + "/" + monster.GetAttribute(RoleConst.ATTR_MAXHP) + Status(monster));
         // The PvP scenes' objects: the offline PK's copy of the rival, flag towers, the base war's robots, guard and carrier
