@@ -1,9 +1,9 @@
 // Part of the game-server stand-in: what the scene module (2) answers as roles meet in a scene: the view of the other
-// roles (Get_viewin, sent by a client once its scene is loaded: the others to the newcomer, the newcomer to the others),
-// their leaving the view (View_out, when a session ends or its role shows itself in another scene), the moves and stops
-// of a role relayed to the others in its scene with the mover's id (its place kept in the role), and the clock check
-// that lets the client measure its lag to the server (Tick_check, the server's clock in milliseconds beside the
-// client's own).
+// roles and their fighting attributes (Get_viewin, sent by a client once its scene is loaded: the others to the
+// newcomer, the newcomer to the others), their leaving the view (View_out, when a session ends or its role shows itself
+// in another scene), the moves and stops of a role relayed to the others in its scene with the mover's id (its place
+// kept in the role), and the clock check that lets the client measure its lag to the server (Tick_check, the server's
+// clock in milliseconds beside the client's own).
 using System;
 using System.Linq;
 
@@ -58,9 +58,10 @@ namespace GameServer
             var reply = new Proto_S2C_Scene_Human_viewin();
             reply.humanObjView.AddRange(Others(s).Select(o => View(o.role)));
             s.Send(reply);
+            foreach (Session o in Others(s)) s.Send(FightAttrs(o.role));
             var newcomer = new Proto_S2C_Scene_Human_viewin();
             newcomer.humanObjView.Add(View(s.role));
-            foreach (Session o in Others(s)) o.Send(newcomer);
+            foreach (Session o in Others(s)) { o.Send(newcomer); o.Send(FightAttrs(s.role)); }
             s.role.viewSceneId = s.role.sceneId;
         }
 
@@ -73,6 +74,16 @@ namespace GameServer
             foreach (Session o in m_sessions.Where(o => o != s && o.role != null && o.role.sceneId == r.viewSceneId))
                 o.Send(msg);
             r.viewSceneId = 0;
+        }
+
+        /// <summary>A role's attributes as the others in its scene fight it (Player_attr): ids from 100 on are percent ones,
+        /// as in the role's own AttrNotice.</summary>
+        static Proto_S2C_Scene_Player_attr FightAttrs(Role r)
+        {
+            var msg = new Proto_S2C_Scene_Player_attr { roleId = r.id };
+            foreach (var a in Attrs(r))
+                (a.Key < 100 ? msg.attrFixed : msg.attrPercent).Add(new Proto_attr { id = (sbyte)(a.Key % 100), val = a.Value });
+            return msg;
         }
 
         /// <summary>A role as the others in its scene see it: body, weapons, place, life and speed.</summary>

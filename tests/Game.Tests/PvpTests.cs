@@ -10,7 +10,7 @@ using Xunit;
 [Collection("Game")]
 public class PvpTests
 {
-    const int BATTLE_1V1 = 100132, BATTLE_3V3 = 100129, KNOCK_BACK = 3;
+    const int BATTLE_1V1 = 100132, BATTLE_3V3 = 100129, KNOCK_BACK = 3, BLOW = 101, BLOW_DAMAGE_GROUP = 1;
 
     static EntityPlayer Player(int roleId)
     {
@@ -107,6 +107,46 @@ public class PvpTests
                 Assert.True(g.Game.RunUntil(() => role.GetETBStatus() == 0, 2), "the synced knock-back did not end");
                 Assert.Equal(moved.x, role.position.x - from.x, 2);
                 Assert.Equal(moved.z, role.position.z - from.z, 2);
+            }
+        }
+    }
+
+    [Fact]
+    public void TheRivalHoldsItsDefenceOnTheJudgesScreenSoItsHitsAndTheJudgesSettleAlike()
+    {
+        using (var g = new SystemsGame("fair"))
+        {
+            AccountConfig.GetInstance().SetShotType(0);  // the main role fires by hand: only the two hits below land
+            g.SignUp(BATTLE_1V1);
+            using (Peer rival = SignUp(g, "square", BATTLE_1V1))
+            {
+                Enter(g, rival);
+                Assert.True(g.Game.RunUntil(() => InFightWith(rival.RoleId), 10), "the rival is not in view");
+                EntityMainRole role = EntityMainRole.Instance;
+                EntityPlayer other = Player(rival.RoleId);
+                // The rival's fighting attributes came with its view (Player_attr): two level-1 warriors, the same defence.
+                Assert.Equal(role.GetAttribute((int)ATTRI.ATT_DEF), other.GetAttribute((int)ATTRI.ATT_DEF));
+
+                // The same blow with the same attack, no crit: reported by the rival's client against the judge, and the
+                // judge's own against the rival.
+                float[] attrs = new float[26];
+                attrs[(int)ATTRI.ATT_ATT] = role.GetAttribute((int)ATTRI.ATT_ATT);
+                var impact = new Proto_C2S_Scene_Skill_impact();
+                foreach (var field in impact.GetType().GetFields())
+                    if (field.GetValue(impact) is List<float> values) values.Add(0f);
+                impact.gid.Add(role.gid);
+                impact.skillId.Add(BLOW);
+                impact.skillLv.Add(1);
+                impact.groupId.Add(BLOW_DAMAGE_GROUP);
+                impact.att[0] = attrs[(int)ATTRI.ATT_ATT];
+                float hp = role.GetAttribute((int)ATTRI.ATT_CURHP);
+                rival.Send(impact);
+                Assert.True(g.Game.RunUntil(() => role.GetAttribute((int)ATTRI.ATT_CURHP) < hp, 5), "the rival's hit did not land");
+                float taken = hp - role.GetAttribute((int)ATTRI.ATT_CURHP);
+
+                hp = other.GetAttribute((int)ATTRI.ATT_CURHP);
+                role.SkillCtrl.JudgeDamage(BLOW, 1, BLOW_DAMAGE_GROUP, role.position, other.position, UnityEngine.Vector3.forward, other, attrs);
+                Assert.Equal(taken, hp - other.GetAttribute((int)ATTRI.ATT_CURHP));
             }
         }
     }
