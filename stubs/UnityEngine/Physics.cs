@@ -16,6 +16,8 @@ namespace UnityEngine
 
     public class Collider : Component
     {
+        internal static readonly List<Collider> all = new List<Collider>();
+        public Collider() { all.Add(this); }
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         internal virtual Vector3 LocalCenter => Vector3.zero;
@@ -94,8 +96,8 @@ namespace UnityEngine
         // objects' scripts when their bounds come to overlap and OnTriggerExit when they part.
         internal static void StepTriggers()
         {
-            var live = EngineLoop.gameObjects.Where(g => !g.isDestroyed && g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<Collider>()).Where(c => !c.isDestroyed && c.enabled).ToList();
+            Collider.all.RemoveAll(c => c.isDestroyed);
+            var live = Collider.all.Where(c => c.enabled && c.owner != null && c.owner.activeInHierarchy).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
