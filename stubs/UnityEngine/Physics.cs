@@ -1,6 +1,7 @@
 // Part of the stand-in for the Unity engine: colliders, CharacterController (Move really moves), Rigidbody and Physics (no ray
-// hits, there is no physics world; trigger messages from the colliders' bounds), and NavMesh. NavMesh treats the whole world as one open walkable plane: every position is on it,
-// nothing blocks a ray, a path is the straight line, and a NavMeshAgent walks that line at its speed each frame.
+// hits, there is no physics world; trigger messages from the colliders' bounds), and NavMesh. NavMesh treats the whole world
+// as one open walkable plane: every position is on it, nothing blocks a ray, a path is the straight line, and a NavMeshAgent
+// walks that line at its speed each frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
