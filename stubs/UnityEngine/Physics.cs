@@ -98,16 +98,20 @@ namespace UnityEngine
         internal static void StepTriggers()
         {
             Collider.all.RemoveAll(c => c.isDestroyed);
-            var live = Collider.all.Where(c => c.enabled && c.owner != null && c.owner.activeInHierarchy).ToList();
+            // Each collider's bounds and body are worked out once a frame, not once a pair.
+            var live = Collider.all.Where(c => c.enabled && c.owner != null && c.owner.activeInHierarchy)
+                .Select(c => (collider: c, box: c.bounds, body: Body(c))).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
-                    Collider a = live[i], b = live[j];
-                    if ((a.isTrigger || b.isTrigger) && a.owner != b.owner && (Body(a) || Body(b)) && Overlap(a.bounds, b.bounds)) now.Add((a, b));
+                    var (a, b) = (live[i], live[j]);
+                    if ((a.collider.isTrigger || b.collider.isTrigger) && a.collider.owner != b.collider.owner && (a.body || b.body) && Overlap(a.box, b.box))
+                        now.Add((a.collider, b.collider));
                 }
+            var present = new HashSet<Collider>(live.Select(l => l.collider));
             foreach (var p in now.Where(p => !touching.Contains(p)).ToList()) Message(p, "OnTriggerEnter");
-            foreach (var p in touching.Where(p => !now.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)).ToList()) Message(p, "OnTriggerExit");
+            foreach (var p in touching.Where(p => !now.Contains(p) && present.Contains(p.Item1) && present.Contains(p.Item2)).ToList()) Message(p, "OnTriggerExit");
             touching.Clear();
             touching.UnionWith(now);
         }
