@@ -166,9 +166,8 @@ public class DungeonTests
 
             // The revive window's button: refused without the diamonds, granted with them.
             ProtoRequest.ReqRelivePlayer((int)RELIVE_TYPE.HOLD_ON);
-            game.RunFrames(30);
+            Assert.True(game.RunUntil(() => QuickTips.Showing.Any(t => t.text == "钻石不足!"), 5f), "no tip of the missing diamonds");
             Assert.True(MainRole.isDead);
-            Assert.Contains(QuickTips.Showing, t => t.text == "钻石不足!");
             ServerRole(game).bindGold = 5;
             ProtoRequest.ReqRelivePlayer((int)RELIVE_TYPE.HOLD_ON);
 

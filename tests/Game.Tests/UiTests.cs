@@ -124,6 +124,7 @@ public class UiTests
             game.RunFrames((int)(5f / GameHarness.FRAME) + 1);
             EventSystem.Click(chat.transform.Find("Sprite/NonPrivateChat/ChannelList/ItemList/Grid/2").gameObject);
             Assert.Equal("您没有加入任何公会!", say("guild"));
+            Assert.True(game.RunUntil(() => DataEntry.chatModel.AllMsgList.Count > 0, 10f), "the line did not come back");
             game.RunFrames(30);
             Assert.Equal(new string('好', 39), Assert.Single(DataEntry.chatModel.AllMsgList).msg_content);
         }
