@@ -49,8 +49,10 @@ public static partial class Program
         bool loggedIn = false, entered = false, listed = false, loading = false;
         double enteredAt = 0, loginShownAt = -1;
 
-        const float dt = 1f / 30f;
+        // Like the engine, each frame steps the clock's time since the frame before, capped at its maximum delta time.
+        const float dt = 1f / 30f, maximumDeltaTime = 1f / 3f;
         var clock = Stopwatch.StartNew();
+        double lastFrame = 0;
         while (clock.Elapsed.TotalSeconds < seconds && !Application.quitRequested)
         {
             if (!loggedIn && UnityEngine.Object.FindObjectOfType<LoginForPlatform>() != null)
@@ -67,7 +69,9 @@ public static partial class Program
                     loggedIn = true;
                 }
             }
-            EngineLoop.RunFrame(dt);
+            double now = clock.Elapsed.TotalSeconds;
+            EngineLoop.RunFrame((float)Math.Min(now - lastFrame, maximumDeltaTime));
+            lastFrame = now;
 
             string title = LoadingText("txtTitle"), tip = LoadingText("txtTip");
             if (!string.IsNullOrEmpty(title) && title != lastTitle)
