@@ -15,7 +15,7 @@ namespace AI
         {
             AIMemory memory = obj.GetAIMemory();
 
-            bool bRes = ((obj.GetHPPercent() - memory.lastHpPercent) > m_hpPercent);
+            bool bRes = ((memory.lastHpPercent - obj.GetHPPercent()) > m_hpPercent);
 
             return Result(bRes);
         }
