@@ -305,6 +305,7 @@ public class AIMemory{
         float now = Time.time;
 
         float skillLaunchIntervalDelay = now;    // 距离上次技能释放的时间差越大越好
+        m_tmp_cdskills.Clear();
 
         while (enumer.MoveNext())
         {
@@ -315,7 +316,6 @@ public class AIMemory{
             if (owner.entityType == (int)EntityType.TYPE_MONSTER){
                 if (pair.Key == defaultSkillId || (owner.SkillCDCoolDown(pair.Key) && (!bSkillInRange || skillRange == 0 || skillRange >= dis))){
                     m_tmp_cdskills.Add(pair.Key);
-                }
 
                 float launchTime = 0;
                 skillTimeDic.TryGetValue(pair.Key, out launchTime);
@@ -324,6 +324,7 @@ public class AIMemory{
                     selSkillId = pair.Key;
                     selSkillLv = pair.Value;
                     skillLaunchIntervalDelay = launchTime;
+                }
                 }
             }else{
                 if (owner.SkillCDCoolDown(pair.Key) && (!bSkillInRange || skillRange == 0 || skillRange >= dis))
