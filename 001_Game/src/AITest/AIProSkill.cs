@@ -35,12 +35,12 @@ namespace AITest
         /// </summary>
         public void Go()
         {
-            target.AimAt(target, ()=>OnAimDone());
+            caster.AimAt(target, ()=>OnAimDone());
         }
 
         private void OnAimDone()
         {
-            target.DoAction(actionId, (t)=>OnActionDone(t));
+            caster.DoAction(actionId, (t)=>OnActionDone(t));
         }
 
         private void OnActionDone(int t)
@@ -93,6 +93,9 @@ namespace AITest
         {
             ProSkill proSkill = new ProSkill();
             proSkill.pid = GetNextPid();
+            proSkill.skillId = skillId;
+            proSkill.caster = caster;
+            proSkill.target = victim;
             m_proSkillDic.Add(proSkill.pid, proSkill);
             proSkill.Go();
         }
