@@ -375,7 +375,7 @@ public class AccountConfig {
 				string modifyContent = "";
 				if(!string.IsNullOrEmpty(role_created)){
 					string[] arr_created_servers = role_created.Split( new char[]{'{', '}'});
-					if (!arr_created_servers[1].Contains(currentServerID)){
+					if (System.Array.IndexOf(arr_created_servers[1].Split(new char[]{','}), currentServerID) < 0){
 						arr_created_servers[1] = arr_created_servers[1] + "," + currentServerID;
 						modifyContent = "{" + arr_created_servers[1] + "}";
 						m_CM.SetCell( i, 1, modifyContent);
@@ -525,7 +525,7 @@ public class AccountConfig {
 		m_currentAccount = m_CM.GetCell(0, 1);
 		for(int i = 0; i < m_CM.Rows ; i++){
 			if(string.Equals(m_currentAccount, m_cells[i, 0])){
-				if (m_cells[i, 1].Contains(currentServerID)){
+				if (System.Array.IndexOf(m_cells[i, 1].Split(new char[]{'{', '}', ','}), currentServerID) >= 0){
 					return true;
 				}
 			}
