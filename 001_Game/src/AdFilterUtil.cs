@@ -56,7 +56,7 @@ public class AdFilterUtil
         {
             // Each key runs as a regular expression with its first character escaped. For example,
             // a weight of 0.5 matched four times adds 2 and rejects the message.
-            count = Regex.Matches(msg, "\\" + kvp.Key, RegexOptions.IgnoreCase).Count;
+            count = Regex.Matches(msg, Regex.Escape(kvp.Key.Substring(0, 1)) + kvp.Key.Substring(1), RegexOptions.IgnoreCase).Count;
             score += count * kvp.Value;
             if (score >= 2) return false;
         }
