@@ -412,6 +412,7 @@ class AlertManager
                 m_kDeadAlert.confirm.interactable = isConfirmActive;
                 m_kDeadAlert.cancel.interactable = isCancelActive;
                 //Start Count down
+                GlobalTimer.GetInstance().update -= OnDeadAlertCountingDown;
                 GlobalTimer.GetInstance().update += OnDeadAlertCountingDown;
                 break;
         }
@@ -450,8 +451,9 @@ class AlertManager
 
         if (m_kAlertWithTwoButton.confirmCallback != null)
         {
-            m_kAlertWithTwoButton.confirmCallback(m_kAlertWithTwoButton.confirmParam);
+            ALERT_CALLBACK confirmCb = m_kAlertWithTwoButton.confirmCallback;
             m_kAlertWithTwoButton.confirmCallback = null;
+            confirmCb(m_kAlertWithTwoButton.confirmParam);
         }
 
         AlertTweenOut();
@@ -607,6 +609,10 @@ class AlertManager
             m_kAlertLayer.SetActiveExt( false);
             STATE = ALERT_STATE.NO_ALERT;
             GlobalTimer.GetInstance().update -= OnDeadAlertCountingDown;
+            if (m_isPausing)
+            {
+                GlobalStateManager.IsAlertPause = false;
+            }
         }
     }
     #endregion
@@ -621,6 +627,7 @@ class AlertManager
 
         switch (STATE)
         {
+            case ALERT_STATE.COUNTDOWN_ALERT:
             case ALERT_STATE.NO_ALERT:
                 {
                     targetTrans.localScale = Vector3.zero;
