@@ -32,7 +32,7 @@ public class AppeaEffectVo : IConfig<int>
     {
         get
         {
-            return m_isCamera;
+            return 1 == camera;
         }
         set
         {
