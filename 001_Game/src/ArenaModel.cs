@@ -68,7 +68,7 @@ public class ArenaModel : BaseModel
         List<Proto_arenareport> reportlist = proto.reportlist;
         reportlist.Sort(delegate(Proto_arenareport x, Proto_arenareport y) 
             {
-                return (x.time <= y.time) ? 1 : -1;
+                return y.time.CompareTo(x.time);
             });
         for (int i = 0; i < proto.reportlist.Count; i++)
         {
