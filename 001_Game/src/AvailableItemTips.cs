@@ -94,14 +94,18 @@ public static class AvailableItemTips
     }
 
     private static Updater.ON_UPDATE callBack = null;
+    private static int m_iFadeToken = 0;
 
     public static void DestoryDalayTime(float delayTime)
     {
         float alpha = 1f;
+        int token = ++m_iFadeToken;
         Utils.DELAY_FUNC func = (param) =>
         {
+            if (token != m_iFadeToken) return;
             callBack = (dt) =>
             {
+                if (token != m_iFadeToken) return;
                 alpha -= Time.deltaTime * 0.3F;
                 SetAlpha(alpha);
                 if (alpha <= 0.001f)
@@ -117,6 +121,7 @@ public static class AvailableItemTips
 
     private static void OnBtnCloseClick()
     {
+        m_iFadeToken++;
         if (m_kCurrentCloseCallback != null)
         {
             m_kCurrentCloseCallback(null);
@@ -169,14 +174,17 @@ public static class AvailableItemTips
 				m_bIsShowingItem = false;		
             TweenCallback action = () =>
 			        {
-                        AvailableItem kItem = m_kOpenQueue.Dequeue();
-				        m_kCurrentCloseCallback = kItem.CloseCallback;
+                        if (m_bIsShowingItem) return;
+                        m_kCurrentClickCallback = null;
+				        m_kCurrentCloseCallback = null;
+                        m_kCurrentCallbackParam = null;
                         m_kRoot.SetActiveExt(false);
 			        };
                 				
 			        Tween kTween = m_transRootTrans.DOScale(Vector3.zero, 0.25f);
                     kTween.SetUpdate(true);
 			        kTween.SetEase(Ease.InOutBack);
+                    kTween.OnComplete(action);
 			}
 
         
@@ -252,6 +260,7 @@ public static class AvailableItemTips
             m_kCurrentCloseCallback = closeCallback;
             m_kCurrentCallbackParam = callbackParam;
             m_txtTip.text = tip;
+            SetAlpha(1f);
             Tween kTween = m_transRootTrans.DOScale(Vector3.one, 0.25f);
             kTween.SetUpdate(true);
             kTween.SetEase(Ease.InOutBack);
