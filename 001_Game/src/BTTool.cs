@@ -64,7 +64,6 @@ public class BTTool
         else
         {
             list.Add(arg);
-            return;
         }
 
         if(index >= length)
