@@ -64,6 +64,7 @@ public class BagModel : BaseModel
 
     public void SelectEquipFromBag()
     {
+        m_equipList.Clear();
         for (int i = 1; i < 101; i++)
         {
             if (m_RoleModel.GetBagItemByPos(i) != null)
@@ -80,6 +81,7 @@ public class BagModel : BaseModel
 
     public void SelectToolFromBag()
     {
+        m_toolList.Clear();
         for (int i = 1; i < 101; i++)
         {
             if (m_RoleModel.GetBagItemByPos(i) != null)
@@ -108,6 +110,7 @@ public class BagModel : BaseModel
     public void SelectGemstoneFromBag()
     {
         ReSetQuality();
+        m_gemstoneList.Clear();
         for (int i = 1; i < 101; i++)
         {
             if (m_RoleModel.GetBagItemByPos(i) != null)
