@@ -49,6 +49,7 @@ public class Battle5V5ResultUI : Singleton<Battle5V5ResultUI>
                 {
                     this.Init();
                     m_loadState = true;
+                    SetActive(isActive);
                 }
                 else
                 {
@@ -198,6 +199,10 @@ public class Battle5V5ResultUI : Singleton<Battle5V5ResultUI>
             m_rewardDefeat.SetActive(false);
             m_rewardDraw.SetActive(true);
         }
+        foreach (Transform child in m_rewardGrid.transform)
+        {
+            child.gameObject.SetActive(false);
+        }
         for (int i = 0; i < list.Count; i++)
         {
             GameObject obj;
@@ -322,10 +327,12 @@ public class Battle5V5ResultUI : Singleton<Battle5V5ResultUI>
             if (camp == Tower5v5TeamType.BLUE)
             {
                 target = m_blueGrid.transform.FindChild("b" + index).gameObject;
+                m_dicBlueTeam[index] = target;
             }
             else
             {
                 target = m_redGrid.transform.FindChild("r" + index).gameObject;
+                m_dicRedTeam[index] = target;
             }
 
 
@@ -364,7 +371,7 @@ public class Battle5V5ResultUI : Singleton<Battle5V5ResultUI>
             else
             {
                 isMe.SetActive(false);
-                btnAddFrd.SetActive(true);
+                btnAddFrd.SetActive(entity.entityType != EntityType.NPC_ROBOT);
             }
 
             target.SetActive(true);
