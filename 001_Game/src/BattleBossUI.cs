@@ -156,7 +156,7 @@ public class BattleBossUI : BattleBaseUI
     {
         base.Update();
 
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= 5 && !m_isActive; i++)
         {
             m_BossBarObjList[i].SetActiveExt(true);
         }
@@ -169,13 +169,13 @@ public class BattleBossUI : BattleBaseUI
         hpText.Append(hp.ToString());
         hpText.Append("/");
         hpText.Append(m_HpSliderCP.maxValue.ToString());
-        m_HpSliderText.text = hpText.ToString();
+        if (m_HpSliderText != null) m_HpSliderText.text = hpText.ToString();
     }
 
     public void SetBossArmor(float armor,float maxArmor)
     {
-        m_ArmorSliderCP.value = armor;
         m_ArmorSliderCP.maxValue = maxArmor;
+        m_ArmorSliderCP.value = armor;
     }
 
     public void SetBossName(string name)
