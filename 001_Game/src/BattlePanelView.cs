@@ -167,6 +167,7 @@ public class BattlePanelView : Singleton<BattlePanelView>
 
     public void Destroy()
     {
+        RemoveListener();
         m_BattlePanelObj.Destroy();
     }
 
