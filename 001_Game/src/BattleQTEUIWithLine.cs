@@ -195,8 +195,8 @@ public class BattleQTEUIWithLine : MonoBehaviour
     private bool LineInterCircle(Vector2 ptStart, Vector2 ptEnd, Vector2 ptCenter, float Radius)
     {
 
-        float sx = Mathf.Max(1e-05f, ptEnd.x - ptStart.x);
-        float sy = Mathf.Max(1e-05f, ptEnd.y - ptStart.y);
+        float sx = Mathf.Max(1e-05f, Mathf.Abs(ptEnd.x - ptStart.x));
+        float sy = Mathf.Max(1e-05f, Mathf.Abs(ptEnd.y - ptStart.y));
 
 
         if (sx == 1e-05f && sy == 1e-05f)
@@ -237,8 +237,8 @@ public class BattleQTEUIWithLine : MonoBehaviour
         float A = -2f*centerPoint.x;
         float B = -2f * centerPoint.y;
 
-        float sx = Mathf.Max(1e-05f, point2.x - point1.x);
-        float sy = Mathf.Max(1e-05f, point2.y - point1.y);
+        float sx = Mathf.Max(1e-05f, Mathf.Abs(point2.x - point1.x));
+        float sy = Mathf.Max(1e-05f, Mathf.Abs(point2.y - point1.y));
 
 
         if (sx == 1e-05f && sy == 1e-05f)
@@ -255,19 +255,13 @@ public class BattleQTEUIWithLine : MonoBehaviour
         else
         {
 
-            float T = sy/sx;
+            Vector2 dir = point2 - point1;
+            float t = Vector2.Dot(centerPoint - point1, dir)/dir.sqrMagnitude;//投影点在线段上的比例
+            Vector2 foot = point1 + dir*t;//投影点坐标
 
-			float C = point1.y - (point1.x*point2.y - point1.x*point1.y)/(sx);
-            float D = 2f;
-            float E = D;
-            float F = -T*D;
-            float G = -C*D;
-            float x = (E*E*centerPoint.x - F*E*centerPoint.y - F*G)/(F*F + E*E);//投影点的x坐标
-            float y = (-F*E*centerPoint.x + F*F*centerPoint.y - E*G)/(F*F + E*E);//投影点的y坐标
-
-            if (x > point1.x && x < point2.x && y > point1.y && y < point2.y)//判断开始和结束点位,垂足在其中,到直线距离小于圆的半径
+            if (t > 0f && t < 1f)//判断开始和结束点位,垂足在其中,到直线距离小于圆的半径
             {
-                float u = Mathf.Abs(F*centerPoint.x + D*centerPoint.y + G)/Mathf.Sqrt(F*F + D*D);//到直线距离
+                float u = Vector2.Distance(centerPoint, foot);//到直线距离
 
                 if (u > r)
                 {
