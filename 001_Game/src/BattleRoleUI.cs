@@ -95,7 +95,7 @@ public class BattleRoleUI : BattleBaseUI
 
         OnUpdateRoleHp();
 
-        SetRoleArmor(EntityMainRole.Instance.GetAttribute((int)enAttributeType.MaxArmor),EntityMainRole.Instance.GetAttribute((int)enAttributeType.Armor));
+        SetRoleArmor(EntityMainRole.Instance.GetAttribute((int)enAttributeType.Armor),EntityMainRole.Instance.GetAttribute((int)enAttributeType.MaxArmor));
 
         SpriteManager.Instance.SetImage(m_HeadIconCP, "headround" + DataEntry.roleModel.ProtoId);
 
