@@ -64,7 +64,8 @@ public class BattleSkillUI : BattleBaseUI
     {
         base.Show(parentGameObj, UIName);
         m_rectSkillListRoot = parentGameObj.transform.FindChild("BattleSkillUI") as RectTransform;
-        if (m_rectSkillListRoot.GetComponent<Updater>() == null)
+        m_updater = m_rectSkillListRoot.GetComponent<Updater>();
+        if (m_updater == null)
         {
             m_updater = m_rectSkillListRoot.gameObject.AddComponent<Updater>();
         }
@@ -312,7 +313,7 @@ public class BattleSkillUI : BattleBaseUI
     /// <param name="isActive"></param>
     public void SetComboAngerActive(bool isActive)
     {
-        m_ComboAngerObj.SetActiveExt(false);
+        m_ComboAngerObj.SetActiveExt(isActive);
     }
 
     /// <summary>
