@@ -88,7 +88,7 @@ public class BattleTypeModel : BaseModel
             {
                 if (type==(int)BattleType.single)
                 {
-                    if (m_singleLimitLv > m_battleTypeDic[battleId][type].lv)
+                    if (m_singleLimitLv == 0 || m_singleLimitLv > m_battleTypeDic[battleId][type].lv)
                     {
                         m_singleLimitLv = m_battleTypeDic[battleId][type].lv;
                     }
@@ -97,7 +97,7 @@ public class BattleTypeModel : BaseModel
                 }
                 else
                 {
-                    if (m_mutiLimitLv > m_battleTypeDic[battleId][type].lv)
+                    if (m_mutiLimitLv == 0 || m_mutiLimitLv > m_battleTypeDic[battleId][type].lv)
                     {
                         m_mutiLimitLv = m_battleTypeDic[battleId][type].lv;
                     }
