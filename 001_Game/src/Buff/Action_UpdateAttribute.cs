@@ -44,7 +44,7 @@ namespace Buff
                 case (int)enAttributeType.MaxMana:
                     {
                         if (m_percentType == 2)
-                            target.UpdateAttribute(m_attributeId, m_fixedVal + target.GetAttribute((int)enAttributeType.Mana) * m_percentVal, 0);
+                            target.UpdateAttribute(m_attributeId, m_fixedVal + target.GetAttribute((int)enAttributeType.MaxMana) * m_percentVal, 0);
                         else
                             target.UpdateAttribute(m_attributeId, m_fixedVal, m_percentVal);
                     }
