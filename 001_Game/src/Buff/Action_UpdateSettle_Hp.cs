@@ -53,12 +53,12 @@ namespace Buff
             Singleton<SkillSettle>.Instance.fBaseHpVampireFactor += m_fBaseHpVampireFactor;
             Singleton<SkillSettle>.Instance.fBaseHpVampireFix += m_fBaseHpVampireFix;
             Singleton<SkillSettle>.Instance.fFinalHpVampireFactor += m_fFinalHpVampireFactor;
-            Singleton<SkillSettle>.Instance.bVampireHp = (m_fBaseHpVampireFactor != 0 || m_fBaseHpVampireFix != 0 || m_fFinalHpVampireFactor != 0);
+            Singleton<SkillSettle>.Instance.bVampireHp |= (m_fBaseHpVampireFactor != 0 || m_fBaseHpVampireFix != 0 || m_fFinalHpVampireFactor != 0);
 
             Singleton<SkillSettle>.Instance.fBaseHpCounterFactor += m_fBaseHpCounterFactor;
             Singleton<SkillSettle>.Instance.fBaseHpCounterFix += m_fBaseHpCounterFix;
             Singleton<SkillSettle>.Instance.fFinalHpCounterFactor += m_fFinalHpCounterFactor;
-            Singleton<SkillSettle>.Instance.bCounterHp = (m_fBaseHpCounterFactor != 0 || m_fBaseHpCounterFix != 0 || m_fFinalHpCounterFactor != 0);
+            Singleton<SkillSettle>.Instance.bCounterHp |= (m_fBaseHpCounterFactor != 0 || m_fBaseHpCounterFix != 0 || m_fFinalHpCounterFactor != 0);
 
 
             // 伤害效果增幅
