@@ -15,7 +15,10 @@ namespace Buff
         public object GetParam(string paramName)
         {
             object ret = -1;
-            paramList.TryGetValue(paramName,out ret);
+            if (!paramList.TryGetValue(paramName, out ret))
+            {
+                ret = -1;
+            }
             return ret;
         }
 
