@@ -103,7 +103,7 @@ namespace Buff
             BuffMgr.Instance.HandleBuffEvent(newBuff.owner, BuffEvent.BuffOn, eventContext);
 
             var curScene = EntityMainRole.Instance.Scene;
-            if (bSync && curScene != null && curScene.ExactSync && EntityMainRole.Instance.IsJudge)
+            if (bSync && curScene != null && curScene.ExactSync && EntityMainRole.Instance.IsJudge && newBuff.caster != null)
             {
                 var proto_C2S_Scene_Player_buff_on = new Proto_C2S_Scene_Player_buff_on();
                 proto_C2S_Scene_Player_buff_on.casterId = newBuff.caster.gid;
@@ -136,7 +136,10 @@ namespace Buff
                 var bv = DataEntry.buffModel.GetConfig(buffId);
                 buffType = bv.bufftype;
             }
-            m_buffIdByType.Remove(buffType);
+            if (GetBuffIdByType(buffType) == buffId)
+            {
+                m_buffIdByType.Remove(buffType);
+            }
 
             if (bSync && SceneController.Instance.CurrentScene.ExactSync && EntityMainRole.Instance.IsJudge)
             {
@@ -169,7 +172,7 @@ namespace Buff
                 return;
             }
 
-            copyBuffIdList.Clear();
+            var copyBuffIdList = new List<int>();
             for (int i = 0; i < buffIdList.Count; i++)
             {
                 copyBuffIdList.Add(buffIdList[i]);
