@@ -125,7 +125,11 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer { public void BakeMesh(Mesh mesh) { } }
 
     public sealed class Mesh : Object { }
-    public sealed class MeshFilter : Component { public Mesh mesh { get; set; } }
+    public sealed class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+        public Mesh sharedMesh { get => mesh; set => mesh = value; }
+    }
 
     public class Material : Object
     {

@@ -84,6 +84,7 @@ namespace Buff
 
             if (smr == null)
             {
+                renderGO.Destroy();
                 return null;
             }
 
@@ -106,8 +107,8 @@ namespace Buff
                 
                 head.transform.position = uHead.transform.position;
                 head.transform.rotation = uHead.transform.rotation;
-                head.transform.localScale = uHead.transform.localScale;
-                head.transform.SetParentExt(renderGO.transform, false);
+                head.transform.localScale = uHead.transform.lossyScale;
+                head.transform.SetParentExt(renderGO.transform, true);
                 head.renderer.sharedMaterial = mat;
                 head.SetActiveExt(true);
             }
@@ -118,8 +119,8 @@ namespace Buff
                 wpR.SetActiveExt(false);
                 wpR.transform.position = uWeaponRight.transform.position;
                 wpR.transform.rotation = uWeaponRight.transform.rotation;
-                wpR.transform.localScale = uWeaponRight.transform.localScale;
-                wpR.transform.SetParentExt(renderGO.transform, false);
+                wpR.transform.localScale = uWeaponRight.transform.lossyScale;
+                wpR.transform.SetParentExt(renderGO.transform, true);
                 wpR.renderer.sharedMaterial = mat;
                 wpR.SetActiveExt(true);
             }
@@ -130,8 +131,8 @@ namespace Buff
                 wpL.SetActiveExt(false);
                 wpL.transform.position = uWeaponLeft.transform.position;
                 wpL.transform.rotation = uWeaponLeft.transform.rotation;
-                wpL.transform.localScale = uWeaponLeft.transform.localScale;
-                wpL.transform.SetParentExt(renderGO.transform, false);
+                wpL.transform.localScale = uWeaponLeft.transform.lossyScale;
+                wpL.transform.SetParentExt(renderGO.transform, true);
                 wpL.renderer.sharedMaterial = mat;
                 wpL.SetActiveExt(true);
                 
@@ -203,6 +204,16 @@ namespace Buff
         private void RealClear()
         {
             BuffEffectMgr.Instance.UpdateComp.onUpdate -= OnUpdate;
+            foreach (GameObject go in m_listSnapShots)
+            {
+                MeshFilter mf = go.GetComponent<MeshFilter>();
+                if (mf != null)
+                    GameObjectExt.Destroy(mf.sharedMesh);
+                go.Destroy();
+            }
+            foreach (Material m in m_listSnapShotMats)
+                GameObjectExt.Destroy(m);
+            onObjUpdate = null;
             m_listSnapShots.Clear();
             m_listSnapShotMats.Clear();
         }
