@@ -155,7 +155,7 @@ public class BuffEffectMgr : Singleton<BuffEffectMgr>
 
     public void RemoveCachedEffect(EntityBase target)
     {
-        m_kBuffDelayCache[target] = null;
+        m_kBuffDelayCache.Remove(target);
     }
 
     public void RemoveBuffEffect(EntityBase target, int buffId)
@@ -211,6 +211,7 @@ public class BuffEffectMgr : Singleton<BuffEffectMgr>
         info.TargetEntity = target;
         Buff.Ghost effect = new Buff.Ghost();
         effect.InitEffect(info);
+        RemoveSpecialEffect(target);
         m_kSpecialEffectMap.Add(target, effect);
     }
 
