@@ -96,6 +96,7 @@ public class BuffStatusEffect
     {
         BuffVo vo = DataEntry.buffModel.GetConfig(buffid);
         m_strBodyURL = URLConst.GetEffect(vo.buffEffectId.ToString());
+        string strBodyURL = m_strBodyURL;
         Object obj;
         m_dicBodyEffectObject.TryGetValue(buffid, out obj);
         if(obj != null)
@@ -106,9 +107,9 @@ public class BuffStatusEffect
         {
             Engine.ResourceManager.DownLoadCallBack callBack =delegate(object kData)
             {
-                Engine.Resource res = Engine.ResourceManager.Instance.GetResource(m_strBodyURL, false);
+                Engine.Resource res = Engine.ResourceManager.Instance.GetResource(strBodyURL, false);
                 obj = res.MainAsset;   //存储加载后的prefab
-                m_dicBodyEffectObject.Add(buffid,obj);
+                m_dicBodyEffectObject[buffid] = obj;
                 SetBodyEffect(obj);
                 res.UnloadAssetBundle();
             };
@@ -188,6 +189,7 @@ public class BuffStatusEffect
         }
         if (!m_dicFootTrans.ContainsKey(effectId))
         {
+            GameObjectExt.Destroy(m_kBodyGO);
             return false;
         }
         if (m_dicFootTrans.ContainsKey(effectId) && hideFoot)
