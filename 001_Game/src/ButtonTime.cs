@@ -16,6 +16,8 @@ public class ButtonTime : MonoBehaviour
 
     private Image m_kImage;
 
+    private Material m_kTempMat;
+
     public int ButtonId { get { return m_ButtonId; } set { m_ButtonId = value; } }
 
     int m_ButtonId;
@@ -76,9 +78,12 @@ public class ButtonTime : MonoBehaviour
     {
         if (m_kImage.material.shader.name == "PSD2UGUI/PSD2UGUI ETC")
         {
-            Material oldMat = m_kImage.material;
-            Material tempMat = new Material(oldMat);
-            m_kImage.material = tempMat;
+            if (m_kTempMat == null)
+            {
+                Material oldMat = m_kImage.material;
+                m_kTempMat = new Material(oldMat);
+                m_kImage.material = m_kTempMat;
+            }
             m_kImage.material.SetFloat("_grayScale", value);
             m_kButton.interactable = flag;
         }
