@@ -58,14 +58,16 @@ public class ButtonWrapper : Button
 	
 	public override void OnPointerDown(PointerEventData eventData)
     {
+        base.OnPointerDown(eventData);
         if (eventData.button != PointerEventData.InputButton.Left)
 			return;
 
         PressDown();
     }
 	
-	public virtual void OnPointerUp(PointerEventData eventData)
+	public override void OnPointerUp(PointerEventData eventData)
     {
+        base.OnPointerUp(eventData);
         if (eventData.button != PointerEventData.InputButton.Left)
 			return;
 
