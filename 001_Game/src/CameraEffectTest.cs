@@ -47,7 +47,7 @@ public class CameraEffectTest : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if( Input.GetKey(KeyCode.J) )
+		if( Input.GetKeyDown(KeyCode.J) )
 		{
 			Engine.GameDispatcher.Dispatch( Engine.CSharpGameEvent.C2C_BATTLE_WEAPON_SWAP_REQUEST );
 		}
