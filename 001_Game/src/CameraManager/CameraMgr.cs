@@ -194,7 +194,7 @@ namespace CameraManager
                     m_MainCam = Camera.main;
                 }
 
-                if (m_updater == null)
+                if (m_updater == null && m_MainCam != null)
                 {
                     m_updater = m_MainCam.gameObject.AddComponent<Updater>();
                 }
