@@ -131,6 +131,7 @@ public class ChatPanel : MonoBehaviour
                 m_NonPrivateMsgView.Clear();
                 m_NonPrivateMsgView.FillNonPrivateMessage(m_NonPrivateMsgView.CurrentChannel);
                 onUpdate += m_NonPrivateMsgView.OnTryRearrange;
+                onUpdate += m_NonPrivateMsgView.DeqMessageData;
             }
             else if (m_enumCurrentChatType == CHAT_TYPE.PRIVATE)
             {
