@@ -121,6 +121,7 @@ namespace Chatting
             if (m_iCurrentChannel == index) return;
 
             Clear();
+            m_cacheMsgData.Clear();
 
             FillNonPrivateMessage(index);
 
