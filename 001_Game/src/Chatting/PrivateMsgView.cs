@@ -285,6 +285,9 @@ namespace Chatting
         {
             m_bHaveMsgInFrame = false;
 
+            m_kMainPanelRef.onUpdate -= OnFillMessage;
+            m_CurFillIter = null;
+
             for (var iter = m_cachePrivateMsg.First; iter != null; iter = iter.Next)
             {
                 iter.Value.Clear();
@@ -434,7 +437,7 @@ namespace Chatting
                 AddMessage(data, PRIVATE_MSG_TYPE.LEFT, MSG_ADD_TYPE.FRONT);
                 m_bNeedRearrange = true;
             }
-            else
+            else if (data.send_roleid == DataEntry.roleModel.RoleId)
             {
                 AddMessage(data, PRIVATE_MSG_TYPE.RIGHT, MSG_ADD_TYPE.FRONT);
             }
