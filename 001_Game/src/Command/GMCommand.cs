@@ -56,18 +56,33 @@ gm 命令格式 gm命令使用空格间隔
 
             if (args[0] == "addplayer")
             {
-                int count = Convert.ToInt32(args[1]);
+                int count;
+                if (args.Length < 2 || !int.TryParse(args[1], out count))
+                {
+                    Debug.LogWarning("usage: addplayer count");
+                    return;
+                }
                 AddPlayer(count);
 
             }
             else if (args[0] == "playstory")
             {
-                int storyID = Convert.ToInt32(args[1]);
+                int storyID;
+                if (args.Length < 2 || !int.TryParse(args[1], out storyID))
+                {
+                    Debug.LogWarning("usage: playstory storyID");
+                    return;
+                }
                 PlayStory(storyID);
 
             }
             else if (args[0] == "trigger")
             {
+                if (args.Length < 3)
+                {
+                    Debug.LogWarning("usage: trigger eventName eventValue");
+                    return;
+                }
                 ScriptTrigger(args[1], args[2]);
             }
             else if (args[0] == "music")
