@@ -102,6 +102,8 @@ namespace CommonUI
 
                 GlobalTimer.Instance.update -= this.OnTryRearrange;
                 GlobalTimer.Instance.update -= DeqMessageData;
+                GlobalTimer.Instance.update -= this.OnFillMessage;
+                m_CurFillIter = null;
 
                 for (var iter = m_cacheNonPrivateMsg.First; iter != null; iter = iter.Next)
                 {
