@@ -239,8 +239,12 @@ namespace  CommonUI
             LinkedListNode<ComboListItem> t_node = this.m_listItem.Last;
             this.m_listItem.RemoveLast();
             GameObject.Destroy(t_node.Value.ItemObj);
+            this.ReselectIfRemoved(t_node.Value);
             t_node.Value = null;
             t_node = null;
+
+            this.UpdateGrid();
+            this.UpdateMask();
         }
 
         public void RemoveFirstItem()
@@ -248,8 +252,12 @@ namespace  CommonUI
             LinkedListNode<ComboListItem> t_node = this.m_listItem.First;
             this.m_listItem.RemoveFirst();
             GameObject.Destroy(t_node.Value.ItemObj);
+            this.ReselectIfRemoved(t_node.Value);
             t_node.Value = null;
             t_node = null;
+
+            this.UpdateGrid();
+            this.UpdateMask();
         }
 
         public void RemoveItem(ComboListItem listItem)
@@ -258,6 +266,7 @@ namespace  CommonUI
 
             this.m_listItem.Remove(listItem);
             listItem.ItemObj.Destroy();
+            this.ReselectIfRemoved(listItem);
 
             node.Value = null;
             node = null;
@@ -278,6 +287,16 @@ namespace  CommonUI
             {
                 this.ShowList();
             }
+        }
+
+        private void ReselectIfRemoved(ComboListItem item)
+        {
+            if (CurrentSelectedItem != item)
+            {
+                return;
+            }
+            CurrentSelectedItem = m_listItem.Count > 0 ? m_listItem.First.Value : null;
+            m_txtCurrentSelectedName.text = CurrentSelectedItem != null ? CurrentSelectedItem.Name : "";
         }
 
         //update Mask Size.
@@ -315,7 +334,9 @@ namespace  CommonUI
         {
             this.m_rectListGrid.localPosition = 
                 new Vector3( m_vec3OriginListLocalPos.x, 
-                             m_vec3OriginListLocalPos.y + m_rectListGrid.rect.height, 
+                             m_ComboType == COMBO_TYPE.TWEEN_DOWN
+                                 ? m_vec3OriginListLocalPos.y + m_rectListGrid.rect.height
+                                 : m_vec3OriginListLocalPos.y - m_rectListGrid.rect.height, 
                              m_vec3OriginListLocalPos.z );
 
             this.m_objItemList.SetActiveExt(true);
