@@ -81,7 +81,7 @@ namespace CommonUI
 			SpriteManager.Instance.SetImage(m_kDiamondTrans.FindChild("Image").GetComponent<Image>(), "Diamond", false);
 			SpriteManager.Instance.SetImage(m_kGoldTrans.FindChild("Image").GetComponent<Image>(), "Gold", false);
 
-			m_btnAddBindDiamond.onClick.AddListener(OnAddDiamond);
+			m_btnAddBindDiamond.onClick.AddListener(OnAddBindDiamond);
 			m_btnAddDiamond.onClick.AddListener(OnAddDiamond);
 			m_btnAddGold.onClick.AddListener(OnAddGold);
 
