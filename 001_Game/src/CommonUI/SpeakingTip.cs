@@ -44,6 +44,7 @@ namespace CommonUI
 		public void ShowTip()
 		{
 			IsCancel = false;
+			m_RootTrans.DOKill();
 			m_RootTrans.localScale = Vector3.zero;
             UtilsExtends.SetActiveExt(m_Root, true);
             UtilsExtends.SetActiveExt(m_SpeakingTip, true);
