@@ -80,7 +80,7 @@ public class CopyAwardModel: BaseModel
                     copyAwardVo.ItemId = itemId;
                     copyAwardVo.quality = item.quality;
                     copyAwardVo.Icon = item != null ? item.icon : 0;
-                    int itemCount = 0;
+                    int itemCount = 1;
                     if (maxStack > 1.0f)
                     {
                         itemCount = (int)maxStack;
@@ -134,6 +134,7 @@ public class CopyAwardModel: BaseModel
         ItemAwards.Clear();
         MoneyAwards.Clear();
         Contents.Clear();
+        Keys.Clear();
         SceneId = 1010;
         Level = 1;
 
