@@ -15,6 +15,7 @@ public class CopyStoryManager : ITick
     private bool isActive = false;
     private bool isStartCaluDis = false;
     private float m_DisTime = 0f;
+    private bool isHiding = false;
     public void Init(GameObject pGameObj)
     {
         m_StoryGameObj = pGameObj.transform.FindChild("UIQuickTipsLayer/CopyStoryTemplate").gameObject;
@@ -33,8 +34,9 @@ public class CopyStoryManager : ITick
         if (isActive)
         {
             m_CurTotal = m_CurTotal + dt;
-            if (m_CurTotal >= m_DisTime)
+            if (m_CurTotal >= m_DisTime && !isHiding)
             {
+                isHiding = true;
                 Tweener quickTipsTweener = m_Trans.DOScale(Vector3.zero, 0.15f);
                 quickTipsTweener.SetUpdate(true);
                 quickTipsTweener.SetEase(Ease.Linear);
@@ -94,6 +96,7 @@ public class CopyStoryManager : ITick
         isPreActive = false;
         isActive = false;
         isStartCaluDis = false;
+        isHiding = false;
         TickManager.Instance.RemoveTick(this);
         if (m_StoryGameObj != null)
         {
