@@ -35,7 +35,7 @@ public class CopyTimeManager : Singleton<CopyTimeManager>,ITick
     public void OnTick(float dt)
     {
         m_Record += dt;
-        if (m_Record >= m_Delay)
+        if (!isDownTime && m_Record >= m_Delay)
         {
             m_Record = 0f;
             isDownTime = true;
