@@ -3,7 +3,7 @@
  * shape around a position and reports each one through the ON_HIT callback. Active stores the
  * skill context and runs Update at once. Each Update advances a timer, re-anchors the area to the
  * caster or fire point when the event allows it, and runs a hit test whenever the event's interval
- * passes. After the event's times count of tests, a final callback with a null target and a true
+ * passes. After the skill level's count of tests, a final callback with a null target and a true
  * flag signals the end, and the object returns itself to the SkillObjCtrl<AOE> singleton pool.
  */
 using System.Collections.Generic;
@@ -30,7 +30,7 @@ namespace Engine
         //需要累加的数据
         float _total;
         /// <summary>
-        /// _count is the number of tests run so far, compared against _aoeEvt.times; _time
+        /// _count is the number of tests run so far, compared against _total; _time
         /// accumulates seconds since the last test.
         /// </summary>
         float _count;
@@ -95,7 +95,7 @@ namespace Engine
             // The end check runs before the timing step. With times 3 there are three tests on
             // successive intervals, then one more Update that sends the final null-target callback
             // with true and deactivates.
-            if (_count >= _aoeEvt.times)
+            if (_count >= _total)
             {
                 _fnOnHit.Invoke(null, _pos, _pos, _dir, 0, true);
                 Deactive();
