@@ -70,6 +70,10 @@ namespace Engine
                     _Offset = -_Offset;
                 }
                 _colorA += _Offset;
+                if (_Image != null)
+                {
+                    _Image.color = new UnityEngine.Color(_Image.color.r, _Image.color.g, _Image.color.b, _colorA);
+                }
             }
         }
 
