@@ -201,11 +201,12 @@ namespace Engine
         {
             if (_effectVo.effectId > 0)
             {
+                AppearEffectVo effectVo = _effectVo;
                 IzCommonEffect.ON_LOAD_RES_FINISH callBack = (kEffect, bSucceed, kArg) =>
                 {
                     if (bSucceed)
                     {
-                        string[] res = _effectVo.offsetCoord.Split(new char[] { ',' });
+                        string[] res = effectVo.offsetCoord.Split(new char[] { ',' });
                         Vector3 offset;
                         if (res.Length == 3)
                         {
@@ -213,7 +214,7 @@ namespace Engine
                             offset += _caster.position;
                             kEffect.m_kGO.transform.position = offset; 
                         }
-                        kEffect.SetNotCacheEffectEndTime(_effectVo.effectTime);
+                        kEffect.SetNotCacheEffectEndTime(effectVo.effectTime);
                         kEffect.Play(null,0);
                     }
                 
