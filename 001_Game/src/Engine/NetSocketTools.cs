@@ -41,6 +41,20 @@ namespace  Engine
             }
         }
 
+        void OnDestroy()
+        {
+            if (material)
+            {
+                Shader shader = material.shader;
+                Destroy(material);
+                if (shader)
+                {
+                    Destroy(shader);
+                }
+                material = null;
+            }
+        }
+
         float peakValue = 1;
 
 
