@@ -66,11 +66,23 @@ namespace Engine
 
         protected override void SearchUsedSoundByType(ref List<string> list)
         {
-            // Only soundId11 is reported, and unlike the effect searches there is no Contains
+            // Every non-empty sound name is reported, and unlike the effect searches there is no Contains
             // check, so the same name can be added more than once.
             if (!soundId11.Equals(string.Empty))
             {
                 list.Add(soundId11);
+            }
+            if (!soundId12.Equals(string.Empty))
+            {
+                list.Add(soundId12);
+            }
+            if (!soundName21.Equals(string.Empty))
+            {
+                list.Add(soundName21);
+            }
+            if (!soundName22.Equals(string.Empty))
+            {
+                list.Add(soundName22);
             }
         }
     }
