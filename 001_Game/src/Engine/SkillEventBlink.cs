@@ -1,7 +1,7 @@
 /*
  * Describes a caster movement event: how the caster moves, which direction it takes, how far and
  * for how long, an arc height, a collision flag, and effects for objects met on the way and at the
- * end. The fields are stored as a binary record, and the effect search gathers the hit effect ids.
+ * end. The fields are stored as a binary record, and the effect search gathers the hit and end effect ids.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -39,8 +39,11 @@ namespace Engine
 
         protected override void SearchUsedEffectByType(ref List<int> list)
         {
-            // Only the two hit effect ids are reported; effectEnd is stored with the record but is
-            // not added to the list this search builds.
+            // The two hit effect ids and the end effect id are reported.
+            if (effectEnd > 0 && !list.Contains(effectEnd))
+            {
+                list.Add(effectEnd);
+            }
             if (effectHitFlesh > 0 && !list.Contains(effectHitFlesh))
             {
                 list.Add(effectHitFlesh);
