@@ -50,7 +50,7 @@ namespace Engine
         private static SoundManager instance;
         private AudioSource m_playAudioSource;
 
-        private bool m_isPlaySound = false;
+        private bool m_isPlaySound = true;
         private bool isPlaySound {
             get { return m_isPlaySound; }
             set { m_isPlaySound = value; }
@@ -212,6 +212,7 @@ namespace Engine
             _soundPitch = picth;
             if (!isPlaySound)  //不开启声音
             {
+                return;
             }
             string soundURL = URLConst.GetSound(soundName);
 
@@ -298,7 +299,14 @@ namespace Engine
 
 
 
-            GetSoundRes(soundURL, OnSoundDownLoaded, firstPlay);
+            GetSoundRes(soundURL, (data) =>
+            {
+                CurObj = kGO;
+                isLoop = loop;
+                _soundPitch = picth;
+                _soundRateVolume = volume;
+                OnSoundDownLoaded(data);
+            }, firstPlay);
         }
 
         private void GetSoundRes(string soundURL, ResourceManager.DownLoadCallBack kCallBack, object data)
@@ -343,6 +351,7 @@ namespace Engine
                 return;
             }
 
+            soundSource = null;
             for (int i = 0; i < kList.Count; i++)
             {
                 AudioSource m_audioSource = kList[i];
