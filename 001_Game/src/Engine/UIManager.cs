@@ -1,5 +1,5 @@
 /*
- * Loads an interface resource by url and hands it to a stored callback, either at once when the
+ * Loads an interface resource by url and hands it to the callback, either at once when the
  * resource manager already has it or after a bundle download finishes. Only one download runs at a
  * time. A non-empty label also registers for ticks and shows the loading indicator, and completion
  * closes it.
@@ -27,8 +27,10 @@ namespace Engine
         {
             if (ResourceManager.Instance.IsDone(url))
             {
-                this.callBack = callBack;
-                DownLoadComplete(ResourceManager.Instance.GetResource(url));
+                if (callBack != null)
+                {
+                    callBack(ResourceManager.Instance.GetResource(url));
+                }
                 return;
             }
             if (!_isLoading)
