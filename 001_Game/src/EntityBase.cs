@@ -719,7 +719,7 @@ public class EntityBase : EventDispatcher
 		int actionID_hitdown = 25;
 		ActionBegin_Const(actionID_hitdown,true);
 		
-	    transform.forward.Set(-impluseX,0,-impluseZ);
+	    transform.forward = new Vector3(-impluseX,0,-impluseZ);
 		
 	}
 
@@ -1016,7 +1016,7 @@ public class EntityBase : EventDispatcher
     int timeOutId;
 	public virtual void AniDie(EntityBase killer = null, bool isDoDieAction = true)
 	{
-        if (Scene!=null && (!Scene.ExactSync || EntityMainRole.Instance.IsJudge))
+        if (!m_isDeadDelay && Scene!=null && (!Scene.ExactSync || EntityMainRole.Instance.IsJudge))
         {
             ProtoRequest.ReqObjDie(this.m_gid, this.m_index, position, killer == null ? 0 : killer.gid); 
         }
@@ -1063,7 +1063,7 @@ public class EntityBase : EventDispatcher
 		}
 	}
 	
-	bool m_isDeadDelay = false;
+	protected bool m_isDeadDelay = false;
 	EntityBase m_delayKiller = null;
 	public void ObjDeadClear_TT()
 	{
@@ -2202,7 +2202,7 @@ public class EntityBase : EventDispatcher
 	{
         float result = m_AttrFinal[(int)Engine.FIGHT_STAT.FIGHT_HP] / m_AttrFinal[(int)Engine.FIGHT_STAT.FIGHT_HP_MAX];
 
-        return (result <= 1 && result > 0) ? result : 1;
+        return (result <= 1 && result >= 0) ? result : 1;
 	}
 	
     public int GetAttributeAsInt(int attrId)
@@ -2945,7 +2945,9 @@ public class EntityBase : EventDispatcher
 						    GetAttribute( (int)FIGHT_STAT.FIGHT_ARMOR ) >= 1 )  //护盾恢复
 						{
 							float added = (GetAttribute( (int)FIGHT_STAT.FIGHT_ARMOR_MAX )* CONST_ARMOR_RECOVER_PERCENTVAL );
-							UpdateAttribute( (int)FIGHT_STAT.FIGHT_ARMOR, added, 0, 0, null );
+							added = Mathf.Min( added, GetAttribute( (int)FIGHT_STAT.FIGHT_ARMOR_MAX ) - GetAttribute( (int)FIGHT_STAT.FIGHT_ARMOR ) );
+							if( added > 0 )
+								UpdateAttribute( (int)FIGHT_STAT.FIGHT_ARMOR, added, 0, 0, null );
 						}
 					}
 				}

@@ -487,9 +487,10 @@ public class EntityPlayer : EntityMoveable
 
     public override void AniDie(EntityBase killer = null, bool isDoDieAction = true)
     {
+        bool isDeadDelay = m_isDeadDelay;
         base.AniDie(killer, isDoDieAction);
         //向服务器发包，告诉主角死亡
-        if (Scene != null && (!Scene.ExactSync || EntityMainRole.Instance.IsJudge))
+        if (!isDeadDelay && Scene != null && (!Scene.ExactSync || EntityMainRole.Instance.IsJudge))
         {
             Proto_C2S_Robbase_Player_dead pkg = new Proto_C2S_Robbase_Player_dead();
             pkg.deadRoleId = gid;
