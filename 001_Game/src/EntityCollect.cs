@@ -53,6 +53,7 @@ public class EntityCollect : EntityBase
             else if (m_IsDialogShow)
             {
                 NpcManager.Instance.SetActive(false);
+                m_IsDialogShow = false;
             }
         }
     }
