@@ -65,8 +65,7 @@ public class EntityMainRoleMgr : Singleton<EntityMainRoleMgr>
         kGround.ResetAll();
         kGround.layer = LayerMask.NameToLayer("GroundLayer");
 
-        BoxCollider collider = kGround.AddComponent<BoxCollider>();
-        collider.size = kGround.transform.localScale = new UnityEngine.Vector3(100.0f, 1.0f, 100.0f);
+        kGround.transform.localScale = new UnityEngine.Vector3(100.0f, 1.0f, 100.0f);
         return kGround;
     }
 
