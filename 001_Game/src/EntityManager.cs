@@ -228,6 +228,9 @@ public class EntityManager : Engine.ITick
             m_dicEntityUpdate.Remove(kEntity.gid);
         }
 
+        if (m_addEntityMap.GetValue(kEntity.gid) == kEntity)
+            m_addEntityMap.Remove(kEntity.gid);
+
         List<EntityBase> cache = m_dicEntityCache[kEntity.entityType];    //放到缓存池
         cache.Add(kEntity);
     }
@@ -314,6 +317,13 @@ public class EntityManager : Engine.ITick
             enumr.Current.Value.Release(false);
         }
         m_dicEntityUpdate.Clear();
+
+        var addEnumr = m_addEntityMap.GetEnumerator();
+        while (addEnumr.MoveNext())
+        {
+            addEnumr.Current.Value.Release(false);
+        }
+        m_addEntityMap.Clear();
 
         //再回收一遍缓存的Idle动作
         IzModelCache.ms_kSig.ClearAllCache();
@@ -702,7 +712,7 @@ public class EntityManager : Engine.ITick
         int camp = myself.camp;                   //自己阵营
         Vector3 center = myself.transform.position;       //自己位置
         Vector3 vec3Dir = myself.transform.forward; //目标方向
-        float fRange = angle / 2;
+        float fRange = angle / 2f;
         var enumr = m_dicEntityUpdate.GetEnumerator();
         while (enumr.MoveNext())
         {
