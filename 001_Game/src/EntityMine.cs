@@ -59,7 +59,7 @@ public class EntityMine : EntityBase
             m_TotalTime += dt;
             if (m_TotalTime >= INTERVAL)
             {
-                DoMine(dt);
+                DoMine(m_TotalTime);
                 if (m_isFind) INTERVAL = 0.03f;
                 m_TotalTime = 0;
             }
