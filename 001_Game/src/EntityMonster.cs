@@ -159,6 +159,7 @@ public class EntityMonster : EntityMoveable
         }
 
         m_fEffectLastTime = 0;
+        SingletonMonoBehaviour<GlobalTimer>.Instance.update -= OnShowHitEffect;
         SingletonMonoBehaviour<GlobalTimer>.Instance.update += OnShowHitEffect;
     }
 
@@ -307,7 +308,8 @@ public class EntityMonster : EntityMoveable
         }
         else
         {
-            KeyValuePair<int, int> valuePair = aiMemory.availableSkillDic.GetEnumerator().Current;
+            var skillEnumerator = aiMemory.availableSkillDic.GetEnumerator();
+            KeyValuePair<int, int> valuePair = skillEnumerator.MoveNext() ? skillEnumerator.Current : default(KeyValuePair<int, int>);
             skillId = valuePair.Key;
             skillLv = valuePair.Value;
             if (skillId > 0)
