@@ -59,6 +59,7 @@ public class EntityPickableBuff : EntityBase
 
             if(m_fAliveTime > 0 && Time.time - m_fActiveTime > m_fAliveTime && !m_bIsDead)
             {
+                m_bIsDead = true;
                 AniDie();
             }
         }
