@@ -323,12 +323,19 @@ public class EntityPlayer : EntityMoveable
             IzModelCache.ms_kSig.ReclaimModel(m_strWeaponUrl, m_kWeaponTrans.gameObject);
         }
 
+        if (m_kWeaponCopyTrans != null)
+        {
+            GameObjectExt.Destroy(m_kWeaponCopyTrans.gameObject);
+            m_kWeaponCopyTrans = null;
+        }
+
         string strURL = (URLConst.GetModel(prefabId.ToString()));
         IzModelCache.ON_MODEL_LOADED pDelReceiver = delegate(GameObject kGO, object kArg)
         {
             if (kGO == null)
             {
                 Debug.LogError("KGO:" + strURL);
+                return;
             }
 
             kGO.ResetLocalPosition();
