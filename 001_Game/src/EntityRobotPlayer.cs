@@ -121,8 +121,10 @@ public class EntityRobotPlayer : EntityPlayer
             {
                 iSkillId = skillList[i];
                 //3V3换武器时AI技能使用最低等级
-                iSkillLevel = 1;
-                m_skillInfoDic.TryGetValue(iSkillId, out iSkillLevel);
+                if (!m_skillInfoDic.TryGetValue(iSkillId, out iSkillLevel))
+                {
+                    iSkillLevel = 1;
+                }
                 memory.AddAvailibleSkill(iSkillId, iSkillLevel);
             }
         }
