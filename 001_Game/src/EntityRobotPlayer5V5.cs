@@ -83,8 +83,8 @@ public class EntityRobotPlayer5V5 : EntityPlayer
             {
                 iSkillId = skillList[i];
                 //3V3换武器时AI技能使用最低等级
-                iSkillLevel = 1;
-                m_skillInfoDic.TryGetValue(iSkillId, out iSkillLevel);
+                int iStoredLevel;
+                iSkillLevel = m_skillInfoDic.TryGetValue(iSkillId, out iStoredLevel) ? iStoredLevel : 1;
                 memory.AddAvailibleSkill(iSkillId, iSkillLevel);
             }
         }
