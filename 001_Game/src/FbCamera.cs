@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using DG.Tweening;
 
 public class FbCamera : MonoBehaviour
@@ -125,10 +126,10 @@ public class FbCamera : MonoBehaviour
     public void ChangeCameraData(string CameraConf)
     {
         string[] value = CameraConf.Split('|');
-        Magnitude = float.Parse(value[0]);
-        VerticalAngle = float.Parse(value[1]);
-        HorizontalAngle = float.Parse(value[2]);
-        m_vec3HeadUp = new Vector3(float.Parse(value[3]), float.Parse(value[4]), float.Parse(value[5]));
+        Magnitude = float.Parse(value[0], CultureInfo.InvariantCulture);
+        VerticalAngle = float.Parse(value[1], CultureInfo.InvariantCulture);
+        HorizontalAngle = float.Parse(value[2], CultureInfo.InvariantCulture);
+        m_vec3HeadUp = new Vector3(float.Parse(value[3], CultureInfo.InvariantCulture), float.Parse(value[4], CultureInfo.InvariantCulture), float.Parse(value[5], CultureInfo.InvariantCulture));
 
         m_fDefaultMagnitude = Magnitude;
         m_fDefaultVerticalAngle = VerticalAngle;
@@ -144,7 +145,7 @@ public class FbCamera : MonoBehaviour
         m_kCamera = this.gameObject.GetComponent<Camera>();
         m_kCameraTrans = this.gameObject.GetComponent<Transform>();
         Engine.GameTools.ResetGameObject(m_kCameraTrans);
-        m_FieldOfView = value.Length > 6 ? float.Parse(value[6]) : 50;
+        m_FieldOfView = value.Length > 6 ? float.Parse(value[6], CultureInfo.InvariantCulture) : 50;
         m_kCamera.fieldOfView = m_FieldOfView;
         m_fDefaultFOV = m_kCamera.fieldOfView;
         m_kCamera.backgroundColor = BACKGROUND_COLOR;
