@@ -78,7 +78,10 @@ public class FrameAnimationPublic : MonoBehaviourExt
 					isPlay = false;
 				}
             }
-            curFrame++;
+            else
+            {
+                curFrame++;
+            }
         }
 	}
 
