@@ -137,6 +137,7 @@ public class FriendModel : BaseModel
                         if(m_friendList[j].roleId == m_iGotVigourList[i])
                         {
                             m_bRedTipsFrd = true;
+                            SetReminder();
                             return;
                         }
                     }
@@ -153,7 +154,7 @@ public class FriendModel : BaseModel
         {
             if (roleId == m_applyFriendList[i].roleId)
             {
-                m_applyFriendList.Remove(m_applyFriendList[i]);
+                m_applyFriendList.RemoveAt(i--);
             }
         }
         if (m_applyFriendList.Count == 0)
@@ -209,6 +210,7 @@ public class FriendModel : BaseModel
             {
                 m_bRedTipsMail = true;
                 GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_FRIENDPANEL_REDTIPS, null, null, null);
+                SetReminder();
                 return;
             }
         }
