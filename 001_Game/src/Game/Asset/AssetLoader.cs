@@ -63,7 +63,7 @@ namespace Game.Asset
 			{
 				if( _assetPhysicalPathQueue.Count > 0 )
 				{
-					string physicalPath = _assetPhysicalPathQueue.Dequeue();
+					string physicalPath = _assetPhysicalPathQueue.Peek();
 					string url = ObjectPool.ASSET_ROOT_PATH + physicalPath;
 					if( Application.platform != RuntimePlatform.Android )
 					{
@@ -71,7 +71,16 @@ namespace Game.Asset
 					}
 					WWW www = new WWW( url );
 					yield return www;
-					ParseLoadedWww( physicalPath, www );
+					_assetPhysicalPathQueue.Dequeue();
+					if( www.assetBundle == null )
+					{
+						UnityEngine.Debug.LogError( "Asset load failed: " + url );
+						www.Dispose();
+					}
+					else
+					{
+						ParseLoadedWww( physicalPath, www );
+					}
 				}
 				else
 				{
