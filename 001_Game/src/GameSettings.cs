@@ -235,7 +235,7 @@ public class GameSettings
 				return;
 			}
 			// Debug turns on only when the entry's debug column is exactly the text true.
-			Engine.PluginTool.Instance.OpenDebug((long)(iindex) <= Game.Global.serverConfig.Count && Game.Global.serverConfig[iindex].debug == "true");
+			Engine.PluginTool.Instance.OpenDebug(Game.Global.serverConfig[iindex].debug == "true");
 		}
 	}
 }

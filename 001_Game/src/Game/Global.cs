@@ -89,14 +89,14 @@ namespace Game
 
         public uint GetServerIndexById(int serverId)
         {
-            // Probes only the keys 0 to Count-1 and returns the index field of the first entry
+            // Checks every entry in the table and returns the index field of the first entry
             // whose id equals serverId. When nothing matches, the result is 0, the same as a match
             // whose index is 0.
-            for(uint i = 0; i < serverConfig.Count; ++i)
+            foreach(ServerConfig config in serverConfig.Values)
             {
-                if(serverConfig.ContainsKey(i) && (long)(serverConfig[i].id) == serverId)
+                if((long)(config.id) == serverId)
                 {
-                    return serverConfig[i].index;
+                    return config.index;
                 }
             }
             return 0;
