@@ -11,6 +11,10 @@ namespace UnityEngine
         public float width { get => w; set => w = value; }
         public float height { get => h; set => h = value; }
         public Vector2 size => new Vector2(w, h);
+        public float xMin => x;
+        public float yMin => y;
+        public float xMax => x + w;
+        public float yMax => y + h;
         public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{w:F2}, height:{h:F2})";
     }
 

@@ -37,7 +37,8 @@ namespace Game.UI
             var temp = UIVertex.simpleVert;
             temp.color = this.color;
 
-            Vector4 outer = Vector4.zero;
+            Rect r = this.rectTransform.rect;
+            Vector4 outer = new Vector4(r.xMin, r.yMin, r.xMax, r.yMax);
             Vector4 uvOuter = (this.overrideSprite != null) ? UnityEngine.Sprites.DataUtility.GetOuterUV(this.overrideSprite) : Vector4.zero;
 
             var xv = GetXV(outer);
