@@ -77,6 +77,10 @@ namespace Game.UI.TexbelleRo
 
         protected override Vector2 GetFragmentSize()
         {
+            if(Sprite == null)
+            {
+                return Vector2.zero;
+            }
             return new Vector2(Sprite.textureRect.width, Sprite.textureRect.height);
         }
 
