@@ -85,8 +85,9 @@ namespace Game.UI.TexbelleRo
             // one match in the middle yields text, graphic, text.
             while(GraphicPattern.IsMatch(Content, startIndex))
             {
-                var match = GraphicPattern.Match(Content, startIndex).Value;
-                var matchStartIndex = Content.IndexOf(match, startIndex);
+                var graphicMatch = GraphicPattern.Match(Content, startIndex);
+                var match = graphicMatch.Value;
+                var matchStartIndex = graphicMatch.Index;
                 var normalTextElementContent = Content.Substring(startIndex, matchStartIndex - startIndex);
                 if (normalTextElementContent.Length > 0)
                 {
