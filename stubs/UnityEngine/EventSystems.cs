@@ -27,6 +27,7 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
         public Camera pressEventCamera => null;
+        public List<GameObject> hovered = new List<GameObject>();
     }
 
     public interface IEventSystemHandler { }
@@ -85,7 +86,7 @@ namespace UnityEngine.EventSystems
             if (!Alive(go) || !go.activeInHierarchy) return false;
             Vector2 pos = Input.mousePosition;
             if (!PassesFilters(go, pos)) return false;
-            var data = new PointerEventData(current) { button = PointerEventData.InputButton.Left, position = pos, pressPosition = pos };
+            var data = Over(go, new PointerEventData(current) { button = PointerEventData.InputButton.Left, position = pos, pressPosition = pos });
             var target = HandlerOf<IPointerClickHandler>(go) ?? HandlerOf<Selectable>(go) ?? go;
             var selectables = target.GetComponents<Selectable>();
             foreach (var s in selectables) s.OnPointerEnter(data);
@@ -104,7 +105,14 @@ namespace UnityEngine.EventSystems
 
         // Stand-in only: a left button pressed on go and held (Press), then let go (Release), at the current mouse position.
         public static void Press(GameObject go) => Send<IPointerDownHandler>(go, h => h.OnPointerDown(LeftButton()));
-        public static void Release(GameObject go) => Send<IPointerUpHandler>(go, h => h.OnPointerUp(LeftButton()));
+        public static void Release(GameObject go) => Send<IPointerUpHandler>(go, h => h.OnPointerUp(Over(go, LeftButton())));
+
+        // The pointer is over go and each of its parents.
+        static PointerEventData Over(GameObject go, PointerEventData data)
+        {
+            for (var t = go.transform; t != null; t = t.parent) data.hovered.Add(t.gameObject);
+            return data;
+        }
 
         static PointerEventData LeftButton() =>
             new PointerEventData(current) { button = PointerEventData.InputButton.Left, position = Input.mousePosition, pressPosition = Input.mousePosition };

@@ -53,7 +53,7 @@ namespace Game.UI.UIComponent
 		{
 			base.OnPointerUp(evtData);
 				
-			SetState(KButtonState.OVER);
+			SetState(evtData.hovered.Contains(gameObject) ? KButtonState.OVER : KButtonState.NORMAL);
 				
 			onPointerUp.Invoke(this, evtData);
 		}

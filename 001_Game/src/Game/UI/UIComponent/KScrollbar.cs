@@ -80,7 +80,7 @@ namespace Game.UI.UIComponent
 		
 		public override void OnPointerUp(PointerEventData evtData)
 		{
-			SetState(KButtonState.OVER);
+			SetState(evtData.hovered.Contains(gameObject) ? KButtonState.OVER : KButtonState.NORMAL);
 			
 			base.OnPointerUp(evtData);
 		}

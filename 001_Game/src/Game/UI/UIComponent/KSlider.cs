@@ -64,8 +64,8 @@ namespace Game.UI.UIComponent
 		}
 		public override void OnPointerUp(PointerEventData evtData)
 		{
-			// After release the pointer is taken to still be over the control.
-			SetState("over");
+			// After release the state follows whether the pointer is still over the control.
+			SetState(evtData.hovered.Contains(gameObject) ? "over" : "normal");
 			base.OnPointerUp(evtData);
 		}
 

@@ -66,7 +66,7 @@ namespace Game.UI.UIComponent
 		}
         public override void OnPointerUp(PointerEventData evtData)
 		{
-			SetState("over");
+			SetState(evtData.hovered.Contains(gameObject) ? "over" : "normal");
 		}
 		
         public override void OnPointerEnter(PointerEventData evtData)
