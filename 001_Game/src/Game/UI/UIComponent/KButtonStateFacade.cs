@@ -20,6 +20,12 @@ namespace Game.UI.UIComponent
 			Initialize();
 		}
 
+		protected override void OnEnable()
+		{
+			base.OnEnable();
+			UpdateChildrenState();
+		}
+
 		private void Initialize()
 		{
 			UpdateChildrenState();
