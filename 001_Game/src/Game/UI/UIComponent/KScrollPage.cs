@@ -98,7 +98,7 @@ namespace Game.UI.UIComponent
 		public void SetCurrentPage(int page)
 		{
 			// Clamp to 0..TotalPage-1.
-			page = Mathf.Clamp(page, 0, this._totalPage-1);
+			page = Mathf.Clamp(page, 0, Mathf.Max(this._totalPage-1, 0));
 			
 			if (page == this._currentPage) return;
 
@@ -117,6 +117,8 @@ namespace Game.UI.UIComponent
 			
 			if (!IsActive()) 
 				return;
+
+			this._isMoving = false;
 
 			Vector2 vec2Pos = Vector2.zero;
 
@@ -163,13 +165,14 @@ namespace Game.UI.UIComponent
 		{
 			this._isMoving = true;
 			
-			// The target is exactly one page from the drag's start, chosen only by direction: a
-			// leftward drag of any length goes to the next page, anything else (including zero
+			// The target is exactly one page from the page nearest the drag's start, chosen only by
+			// direction: a leftward drag of any length goes to the next page, anything else (including zero
 			// length) to the previous one.
-			this._contentEndX = this._contentStartX + (_pointerEndX < _pointerStartX ? -GetViewWidth() : GetViewWidth());
+			float startPageX = (float)Math.Round(this._contentStartX / GetViewWidth()) * GetViewWidth();
+			this._contentEndX = startPageX + (_pointerEndX < _pointerStartX ? -GetViewWidth() : GetViewWidth());
 			// Keep the target between the last page and the first: with 3 pages of width 300 it
 			// stays within -600..0.
-			this._contentEndX = Mathf.Clamp(_contentEndX, -(this._totalPage-1)*GetViewWidth(), 0);
+			this._contentEndX = Mathf.Clamp(_contentEndX, -Mathf.Max(this._totalPage-1, 0)*GetViewWidth(), 0);
 		}
 
 		private void Move()
