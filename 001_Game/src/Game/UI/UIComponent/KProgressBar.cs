@@ -25,7 +25,7 @@ namespace Game.UI.UIComponent
 		{
 			get
 			{
-				return (int)(_value * 100);
+				return (int)((decimal)_value * 100);
 			}
 			set
 			{

@@ -17,11 +17,11 @@ namespace Game.UI.UIComponent
             get
             {
                 // Truncates, so 0.999 reads as 99.
-                return (int)(_value*100);
+                return (int)((decimal)_value*100);
             }
             set
             {
-                Value = value*0.01f;
+                Value = value/100f;
             }
         }
 

@@ -24,8 +24,8 @@ namespace Game.UI.UIComponent
 
         public int Percent
         {
-            get { return (int)(_value*100); }
-            set { Value = value*0.01f; }
+            get { return (int)((decimal)_value*100); }
+            set { Value = value/100f; }
         }
 
         public float Value
