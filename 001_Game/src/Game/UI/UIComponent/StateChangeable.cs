@@ -89,6 +89,7 @@ namespace Game.UI.UIComponent
 			{
 				HideAllStateGameObject();
 				ShowStateGameObject(state);
+				_currentState = state;
 				UndateCurrentStateGameObject();
 
 				return true;
