@@ -368,6 +368,8 @@ public class GameApp : MonoBehaviour
 		PluginIOSTool.Instance.Log (errorString);
 		if (type == LogType.Error || type == LogType.Exception)
 		{
+			lock (m_listLogger)
+			{
 			if (m_listLogger.ContainsKey(errorString) == false)
 			{
 
@@ -378,6 +380,7 @@ public class GameApp : MonoBehaviour
 
 				m_listLogger[errorString] =1;//为防止数据过多存储出错，只存储到数组里
 				Logger.WriteErrorLog(errorString);
+			}
 			}
 			
 		}
