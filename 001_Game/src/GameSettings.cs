@@ -57,8 +57,9 @@ public class GameSettings
 	public static void InitSettings()
 	{
 		is512Memory = SystemInfo.systemMemorySize <= 512;
-		// Each stored flag defaults to 1 when its key is absent, so a first run starts with music,
-		// sound and stay-awake on.
+		// Music, sound and stay-awake default to 1 when their key is absent, so a first run starts
+		// with them on; vibration feedback defaults to off.
+		beatBack = PlayerPrefs.GetInt("setting_beatBack", 0) == 1;
 		music_enable = PlayerPrefs.GetInt("setting_bgm", 1) == 1;
 		sound_enable = PlayerPrefs.GetInt("setting_sound", 1) == 1;
 		never_sleep = PlayerPrefs.GetInt("setting_avoidlock", 1) == 1;
@@ -98,10 +99,10 @@ public class GameSettings
 		datastr = "CPU count: " + SystemInfo.processorCount;
 		Logger.Log(datastr, fontcolor);
 
-		float freq = 0.0f;
+		float freq = SystemInfo.processorFrequency;
 		if (freq > 0.0f)
 		{
-			freq = freq / 1000000.0f;
+			freq = freq / 1000.0f;
 		}
 		datastr = "CPU frequency: " + freq.ToString("f2") + " GHz";
 		Logger.Log(datastr, fontcolor);

@@ -243,6 +243,7 @@ namespace UnityEngine
         public static int graphicsPixelFillrate => 1000;
         public static int graphicsShaderLevel => 30;
         public static int processorCount => Environment.ProcessorCount;
+        public static int processorFrequency => 0; // not known here, as the engine reports it when it can't tell
         public static string processorType => System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString();
         public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
     }
