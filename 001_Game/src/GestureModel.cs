@@ -59,6 +59,8 @@ public class GestureModel : BaseModel
     private void ParseIconPos(string srcStr, out Vector2 iconPosVec)
     {
         //-530,140
+        iconPosVec = Vector2.zero;
+        if (srcStr == null) return;
         string[] newStrAry = srcStr.Split(',');
         int x = int.Parse(newStrAry[0]);
         int y = int.Parse(newStrAry[1]);
