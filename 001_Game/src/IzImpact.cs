@@ -51,6 +51,9 @@ public class IzImpact
         // 用來記錄物體是不是已經開始減速
         // only for speed stop
         m_bDecelerate = false;
+
+        m_fnStop = null;
+        m_kStopArg = null;
     }
 
     /// <summary>
@@ -156,6 +159,7 @@ public class IzImpact
         m_Orgconstraints = m_kRig.constraints;
         m_kRig.constraints = eRigCons;
 
+        m_eOrgCollisionDetectionMode = m_kRig.collisionDetectionMode;
         m_kRig.collisionDetectionMode = CollisionDetectionMode.Discrete;
 
         // stop ani
@@ -226,6 +230,7 @@ public class IzImpact
 
             m_kRig.isKinematic = m_bOrgisKinematic;
             m_kRig.constraints = m_Orgconstraints;
+            m_kRig.collisionDetectionMode = m_eOrgCollisionDetectionMode;
         }
         else
         {
@@ -368,6 +373,7 @@ public class IzImpact
     private bool m_bOrguseGravity;
     private bool m_bOrgisKinematic;
     private RigidbodyConstraints m_Orgconstraints;
+    private CollisionDetectionMode m_eOrgCollisionDetectionMode;
     private bool m_bStopAni;
     private bool m_bOrgAnmtEnable;
 
