@@ -57,6 +57,9 @@ public class IzImpactManager
     /// <param name="kImpt">K impt.</param>
     public void Active(IzImpact kImpt)
     {
+        if (kImpt == m_kActiveRoot || kImpt.m_kPre != null)
+            return;
+
         kImpt.m_kNext = m_kActiveRoot;
         kImpt.m_kPre = null;
 
