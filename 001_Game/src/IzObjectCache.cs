@@ -12,6 +12,7 @@ public sealed class IzObjectCache<K, V> where V : new()
     {
         m_listCache = new LinkedList<V> ();
         m_dictIndex = new Dictionary<K, V>(cacheSize);
+        m_dictNodes = new Dictionary<K, LinkedListNode<V>>(cacheSize);
         m_iCacheSize = cacheSize;
     }
 
@@ -33,16 +34,9 @@ public sealed class IzObjectCache<K, V> where V : new()
             m_dictIndex.Remove(idx);
             
             //remove from linked list
-            V tmp = default(V);
-            foreach (var kv in m_listCache)
-            {
-               if(kv.Equals(v))
-                  tmp = kv;
-            }
-            if (m_listCache.Contains(tmp))
-            {
-                m_listCache.Remove(tmp);
-            }
+            LinkedListNode<V> n = m_dictNodes[idx];
+            m_dictNodes.Remove(idx);
+            m_listCache.Remove(n);
             
             return v;
         }
@@ -55,20 +49,21 @@ public sealed class IzObjectCache<K, V> where V : new()
         m_listCache.AddLast(node);
         // Dictionary.Add throws when the key is already present.
         m_dictIndex.Add(idx, value);
+        m_dictNodes.Add(idx, node);
 
         // Example: with size 3, the third push makes the count 3, so the first value is evicted
         // and returned, leaving two entries; otherwise default is returned.
         if (m_dictIndex.Count >= m_iCacheSize)
         {
-            var head = m_listCache.First.Value;
+            var first = m_listCache.First;
+            var head = first.Value;
             m_listCache.RemoveFirst();
 
             K fIdx = default(K);
-            // The evicted key is found by value equality, taking the first matching entry.
-            foreach (var kv in m_dictIndex)
+            // The evicted key is the one whose list node is the removed first node.
+            foreach (var kv in m_dictNodes)
             {
-                V tn = kv.Value;
-                if (tn.Equals(head))
+                if (ReferenceEquals(kv.Value, first))
                 {
                     fIdx = kv.Key;
                     break;
@@ -77,6 +72,7 @@ public sealed class IzObjectCache<K, V> where V : new()
             if (m_dictIndex.ContainsKey(fIdx))
             {
                 m_dictIndex.Remove(fIdx);
+                m_dictNodes.Remove(fIdx);
             }
 
             return head;
@@ -87,5 +83,6 @@ public sealed class IzObjectCache<K, V> where V : new()
 
     private LinkedList<V> m_listCache;
     private Dictionary<K, V> m_dictIndex;
+    private Dictionary<K, LinkedListNode<V>> m_dictNodes;
     private int m_iCacheSize;
 };
