@@ -20,7 +20,7 @@ public class IzOnCollideListener : MonoBehaviour {
 
     public void OnTriggerStay(Collider kOther)
     {
-        if (m_kHR != null && kOther.name == "Cube")
+        if (m_kHR != null)
         {
             m_kHR.OnTriggerStay(kOther);
         }
