@@ -58,6 +58,7 @@ public class IzTracer
 
     public void LoadRes(uint uiID, ON_RES_LOAD_FINISH fnFinish = null)
     {
+        m_bReleased = false;
         if (m_bLoading)
         {
             m_fnLastResLoadFinish = fnFinish;
@@ -97,6 +98,7 @@ public class IzTracer
 
         if (m_bReleased && !m_bNeedCache)
         {
+            m_kGO = kGO;
             Release(false);
             return;
         }
@@ -109,6 +111,7 @@ public class IzTracer
             {
                 m_fnLastResLoadFinish(this, false);
             }
+            m_kGO = kGO;
             Release(false);
             return;
         }
