@@ -149,6 +149,7 @@ public class Knockback
         float fSqrMoveDis = fMoveDis * fMoveDis;
         if (fSqrMoveDis >= fTargetSqrDis)
         {
+            m_kLinkBU.position = m_vec3TargetPos;
             if (m_fnEnd != null)
             {
                 m_fnEnd(this, m_kArg);
@@ -160,6 +161,9 @@ public class Knockback
             KnockbackManager.ms_kSig.Deactive(this);
             return;
         }
+
+        m_kLinkBU.position = m_kLinkBU.position + m_vec3MoveDir * fMoveDis;
+        m_fSpeed += m_fAccel * fIntervalTime;
     }
 
     // other parm
