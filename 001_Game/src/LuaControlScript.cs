@@ -19,6 +19,11 @@ public class LuaControlScript : MonoBehaviour
         GlobalTimer.Instance.fixedUpdate += FixedUpdateFn;
     }
 
+    void OnDestroy()
+    {
+        GlobalTimer.Instance.fixedUpdate -= FixedUpdateFn;
+    }
+
     void Update()
     {
         if (m_fnUpdate != null)
