@@ -126,7 +126,10 @@ namespace LuaLib
             else
                 GameTools.simpleLoader.Load(urlArr, delegate(WWW www)
                 {
-                    luaLoadFinishedFun.Call(www);
+                    if (luaLoadFinishedFun != null)
+                    {
+                        luaLoadFinishedFun.Call(www);
+                    }
                     www.Dispose();
                 }, null, null);
         }
