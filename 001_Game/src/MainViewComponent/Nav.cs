@@ -300,7 +300,7 @@ namespace MainViewComponent
                         funcBtnWrapper.ObjectRoot.SetActiveExt(!isLocked);
                         break;
                     case 2:
-                        funcBtnWrapper.SetButtonGrayScale(1f);
+                        funcBtnWrapper.SetButtonGrayScale(isLocked ? 1f : 0f);
                         break;
                     case 3:
                         funcBtnWrapper.ObjectRoot.SetActiveExt(true);
