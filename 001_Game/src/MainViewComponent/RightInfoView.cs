@@ -393,6 +393,7 @@ namespace MainViewComponent
 			GameDispatcher.RemoveEventListener(CSharpGameEvent.C2L_TASK_LIST_UPDATE, OnTaskListUpdate);
 			GameDispatcher.RemoveEventListener(CSharpGameEvent.C2L_TASK_SINGLEINFO_UPDATE, OnTaskListUpdate);
 			GameDispatcher.RemoveEventListener(CSharpGameEvent.C2C_UPDATE_LV_EXPR, OnLvUpdate);
+			GameDispatcher.RemoveEventListener(CSharpGameEvent.GLOBAL_TASK_GUILDRINGINFO_ARRIVE, checkGuildRing);
 		}
 
 		//嵌套隐藏
