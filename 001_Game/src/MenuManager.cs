@@ -149,7 +149,7 @@ public class MenuManager
             var tempFunc = val as LuaInterface.LuaFunction;
             tempCallBack[tempIndex] = delegate(object param)
             {
-                if (menuParam[tempIndex] != null) menuParam[tempIndex] = m_kMenuWithButton.btnGo[tempIndex];
+                if (menuParam[tempIndex] == null) menuParam[tempIndex] = m_kMenuWithButton.btnGo[tempIndex];
                 tempFunc.Call(menuParam[tempIndex]);
             };
             index++;
