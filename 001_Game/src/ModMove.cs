@@ -70,10 +70,10 @@ public class ModMove
     {
         if (IsUnavailible())
             return;
+        TrySyncOut_MoveStop(m_owner.position);
         this.Reset();
         m_owner.ActionEnd_Const(1);
         StopNav();
-        TrySyncOut_MoveStop(m_owner.position);
     }
     //---------------------------------------------------------------------
     public void SyncMoveTo(Vector3 fromPos, Vector3 toPos, int begintime)
@@ -152,7 +152,8 @@ public class ModMove
                         }
                     }
                 }
-                m_owner.SetFootDir(m_nav_targetpos - m_owner.position);
+                if (m_movemode == 2)
+                    m_owner.SetFootDir(m_nav_targetpos - m_owner.position);
             }
             else
             {
