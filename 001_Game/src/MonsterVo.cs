@@ -52,7 +52,7 @@ public class MonsterVo : IConfig<int>
     {
         if (null == m_skillList)
         {
-            if (null == skills)
+            if (string.IsNullOrEmpty(skills))
                 skills = "[]";
             string listStr = skills.Substring(1, skills.Length - 2);
             m_skillList = BTTool.Instance.StrToList(listStr);
