@@ -44,7 +44,7 @@ public class MouseManager : Singleton<MouseManager>
                     break;
             }
 
-            if (e.clickCount == 2)
+            if (e.type == EventType.MouseDown && e.clickCount == 2)
             {
                 mouseCallBack(MouseEventType.MouseDBClick, kCurGO);
             }
