@@ -149,7 +149,7 @@ public class MoveController : Singleton<MoveController>, ITick
         {
             LeftTouchUpHandle();
             m_joystickThumbTransform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
-            m_joystickBgTransform.localScale = Vector3.one;
+            m_joystickBgTransform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
             m_joystickThumbCP.color = new Color(1, 1, 1, 0.55f);
         }
     }
