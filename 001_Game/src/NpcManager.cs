@@ -82,7 +82,7 @@ public class NpcManager : Singleton<NpcManager>, ITick
                     npcVo = entity.GetNPCVo();
                     if (npcVo.dialogIcon.Equals("0"))
                     {
-                        return;
+                        continue;
                     }
                     ShowNpcDialogue(entity, npcVo.dialogIcon, npcVo.dialogHeight);
                     m_UpdateTime = NpcManager.CHECK_CD;
@@ -352,6 +352,7 @@ public class NpcManager : Singleton<NpcManager>, ITick
         m_isVisible = false;
         isShowPlayer = true;
         GameDispatcher.RemoveEventListener<object>(CSharpGameEvent.L2C_OPEN_MODULE_WINDOW, OnOpenModuleWindow);
+        GameDispatcher.RemoveEventListener<object>(CSharpGameEvent.L2C_SHOW_UI, OnShowUI);
     }
 
     //================================================================
@@ -362,7 +363,11 @@ public class NpcManager : Singleton<NpcManager>, ITick
     public GameObject CreateNpcDialogueUI(string uiName)
     {
         if (m_DictClickDialog == null) m_DictClickDialog = new Dictionary<string, GameObject>();
-        if (m_DictClickDialog.ContainsKey(uiName)) return m_DictClickDialog.GetValue(uiName);
+        if (m_DictClickDialog.ContainsKey(uiName))
+        {
+            m_CurDialog = m_DictClickDialog.GetValue(uiName);
+            return m_CurDialog;
+        }
         m_CurDialog = new GameObject("UGUINpdDialoguePanel");
         Image newGameObjectImage = m_CurDialog.AddComponent<Image>();
         SpriteManager.Instance.SetImage(newGameObjectImage, uiName);
