@@ -387,6 +387,11 @@ public class PickItemManager : Singleton<PickItemManager> , ITick{
         {
             kGO.transform.SetParentExt(SceneController.Instance.CurrentScene.DropTrans, false);
             kGO.transform.position = tagetPos;
+            if (pickList == null || !pickList.Contains(keyObj))
+            {
+                GameObjectExt.Destroy(kGO);
+                return;
+            }
             m_DropItemEffectDict.Add(keyObj, kGO);
             kGO.SetActiveExt(true);
         };
@@ -433,8 +438,8 @@ public class PickItemManager : Singleton<PickItemManager> , ITick{
 
         Vector3 retVec = new Vector3(vec.x, center.y, vec.z);
         NavMeshPath path = new NavMeshPath();
-        // If the position is rejected, the next 45-degree slot is tried; when isLen is true, each
-        // retry also grows len by 1.
+        // If the position is rejected, the next 45-degree slot is tried; when isLen is true, or the
+        // retried index reaches a multiple of 8, that retry also grows len by 1.
         bool bRes = UtilsExtends.IsPosAvailable(retVec, out retVec);
 
         if (bRes)
@@ -443,7 +448,7 @@ public class PickItemManager : Singleton<PickItemManager> , ITick{
         }
         else
         {
-           return CalcuVector3(transform, index + 1, center, circle, isLen);
+           return CalcuVector3(transform, index + 1, center, circle, isLen || (index + 1) % 8 == 0);
         }
     }
 
@@ -489,6 +494,10 @@ public class PickItemManager : Singleton<PickItemManager> , ITick{
         if (posDict.ContainsKey(obj))
         {
             posDict.Remove(obj);
+        }
+        if (flyDict.ContainsKey(obj))
+        {
+            flyDict.Remove(obj);
         }
 
         if (pickList.Contains(obj)){
