@@ -672,6 +672,13 @@ public class PopMenuManager
                 m_kMenuWithButton.tabMenu.sizeDelta = new Vector2(151, (m_fTabMenuBaseHeight + 2) * num);
                 m_kMenuWithButton.itemList.sizeDelta = new Vector2(151, (m_fListBaseHeight + 2) * num);
             }
+            else
+            {
+                m_kMenuWithButton.scrollView.vertical = false;
+                m_kMenuWithButton.bgTrans.sizeDelta = new Vector2(176, m_fBgHeight);
+                m_kMenuWithButton.tabMenu.sizeDelta = new Vector2(151, m_fTabMenuBaseHeight);
+                m_kMenuWithButton.itemList.sizeDelta = new Vector2(151, m_fListBaseHeight);
+            }
             PopMenuAnimate(m_kMenuWithButton.menuPanel);
 
         }
@@ -846,12 +853,17 @@ public class PopMenuManager
         {
             m_kMenuWithButton.grid.transform.GetChild(i).gameObject.SetActiveExt(false);
         }
+        for (int i = 0; i < NUM; i++)
+        {
+            m_kMenuWithButton.toggleMenu[i].isOn = false;
+        }
         m_bIsOpen = false;
     }
 
     public void ClosePanel()
     {
         m_kMenuWithButton.menuPanel.localScale = new Vector3(1, 0, 1);
+        OnTweenOutComplete();
         m_bIsOpen = false;
     }
 }
