@@ -1,7 +1,7 @@
 /*
  * Builds the lists of assets to preload for a scene. GetPreLoadList calls GetUsedPrefabId, which
  * takes the scene's objects whose otype is 21 as monster ids. For each monster it collects the
- * model prefab, and through GetMonsterEffectPrefabId the effect ids from its skills. Unless
+ * model prefab, and through GetMonsterEffectPrefabId the effect ids and sounds of its skills. Unless
  * IsCityScene is true, it also adds the effects and sound names of all the player's skills from
  * GetMainRoleEffectList. GetPreLoadList then turns the ids into model and effect URLs through
  * URLConst, and the sound names into a separate list of sound URLs.
@@ -136,6 +136,7 @@ public class PreLoadManager : Singleton<PreLoadManager> {
 
             //怪物技能的Prefab
             List<int> effectIdList = GetMonsterEffectPrefabId(item, out monsterSoundSet);
+            soundNameSet.UnionWith(monsterSoundSet);
             for (int i = 0; i <= effectIdList.Count - 1; i++) {
                 if (!effectIDSet.Contains(effectIdList[i])) effectIDSet.Add(effectIdList[i]);
             }
@@ -143,7 +144,9 @@ public class PreLoadManager : Singleton<PreLoadManager> {
 
         //主角技能里用的特效Prefab等
         if (!IsCityScene(sceneId)) {
-            List<int> roleEffectList = PreLoadManager.GetMainRoleEffectList(out soundNameSet);
+            HashSet<string> roleSoundSet;
+            List<int> roleEffectList = PreLoadManager.GetMainRoleEffectList(out roleSoundSet);
+            soundNameSet.UnionWith(roleSoundSet);
             for (int i = 0; i <= roleEffectList.Count - 1; i++) {
                 if (!effectIDSet.Contains(roleEffectList[i])) effectIDSet.Add(roleEffectList[i]);
             }
