@@ -71,8 +71,10 @@ public class QTEUI_1056 : MonoBehaviour
         {
             m_ImageRectDic[1].DOScale(1, 0.0001f);
         });
-        //旋转图标2
-        Tween rotateTween = m_ImageRectDic[2].DORotate(new Vector3(0, 0, m_timeLine * 50), m_timeLine, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetUpdate(true);
+        //旋转图标2，3
+        Tween rotateTween = m_ImageRectDic[2].DORotate(new Vector3(0, 0, -360), m_timeLine, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetUpdate(true);
+        if (m_ImageRectDic.ContainsKey(3))
+            m_ImageRectDic[3].DORotate(new Vector3(0, 0, -360), m_timeLine, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetUpdate(true);
     }
     public void CloseQTEUI_1056()
     {
