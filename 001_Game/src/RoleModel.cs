@@ -1213,6 +1213,7 @@ public class RoleModel:BaseModel
     {
         Array.Clear(m_AttrFixed, 0, m_AttrFixed.Length);
         Array.Clear(m_AttrPercent, 0, m_AttrPercent.Length);
+        Array.Clear(m_AttrFinal, 0, m_AttrFinal.Length);
     }
 
     public void StrengthRedPoint()
@@ -1397,6 +1398,7 @@ public class RoleModel:BaseModel
                 else if (pair.Value.slot1 == 1 && pair.Value.slot2 == 1 && pair.Value.slot3 == 1 && pair.Value.slot4 == 1 ||
                      pair.Value.slot1 == 1 && pair.Value.slot2 == 1 && pair.Value.slot3 == 1 && pair.Value.slot5 == 1 ||
                      pair.Value.slot1 == 1 && pair.Value.slot2 == 1 && pair.Value.slot4 == 1 && pair.Value.slot5 == 1 ||
+                     pair.Value.slot1 == 1 && pair.Value.slot3 == 1 && pair.Value.slot4 == 1 && pair.Value.slot5 == 1 ||
                      pair.Value.slot2 == 1 && pair.Value.slot3 == 1 && pair.Value.slot4 == 1 && pair.Value.slot5 == 1)
                 {
                     if (DataEntry.bagModel.m_qualityType >= 5)
@@ -1411,7 +1413,10 @@ public class RoleModel:BaseModel
                      pair.Value.slot1 == 1 && pair.Value.slot3 == 1 && pair.Value.slot4 == 1 ||
                      pair.Value.slot1 == 1 && pair.Value.slot3 == 1 && pair.Value.slot5 == 1 ||
                      pair.Value.slot2 == 1 && pair.Value.slot3 == 1 && pair.Value.slot4 == 1 ||
-                     pair.Value.slot2 == 1 && pair.Value.slot3 == 1 && pair.Value.slot5 == 1)
+                     pair.Value.slot2 == 1 && pair.Value.slot3 == 1 && pair.Value.slot5 == 1 ||
+                     pair.Value.slot1 == 1 && pair.Value.slot4 == 1 && pair.Value.slot5 == 1 ||
+                     pair.Value.slot2 == 1 && pair.Value.slot4 == 1 && pair.Value.slot5 == 1 ||
+                     pair.Value.slot3 == 1 && pair.Value.slot4 == 1 && pair.Value.slot5 == 1)
                 {
                     if (DataEntry.bagModel.m_qualityType >= 4)
                     {
