@@ -28,9 +28,21 @@ public class RookieGuideWeak : MonoBehaviour
     {
         if (objCur != null && objCur.name != gameObject.name)
         {
-            if (objCur.GetComponent<RookieGuideWeak>() != null)
+            RookieGuideWeak old = objCur.GetComponent<RookieGuideWeak>();
+            if (old != null)
             {
-                GameObjectExt.Destroy(objCur.GetComponent<RookieGuideWeak>());
+                Button oldBut = objCur.GetComponent<Button>();
+                if (oldBut != null)
+                    oldBut.onClick.RemoveListener(old.ReSet);
+                KToggle oldTog = objCur.GetComponent<KToggle>();
+                if (oldTog != null)
+                    oldTog.onValueChanged.RemoveListener(old.ReSetTg);
+                if (old.button != null)
+                {
+                    GameObjectExt.Destroy(old.button);
+                    old.button = null;
+                }
+                GameObjectExt.Destroy(old);
             }
         }
 
