@@ -46,7 +46,7 @@ public class SceneCity : SceneBase {
         }
     }
 
-    public virtual void BuildSceneData(SceneVo sceneVo) {
+    public override void BuildSceneData(SceneVo sceneVo) {
         GlobalStateManager.PlayerState = GlobalState.PlayerState.NORMAL;
         base.BuildSceneData(sceneVo);
     }
