@@ -376,7 +376,7 @@ public class SceneFight : SceneBase {
 
         EntityBase entity = EntityManager.Instance.GetEntity(proto.gid);
         if (entity != null) {
-            if ((proto.posX != 0.0f) && (proto.posY != 0.0f) && (proto.posZ != 0.0f))
+            if ((proto.posX != 0.0f) || (proto.posY != 0.0f) || (proto.posZ != 0.0f))
                 entity.SetPosition(proto.posX, proto.posY, proto.posZ);
 
             entity.AniDie(null, true);  // do not invoke lua die() to avoid re-tet client position by Entity.OnDie() when client rule has been removed.
@@ -441,7 +441,7 @@ public class SceneFight : SceneBase {
                 GlobalStateManager.PlayerState = GlobalState.PlayerState.NORMAL;
             }
 
-            if ((param.posX != 0.0f) && (param.posY != 0.0f) && (param.posZ != 0.0f))
+            if ((param.posX != 0.0f) || (param.posY != 0.0f) || (param.posZ != 0.0f))
                 player.SetPosition(param.posX, param.posY, param.posZ);
         }
     }
