@@ -94,10 +94,11 @@ public class ScheduleModel : BaseModel
                 scheduleArea.timeIndex = 2;
                 break;
             }
-            else
+            else if (i == m_scheduleDic[scheTypeId].scheduleDataList.Count - 1)
             {
                 scheduleArea.dayIndex = 2;
                 scheduleArea.timeIndex = 1;
+                i = 0;
                 break ;
             }
         }
