@@ -239,7 +239,7 @@ public class SkillSettle : Singleton<SkillSettle>
                     hitDir.y = 0;
                     if (hitDir == Vector3.zero)
                     {
-                        hitDir = UtilsExtends.RandomPos(kDefender.position, 1);
+                        hitDir = UtilsExtends.RandomPos(kDefender.position, 1) - kDefender.position;
                     }
                     hitDir.Normalize();
                     buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(hitDir, true), hitDir.x, 0f, hitDir.z);
@@ -248,7 +248,7 @@ public class SkillSettle : Singleton<SkillSettle>
                     hitDir.y = 0;
                     if (hitDir == Vector3.zero)
                     {
-                        hitDir = UtilsExtends.RandomPos(kDefender.position, 1);
+                        hitDir = UtilsExtends.RandomPos(kDefender.position, 1) - kDefender.position;
                     }
                     hitDir.Normalize();
                     buffOne = Buff.BuffMgr.Instance.CreateBuff(id, caster, UtilsExtends.Vec3ToStr(hitDir, true), hitDir.x, 0f, hitDir.z);
