@@ -37,6 +37,7 @@ public class SpriteManager
     private Texture2D m_kTexture;
     private Texture2D m_kTextureAlpha;
     private Material m_kMovieMaterial = null;
+    private Dictionary<MobileMovieTexture, MobileMovieTexture.OnFinished> m_kLuaFinishedCBs = new Dictionary<MobileMovieTexture, MobileMovieTexture.OnFinished>();
 
     public static SpriteManager GetInstance()
     {
@@ -190,6 +191,12 @@ public class SpriteManager
         kMobileMovieTexture.LoopCount = loopCnt;
 
         MobileMovieTexture.OnFinished kOnFinishedCB = (MobileMovieTexture sender) => { if (onLuaFinished != null) onLuaFinished.Call(); };
+        MobileMovieTexture.OnFinished kOldCB;
+        if (m_kLuaFinishedCBs.TryGetValue(kMobileMovieTexture, out kOldCB))
+        {
+            kMobileMovieTexture.onFinished -= kOldCB;
+        }
+        m_kLuaFinishedCBs[kMobileMovieTexture] = kOnFinishedCB;
         kMobileMovieTexture.onFinished += kOnFinishedCB;
         kMobileMovieTexture.Play();
         return kMobileMovieTexture;
