@@ -85,11 +85,7 @@ public class StringFilterUtil
 
         Comparison<string> c = delegate(string str1, string str2)
         {
-            if (str1.Length < str2.Length)
-            {
-                return 0;
-            }
-            return 1;
+            return str1.Length.CompareTo(str2.Length);
         };
         tempList.Sort(c);
 
@@ -189,7 +185,7 @@ public class StringFilterUtil
         m_iWordlenght = 0;
         m_iNextPos = m_iCurPos + 1;
 
-        bool bIsFilter = false;
+        bool bIsFilter = true;
         for (int i = 0; i < pStr.Length; i++)
         {
             if (!(m_iNextPos < m_sInputStr.Length))
@@ -198,7 +194,7 @@ public class StringFilterUtil
                 break;
             }
 
-            if (m_iNextPos < m_sInputStr.Length && pStr[i] == m_sInputStr[m_iNextPos])
+            if (m_iNextPos < m_sInputStr.Length && pStr[i] == ToLower(m_sInputStr[m_iNextPos].ToString())[0])
             {
                 bIsFilter = true;
             }
