@@ -75,7 +75,7 @@ public class TeamModel : BaseModel
                 {
                     if (m_kTeamPagelist[i][j].role_list[k].role_id == roleId)
                     {
-                        return m_kTeamPagelist[i][j].captain;
+                        return m_kTeamPagelist[i][j].team_id;
                     }
                 }
             }
@@ -351,6 +351,7 @@ public class TeamModel : BaseModel
                     }
                 }
             }
+            UpdateMyTeamInfo(team_id, captain, sceneProto_id, role_list);
         }
 
 
@@ -440,6 +441,8 @@ public class TeamModel : BaseModel
             {
                 int role_id = info.error_list[i].role_id;
                 int errorCode = info.error_list[i].error_code;
+                errorCodeReason = "";
+                memberName = "";
                 //errorCode1:体力不足 2:PVE场传送进副本失败（活动副本没开） 3:进副本失败（再次确认活动副本是否开启还有剩余次数） 4:没有队伍不能进
                 if (errorCode == 1)
                 {
@@ -448,6 +451,14 @@ public class TeamModel : BaseModel
                 else if (errorCode == 2)
                 {
                     errorCodeReason = "未开启该场景";
+                }
+                else if (errorCode == 3)
+                {
+                    errorCodeReason = "进副本失败";
+                }
+                else if (errorCode == 4)
+                {
+                    errorCodeReason = "没有队伍";
                 }
 
                 for (int f = 0; f < m_kMyTeamInfo.role_list.Count; f++)
