@@ -127,6 +127,7 @@ public class TextReader
 
     public static void WriteStrConfigs<K, T>(string content, string errorTip, ref Dictionary<K, T> configs) where T : IConfig<K>, new()
     {
+        m_errorTip = errorTip;
         string[] lines = SplitTextToLines(content);
 
         int lineNum = lines.Length;
@@ -160,9 +161,9 @@ public class TextReader
         // blank lines vanish the same way.
         content = new Regex(@"\r").Replace(content, "\n");
 
-        // Trimming the whole text also strips a final row's trailing tab, so a last row whose last
-        // cell is empty loses that cell and fails the column check.
-        content = content.Trim();
+        // Only line breaks are trimmed, so a final row's trailing tab survives and a last row whose
+        // last cell is empty keeps that cell.
+        content = content.Trim('\n');
 
         // Empty input gives one empty line, which callers treat as no data.
         string[] lines = new Regex(@"\n+").Split(content);
