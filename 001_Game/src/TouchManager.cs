@@ -425,14 +425,14 @@ public class TouchManager : Singleton<TouchManager>
     //删除无用
     void DeleteTouch()
     {
-        if (m_kLeftTouch != null && m_kLeftTouch.phase == TouchPhase.Ended)
+        if (m_kLeftTouch != null && (m_kLeftTouch.phase == TouchPhase.Ended || m_kLeftTouch.phase == TouchPhase.Canceled))
         {
             m_kTouchExtPools.Enqueue(m_kLeftTouch);
             m_kLeftTouch = null;
             m_kLeftGO = null;
         }
 
-        if (m_kRightTouch != null && m_kRightTouch.phase == TouchPhase.Ended)
+        if (m_kRightTouch != null && (m_kRightTouch.phase == TouchPhase.Ended || m_kRightTouch.phase == TouchPhase.Canceled))
         {
             m_kTouchExtPools.Enqueue(m_kRightTouch);
             m_kRightTouch = null;
