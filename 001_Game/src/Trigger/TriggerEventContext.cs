@@ -17,7 +17,7 @@ namespace Trigger
 		public object GetParam(string paramName)
 		{
 			object val = -1;
-			paramList.TryGetValue(paramName, out val);
+			if (!paramList.TryGetValue(paramName, out val)) val = -1;
 			return val;
 		}
 		public void SetParam(string paramName, object val)
