@@ -95,7 +95,7 @@ public class UGUIHUDManager
         m_kHitWorldPos = new Dictionary<int, Vector3>();
         m_listFlyingNumberDestroyList = new LinkedList<FlyingNumberObj>();
         m_kHudPosX = new Dictionary<FlyingNumberObj, float>();
-        float aa = SCALE_START_TIME + SCALE_END_TIME / 2;
+        float aa = (SCALE_START_TIME + SCALE_END_TIME) / 2;
         float bb = aa - SCALE_START_TIME;
         float cc = aa - SCALE_END_TIME;
         float dd = -(bb * cc);
@@ -434,6 +434,7 @@ public class UGUIHUDManager
                 }
             }
             m_kFlyingNumbers.Remove(node.Value);
+            m_kHudPosX.Remove(node.Value);
             m_kFlyingImgTxtAliveTime.Remove(node.Value.gameObject.GetInstanceID());
             m_kHitWorldPos.Remove(node.Value.gameObject.GetInstanceID());
             ImageText.Recycle(node.Value.gameObject);
