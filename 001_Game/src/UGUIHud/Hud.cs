@@ -216,7 +216,7 @@ namespace UGUIHud
         private Vector2 m_vec2DefaultAnchored = new Vector2(0, 0);
 
         //创建对象 
-        private LinkedList<TextObject> m_kDisapearEffectText;
+        private LinkedList<TextObject> m_kDisapearEffectText = new LinkedList<TextObject>();
 
         private GameObject m_kCurrentEffectText;
 
@@ -324,7 +324,7 @@ namespace UGUIHud
             m_kAmmorBgImg = m_kAmmorBarTrans.GetChild(0).GetChild(0).gameObject.GetComponent<Image>();
             m_kAmmorBackImg = m_kAmmorBarTrans.GetChild(0).GetChild(1).GetChild(0).gameObject.GetComponent<Image>();
             m_kAmmorFrontImg = m_kAmmorBarTrans.GetChild(1).GetChild(0).GetChild(0).gameObject.GetComponent<Image>();
-            m_kOriginAmmorBackColor = m_kAmmorBgImg.color;
+            m_kOriginAmmorBGColor = m_kAmmorBgImg.color;
             m_kAmmorFrontImg.color = m_kOriginAmmorFrontColor;
             m_kAmmorBackImg.color = m_kOriginAmmorBackColor;
 
