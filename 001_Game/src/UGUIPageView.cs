@@ -175,16 +175,18 @@ public class UGUIPageView : MonoBehaviour
     /// </summary>  
     public void AddPage() 
 	{
-		m_iCurrentPage = 1;
+        int startIdx = m_listPageList.Count;
+        if (startIdx == 0)
+		    m_iCurrentPage = 1;
         int pageCnt = 10;   
         for (int i = 0; i < pageCnt; i++)
         {
             m_listPageList.Add((GameObjectExt.Instantiate(m_kTemplatePage) as GameObject).GetComponent<RectTransform>());
-            m_listPageList[i].SetParentExt(this.gameObject.GetComponent<RectTransform>(), false);
+            m_listPageList[startIdx + i].SetParentExt(this.gameObject.GetComponent<RectTransform>(), false);
             //索引为0的页码初始主，索引大于0的页码在坐标上按正确顺序排列
-            if (i != 0)
+            if (startIdx + i != 0)
             {
-                m_listPageList[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(m_fViewWidth, 0); //右移一屏的宽度
+                m_listPageList[startIdx + i].GetComponent<RectTransform>().anchoredPosition = new Vector2(m_fViewWidth, 0); //右移一屏的宽度
             }
         }
         m_listPageList[0].gameObject.SetActiveExt(true);
