@@ -59,7 +59,7 @@ class UGUIScrollViewContentSizeAdjust : MonoBehaviour
                     m_kTargetTransform.sizeDelta = new Vector2(m_kTargetTransform.rect.width, totalLength);
                     m_kTargetTransform.anchorMin = new Vector2(0.5f, 1);
                     m_kTargetTransform.anchorMax = new Vector2(0.5f, 1);
-                    m_kTargetTransform.anchoredPosition = new Vector2(m_kParentTransform.anchoredPosition.x, -totalLength / 2);
+                    m_kTargetTransform.anchoredPosition = new Vector2(0, -totalLength / 2);
                     break;
                 case GridLayoutGroup.Constraint.FixedRowCount:
                     itemLength = cellSize.x + spacing.x;
@@ -72,7 +72,7 @@ class UGUIScrollViewContentSizeAdjust : MonoBehaviour
                     m_kTargetTransform.sizeDelta = new Vector2(totalLength, m_kTargetTransform.rect.height);
                     m_kTargetTransform.anchorMin = new Vector2(0, 0.5f);
                     m_kTargetTransform.anchorMax = new Vector2(0, 0.5f);
-                    m_kTargetTransform.anchoredPosition = new Vector2(-totalLength / 2, m_kParentTransform.anchoredPosition.y);
+                    m_kTargetTransform.anchoredPosition = new Vector2(-totalLength / 2, 0);
                     break;
                 case GridLayoutGroup.Constraint.Flexible:
                     itemLength = -1;
