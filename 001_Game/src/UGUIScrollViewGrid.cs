@@ -94,7 +94,7 @@ public class UGUIScrollViewGrid : MonoBehaviour
             gapX = (float)targetWidth / m_ColNum;
             gapY = (gapX - prefabWidth) / 2;
 
-            tempTargetContainer.sizeDelta = new Vector2(0, count * (m_HorizontalGap + prefabHeight));
+            tempTargetContainer.sizeDelta = new Vector2(0, Mathf.CeilToInt((float)count / m_ColNum) * (m_HorizontalGap + prefabHeight));
             tempTargetContainer.anchoredPosition = new Vector2(0, -tempTargetContainer.rect.height / 2);
         }
         for (; i < count; ++i)
