@@ -106,12 +106,13 @@ class UGUIStepper : MonoBehaviour
         }
         set
         {
-            if (m_iValue != value && m_kValueChange != null)
+            int oldValue = m_iValue;
+            m_iValue = value;
+            m_txtCurrentPage.text = value.ToString();
+            if (oldValue != value && m_kValueChange != null)
             {
                 m_kValueChange();
             }
-            m_iValue = value;
-            m_txtCurrentPage.text = value.ToString();
         }
     }
 
