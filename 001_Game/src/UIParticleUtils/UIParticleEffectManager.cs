@@ -71,6 +71,7 @@ namespace UIParticleUtils
                 if (_tex != null)
                 {
                     _tex.Release();
+                    UnityEngine.Object.Destroy(_tex);
                 }
                 _tex = new RenderTexture(info.Width, info.Height, info.Depth);
                 _tex.filterMode = FilterMode.Trilinear; // important
@@ -220,6 +221,7 @@ public class UIParticleEffectManager
         if (_img == null)
         {
             Logger.LogError("Not a Valid Effect Container");
+            return;
         }
 
         UIParticleUtils.EffectFilmingCrew filmingCrew = GetEffectFilmCrew(effectId);
@@ -271,6 +273,11 @@ public class UIParticleEffectManager
 
             IzModelCache.ON_MODEL_LOADED callback1 = delegate(GameObject kGO, object callbackParam)
             {
+                if (!m_dictActiveCamera.ContainsValue(filmingCrew) || filmingCrew.TargetId != effectId)
+                {
+                    kGO.Destroy();
+                    return;
+                }
                 GameObject _effect = kGO;
                 filmingCrew.Target = _effect;
                 _effect.SetParentExt(filmingCrew.camera.transform, false);
@@ -284,7 +291,7 @@ public class UIParticleEffectManager
             };
             IzModelCache.ms_kSig.GetModel(resPath, callback1, null, 100, false);
         }
-        else
+        else if (_filmTarget != null)
         {
             _filmTarget.SetParentExt(filmingCrew.camera.transform, false);
             _filmTarget.SetActiveExt(true);
@@ -310,6 +317,7 @@ public class UIParticleEffectManager
         if (_img == null)
         {
             Logger.LogError("Not a Valid Effect Container");
+            return;
         }
 
         UIParticleUtils.EffectFilmingCrew filmingCrew = GetEffectFilmCrew(effectId);
