@@ -628,6 +628,7 @@ public static class UtilsForLua
         {
             stri += vatilyStatusList[i];
         }
+        vatilyStatusList.Reverse();
         int num = Convert.ToUInt16(stri, 2);
 
         return num;
