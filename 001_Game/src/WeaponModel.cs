@@ -40,12 +40,14 @@ public class WeaponModel : BaseModel
                 return wVo.SpreadSkillsDict.GetValue(type);
             else
             {
-                string[] spreadSkills = wVo.spreadSkills.Split(',');
+                string[] spreadSkills = (wVo.spreadSkills ?? "").Split(',');
                 if (spreadSkills != null && spreadSkills.Length > 0)
                 {
                     for (int i = 0; i < spreadSkills.Length; i++)
 			        {
-                        wVo.SpreadSkillsDict.Add(i + 1, int.Parse(spreadSkills[i]));
+                        int skill;
+                        int.TryParse(spreadSkills[i], out skill);
+                        wVo.SpreadSkillsDict.Add(i + 1, skill);
 			        }
                     return wVo.SpreadSkillsDict.GetValue(type);
                 }
