@@ -95,6 +95,12 @@ public class XMLReader
             if (doc != null)
             {
                 ArrayList list = doc.Children;
+
+                if (null == list)
+                {
+                    return configs;
+                }
+
                 int count = list.Count;
 
                 for (int i = 0; i < count; ++i)
