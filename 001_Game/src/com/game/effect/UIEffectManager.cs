@@ -43,7 +43,7 @@ namespace com.game.effect
         /// </summary>
         private IDictionary<string, GameObject> resDictionary;
         /// <summary>
-        /// Every request that passed the URL check in CreateEffect, including ones whose load later
+        /// Every request that passed the URL check in CreateEffect, except ones whose load later
         /// failed; RemoveAllUIEffect walks this list.
         /// </summary>
         private IList<UIEffect> autoDestroyEffectList;
@@ -236,8 +236,10 @@ namespace com.game.effect
 
             if (null == effectObj)
             {
-                // Logs the failure and stops; no wrapper is built and no callback runs.
+                // Logs the failure, drops the request's record and stops; no wrapper is built and
+                // no callback runs.
                 Logger.LogError(this, "特效加载出错：特效url" + curEffectVo.URL);
+                autoDestroyEffectList.Remove(curEffectVo);
                 return;
             }
 
