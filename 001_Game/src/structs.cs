@@ -26,6 +26,7 @@ public class Proto_arenaplayer:ProtoBase{
         kByte.WriteString(roleName);
         kByte.WriteByte(lv);
         kByte.WriteInt(combat);
+        p_human_avatar_info.write(kByte);
     }
     public static string FULL_NAME = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName;
 };
