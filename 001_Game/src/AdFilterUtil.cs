@@ -30,7 +30,7 @@ public class AdFilterUtil
         foreach (string line in lines)
         {
             cv = line.Split(',');
-            register(cv[0], float.Parse(cv[1]));
+            register(cv[0], float.Parse(cv[1], System.Globalization.CultureInfo.InvariantCulture));
         }
         inited = true;
     }

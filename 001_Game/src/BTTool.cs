@@ -44,7 +44,7 @@ public class BTTool
         {
             list.Add(r_int);
         }
-        else if (float.TryParse(arg, out r_fl))
+        else if (float.TryParse(arg, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out r_fl))
         {
             list.Add(r_fl);
         }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Engine;
 using Engine.Utility;
 using UnityEngine;
+using System.Globalization;
 
 public class CameraTriggerModel : BaseModel
 {
@@ -21,11 +22,11 @@ public class CameraTriggerModel : BaseModel
         foreach (KeyValuePair<int, CameraTriggerVo> item in m_confDict)
         {
             result = item.Value.cameraTargetParam.Split('|');
-            item.Value.TargetMagnitude = float.Parse(result[0]);
-            item.Value.TargetVerticalAngle = float.Parse(result[1]);
-            item.Value.TargetHorizontalAngle = float.Parse(result[2]);
-            item.Value.TargetOffset = new Vector3(float.Parse(result[3]), float.Parse(result[4]), float.Parse(result[5]));
-            item.Value.TargetFOV = result.Length > 6 ? float.Parse(result[6]) : 50;
+            item.Value.TargetMagnitude = float.Parse(result[0], CultureInfo.InvariantCulture);
+            item.Value.TargetVerticalAngle = float.Parse(result[1], CultureInfo.InvariantCulture);
+            item.Value.TargetHorizontalAngle = float.Parse(result[2], CultureInfo.InvariantCulture);
+            item.Value.TargetOffset = new Vector3(float.Parse(result[3], CultureInfo.InvariantCulture), float.Parse(result[4], CultureInfo.InvariantCulture), float.Parse(result[5], CultureInfo.InvariantCulture));
+            item.Value.TargetFOV = result.Length > 6 ? float.Parse(result[6], CultureInfo.InvariantCulture) : 50;
         }
     }
 

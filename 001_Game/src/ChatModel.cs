@@ -379,7 +379,7 @@ public class ChatModel
                     }
                     else
                     {
-                        attr.val = float.Parse(args[roundCount]);
+                        attr.val = float.Parse(args[roundCount], System.Globalization.CultureInfo.InvariantCulture);
                         myData.enchantAttr.Add(attr);
                         attr = new Proto_attr();
                     }

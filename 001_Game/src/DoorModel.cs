@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 public class DoorModel : BaseModel
 {
     Dictionary<int, DoorVo> m_doorDic;
@@ -51,9 +52,9 @@ public class DoorVo : IConfig<int>
         if (string.IsNullOrEmpty(pos) == false)
         {
             string[] ary = pos.Split(new char[] { ',' });
-            bornx = float.Parse(ary[0]);
-            borny = float.Parse(ary[1]);
-            bornz = float.Parse(ary[2]);
+            bornx = float.Parse(ary[0], CultureInfo.InvariantCulture);
+            borny = float.Parse(ary[1], CultureInfo.InvariantCulture);
+            bornz = float.Parse(ary[2], CultureInfo.InvariantCulture);
         }
         
     }

@@ -12,6 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Engine;
+using System.Globalization;
 
 public class EquipNoticeModel : BaseModel
 {
@@ -73,7 +74,7 @@ public class EquipNoticeModel : BaseModel
                         // The value of the first attribute in baseAttr ("id,value|id,value") is
                         // compared as a float. For example, a new "1,150" against an existing
                         // "1,120" gives 150 > 120, so the new piece is queued.
-                        if (float.Parse(itemAttr[1]) > float.Parse(strAttr[1]))
+                        if (float.Parse(itemAttr[1], CultureInfo.InvariantCulture) > float.Parse(strAttr[1], CultureInfo.InvariantCulture))
                         {
                             if (!m_kEquipList.Contains(item))
                             {
@@ -96,7 +97,7 @@ public class EquipNoticeModel : BaseModel
                     string[] itemAttr = new string[2];
                     strAttr = bagItem.baseAttr.Split(',', '|');
                     itemAttr = item.baseAttr.Split(',', '|');
-                    if (float.Parse(itemAttr[1]) > float.Parse(strAttr[1]))
+                    if (float.Parse(itemAttr[1], CultureInfo.InvariantCulture) > float.Parse(strAttr[1], CultureInfo.InvariantCulture))
                     {
                         if (!m_kEquipList.Contains(item))
                         {
@@ -268,7 +269,7 @@ public class EquipNoticeModel : BaseModel
 				for (int j = 0; j < allEquip[i].Count; j++) 
 				{
 					temp = allEquip[i][j].baseAttr.Split(',', '|');
-					float v = float.Parse(temp[1]);
+					float v = float.Parse(temp[1], CultureInfo.InvariantCulture);
 					if(v> maxP)
 					{
 						maxP = v;

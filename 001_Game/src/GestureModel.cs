@@ -49,7 +49,7 @@ public class GestureModel : BaseModel
         string[] strAry = srcStr.Split('|');
         for (int i = 0; i < strAry.Length; i++)
         {
-            float radius = float.Parse(strAry[i]);
+            float radius = float.Parse(strAry[i], System.Globalization.CultureInfo.InvariantCulture);
             radiusDic.Add(i + 1, radius);
         }
 

@@ -100,7 +100,7 @@ public class ItemEnchantModel : BaseModel
         {
             string[] tempSplit = subAttrList[i].Split(',');
             int attrId = int.Parse(tempSplit[0]);
-            float attrValue = float.Parse(tempSplit[1]);
+            float attrValue = float.Parse(tempSplit[1], System.Globalization.CultureInfo.InvariantCulture);
             if (dicAttr.ContainsKey(attrId))
             {
                 dicAttr[attrId] += attrValue;

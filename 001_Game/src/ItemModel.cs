@@ -196,7 +196,7 @@ public class ItemModel : BaseModel
                 return;
             }
             int key = int.Parse(newStrAry[0]);
-            float value = float.Parse(newStrAry[1]);
+            float value = float.Parse(newStrAry[1], System.Globalization.CultureInfo.InvariantCulture);
             baseAttrList.Add(key, value);
             attrKeyList.Add(key);
         }

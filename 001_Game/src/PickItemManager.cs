@@ -224,7 +224,7 @@ public class PickItemManager : Singleton<PickItemManager> , ITick{
             Vector3 targetPos = pair.Value;
             // The fourth '#' field of the name is the ring distance written in OnSceneItemDrop.
             string[] strDrop = key.name.Split('#');
-            float len = float.Parse(strDrop[3]);
+            float len = float.Parse(strDrop[3], System.Globalization.CultureInfo.InvariantCulture);
             float dis = Vector3.Distance(curPos, targetPos);
             if (dis != 0) {
                 key.transform.LookAt(targetPos);

@@ -57,8 +57,8 @@ public class ScheduleModel : BaseModel
         for (int i = 0; i < contentStrs.Count; i++)
         {
             string[] timeStrs = contentStrs[i].Split(',');
-            float beginTime = float.Parse(timeStrs[0]);
-            float endTime = float.Parse(timeStrs[1]);
+            float beginTime = float.Parse(timeStrs[0], System.Globalization.CultureInfo.InvariantCulture);
+            float endTime = float.Parse(timeStrs[1], System.Globalization.CultureInfo.InvariantCulture);
             timeS.beginTime = beginTime;
             timeS.endTime = endTime;
             scheduleDataList.Add(timeS);

@@ -47,7 +47,7 @@ public class SkillVo : IConfig<int>
                     {
                         for (int j = 0; j < vals.Length; j++)
                         {
-                            float.TryParse(vals[j], out factorArray[j]);
+                            float.TryParse(vals[j], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out factorArray[j]);
                         }
                     }
                 }

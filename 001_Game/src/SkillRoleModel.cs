@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class SkillRoleModel : BaseModel
 {
@@ -57,7 +58,7 @@ public class SkillRoleModel : BaseModel
             string[] tmp = Str.Split(',');
             for (int i = 0; i < tmp.Length; i++)
             {
-                Vec = new Vector3(float.Parse(tmp[0]), float.Parse(tmp[1]), float.Parse(tmp[2]));
+                Vec = new Vector3(float.Parse(tmp[0], CultureInfo.InvariantCulture), float.Parse(tmp[1], CultureInfo.InvariantCulture), float.Parse(tmp[2], CultureInfo.InvariantCulture));
             }
         }
     }

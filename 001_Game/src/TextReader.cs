@@ -215,7 +215,7 @@ public class TextReader
                 }
                 else if (fieldType.Equals(typeof(float)))
                 {
-                    fieldInfo.SetValue(obj, float.Parse(lineItems[col]));
+                    fieldInfo.SetValue(obj, float.Parse(lineItems[col], System.Globalization.CultureInfo.InvariantCulture));
                 }
                 else if (fieldType.Equals(typeof(uint)))
                 {

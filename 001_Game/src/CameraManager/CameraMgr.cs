@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 namespace CameraManager
 {
@@ -526,20 +527,20 @@ namespace CameraManager
                         return;
                     }
 
-                    param0Vec3 = new Vector3(float.Parse(effectParams[0]), float.Parse(effectParams[1]), float.Parse(effectParams[2]));
-                    startMagnitude = float.Parse(effectParams[3]);
-                    decayRate = float.Parse(effectParams[4]);
-                    endMagnitude = float.Parse(effectParams[5]);
-                    tweeningTime = float.Parse(effectParams[6]);
+                    param0Vec3 = new Vector3(float.Parse(effectParams[0], CultureInfo.InvariantCulture), float.Parse(effectParams[1], CultureInfo.InvariantCulture), float.Parse(effectParams[2], CultureInfo.InvariantCulture));
+                    startMagnitude = float.Parse(effectParams[3], CultureInfo.InvariantCulture);
+                    decayRate = float.Parse(effectParams[4], CultureInfo.InvariantCulture);
+                    endMagnitude = float.Parse(effectParams[5], CultureInfo.InvariantCulture);
+                    tweeningTime = float.Parse(effectParams[6], CultureInfo.InvariantCulture);
                 }
                 else
                 {
                     param0Vec3 = new Vector3(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
                     param0Vec3.Normalize();
-                    startMagnitude = float.Parse(effectParams[1]);
-                    decayRate = float.Parse(effectParams[2]);
-                    endMagnitude = float.Parse(effectParams[3]);
-                    tweeningTime = float.Parse(effectParams[4]);
+                    startMagnitude = float.Parse(effectParams[1], CultureInfo.InvariantCulture);
+                    decayRate = float.Parse(effectParams[2], CultureInfo.InvariantCulture);
+                    endMagnitude = float.Parse(effectParams[3], CultureInfo.InvariantCulture);
+                    tweeningTime = float.Parse(effectParams[4], CultureInfo.InvariantCulture);
                 }
             }
             else if (effectId == 3)
@@ -551,29 +552,29 @@ namespace CameraManager
                         // number mismatch
                         return;
                     }
-                    param0Vec3 = new Vector3(float.Parse(effectParams[0]), float.Parse(effectParams[1]), float.Parse(effectParams[2]));
-                    startMagnitude = float.Parse(effectParams[3]);
-                    decayRate = float.Parse(effectParams[4]);
-                    endMagnitude = float.Parse(effectParams[5]);
+                    param0Vec3 = new Vector3(float.Parse(effectParams[0], CultureInfo.InvariantCulture), float.Parse(effectParams[1], CultureInfo.InvariantCulture), float.Parse(effectParams[2], CultureInfo.InvariantCulture));
+                    startMagnitude = float.Parse(effectParams[3], CultureInfo.InvariantCulture);
+                    decayRate = float.Parse(effectParams[4], CultureInfo.InvariantCulture);
+                    endMagnitude = float.Parse(effectParams[5], CultureInfo.InvariantCulture);
                 }
                 else
                 {
                     param0Vec3 = new Vector3(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
                     param0Vec3.Normalize();
-                    startMagnitude = float.Parse(effectParams[1]);
-                    decayRate = float.Parse(effectParams[2]);
-                    endMagnitude = float.Parse(effectParams[3]);
+                    startMagnitude = float.Parse(effectParams[1], CultureInfo.InvariantCulture);
+                    decayRate = float.Parse(effectParams[2], CultureInfo.InvariantCulture);
+                    endMagnitude = float.Parse(effectParams[3], CultureInfo.InvariantCulture);
                 }
             }
             else if (effectId == 4)
             {
-                param1Vec3 = new Vector3(float.Parse(effectParams[0]), float.Parse(effectParams[1]), float.Parse(effectParams[2]));
-                tweeningTime = float.Parse(effectParams[3]);
+                param1Vec3 = new Vector3(float.Parse(effectParams[0], CultureInfo.InvariantCulture), float.Parse(effectParams[1], CultureInfo.InvariantCulture), float.Parse(effectParams[2], CultureInfo.InvariantCulture));
+                tweeningTime = float.Parse(effectParams[3], CultureInfo.InvariantCulture);
             }
             else if (effectId == 5 || effectId == 7 || effectId == 6 || effectId == 8)
             {
-                tweeningValue = float.Parse(effectParams[0]);
-                tweeningTime = float.Parse(effectParams[1]);
+                tweeningValue = float.Parse(effectParams[0], CultureInfo.InvariantCulture);
+                tweeningTime = float.Parse(effectParams[1], CultureInfo.InvariantCulture);
             }
 
             switch (effectId)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 namespace Engine
 {
@@ -210,7 +211,7 @@ namespace Engine
                         Vector3 offset;
                         if (res.Length == 3)
                         {
-                            offset = new Vector3(float.Parse(res[0]), float.Parse(res[1]), float.Parse(res[2]));
+                            offset = new Vector3(float.Parse(res[0], CultureInfo.InvariantCulture), float.Parse(res[1], CultureInfo.InvariantCulture), float.Parse(res[2], CultureInfo.InvariantCulture));
                             offset += _caster.position;
                             kEffect.m_kGO.transform.position = offset; 
                         }
