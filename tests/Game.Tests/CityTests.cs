@@ -128,6 +128,38 @@ public class CityTests
     }
 
     [Fact]
+    public void JoystickTakesANewFingerAfterTheSystemCancelsATouch()
+    {
+        using (GameHarness game = new GameHarness())
+        {
+            game.StartToCity("alice");
+            GameObject finger = GameObject.Find("UGUIRootCanvas/UGUIFinger");
+            Vector2 centre = finger.GetComponent<RectTransform>().anchoredPosition;
+            Vector3 right = Ground(GameTools.mainCamera.transform.right);
+
+            // A finger lands on the joystick and the system cancels its touch (a call comes in, say).
+            EventSystem.current.SetSelectedGameObject(finger);
+            Input.SetTouches(new Touch(0, centre, TouchPhase.Began));
+            game.RunFrames(1);
+            Input.SetTouches(new Touch(0, centre, TouchPhase.Canceled));
+            game.RunFrames(3);
+
+            // The next finger on the joystick pushes it to the right, and the role walks there.
+            Vector3 from = MainRole.position;
+            Input.SetTouches(new Touch(1, centre, TouchPhase.Began));
+            game.RunFrames(1);
+            for (int i = 0; i < 30; i++)
+            {
+                Input.SetTouches(new Touch(1, centre + new Vector2(60f, 0f), TouchPhase.Moved));
+                game.RunFrames(1);
+            }
+            Vector3 to = MainRole.position;
+            Assert.True(Vector3.Distance(from, to) > 3f && Vector3.Dot(Ground(to - from), right) > 0.99f,
+                "the push after a cancelled touch walked " + (to - from));
+        }
+    }
+
+    [Fact]
     public void AnotherPlayersMovesMoveItsEntity()
     {
         using (GameHarness game = new GameHarness())
