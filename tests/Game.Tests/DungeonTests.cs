@@ -91,6 +91,8 @@ public class DungeonTests
             // The monsters of sceneobj_conf stand where the table puts them.
             EntityMonster[] monsters = Monsters;
             Assert.Equal(new[] { new Vector3(0, 0, 8), new Vector3(3, 0, 9) }, monsters.Select(m => m.position).OrderBy(p => p.x));
+            // A rifle (item_conf maxStack 1) picked up on the way is listed too.
+            ServerRole(game).dungeon.picked.Add(new Proto_p_award_info { itemProto = 10001, itemCnt = 1 });
             foreach (EntityMonster monster in monsters)
                 Kill(MainRole, monster);
 
@@ -101,6 +103,7 @@ public class DungeonTests
             CopyAwardModel award = (CopyAwardModel)Field(result, "data");
             Assert.Equal(3, award.Level);                              // cleared, without a death, in time
             Assert.Contains(award.ItemAwards, a => a.ItemId == 20001);  // the scene's pass award
+            Assert.Equal(1, award.ItemAwards.Single(a => a.ItemId == 10001).ItemCount);
             Assert.Contains(DataEntry.sceneModel.m_stageList, p => p.sceneId == DUNGEON && p.star == 3);
             Assert.Equal(vigour - 5, ServerRole(game).vigour);
             Assert.True(game.RunUntil(() => BagCount(20001) == 1, 5f), "the award is not in the bag");
@@ -117,6 +120,9 @@ public class DungeonTests
         {
             AccountConfig.GetInstance().SetShotType(0);  // the player fires by hand, and does not
             EnterDungeon(game, DUNGEON);
+            // The scene's countDownTime (3 s) is counted down to the fight's start (3, 2, 1, go), then its panel goes.
+            GameObject countdown = game.Ui("UICanvas/UGUICopyTimePanel").gameObject;
+            Assert.True(game.RunUntil(() => countdown == null, 10f), "the countdown to the start did not end");
             // The scene's time limit (scene_conf tmlimit, 300 s) runs out with the monsters standing.
             for (int i = 0; i < 31; i++)
                 EngineLoop.RunFrame(10f);
