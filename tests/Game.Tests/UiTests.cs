@@ -190,6 +190,15 @@ public class UiTests
                 // The reply, back in the open window, leaves the partner as he was: the delete button clears his lines.
                 game.RunFrames(30);
                 Assert.False(DataEntry.messageTipModel.TmpPrivateStage, "one's own line lit the private chat tip again");
+                // Someone else's private line stays out of the open conversation with the partner.
+                using (Peer other = new Peer(game, "stranger"))
+                {
+                    other.Send(new Proto_C2S_Chat_Send_private_chat { recvId = DataEntry.roleModel.RoleId, msg_content = "not for him" });
+                    Assert.True(game.RunUntil(() => DataEntry.chatModel.PrivateMsgList.ContainsKey(other.RoleId), 10f), "the stranger's line did not come");
+                    game.RunFrames(30);
+                    Assert.DoesNotContain(lines.Cast<Transform>(), l => l.gameObject.activeSelf
+                        && l.Find("content").GetComponent<RichText>().text == "not for him");
+                }
                 int cleared = 0;
                 GameDispatcher.AddEventListener<int>(CSharpGameEvent.C2C_DELETE_LASTEST_CHAT_LOGGER, id => cleared = id);
                 Click(chat, "btnDelete");
