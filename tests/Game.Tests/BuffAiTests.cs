@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Buffs, monster AI, scene triggers and hit reactions (issue 10) in dungeon 2001 and tower floor 2101: a guard sees the
+// Buffs, monster AI, scene triggers and hit reactions in dungeon 2001 and tower floor 2101: a guard sees the
 // main role, walks up and strikes; a pickup's buff and the buff button's raise the role for their time; the warrior's
 // blow knocks a guard back and the control buffs move or stop their target; a trigger brings the tower boss in and the
 // judge's triggers reach a newcomer; then the reset rules of the buffs and how a monster picks its target.

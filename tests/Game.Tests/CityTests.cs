@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// The city (issue 8): another player comes into view and leaves it, the main role moves with keys and with a touch on
+// The city: another player comes into view and leaves it, the main role moves with keys and with a touch on
 // the joystick (its moves and its stop going out to the others), another player's moves move its entity, and the
 // camera follows the main role. The other player is a Peer (SystemsHelper.cs), a client speaking the wire format.
 [Collection("Game")]

@@ -4,7 +4,7 @@ using Engine;
 using UnityEngine;
 using Xunit;
 
-// The core the jobs rest on (issue 3): the event bus, the timers, the tick loop, the singletons and the packet buffer.
+// The core the jobs rest on: the event bus, the timers, the tick loop, the singletons and the packet buffer.
 [Collection("Game")]
 public class CoreTests
 {

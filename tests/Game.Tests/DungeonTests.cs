@@ -4,7 +4,7 @@ using LuaInterface;
 using UnityEngine;
 using Xunit;
 
-// Solo fights (issue 11): a dungeon entered from the stage list, won and left; a dungeon lost; a drop picked up into the
+// Solo fights: a dungeon entered from the stage list, won and left; a dungeon lost; a drop picked up into the
 // bag; the main role killed, counted down and relived; a tower floor fought and the tower reset. The tests' blows land
 // through the game's own damage settlement (SkillSettle.Enter, where a skill's hit ends), which kills what it takes to
 // zero HP, so each death comes when the test means it.

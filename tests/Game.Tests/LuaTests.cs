@@ -3,7 +3,7 @@ using Engine;
 using LuaInterface;
 using Xunit;
 
-// Lua (issue 5): scripts run through the game's LuaManager reach the C# wraps and get the C# answers.
+// Lua: scripts run through the game's LuaManager reach the C# wraps and get the C# answers.
 [Collection("Game")]
 public class LuaTests
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The link to the server (issues 4, 21): a dropped link is found, reconnected with the session's guid, and play goes on
+// The link to the server: a dropped link is found, reconnected with the session's guid, and play goes on
 // in sight of the others; a second login of the account tells the first link it was logged in elsewhere.
 [Collection("Game")]
 public class NetworkTests

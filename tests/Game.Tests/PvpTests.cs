@@ -3,7 +3,7 @@ using System.Linq;
 using Engine;
 using Xunit;
 
-// PvP (issue 12, part A): the 1v1 and 3v3 fights the players sign up for (their hits settled by the fight's judge, the
+// PvP: the 1v1 and 3v3 fights the players sign up for (their hits settled by the fight's judge, the
 // end told by the server), and the arena's offline PK against the copy of another role, which the client's AI plays.
 // The other players are Peers (SystemsHelper.cs), clients speaking the wire format that fire nothing; the main role
 // fires its guns by itself (the default shot setting).

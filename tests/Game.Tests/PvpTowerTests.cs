@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// PvP modes of issue 12, part B: the flag tower (towers taken by standing at them alone, points until the win, the leave
+// PvP modes: the flag tower (towers taken by standing at them alone, points until the win, the leave
 // award), the 5v5 base war (robots and towers, a fallen base, the result window left by its button), the carrier
 // mounted in the base war, and the battle panel's QTE (a tap and a line answered through the input).
 [Collection("Game")]

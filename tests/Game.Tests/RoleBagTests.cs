@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Role, bag, items and equipment (issue 13): each request goes through ProtoRequest from the running client, the
+// Role, bag, items and equipment: each request goes through ProtoRequest from the running client, the
 // server stand-in answers, and the registered handler leaves the models in the right state and raises its events.
 // Items: 10004 helmet (slot 1001, base hp 80 / def 8, binds when worked on, melts into two 30001), 30001 strengthen
 // stone, 30002 gem (attack 10; three make a 30004), 30003 star stone, 20001 potion, 40001 fashion.

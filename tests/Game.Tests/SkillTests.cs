@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// The skill runtime (issue 9) in dungeon 2001: a skill button casts the main role's skill, which hits a monster and is
+// The skill runtime in dungeon 2001: a skill button casts the main role's skill, which hits a monster and is
 // settled; another player's cast arriving from the server plays on that player; the cooldown and damage rules.
 [Collection("Game")]
 public class SkillTests

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Social and progress systems (issue 14): each request goes through ProtoRequest from the running client, the server
+// Social and progress systems: each request goes through ProtoRequest from the running client, the server
 // stand-in answers (another player is a Peer on the wire), and the handler leaves the model in the right state and
 // raises its event.
 [Collection("Game")]

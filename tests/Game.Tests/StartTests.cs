@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// The start (issues 4, 5, 7): loading, the Lua login window, login through the server stand-in, the city.
+// The start: loading, the Lua login window, login through the server stand-in, the city.
 [Collection("Game")]
 public class StartTests
 {

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// The C# interface (issue 15).
+// The C# interface.
 [Collection("Game")]
 public class UiTests
 {
