@@ -166,9 +166,9 @@ public class TimeManager
 
     void On_S2C_Login_Heart(ProtoBase proto) 
     {
-        Proto_S2C_Login_Heart hript = proto as Proto_S2C_Login_Heart;
+        Proto_S2C_Login_Heart heart = proto as Proto_S2C_Login_Heart;
         this.m_AdjustTime = Time.realtimeSinceStartup;     
-        this.m_AdjuestServerSec =hript.serverTime;
+        this.m_AdjuestServerSec =heart.serverTime;
     }
     public void SetServerSec(int sec)
     {

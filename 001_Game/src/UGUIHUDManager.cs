@@ -95,11 +95,11 @@ public class UGUIHUDManager
         m_kHitWorldPos = new Dictionary<int, Vector3>();
         m_listFlyingNumberDestroyList = new LinkedList<FlyingNumberObj>();
         m_kHudPosX = new Dictionary<FlyingNumberObj, float>();
-        float aa = (SCALE_START_TIME + SCALE_END_TIME) / 2;
-        float bb = aa - SCALE_START_TIME;
-        float cc = aa - SCALE_END_TIME;
-        float dd = -(bb * cc);
-        m_fFormularScaleFactor = -(MAX_SCALE - MIN_SCALE) / dd;
+        float midTime = (SCALE_START_TIME + SCALE_END_TIME) / 2;
+        float fromStart = midTime - SCALE_START_TIME;
+        float fromEnd = midTime - SCALE_END_TIME;
+        float peak = -(fromStart * fromEnd);
+        m_fFormularScaleFactor = -(MAX_SCALE - MIN_SCALE) / peak;
 
         if (m_kInstance == null)
         {
