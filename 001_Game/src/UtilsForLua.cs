@@ -653,18 +653,18 @@ public static class UtilsForLua
         List<Proto_baptise_attr> ProBapAttrlist = new List<Proto_baptise_attr>();
 		
       	Proto_detailItemInfo detailItemInfo = new Proto_detailItemInfo(){
-            isBrief = (int)0,
-                pos = (int)0,
-                protoId = (int)id,
-                roleId = (int)0,
-                slot1 = (int)-1,
-                slot2 = (int)-1,
-                slot3 = (int)-1,
-                slot4 = (int)-1,
-                slot5 = (int)-1,
-                slv = (int)0,
-                stack = (int)1,
-                star = (int)0,
+            isBrief = 0,
+                pos = 0,
+                protoId = id,
+                roleId = 0,
+                slot1 = -1,
+                slot2 = -1,
+                slot3 = -1,
+                slot4 = -1,
+                slot5 = -1,
+                slv = 0,
+                stack = 1,
+                star = 0,
                 baptiseAttr = ProBapAttrlist,
                 enchantAttr = ProAttrlist
         };

@@ -408,14 +408,14 @@ namespace Engine
             try
             {
                 SocketError socketError;
-                mSocket.Send(body.Buff, 0, (int)body.Length, SocketFlags.None, out socketError);
+                mSocket.Send(body.Buff, 0, body.Length, SocketFlags.None, out socketError);
 				
                 if (socketError == SocketError.Success) {
                     // Only a successful send gets a number and a kept copy; the copy is needed
                     // because the buffer belongs to the caller.
                     m_sendPackID++;
-                    byte[] pack = new byte[(int)body.Length];
-                    Array.Copy (body.Buff, pack, (int)body.Length);
+                    byte[] pack = new byte[body.Length];
+                    Array.Copy (body.Buff, pack, body.Length);
                     m_sendPackQueue.Enqueue (pack);
                     while (m_sendPackQueue.Count > MAX_QUEUE_LEN) m_sendPackQueue.Dequeue ();
                 }
@@ -446,7 +446,7 @@ namespace Engine
             try
             {
                 SocketError socketError;
-                mSocket.Send(m_kByteArray.Buff, 0, (int)m_kByteArray.Length, SocketFlags.None, out socketError);
+                mSocket.Send(m_kByteArray.Buff, 0, m_kByteArray.Length, SocketFlags.None, out socketError);
                 
                 if (socketError == SocketError.Success)
                 {
@@ -455,8 +455,8 @@ namespace Engine
                     if (message.m_ModId != 1)
                     {
                         m_sendPackID++;
-                        byte[] pack = new byte[(int) m_kByteArray.Length];
-                        Array.Copy(m_kByteArray.Buff, pack, (int) m_kByteArray.Length);
+                        byte[] pack = new byte[m_kByteArray.Length];
+                        Array.Copy(m_kByteArray.Buff, pack, m_kByteArray.Length);
                         m_sendPackQueue.Enqueue(pack);
                         while (m_sendPackQueue.Count > MAX_QUEUE_LEN) m_sendPackQueue.Dequeue();
                     }
