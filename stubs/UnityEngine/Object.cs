@@ -25,8 +25,7 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b)
         {
             if (ReferenceEquals(a, b)) return true;
-            bool an = !Alive(a), bn = !Alive(b);
-            return an && bn;
+            return !Alive(a) && !Alive(b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => Alive(o);
@@ -138,7 +137,7 @@ namespace UnityEngine
 
         static object CloneAsset(Object o)
         {
-            var copy = (Object)Activator.CreateInstance(o.GetType(), true);
+            var copy = Activator.CreateInstance(o.GetType(), true);
             foreach (var f in Fields(o.GetType())) f.SetValue(copy, f.GetValue(o));
             return copy;
         }
