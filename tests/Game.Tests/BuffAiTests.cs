@@ -169,7 +169,7 @@ public class BuffAiTests
             float top = 0f;
             Hit(role, guard, HIT_FLY);
             Assert.Equal((int)ETB.ETBStatus.ETBS_HITFLY, guard.GetETBStatus());
-            Assert.True(game.RunUntil(() => { top = Mathf.Max(top, guard.position.y); return guard.GetETBStatus() == 0; }, 3), "still flying");
+            Assert.True(game.RunUntil(() => { top = Mathf.Max(top, guard.position.y); return guard.GetETBStatus() == (int)ETB.ETBStatus.ETBS_NORMAL; }, 3), "still flying");
             Assert.InRange(top, 1f, 2f);
             Assert.InRange(Vector3.Dot(guard.position - from, away), 3f, 3.6f);
             Assert.Equal(from.y, guard.position.y, 2);
@@ -180,7 +180,7 @@ public class BuffAiTests
             Hit(role, guard, FLOATING);
             Assert.Equal((int)ETB.ETBStatus.ETBS_FLOATING, guard.GetETBStatus());
             Assert.False(guard.CanMove());
-            Assert.True(game.RunUntil(() => { top = Mathf.Max(top, guard.position.y); return guard.GetETBStatus() == 0; }, 3), "still floating");
+            Assert.True(game.RunUntil(() => { top = Mathf.Max(top, guard.position.y); return guard.GetETBStatus() == (int)ETB.ETBStatus.ETBS_NORMAL; }, 3), "still floating");
             Assert.InRange(top, 1f, 2f);
 
             // Hit down and stun: it stays where it is, unable to move or strike, for the buff's time.
@@ -191,7 +191,7 @@ public class BuffAiTests
                 float began = Time.time;
                 Assert.False(guard.CanMove());
                 Assert.False(guard.UseSkill(GUARD_SKILL, 1, guard.camp, role));
-                Assert.True(game.RunUntil(() => guard.GetETBStatus() == 0, 3), "buff " + buff + " did not end");
+                Assert.True(game.RunUntil(() => guard.GetETBStatus() == (int)ETB.ETBStatus.ETBS_NORMAL, 3), "buff " + buff + " did not end");
                 Assert.InRange(Time.time - began, DataEntry.buffModel.GetConfig(buff).life - 0.05f, DataEntry.buffModel.GetConfig(buff).life + 0.1f);
                 Assert.Equal(from, guard.position);
                 Assert.True(guard.CanMove());
@@ -328,7 +328,7 @@ public class BuffAiTests
             Assert.True(game.RunUntil(() => EntityMainRole.Instance.IsJudge, 5), "not the judge");
 
             // A newcomer comes into view: the judge's client sends it the state of the scene's triggers.
-            peer.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "$$enter_scene " + DUNGEON });
+            peer.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = ChatModel.MSG_TYPE_WORLD, msg_content = "$$enter_scene " + DUNGEON });
             peer.Receive<Proto_S2C_Scene_Enter_scene>(game);
             peer.Send(new Proto_C2S_Scene_Get_viewin());
             Proto_S2C_Scene_Trigger_sync sync = peer.Receive<Proto_S2C_Scene_Trigger_sync>(game);

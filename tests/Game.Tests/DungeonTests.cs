@@ -11,7 +11,7 @@ using Xunit;
 [Collection("Game")]
 public class DungeonTests
 {
-    const int DUNGEON = 2001, TOWER_FLOOR = 2101, CITY = 1001, RESULT_WINDOW = 10026, ROLE_CAMP = 11, MONSTER_CAMP = 12;
+    const int DUNGEON = 2001, TOWER_FLOOR = 2101, CITY = 1001, RESULT_WINDOW = ModuleType.COPYRESULT_PANEL, ROLE_CAMP = 11, MONSTER_CAMP = 12;
     const int PataFullHp = GameServer.World.PATA_FULL_HP;
 
     /// <summary>A game started to the city.</summary>
@@ -216,7 +216,7 @@ public class DungeonTests
                 MainRole.position, boss.position, Vector3.forward, null);
             game.RunFrames(10);
             ProtoRequest.ReqLeaveDungeon();
-            Assert.True(game.RunUntil(() => InScene<SceneCity>(CITY) && Shown(100123) != null, 10f), "the tower window did not come back");
+            Assert.True(game.RunUntil(() => InScene<SceneCity>(CITY) && Shown(ModuleType.PATA_PANEL) != null, 10f), "the tower window did not come back");
             int kept = ServerRole(game).pataBossHp;
             Assert.InRange(kept, 1, PataFullHp - 1);
 

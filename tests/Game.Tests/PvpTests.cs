@@ -96,7 +96,7 @@ public class PvpTests
                 BuffAiTests.Hit(role, other, KNOCK_BACK);
                 Proto_S2C_Scene_Player_buff_on sent;
                 do sent = rival.Receive<Proto_S2C_Scene_Player_buff_on>(g.Game); while (sent.buffId != KNOCK_BACK);
-                Assert.True(g.Game.RunUntil(() => other.GetETBStatus() == 0, 2), "the knock-back did not end");
+                Assert.True(g.Game.RunUntil(() => other.GetETBStatus() == (int)ETB.ETBStatus.ETBS_NORMAL, 2), "the knock-back did not end");
                 UnityEngine.Vector3 moved = other.position - from;
                 Assert.True(moved.magnitude > 1f, "the rival was not moved");
 
@@ -104,7 +104,7 @@ public class PvpTests
                 from = role.position;
                 rival.Send(new Proto_C2S_Scene_Player_buff_on { casterId = rival.RoleId, victimId = role.gid, buffId = KNOCK_BACK, t = sent.t, paramStr = sent.paramStr });
                 Assert.True(g.Game.RunUntil(() => role.GetETBStatus() == (int)ETB.ETBStatus.ETBS_HITBACK, 5), "no knock-back from " + sent.paramStr);
-                Assert.True(g.Game.RunUntil(() => role.GetETBStatus() == 0, 2), "the synced knock-back did not end");
+                Assert.True(g.Game.RunUntil(() => role.GetETBStatus() == (int)ETB.ETBStatus.ETBS_NORMAL, 2), "the synced knock-back did not end");
                 Assert.Equal(moved.x, role.position.x - from.x, 2);
                 Assert.Equal(moved.z, role.position.z - from.z, 2);
             }

@@ -160,7 +160,7 @@ public class RoleBagTests
         using (var g = new SystemsGame("looker"))
         using (var other = new Peer(g.Game, "shown"))
         {
-            other.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "$$add_item 10004 1" });
+            other.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = ChatModel.MSG_TYPE_WORLD, msg_content = "$$add_item 10004 1" });
             Assert.True(g.Game.RunUntil(() => g.World.roles[other.RoleId].bag.Count == 1));
             short mine = g.Give(20001);
 

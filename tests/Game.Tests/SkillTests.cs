@@ -94,7 +94,7 @@ public class SkillTests
         using (GameHarness game = EnterDungeon("watcher"))
         using (Peer peer = new Peer(game, "caster"))
         {
-            peer.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "$$enter_scene " + DUNGEON });
+            peer.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = ChatModel.MSG_TYPE_WORLD, msg_content = "$$enter_scene " + DUNGEON });
             peer.Receive<Proto_S2C_Scene_Enter_scene>(game);
             peer.Send(new Proto_C2S_Scene_Get_viewin());
             EntityPlayer other = null;

@@ -209,7 +209,7 @@ public class SocialTests
             Assert.True(g.Game.RunUntil(() => DataEntry.friendModel.m_mailList.Count == 1));
 
             // Another's lot bought with gold comes by mail.
-            other.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "$$add_item 30001 4" });
+            other.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = ChatModel.MSG_TYPE_WORLD, msg_content = "$$add_item 30001 4" });
             other.Receive<Proto_S2C_Bag_ItemPosChange>(g.Game);
             other.Send(new Proto_C2S_Trade_Push_onsale { pos = 1, gold = 40, saleNum = 4 });
             other.Receive<Proto_S2C_Trade_Ret_push_onsale>(g.Game);

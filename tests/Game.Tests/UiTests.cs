@@ -140,7 +140,7 @@ public class UiTests
             Transform menu = game.Ui("UIMenuCanvas/MenuPanel");
             using (Peer guest = new Peer(game, "guest"))
             {
-                guest.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = 1, msg_content = "hi there" });
+                guest.Send(new Proto_C2S_Chat_Send_channel_chat { channel_type = ChatModel.MSG_TYPE_WORLD, msg_content = "hi there" });
                 Transform list = chat.transform.Find("Sprite/NonPrivateChat/messageFrame/PrivateMessageFrame/PrivateFrame");
                 Transform line = null;
                 Assert.True(game.RunUntil(() => (line = list.Cast<Transform>().FirstOrDefault(l => l.gameObject.activeSelf
@@ -211,7 +211,7 @@ public class UiTests
                 world.SendMail(world.roles[DataEntry.roleModel.RoleId], "hello", "a letter", new System.Collections.Generic.List<Proto_p_mail_attachment_info>());
             Assert.True(game.RunUntil(() => tips.Find("btnMail").gameObject.activeSelf, 10f), "no mail tip");
             Click(tips, "btnMail");
-            Assert.Equal(10015, System.Convert.ToInt32(Lua("return shown")));
+            Assert.Equal(ModuleType.FRDCOM_PANEL, System.Convert.ToInt32(Lua("return shown")));
             Assert.Equal("togMail", Lua("return shownWith"));
             Assert.False(tips.Find("btnMail").gameObject.activeSelf);
         }
@@ -268,10 +268,10 @@ public class UiTests
             Assert.True(TouchOn);
             // The Lua window scripts tell the cache when they create, show again and hide a window.
             GameObject chat = new GameObject("UGUIChatPanel");
-            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CREATE_WINDOW, chat, 10024);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CREATE_WINDOW, chat, ModuleType.CHAT_PANEL);
             Assert.False(TouchOn);
             chat.SetActive(false);
-            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CLOSE_WINDOW, chat, 10024);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CLOSE_WINDOW, chat, ModuleType.CHAT_PANEL);
             Assert.True(TouchOn);
 
             GameObject[] others = Enumerable.Range(1, 19).Select(i => new GameObject("Window" + i)).ToArray();
@@ -283,7 +283,7 @@ public class UiTests
             }
             // The chat window, least recently used, is shown again: the next new window pushes out the one after it.
             chat.SetActive(true);
-            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_OPEN_WINDOW, chat, 10024);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_OPEN_WINDOW, chat, ModuleType.CHAT_PANEL);
             Assert.False(TouchOn);
             WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CREATE_WINDOW, new GameObject("Window20"), 20020);
             game.RunFrames(1);
@@ -292,7 +292,7 @@ public class UiTests
             Assert.Equal(20001, ((LuaEventParams.WindowManageParam)Lua("return destroyed")).ModuleId);
             // Closing the chat window leaves the newest one shown, so touch stays paused.
             chat.SetActive(false);
-            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CLOSE_WINDOW, chat, 10024);
+            WindowEvent(CSharpGameEvent.WINDOW_CACHEMANAGE_CLOSE_WINDOW, chat, ModuleType.CHAT_PANEL);
             Assert.False(TouchOn);
         }
     }
