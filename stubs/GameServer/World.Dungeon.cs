@@ -183,7 +183,7 @@ namespace GameServer
         static SceneVo SceneOf(int id) => Tables.Find<SceneVo>("scene_conf", v => v.protoid == id);
 
         /// <summary>The solo fights (SCENE_TYPE 11 story, 12 tower, 20 elite, 21 hidden) the client runs alone.</summary>
-        static bool IsSolo(int stype) => stype == 11 || stype == SCENE_PVE_PATA || stype == 20 || stype == 21;
+        static bool IsSolo(int stype) => stype == SCENE_TYPE.SCENE_PVE_STORY || stype == SCENE_PVE_PATA || stype == SCENE_TYPE.SCENE_PVE_ELITE || stype == SCENE_TYPE.SCENE_PVE_HIDE;
 
         /// <summary>The diamonds of one relive in a scene type (the client's CopyAwardModel counts the same).</summary>
         static int ReliveCost(int stype) => stype == 20 ? 8 : stype == 21 ? 15 : 5;

@@ -380,12 +380,12 @@ namespace GameServer
             RoleAttributeVo vo = Tables.Find<RoleAttributeVo>("roleAttr_conf", v => v.protoId == r.proto && v.lv == r.lv);
             if (vo != null)
             {
-                attrs[1] = vo.maxhp;
-                attrs[2] = vo.maxhp;
-                attrs[3] = vo.att;
-                attrs[4] = vo.def;
-                attrs[5] = vo.crit / 10000f;  // the table counts crit per 10000, the client as a fraction (RoleModel shows it times 10000)
-                attrs[6] = vo.speed;
+                attrs[RoleConst.ATTR_MAXHP] = vo.maxhp;
+                attrs[RoleConst.ATTR_HP] = vo.maxhp;
+                attrs[RoleConst.ATTR_ATT] = vo.att;
+                attrs[RoleConst.ATTR_DEF] = vo.def;
+                attrs[RoleConst.ATTR_CRIT] = vo.crit / 10000f;  // the table counts crit per 10000, the client as a fraction (RoleModel shows it times 10000)
+                attrs[RoleConst.ATTR_SPEED] = vo.speed;
             }
             FashionVo fashion = Tables.Find<FashionVo>("fashion_conf", f => f.fashionId == r.fashion && f.protoId == r.proto);
             foreach (var a in Tables.Pairs(fashion?.fashionAtt))

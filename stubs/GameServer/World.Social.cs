@@ -283,12 +283,12 @@ namespace GameServer
                 if (Gm(s, m.msg_content)) return;
                 if ((m.msg_content ?? "").Length > CHAT_LENGTH) { Error(s, m, 251); return; }
                 Team team = TeamOf(r);
-                if (m.channel_type == 2 && r.guildId == 0) { Error(s, m, 607); return; }
-                if (m.channel_type == 3 && team == null) { Error(s, m, 651); return; }
+                if (m.channel_type == ChatModel.MSG_TYPE_GUILD && r.guildId == 0) { Error(s, m, 607); return; }
+                if (m.channel_type == ChatModel.MSG_TYPE_TEAM && team == null) { Error(s, m, 651); return; }
                 // Channels (ChatModel): 1 world, 2 guild, 3 team, 5 team call, 6 system.
                 IEnumerable<Session> to = Online();
-                if (m.channel_type == 2) to = to.Where(o => o.role.guildId == r.guildId);
-                if (m.channel_type == 3) to = to.Where(o => team.members.Contains(o.role.id));
+                if (m.channel_type == ChatModel.MSG_TYPE_GUILD) to = to.Where(o => o.role.guildId == r.guildId);
+                if (m.channel_type == ChatModel.MSG_TYPE_TEAM) to = to.Where(o => team.members.Contains(o.role.id));
                 var line = new Proto_S2C_Chat_Broadcast_channel_chat_info
                 {
                     channel_type = m.channel_type, send_roleid = r.id, send_role_name = r.name, send_role_viplv = r.vipLv,
