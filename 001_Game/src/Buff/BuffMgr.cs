@@ -14,16 +14,12 @@ namespace Buff
         public Dictionary<BuffEvent, List<int>> m_buffsByEvent = null;
         public Dictionary<int, int> m_buffIdByType = null;
 
-        private List<int> copyBuffIdList = null;
-
         public ObjBuffMgr(EntityBase owner)
         {
             m_owner = owner;
             m_buffById = new Dictionary<int, BuffBase>();
             m_buffsByEvent = new Dictionary<BuffEvent, List<int>>();
             m_buffIdByType = new Dictionary<int, int>();
-
-            copyBuffIdList = new List<int>();
         }
 
         public void AddBuff(BuffBase newBuff, bool bSync = true)
