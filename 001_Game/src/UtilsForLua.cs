@@ -622,13 +622,11 @@ public static class UtilsForLua
             return 0;
         }
         vatilyStatusList[index - 1] = value;
-        vatilyStatusList.Reverse();
         string stri = "";
-        for (int i = 0; i < vatilyStatusList.Count; i++)
+        for (int i = vatilyStatusList.Count - 1; i >= 0; i--)
         {
             stri += vatilyStatusList[i];
         }
-        vatilyStatusList.Reverse();
         int num = Convert.ToUInt16(stri, 2);
 
         return num;
