@@ -83,8 +83,10 @@ public class EntityRobotPlayer5V5 : EntityPlayer
             {
                 iSkillId = skillList[i];
                 //3V3换武器时AI技能使用最低等级
-                int iStoredLevel;
-                iSkillLevel = m_skillInfoDic.TryGetValue(iSkillId, out iStoredLevel) ? iStoredLevel : 1;
+                if (!m_skillInfoDic.TryGetValue(iSkillId, out iSkillLevel))
+                {
+                    iSkillLevel = 1;
+                }
                 memory.AddAvailibleSkill(iSkillId, iSkillLevel);
             }
         }
