@@ -68,21 +68,12 @@ namespace Engine
         {
             // Every non-empty sound name is reported, and unlike the effect searches there is no Contains
             // check, so the same name can be added more than once.
-            if (!soundId11.Equals(string.Empty))
+            foreach (string soundName in new[] { soundId11, soundId12, soundName21, soundName22 })
             {
-                list.Add(soundId11);
-            }
-            if (!soundId12.Equals(string.Empty))
-            {
-                list.Add(soundId12);
-            }
-            if (!soundName21.Equals(string.Empty))
-            {
-                list.Add(soundName21);
-            }
-            if (!soundName22.Equals(string.Empty))
-            {
-                list.Add(soundName22);
+                if (!soundName.Equals(string.Empty))
+                {
+                    list.Add(soundName);
+                }
             }
         }
     }
