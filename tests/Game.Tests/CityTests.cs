@@ -97,6 +97,18 @@ public class CityTests
         }
     }
 
+    /// <summary>A finger lands on the joystick's centre and holds it pushed 60 to the right for 30 frames.</summary>
+    static void PushRight(GameHarness game, int fingerId, Vector2 centre)
+    {
+        Input.SetTouches(new Touch(fingerId, centre, TouchPhase.Began));
+        game.RunFrames(1);
+        for (int i = 0; i < 30; i++)
+        {
+            Input.SetTouches(new Touch(fingerId, centre + new Vector2(60f, 0f), TouchPhase.Moved));
+            game.RunFrames(1);
+        }
+    }
+
     [Fact]
     public void MainRoleWalksWhereTheJoystickIsPushed()
     {
@@ -110,13 +122,7 @@ public class CityTests
 
             // A finger lands on the joystick (the event system selects it) and pushes it to the right.
             EventSystem.current.SetSelectedGameObject(finger);
-            Input.SetTouches(new Touch(0, centre, TouchPhase.Began));
-            game.RunFrames(1);
-            for (int i = 0; i < 30; i++)
-            {
-                Input.SetTouches(new Touch(0, centre + new Vector2(60f, 0f), TouchPhase.Moved));
-                game.RunFrames(1);
-            }
+            PushRight(game, 0, centre);
             Input.SetTouches(new Touch(0, centre + new Vector2(60f, 0f), TouchPhase.Ended));
             game.RunFrames(3);
 
@@ -146,13 +152,7 @@ public class CityTests
 
             // The next finger on the joystick pushes it to the right, and the role walks there.
             Vector3 from = MainRole.position;
-            Input.SetTouches(new Touch(1, centre, TouchPhase.Began));
-            game.RunFrames(1);
-            for (int i = 0; i < 30; i++)
-            {
-                Input.SetTouches(new Touch(1, centre + new Vector2(60f, 0f), TouchPhase.Moved));
-                game.RunFrames(1);
-            }
+            PushRight(game, 1, centre);
             Vector3 to = MainRole.position;
             Assert.True(Vector3.Distance(from, to) > 3f && Vector3.Dot(Ground(to - from), right) > 0.99f,
                 "the push after a cancelled touch walked " + (to - from));
