@@ -508,7 +508,7 @@ public class Battle5V5UI : Singleton<Battle5V5UI>
             {
                 m_deathNameText.GetComponent<Text>().text = m_currentScene.GetMemberData(deadId).roleName;
             }
-            if (m_currentScene.GetMemberData(killerId).camp == Tower5v5TeamType.BLUE)
+            if (m_currentScene.GetMemberData(killerId) != null && m_currentScene.GetMemberData(killerId).camp == Tower5v5TeamType.BLUE)
             {
                 m_killerNameText.GetComponent<Text>().color = new Color(81.0f / 255.0f, 227.0f / 255.0f, 15.0f / 255.0f);
                 m_deathNameText.GetComponent<Text>().color = new Color(217.0f / 255.0f, 38.0f / 255.0f, 35.0f / 255.0f);
