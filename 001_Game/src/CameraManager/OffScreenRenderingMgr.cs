@@ -42,6 +42,8 @@ namespace CameraManager
 
             // result merge post effect setup
             m_postResultMerge = Singleton<CameraMgr>.Instance.MainCamera.gameObject.AddComponent<PostEffect.RenderResultMerge> ();
+            m_matResultMerge = new Material (Shaders.Find ("PostEffect/RenderResultMerge"));
+            m_postResultMerge.PostMat = m_matResultMerge;
             m_postResultMerge.enabled = false;
         }
 

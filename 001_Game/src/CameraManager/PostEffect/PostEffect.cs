@@ -61,6 +61,7 @@ namespace CameraManager.PostEffect
     /// <summary>Lays the off-screen rendered layer over the camera's picture.</summary>
     public class RenderResultMerge : PostEffectBase
     {
+        public Material PostMat;
     }
 
     public class RadialBlur : PostEffectBase
