@@ -27,6 +27,7 @@ public class CompetitivePanel : MonoBehaviour {
     private int[] aCurPos = new int[2];
 
     private bool funtionIsOpen = false;
+    private HashSet<GameObject> openCards = new HashSet<GameObject>();
      Dictionary<int,BattleTypeVo> battleType = new Dictionary<int,BattleTypeVo>();
     void Start () {
        twoScene= transform.FindChild("TwoBattle");
@@ -132,13 +133,14 @@ public class CompetitivePanel : MonoBehaviour {
         {
             SpriteManager.Instance.SetImage(img.transform.FindChild("icon").GetComponent<Image>(), openStr);
         }
+        if (funtionIsOpen) openCards.Add(img.gameObject);
         UGUIEventHandlerBase.AddSingleListener(img.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnCardBtnClick);
        
     }
     private void OnCardBtnClick(GameObject target, BaseEventData eventData)
     {
 
-        if (funtionIsOpen)
+        if (openCards.Contains(target))
         {
             int moduleId = int.Parse(target.name);
             FuncVo tmpFunc = DataEntry.funcModel.GetFuncVoByModule(moduleId);
