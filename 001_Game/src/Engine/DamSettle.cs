@@ -48,7 +48,7 @@ namespace Engine
             f_pvp = DataEntry.roleModel.GetAttrFactor((int)ATTRI.ATT_PVP);
             f_antipvp = DataEntry.roleModel.GetAttrFactor((int)ATTRI.ATT_ANTIPVP);
             f_hapvp = DataEntry.roleModel.GetAttrFactor((int)ATTRI.ATT_HAPVP);
-            f_haantipvp = DataEntry.roleModel.GetAttrFactor((int)ATTRI.ATT_HAPVP);
+            f_haantipvp = DataEntry.roleModel.GetAttrFactor((int)ATTRI.ATT_HAANTIPVP);
 
             f_damagefactor1 = DataEntry.roleModel.GetAttrFactor((int)ATTRI.ATT_DAMAGEFACTOR1);
             f_damagefactor2 = DataEntry.roleModel.GetAttrFactor((int)ATTRI.ATT_DAMAGEFACTOR2);

@@ -25,6 +25,7 @@ namespace Engine
         ATT_ANTIPVP = RoleConst.ATTR_ANTI_PVP,
         ATT_ADDDAM = RoleConst.ATTR_DAM_ADDITION,
         ATT_HAPVP = RoleConst.ATTR_HA_PVP,
+        ATT_HAANTIPVP = RoleConst.ATTR_HA_ANTI_PVP,
         ATT_DAMAGEFACTOR1 = RoleConst.DAMAGE_FACTOR_1,
         ATT_DAMAGEFACTOR2 = RoleConst.DAMAGE_FACTOR_2,
         ATT_DAMAGEFACTOR3 = RoleConst.DAMAGE_FACTOR_3,
