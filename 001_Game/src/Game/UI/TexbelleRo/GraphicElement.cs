@@ -1,7 +1,8 @@
 /*
  * Inline picture element that loads a sprite from Resources and emits it as one Image fragment at
  * its texture size, or nothing if the line has too little room left. Returning null while
- * IsFinished stays false makes the line end, so TextBlock offers the same picture to a fresh line.
+ * IsFinished stays false makes the line end, so TextBlock offers the same picture to a fresh line,
+ * which takes it even when it is wider than the block.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,8 +34,7 @@ namespace Game.UI.TexbelleRo
             {
                 Logger.LogError(string.Format("Error: No [{0}] matched Image found!!", imageName));
             }
-            // This is only logged; an image wider than the block can never fit the room a line
-            // offers.
+            // This is only logged; an image wider than the block sticks out of its fresh line.
             if(GetFragmentSize().x > TextBlock.Width)
             {
                 Logger.LogError("The Image width is larger then the TextBlock width!!");
@@ -44,7 +44,7 @@ namespace Game.UI.TexbelleRo
         public override GameObject GetFragment(float availableWidth)
         {
             //the Image width exceeds the rest of width of current TextLine
-             if(availableWidth < GetFragmentSize().x) 
+             if(availableWidth < GetFragmentSize().x && availableWidth < TextBlock.Width) 
             {
                 _isFinished = false;
                 return null;

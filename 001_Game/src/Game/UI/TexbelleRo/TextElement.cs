@@ -143,7 +143,8 @@ namespace Game.UI.TexbelleRo
                     continue;
                 }
                 float charWidth = _textGenerator.characters[index].charWidth;
-                if (_fragmentWidth + charWidth > availableWidth)
+                // A character wider than the whole block still goes alone on a fresh line.
+                if (_fragmentWidth + charWidth > availableWidth && (_fragmentWidth > 0 || availableWidth < TextBlock.Width))
                 {
                     break;
                 }

@@ -1,7 +1,8 @@
 /*
  * One row of a text block that places each fragment it accepts right after the previous one and
  * grows to cover it. It asks the element for a fragment no wider than the room left, so the row
- * never exceeds its set width. It returns null to tell the caller that the row is done.
+ * exceeds its set width only by a glyph or picture wider than that alone, which a fresh row takes.
+ * It returns null to tell the caller that the row is done.
  */
 using UnityEngine;
 
