@@ -1,7 +1,8 @@
 /*
  * Shows one dot per page in a horizontal KList and marks the current page as selected.
- * SetTotalPage fills the list first, and SetCurrentPage then moves the selection from the stored
- * index to the new one. UpdatePosition centres the strip horizontally over a mask rect.
+ * SetTotalPage refills the list with one dot per page, and SetCurrentPage then moves the selection
+ * from the stored index to the new one. UpdatePosition centres the strip horizontally over a mask
+ * rect.
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -29,6 +30,7 @@ namespace Game.UI.UIComponent
 
         public void SetTotalPage(int total)
         {
+            _list.DestroyItemRange(0, _list.ItemList.Count);
             for (int i = 0; i < total; i++)
             {
                 _list.AddItem<ScrollPageDisplayListItem>(null, true);
