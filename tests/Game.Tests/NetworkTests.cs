@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -54,6 +55,12 @@ public class NetworkTests
                 Assert.Equal("重新登录", alerts.Find("AlertWithOneButton/btnConfirm/Text").GetComponent<Text>().text);
                 Assert.Equal(DataEntry.roleModel.RoleId, second.RoleId);
             }
+            // The alert's button logs in again; the main view's avatar then opens its two windows once each.
+            SystemsGame.Press(alerts, "AlertWithOneButton/btnConfirm");
+            Assert.True(g.Game.RunUntil(() => GameHarness.InCity && GameObject.Find("UGUIRootCanvas/UGUIMainView/RoleInfo/Img_Avatar") != null, 20f), "not logged in again");
+            g.LuaEvents();
+            SystemsGame.Press(g.Game.Ui("UGUIMainView"), "RoleInfo/Img_Avatar");
+            Assert.Equal(2, g.LuaEvents().Count(e => e == CSharpGameEvent.C2L_WINDOW_EVENT_SHOW_WINDOW));
         }
     }
 

@@ -104,15 +104,15 @@ namespace MainViewComponent
 			m_sliderVigour = m_kRoleInfoRootTrans.FindChild("Slider_Vigour").GetComponent<Slider>();
 			m_btnAddVigour = m_kRoleInfoRootTrans.FindChild("Btn_AddVigour").gameObject;
 
-			UGUIEventHandlerBase.AddListener(m_imgAvatarIcon.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnAvatarIconClick);
-			UGUIEventHandlerBase.AddListener(m_btnAddVigour, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnAddVigour);
+			UGUIEventHandlerBase.AddSingleListener(m_imgAvatarIcon.gameObject, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnAvatarIconClick);
+			UGUIEventHandlerBase.AddSingleListener(m_btnAddVigour, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnAddVigour);
 
 			m_txtLevel.text = DataEntry.roleModel.Lv.ToString();
 
 			m_txtPlayerName.text = DataEntry.roleModel.Name;
 
             showTili = m_kRoleInfoRootTrans.FindChild("btn").gameObject;
-            UGUIEventHandlerBase.AddListener(showTili, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnPointDown);
+            UGUIEventHandlerBase.AddSingleListener(showTili, UGUIExtend.UGUIEventType.EU_POINTERCLICK, OnPointDown);
 		}
 
 
@@ -131,6 +131,7 @@ namespace MainViewComponent
 			GameDispatcher.RemoveEventListener(CSharpGameEvent.C2C_UPDATE_LV_EXPR, OnLVUpdate);
 			GameDispatcher.RemoveEventListener<object>(CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_MONEY, OnMoneyUpdate);
             GameDispatcher.RemoveEventListener<object>(CSharpGameEvent.C2C_ROLE_EVENT_UPDATE_BTSCORE, OnPowerUpdate);
+            GameDispatcher.RemoveEventListener(CSharpGameEvent.C2C_ROLE_INFO, showInfo);
 		}
 
 		public void SetActive(bool value)
