@@ -104,7 +104,7 @@ public class BattleTypeModel : BaseModel
                     m_mutiTypeDic.Add(battleId, m_battleTypeDic[battleId][type]);
                     m_sortedMutiDic.Add(m_battleTypeDic[battleId][type].sort, m_battleTypeDic[battleId][type]);
                 }
-                m_BattleTypeDic.Add(battleId, m_battleTypeDic[battleId][type]);
+                m_BattleTypeDic[battleId] = m_battleTypeDic[battleId][type];
             }
         }
     }
