@@ -203,6 +203,7 @@ public class EquipNoticeModel : BaseModel
                     if (item.career == 0 || item.career == DataEntry.roleModel.ProtoId)
                     {
                         equipList = DataEntry.roleModel.GetBagItemsById(item.protoId);
+                        if (equipList.Count == 0) continue;
                         //改变可用物品提示透明度
                         AvailableItemTips.SetAlpha(1.0f);
                         AvailableItemTips.DestoryDalayTime(10);

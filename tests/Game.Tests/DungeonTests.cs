@@ -107,6 +107,9 @@ public class DungeonTests
             Assert.Contains(DataEntry.sceneModel.m_stageList, p => p.sceneId == DUNGEON && p.star == 3);
             Assert.Equal(vigour - 5, ServerRole(game).vigour);
             Assert.True(game.RunUntil(() => BagCount(20001) == 1, 5f), "the award is not in the bag");
+            // The award's one-tap tip waits for the city; drunk here, it leaves no tip to show there.
+            ProtoRequest.BagUseItem(DataEntry.bagModel.m_itemList.Values.Single(i => i.protoId == 20001).pos, 1);
+            Assert.True(game.RunUntil(() => DataEntry.roleModel.GetBagItemNumById(20001) == 0, 5f), "the potion was not drunk");
 
             ProtoRequest.ReqLeaveDungeon();
             Assert.True(game.RunUntil(() => InScene<SceneCity>(CITY), 10f), "not back in the city");
