@@ -654,7 +654,7 @@ public class BattleSkillUI : BattleBaseUI
         }
         else if (buffId == m_skillBuffVo.buffId3List[0])
         {
-            return m_skillBuffVo.icon2LifeTime;
+            return m_skillBuffVo.icon3LifeTime;
         }
         else
             return 0f;
