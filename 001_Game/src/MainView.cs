@@ -373,6 +373,7 @@ public class MainView
         };
 
         m_bIsNavHide = false;
+        m_mask.SetActiveExt(false);
         TweeningFunc(m_ResBar, m_vec3BarOriginPos);
         TweeningFunc(m_rectRightInfoView, m_vec3RightOriginPos);
         TweeningFunc(m_rectFourthNavRootTrans, m_vec3FourthNavOriginPos);

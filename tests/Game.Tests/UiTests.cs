@@ -320,6 +320,13 @@ public class UiTests
             GameDispatcher.DispatchToLua(CSharpGameEvent.C2L_WINDOW_EVENT_SHOW_WINDOW, ModuleType.NEWBIE_PANEL);
             Assert.True(game.RunUntil(() => panel.Find("btn_Menu(Clone)/guide") != null, 5f), "no second step");
             Assert.Single(panel.Cast<Transform>(), t => t.name == "btn_Menu(Clone)");
+
+            // An NPC's dialog (a Lua window) hides the main view, then shows it again with its navigation and
+            // without the mask of the menu.
+            GameDispatcher.Dispatch<object>(CSharpGameEvent.L2C_SHOW_UI, 0);
+            GameDispatcher.Dispatch<object>(CSharpGameEvent.L2C_SHOW_UI, 1);
+            Assert.False(global::MainView.Instance.IsNavHide);
+            Assert.False(MainView.Find("Mask").gameObject.activeSelf, "the mask stays over the main view");
         }
     }
 
