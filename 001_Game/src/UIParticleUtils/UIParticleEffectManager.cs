@@ -405,9 +405,9 @@ public class UIParticleEffectManager
         if (m_dictUsersOfFilmCrew[_texture].Count == 0)
         {
             GameObject disabledTarget = null;
-            if (filmingCrew.Target != null && targetCache)
+            if (filmingCrew.Target != null)
             {
-                disabledTarget = m_cacheFilmingTarget.PushIntoCache(filmingCrew.TargetId, filmingCrew.Target);
+                disabledTarget = targetCache ? m_cacheFilmingTarget.PushIntoCache(filmingCrew.TargetId, filmingCrew.Target) : filmingCrew.Target;
             }
 
             m_kFilmingCrew.ReturnObject(filmingCrew);
