@@ -108,7 +108,7 @@ public class DungeonTests
             Assert.Equal(vigour - 5, ServerRole(game).vigour);
             Assert.True(game.RunUntil(() => BagCount(20001) == 1, 5f), "the award is not in the bag");
             // The award's one-tap tip waits for the city; drunk here, it leaves no tip to show there.
-            ProtoRequest.BagUseItem(DataEntry.bagModel.m_itemList.Values.Single(i => i.protoId == 20001).pos, 1);
+            ProtoRequest.BagUseItem(DataEntry.roleModel.GetBagItemsById(20001)[0].pos, 1);
             Assert.True(game.RunUntil(() => DataEntry.roleModel.GetBagItemNumById(20001) == 0, 5f), "the potion was not drunk");
 
             ProtoRequest.ReqLeaveDungeon();
